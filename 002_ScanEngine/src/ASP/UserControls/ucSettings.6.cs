@@ -1,0 +1,180 @@
+using System;
+using System.Windows.Forms;
+using System.Resources;
+using System.ServiceProcess;
+using System.IO;
+using ScanEngine;
+using ScanEngine.Utils;
+using ScanEngine.Core;
+
+namespace ASP.UserControls
+{
+    public partial class ucSettings : UserControl
+    {
+
+
+        #region PRIVATE METHODS
+
+        /// <summary>
+        /// Applies both checkboxes to the stored settings and the schedules. Settings are saved
+        /// only after every schedule step succeeds. Any exception is only logged, so steps already
+        /// done stay done.
+        /// </summary>
+        private void TakeAction(bool DisplayMessage = true)
+        {
+
+            try {
+
+                var _TaskScheduler = new cTaskScheduler();
+
+
+                //==============================================================
+                // Portal Notification / Product Messages
+                
+                if(etka1EygX5.Checked) {
+
+                    cGlobal.oScanSettings.ProductMessages = true;
+                    CreateOrUpdateIPMSchedular(eIPMScheduleStatus.Create);
+                }
+                else {
+                    cGlobal.oScanSettings.ProductMessages = false;
+                    CreateOrUpdateIPMSchedular(eIPMScheduleStatus.Delete);
+                    // Runs after Delete so the scheduler process is closed only once its task is
+                    // gone.
+                    CreateOrUpdateIPMSchedular(eIPMScheduleStatus.Exit); // close instance of IPMAlertScheduler
+                }
+
+                //==============================================================
+                // Auto Launch - on system startup
+
+                if(R2paSyiMbO.Checked) {
+
+                    cGlobal.oScanSettings.AutoLaunch = true;
+                    cGlobal.oScanSettings.AddInStartupList();
+                }
+                else {
+
+                    cGlobal.oScanSettings.AutoLaunch = false;
+
+                    // Major version 6 and up uses a scheduled task for startup. Older systems use
+                    // the XP startup entry instead.
+                    if(IsWinVistaOrHigher()) {
+                        _TaskScheduler.DeleteSchedule(cGlobal.SR_STARTUP_SCHEDULE_TASK_Name);
+
+                    }
+                    else {
+                        cGlobal.oScanSettings.RemoveFromStartup_XP();
+                    }
+                }
+
+                cGlobal.oScanSettings.SaveGeneralSettings();
+
+
+                _TaskScheduler = null;
+
+                if (DisplayMessage) {
+
+                    MessageBoxEx.Show(this, cResourceManager.LoadString("UCS_SAVE_CHANGES_MESSAGE"), cGlobal.GetProductNameFromDesc(),
+                                         MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+
+                    // Stays enabled when called with DisplayMessage false.
+                    s8v2VYnS2m.Enabled = false;
+                }
+
+            }
+            catch(Exception _Exc) {
+                dj62LEkGdk.WriteToFile(String.Format("Exception (TakeAction) in {0} :{1}", this, _Exc.Message));
+            }
+        }
+
+        private void btnSave_Click(object sender, EventArgs e)
+        {
+            // Nothing is written here; this only enables s8v2VYnS2m and flags the startup schedule
+            // for update.
+            s8v2VYnS2m.Enabled    = true;
+            bUpdateStartupSchedule = true;
+        }
+
+        private void cbcDailyIPMScanAdsAlert_CheckedChanged(object sender, EventArgs e)
+        {
+            s8v2VYnS2m.Enabled            = true;
+            bUpdateStartupSchedule = true;
+        }
+
+        public bool IsWinVistaOrHigher()
+        {
+            // If reading the version throws, this stays true and the system is treated as Vista or
+            // higher.
+            bool bResult = true;
+            try
+            {
+                OperatingSystem OS = Environment.OSVersion;
+                // For example, 6.1 gives true and 5.1 gives false.
+                bResult = (OS.Platform == PlatformID.Win32NT) && (OS.Version.Major >= 6);
+
+            }
+            catch (Exception ex)
+            {
+                dj62LEkGdk.WriteToFile("cGlobalMethods::IsWinVistaOrHigher() - " + ex.Message);
+            }
+
+            return bResult;
+        }
+
+        /// <summary>
+        /// The checkboxes show whether the tasks or entries exist now, not the stored flags.
+        /// </summary>
+        private void UpdateUI()
+        {            
+            try
+            {                
+                //-------------------------------------------------------------
+                // IP Management Notifications / New Features Alert 
+                //-------------------------------------------------------------
+                if (dj62LEkGdk.IsTaskExists(cGlobal.SR_IPM_SCHEDULE_NAME_NEW))               
+                    etka1EygX5.Checked = true;
+                else
+                    etka1EygX5.Checked = false;
+
+                if (IsWinVistaOrHigher())
+                {
+                    if (dj62LEkGdk.IsTaskExists(cGlobal.SR_STARTUP_SCHEDULE_TASK_Name))
+                        R2paSyiMbO.Checked = true;
+                    else
+                        R2paSyiMbO.Checked = false;
+                }
+                else
+                {
+                    if (cGlobal.oScanSettings.CheckIfStartupExists_XP())
+                        R2paSyiMbO.Checked = true;
+                    else
+                        R2paSyiMbO.Checked = false;
+                }
+            }
+            catch (Exception ex)
+            {
+                dj62LEkGdk.WriteToFile(String.Format("Exception - {0} UpdateUI - {1}", this, ex.Message));
+            }
+            finally
+            {
+                // Runs last, even after an exception, so any CheckedChanged from loading the state
+                // leaves it disabled.
+                s8v2VYnS2m.Enabled = false;
+            }
+        }
+
+        #endregion
+
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (I4y2jeqoMh != null))
+            {
+                I4y2jeqoMh.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+
+    }
+}

@@ -1,0 +1,327 @@
+namespace ASP.UserControls
+{
+    using ASP;
+    using ASP.My.Resources;
+    using ScanEngine;
+    using ScanEngine.Core;
+    using System;
+    using System.Collections.Generic;
+    using System.Drawing.Drawing2D;
+    using System.Linq;
+    using System.Runtime.CompilerServices;
+    using System.Security.Permissions;
+    using System.Windows.Forms;
+    using System.Windows.Forms.Design;
+    using System.Windows.Forms.VisualStyles;
+    using System.Xml.Serialization;
+
+    public partial class ucSettings : UserControl
+    {
+        public void LoadStrings()
+        {
+            this.cTabCustomScan.Text = cResourceManager.LoadString("strSettingCustomScan");
+            this.cbCookies.Text = cResourceManager.LoadString("strSettingScanCookies");
+            this.cbFileSystemContent.Text = cResourceManager.LoadString("strSettingScanFileSystem");
+            this.cbRAMContent.Text = cResourceManager.LoadString("strSettingScanMemory");
+            this.cbRegistryContent.Text = cResourceManager.LoadString("strSettingScanRegistry");
+            this.rbQuickScan.Text = cResourceManager.LoadString("strSettingScanQuickScan");
+            this.rbCustomScan.Text = cResourceManager.LoadString("strSettingScanCustomScan");
+            this.rbDeepScan.Text = cResourceManager.LoadString("strSettingDeepScan");
+            this.lblScanWindowsSetting.Text = cResourceManager.LoadString("strSettingScanWindowsSetting");
+            this.cbCPUSem.Text = cResourceManager.LoadString("strSettingScanCPUSem");
+            this.cbCPUSem.Location = this.cbLimitCPUUsage.Location;
+            this.cbLimitCPUUsage.Text = cResourceManager.LoadString("strSettingScanLimitCPUUsage");
+            this.cBtnFileOrFolderSelect.Text = cResourceManager.LoadString("strSettingScanCustomScanSelect");
+            this.cBtnScanFolderRemove.Text = cResourceManager.LoadString("strSettingScanCustomScanRemove");
+            this.lblCustomScanInfo.Text = cResourceManager.LoadString("strSettingScanCustomScanInfo");
+            this.cBtnStartCustomScan.Text = cResourceManager.LoadString("strSettingScanCustomScanStart");
+            this.cTabGenSettings.Text = cResourceManager.LoadString("strSettingGeneralSettings");
+            this.lblGeneralSettingsTitle.Text = cResourceManager.LoadString("strSettingGenTitle");
+            this.cbRecScanStatistics.Text = cResourceManager.LoadString("strSettingGenRecScanStatistics");
+            this.lnkCurScannerLog.Text = cResourceManager.LoadString("strMyScannerLibUser");
+            this.lblUserSaltKeyNone.Text = cResourceManager.LoadString("strMyScannerLibUserNotFound");
+            this.lblExitOnClose.Text = cResourceManager.LoadString("strSettingGenExitOnClose");
+            this.cbLaunchWithWindows.Text = cResourceManager.LoadString("strSettingGenLaunchWithWindows");
+            this.cbPreScheduleScan.Text = cResourceManager.LoadString("strSettingGenPreScheduleScan");
+            this.cbCloseScannerEnd.Text = cResourceManager.LoadString("strSettingGenCloseScannerEnd");
+            this.cbScanCompressed.Text = cResourceManager.LoadString("strSettingGenScanCompressed");
+            this.cbUserIsAdmin.Text = cResourceManager.LoadString("strMyScannerUserIsAdmin");
+            this.cTabIgnorelist.Text = cResourceManager.LoadString("strSettingIgnorelist");
+            this.cbLaunchWithWindows.Text = cResourceManager.LoadString("strSettingCustomScan");
+            this.cBtnExcAddFile.Text = cResourceManager.LoadString("strSettingIgnoreAddFile");
+            this.cBtnExcAddFolder.Text = cResourceManager.LoadString("strSettingIgnoreAddFolder");
+            this.cBtnExcDelete.Text = cResourceManager.LoadString("strMyScannerRemoveExecItem");
+            this.lnkIgnorelistExport.Text = cResourceManager.LoadString("strMyScannerLibExport");
+            this.cTabSchedule.Text = cResourceManager.LoadString("strSettingPlanningScan");
+            this.lblScheduleTitle.Text = cResourceManager.LoadString("strSettingScheduleTitle");
+            this.lblScheduleInfo.Text = cResourceManager.LoadString("strSettingScheduleInfo");
+            this.lblScanPlaningStart.Text = cResourceManager.LoadString("strSettingPlanStartTime");
+            this.cbPlanningScan.Text = cResourceManager.LoadString("strSettingPlanning");
+            this.lblPlanningDaily.Text = cResourceManager.LoadString("strSettingPlanningDaily");
+            this.lblPlanningWeekly.Text = cResourceManager.LoadString("strSettingPlanningWeekly");
+            this.lblPlanningMonthly.Text = cResourceManager.LoadString("strSettingPlanningMonthly");
+            this.lblPlanningQuarterly.Text = cResourceManager.LoadString("strSettingSchedulePlanningQuarterly");
+            this.lblPlanningYearly.Text = cResourceManager.LoadString("strSettingPlanningYearly");
+            this.pbx_ScanType.Text = cResourceManager.LoadString("strSettingScheduleScanType");
+            this.lblScheduleDay.Text = cResourceManager.LoadString("strSettingScheduleDay");
+            this.lblScheduleWeekDay.Text = cResourceManager.LoadString("strSettingScheduleWeekDay");
+            this.lblScheduleMonthDay.Text = cResourceManager.LoadString("strSettingScheduleMonthDay");
+            this.lblScheduleMonth.Text = cResourceManager.LoadString("strSettingScheduleMonth");
+            this.lblScheduleRepeat.Text = cResourceManager.LoadString("strSettingScheduleRepeat");
+            this.lblScheduleNextRun.Text = cResourceManager.LoadString("strSettingScheduleNextRun");
+            this.lblScheduleLastRun.Text = cResourceManager.LoadString("strSettingScheduleLastRun");
+            this.lnkApplyScheduleSetting.Text = cResourceManager.LoadString("strSettingSchedulePlanningApply");
+            this.lnkCloseScheduleSetting.Text = cResourceManager.LoadString("strSettingSchedulePlanningCloseSetting");
+            this.cbPlanningType.Text = cResourceManager.LoadString("strSettingPlanningScanDayPlanned");
+            this.cTabUpdateSettings.Text = cResourceManager.LoadString("strSettingUpdate");
+            this.lblUpdateTitle.Text = cResourceManager.LoadString("strSettingUpdateTitle");
+            this.cbAutoUpdate.Text = cResourceManager.LoadString("strSettingGenAutoUpdate");
+            this.lblUpdateMessage.Text = cResourceManager.LoadString("strSettingUpdateMessage");
+            this.lblNetworkPassword.Text = cResourceManager.LoadString("strSettingUpdateNetworkPassword");
+            this.lblStartWithWindows.Text = cResourceManager.LoadString("strSettingsGenLaunchWithWindows");
+            this.lblNetworkUsername.Text = cResourceManager.LoadString("strSettingUpdateNetworkUsername");
+            this.lblNetworkFile.Text = cResourceManager.LoadString("strSettingUpdateLinkNetworkFile");
+            this.lblNetworkTitle.Text = cResourceManager.LoadString("strSettingUpdateNetworkTitle");
+            this.lblRemoveUserPath.Text = cResourceManager.LoadString("strXplPlus_InstUsrRemUserPath");
+            this.lblLocalAddText.Text = cResourceManager.LoadString("strSettingUpdateLocalAddText");
+            this.lblEditText.Text = cResourceManager.LoadString("strSettingUpdateEditText");
+            this.lblSelectFolder.Text = cResourceManager.LoadString("strSettingUpdateSelectFolder");
+            this.lblStartTime.Text = cResourceManager.LoadString("strSettingPlanningStartTime");
+            this.lblUpdateLocation1.Text = string.Format("{0}{1}", cResourceManager.LoadString("strSettingUpdateLocationUntitledFolder"), " 1");
+            this.lblUpdateLocation2.Text = string.Format("{0}{1}", cResourceManager.LoadString("strSettingUpdateLocationUntitledFolder"), " 2");
+            this.lblUpdateLocation3.Text = string.Format("{0}{1}", cResourceManager.LoadString("strSettingUpdateLocationUntitledFolder"), " 3");
+            this.lblUpdateServer.Text = cResourceManager.LoadString("strSettingUpdateServer");
+            this.lblUpdateSourceText.Text = cResourceManager.LoadString("strSettingsUpdateSourceText");
+            this.cBtnUpdateStartSearch.Text = cResourceManager.LoadString("strSettingPlanningStartSearch");
+            this.cbShowNotifcations.Text = "* ";
+            this.lblPointer.Text = "-> ";
+        }
+
+        public void ShowSettingTab(int nTabId)
+        {
+            this.cTabMainSettings.SelectedIndex = nTabId;
+            Application.DoEvents();
+        }
+
+        private void cTabScanner_Click(object d, EventArgs e)
+        {
+            if (this.oUpdater.CheckForUpdaterRunning())
+            {
+                this.cTabUpdateSettings.Checked = true;
+            }
+            else
+            {
+                this.cTabMainSettings.SelectedIndex = 0;
+            }
+        }
+
+        private void cTabSettings_Click(object d, EventArgs e)
+        {
+            if (this.oUpdater.CheckForUpdaterRunning())
+            {
+                this.cTabUpdateSettings.Checked = true;
+            }
+            else
+            {
+                this.cTabMainSettings.SelectedIndex = 1;
+            }
+        }
+
+        public void cTabSchedule_Click(object sender, EventArgs e)
+        {
+            if (this.oUpdater.CheckForUpdaterRunning())
+            {
+                this.cTabUpdateSettings.Checked = true;
+            }
+            else if (this.cTabMainSettings.SelectedIndex == 2)
+            {
+                this.cbPlanningType.Select();
+            }
+            else
+            {
+                try
+                {
+                    this.cbPreScheduleScan.Checked = cGlobal.oScanSettings.AutoScan;
+                    this.cbCloseScannerEnd.Checked = cGlobal.oScanSettings.AutoLaunch;
+                    this.cbShowNotifcations.Checked = cGlobal.oScanSettings.ProductMessages;
+                    this.pbx_ScanType.Enabled = this.cbPlanningScan.Checked;
+                    this.deScanStart.Value = DateTime.Now;
+                    this.ShowTitleInfoScanType();
+                    this.SetPlanningType();
+                    this.cTabSchedule.Checked = true;
+                    this.cTabMainSettings.SelectedIndex = 2;
+                }
+                catch (Exception exception)
+                {
+                    this.oAspSys.WriteToFile(string.Format("Error On m.cTabSchedule_Click {0}", exception.Message));
+                }
+            }
+        }
+
+        public void cTabGenSettings_Click(object sender, EventArgs e)
+        {
+            if (this.oUpdater.CheckForUpdaterRunning())
+            {
+                this.cTabUpdateSettings.Checked = true;
+            }
+            else
+            {
+                cGlobal.oScanSettings.ShowGeneralSettings();
+                this.cbAutoUpdate.Checked = cGlobal.oScanSettings.AutoUpdate;
+                this.cbScanCompressed.Checked = cGlobal.oScanSettings.ScanCompressedFile;
+                if (cGlobal.bIsAdminOptionEnabled)
+                {
+                    this.cbUserIsAdmin.Checked = cGlobal.bUserIsAdmin;
+                }
+                else
+                {
+                    this.cbUserIsAdmin.Visible = cGlobal.bIsAdminOptionEnabled;
+                }
+                this.cbExitOnClose.SelectedIndex = Convert.ToInt32(cGlobal.oScanSettings.ExitOnClose);
+                this.cbLaunchWithWindows.Enabled = false;
+                this.cTabMainSettings.SelectedIndex = 3;
+                this.cTabGenSettings.Checked = true;
+            }
+        }
+
+        public void cTabUpdateSettings_Click(object sender, EventArgs e)
+        {
+            if ((this.cTabMainSettings.SelectedIndex == 4) || ((this.cTabMainSettings.SelectedIndex == 5) && cGlobal.bUpdateRunning))
+            {
+                this.cTabUpdateSettings.Checked = true;
+            }
+            else
+            {
+                this.cTabUpdateSettings.Checked = true;
+                this.cTabMainSettings.SelectedIndex = 4;
+                this.cbAutoUpdate.Checked = cGlobal.oScanSettings.AutoUpdate;
+            }
+        }
+
+        public void cTabLangSettings_Click(object sender, EventArgs e)
+        {
+            if (this.oUpdater.CheckForUpdaterRunning())
+            {
+                this.cTabUpdateSettings.Checked = true;
+            }
+            else
+            {
+                this.cTabGenSettings.Checked = true;
+                this.cTabMainSettings.SelectedIndex = 5;
+            }
+        }
+
+        private void LoadSettings()
+        {
+            try
+            {
+                this.cTabCustomScan.Checked = true;
+                this.cTabCustomScan.Invalidate();
+                cGlobal.oScanSettings.GetCustomScanSettings();
+                this.cbFileSystemContent.Checked = cGlobal.oCustomScanSettings.ScanFileSystem;
+                this.cbRAMContent.Checked = cGlobal.oCustomScanSettings.ScanMemory;
+                this.cbRegistryContent.Checked = cGlobal.oCustomScanSettings.ScanRegistry;
+                this.cbCookies.Checked = cGlobal.oCustomScanSettings.ScanCookies;
+                this.cbWindowsSetting.Checked = cGlobal.oCustomScanSettings.ScanWindowsSettings;
+                this.cBtnCustomScanList.Items.Clear();
+                switch (cGlobal.oCustomScanSettings.ScanType)
+                {
+                    case cEnums.eScanType.CustomScan:
+                        this.rbCustomScan.Checked = true;
+                        if (cGlobal.oCustomScanSettings.CustomScanItems.Count > 0)
+                        {
+                            cGlobal.oCustomScanSettings.CustomScanItems.ForEach(delegate (KeyValuePair<string, int> oItem)
+                            {
+                                this.cBtnCustomScanList.Items.Add(oItem.Key, oItem.Value == 1);
+                            });
+                        }
+                        else
+                        {
+                            this.cBtnCustomScanList.Items.Add(Environment.GetEnvironmentVariable("ProgramFiles") + @"\ASP\System Mechanic", true);
+                        }
+                        this.rbCustomScan_Click(this, null);
+                        break;
+
+                    case cEnums.eScanType.QuickScan:
+                        this.rbQuickScan.Checked = true;
+                        this.rbQuickScan_Click(this, null);
+                        break;
+
+                    case cEnums.eScanType.DeepScan:
+                        this.rbDeepScan.Checked = true;
+                        if (this.oDeepScanItems.Count == 0)
+                        {
+                            this.oAspSys.GetSystemDrives().All(delegate (string oAll)
+                            {
+                                this.oDeepScanItems.Add(oAll, 1);
+                                return true;
+                            });
+                        }
+                        this.oDeepScanItems.ForEach(delegate (KeyValuePair<string, int> oItem)
+                        {
+                            this.cBtnCustomScanList.Items.Add(oItem.Key, oItem.Value == 1);
+                        });
+                        this.rbDeepScan_Click(this, null);
+                        break;
+                }
+                Application.DoEvents();
+            }
+            catch (Exception exception)
+            {
+                this.oAspSys.WriteToFile(string.Format("Error on {0}.LoadSettings - {1}", this, exception.Message));
+            }
+        }
+
+        private void cBtnFileOrFolderSelect_Click(object d, EventArgs e)
+        {
+            try
+            {
+                FolderBrowserDialog dialog = new FolderBrowserDialog
+                {
+                    RootFolder = Environment.SpecialFolder.Desktop
+                };
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                {
+                    string str = dialog.SelectedPath.ToLower();
+                    if (!((frmMain)this.Parent).CheckForExistingParentPath(str, this.cBtnCustomScanList.Items.Cast<string>().ToList<string>(), false) && !((frmMain)this.Parent).CheckForExistingParentPath(str, ((frmMain)this.Parent).oScannerUI.oScanEngine.GetFromIgnoreList(cEnums.eIgnoreListType.Folder), true))
+                    {
+                        this.cBtnCustomScanList.Items.Add(str, true);
+                        this.SaveScanSettings();
+                    }
+                }
+            }
+            catch (Exception exception)
+            {
+                this.oAspSys.WriteToFile(string.Format("Error on {0}.cBtnScannerFileOrFolderSelect_Click - {1}", this, exception.Message));
+            }
+        }
+
+        private void cBtnCustomScanList_Click(object d, EventArgs e)
+        {
+            try
+            {
+                if (this.cBtnCustomScanList.CheckedItems.Count > 0)
+                {
+                    while (this.cBtnCustomScanList.CheckedItems.Count > 0)
+                    {
+                        this.cBtnCustomScanList.Items.Remove(this.cBtnCustomScanList.CheckedItems[0]);
+                    }
+                    this.SaveScanSettings();
+                }
+                else
+                {
+                    MessageBoxEx.Show(this, cResourceManager.LoadString("strMyScannerRemoveExecGuid"), cGlobal.GetProductNameFromDesc(), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                }
+            }
+            catch (Exception exception)
+            {
+                this.oAspSys.WriteToFile(string.Format("Error on {0}.cBtnScannerFolderRemove_Click - {1}", this, exception.Message));
+            }
+        }
+
+        public void StartCustomScan()
+        {
+            this.cbLimitUsage_Click(this, null);
+        }
+    }
+}

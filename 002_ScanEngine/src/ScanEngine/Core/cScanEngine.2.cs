@@ -1,0 +1,456 @@
+using DuD9vN78xDoUTlkMQoy;
+using LZ4cohVPsvVBQ64e1JV;
+using Microsoft.Win32;
+using Microsoft.Win32.TaskScheduler;
+using ScanDll;
+using ScanEngine.Definitions;
+using ScanEngine.Utils;
+using SevenZ.Sdk.Compression.Lzma;
+using System.Collections;
+using System.Collections.Generic;
+using System.Data.SQLite;
+using System.Diagnostics;
+using System.IO;
+using System.Security.AccessControl;
+using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
+using System.Security.Policy;
+using System.Security.Principal;
+using System.ServiceProcess;
+using System.Text;
+using System.Web;
+using System.Windows.Forms;
+using System.Xml.Serialization;
+using Xceed.Compression;
+using Xceed.FileSystem;
+using Xceed.Zip;
+using libyaraNET;
+using System.Management;
+using System.Net.NetworkInformation;
+
+namespace ScanEngine.Core
+{
+    public partial class cScanEngine
+    {
+        /// <summary>
+        /// Canceled and finished arrive as separate flags with each progress report, so a handler
+        /// must check both to know whether the operation has ended.
+        /// </summary>
+        public delegate void delShowQuarantineDeleteProgress(FileSystemProgressEventArgs e, bool Canceled, bool finished);
+        public delegate void delShowQuarantineDeleteFinished(StringBuilder Logs);
+        /// <summary>
+        /// The remaining time arrives already split into hours, minutes and seconds. For example,
+        /// 3725 seconds arrives as 1, 2, 5.
+        /// </summary>
+        public delegate void delShowDeleteProgress(uint progress, uint progressMax, long BytedProgress, long BytesProgressMax, uint rate, int totalRemainingTimeHours, int totalRemainingTimeMinutes, int totalRemainingTimeSeconds, string Path, FileActionType fileActiontype, bool Canceled, bool finished);
+        public delegate void delShowDeleteProgressFinished();
+        /// <summary>
+        /// With an out parameter every handler must assign isYes. If several handlers are attached,
+        /// the caller sees only the last one's result.
+        /// </summary>
+        public delegate void delDeleteAskForConfirmation(out DialogResult isYes);
+        /// <summary>
+        /// A handler sets isconfrim through ref. If no handler changes it, the caller keeps its
+        /// initial value.
+        /// </summary>
+        public delegate void delAskForCompressedDelConfirmation(ref bool isconfrim);
+        /// <summary>
+        /// Logs is passed by ref, so a handler may replace the ArrayList itself, not just append to
+        /// it.
+        /// </summary>
+        public delegate void delCookieInfectionFound(ref cBestCookieChecker.oCookie cookieDef, ref ArrayList Logs);
+        /// <summary>
+        /// Every argument is passed by ref, so a handler can change values the scan keeps using,
+        /// such as ReclassifyCanceled or processNumber. With several handlers attached, each sees
+        /// the previous one's changes.
+        /// </summary>
+        public delegate void delFileInfectionFound(ref cEnums.ePermission oPermission, ref cEnums.eScanType ScanType, ref cEnums.eSpywareTypes oSpywareType, ref cFileScanning.oFileItemResult cDefitem, ref cFileScanning.uFileDataFoundEventArgs e, ref int processNumber, ref string FileHexVirusFoundID, ref bool ReclassifyCanceled, ref ArrayList Logs);
+        public delegate void delRegistryInfectionFound(ref cEnums.ePermission oPermission, ref cEnums.eScanType ScanType, ref cRegistryScanning.uRegFoundEventArgs e, ref cEnums.eSpywareTypes oSpywareType, ref int processNumber, ref ArrayList Logs);
+        public delegate void delMemoryInfectionFound(ref cEnums.ePermission oPermission, ref cEnums.eScanType ScanType, ref Process Job, ref Process item, ref cEnums.eSpywareTypes speType, ref bool isSuspend, ref int processNumber, ref ArrayList Logs);
+        public delegate void delWinSettingInfectionFound(ref cEnums.ePermission oPermission, ref cEnums.eScanType ScanType, ref cWindowsSettingsScanning.oWinSettingItemResult winTypeResult, ref int processBadToCheck, ref ArrayList Logs);
+        #region Delegates 
+        public delegate void delAddtoIgnoreList_Updating(object sender);
+        public delegate void delRemoveFromIgnoreList_Updating(object sender);
+        public delegate void delShowFileIgnoreList();
+        public delegate void delShowDirectoryIgnoreList();
+        public delegate void delFixFilePathInfectionFound(ref cEnums.ePermission oPermission, ref cFileScanning.oFileFixPathItemResult cDefitem, ref int processNumber, ref ArrayList Logs);
+        #endregion
+
+        #region Events
+
+        /// <summary>
+        /// Each event keeps its handlers in a private delegate field through explicit add and
+        /// remove accessors. Removing a handler that was never added leaves the field unchanged.
+        /// </summary>
+        public event delShowQuarantineDeleteProgress oShowQuarantineDeleteProgressEvent
+        {
+            add { JEEYat1srA += value; }
+            remove { JEEYat1srA -= value; }
+        }
+        public event delShowQuarantineDeleteFinished oShowQuarantineDeleteFinishedEvent
+        {
+            add { sMQYxjDSZI += value; }
+            remove { sMQYxjDSZI -= value; }
+        }
+        public event delShowDeleteProgress oShowDeleteProgressEvent
+        {
+            add { uHtYUEXD84 += value; }
+            remove { uHtYUEXD84 -= value; }
+        }
+        public event delShowDeleteProgressFinished oShowDeleteProgressFinishedEvent
+        {
+            add { WPyYIW1LbW += value; }
+            remove { WPyYIW1LbW -= value; }
+        }
+        public event delDeleteAskForConfirmation oDeleteAskForConfirmationEvent
+        {
+            add { GxKYqS9Ub3 += value; }
+            remove { GxKYqS9Ub3 -= value; }
+        }
+        public event delAskForCompressedDelConfirmation oAskForCompressedDelConfirmationEvent
+        {
+            add { itJYkNimVL += value; }
+            remove { itJYkNimVL -= value; }
+        }
+        public event delCookieInfectionFound oCookieFoundEventArgs
+        {
+            add { PdiYJW4Jgx += value; }
+            remove { PdiYJW4Jgx -= value; }
+        }
+        public event delFileInfectionFound oFileFoundEventArgs
+        {
+            add { NLvYNjJlAb += value; }
+            remove { NLvYNjJlAb -= value; }
+        }
+        public event delRegistryInfectionFound oRegistryFoundEventArgs
+        {
+            add { lUYYpGHuPm += value; }
+            remove { lUYYpGHuPm -= value; }
+        }
+        public event delMemoryInfectionFound oMemoryFoundEventArgs
+        {
+            add { jnuY8jQB5M += value; }
+            remove { jnuY8jQB5M -= value; }
+        }
+        public event delWinSettingInfectionFound oWinSettingsFoundEventArgs
+        {
+            add { vZTYMQcRrW += value; }
+            remove { vZTYMQcRrW -= value; }
+        }
+        #region Events 
+        public event delAddtoIgnoreList_Updating oAddtoIgnoreList_UpdatingEvent
+        {
+            add { UcpYKCYIbf += value; }
+            remove { UcpYKCYIbf -= value; }
+        }
+        public event delRemoveFromIgnoreList_Updating oRemoveFromIgnoreList_UpdatingEvent
+        {
+            add { bAiYOX9lJw += value; }
+            remove { bAiYOX9lJw -= value; }
+        }
+        public event delShowFileIgnoreList oShowFileIgnoreListEvent
+        {
+            add { c9AYvTEkYX += value; }
+            remove { c9AYvTEkYX -= value; }
+        }
+        public event delShowDirectoryIgnoreList oShowDirectoryIgnoreListEvent
+        {
+            add { FHTYnS9818 += value; }
+            remove { FHTYnS9818 -= value; }
+        }
+        public event delFixFilePathInfectionFound oFixFilePathFoundEventArgs
+        {
+            add { Aa1Y0m1Nxk += value; }
+            remove { Aa1Y0m1Nxk -= value; }
+        }
+        #endregion
+        #endregion
+
+        /// <summary>
+        /// The stored list reference is returned, not a copy, so changes a caller makes to it are
+        /// seen by the engine. The setter accepts null without a check.
+        /// </summary>
+        public List<string> IgnoreFileListfromDB
+        {
+            get { return z0yryejLFc; }
+            set { z0yryejLFc = value; }
+        }
+        public List<string> IgnoreDirectoryListfromDB
+        {
+            get { return s6droN3Ede; }
+            set { s6droN3Ede = value; }
+        }
+
+        /// <summary>
+        /// The setter stores the caller's list reference as it is, without copying or checking for
+        /// null.
+        /// </summary>
+        public List<string> QuickScanDirectoryList
+        {
+            get { return bAYrx66K1h; }
+            set { bAYrx66K1h = value; }
+        }
+
+        #region Variables
+
+        /// <summary>
+        /// The array is stored and returned by reference, so changing its elements later also
+        /// changes what the engine sees.
+        /// </summary>
+        public string[] CustomFilePathList
+        {
+            get { return toLrBNfk3S; }
+            set { toLrBNfk3S = value; }
+        }
+
+        public cEnums.eScanType ScanType
+        {
+            get { return m_ScanType; }
+            set { m_ScanType = value; }
+        }
+        public bool AllowScanFileSystem
+        {
+            get { return eD6YZws8Ea; }
+            set { eD6YZws8Ea = value; }
+        }
+        public bool AllowScanRegistry
+        {
+            get { return k6LY4JalPp; }
+            set { k6LY4JalPp = value; }
+        }
+        public bool AllowScanMemory
+        {
+            get { return IH5YVii6C1; }
+            set { IH5YVii6C1 = value; }
+        }
+        public bool AllowScanCookies
+        {
+            get { return CwPY78cSUI; }
+            set { CwPY78cSUI = value; }
+        }
+        public bool AllowScanWindowsSettings
+        {
+            get { return jF5YgJj2HV; }
+            set { jF5YgJj2HV = value; }
+        }
+        public bool AllowScanFileFix
+        {
+            get { return cM7YHQNG7i; }
+            set { cM7YHQNG7i = value; }
+        }
+        public bool AllowQuarantine
+        {
+            get { return p5mYckfjaQ; }
+            set { p5mYckfjaQ = value; }
+        }
+        public bool AllowDelete
+        {
+            get { return p4gY5SyuPS; }
+            set { p4gY5SyuPS = value; }
+        }
+        public bool AllowStoreLogInFile
+        {
+            get { return fCdYEqG0tZ; }
+            set { fCdYEqG0tZ = value; }
+        }
+        public bool AllowStoreLogInFileXML
+        {
+            get { return Di8Y95PUv7; }
+            set { Di8Y95PUv7 = value; }
+        }
+        public bool AllowStoreALLInLogInFile
+        {
+            get { return AsUYPkicrD; }
+            set { AsUYPkicrD = value; }
+        }
+        public bool AllowStoreLogInFileJSON
+        {
+            get { return RO7YQ8BiKL; }
+            set { RO7YQ8BiKL = value; }
+        }
+        /// <summary>
+        /// The same value goes first to QdCtn2k4fo and then, in one chained assignment, to the
+        /// Abort flags of BWNtp7sQQx and Y1gt8Gq7sa and to the backing field, so those components
+        /// always agree after a set. The getter reads only the backing field, so an Abort changed
+        /// directly on either component is not reported here.
+        /// </summary>
+        public bool AbortScan
+        {
+            get { return rPtYeGQnEX; }
+            set
+            {
+                QdCtn2k4fo.Si8V16Yd1j(value);
+                BWNtp7sQQx.Abort = Y1gt8Gq7sa.Abort = rPtYeGQnEX = value;
+            }
+        }
+        /// <summary>
+        /// There is no backing field here. Reads and writes go straight to ckCtOqKeOw, so this
+        /// reflects changes made there. Setting AbortScan does not change it.
+        /// </summary>
+        public bool AbortQuarantine
+        {
+            get { return ckCtOqKeOw.AbortQuarantine; }
+            set { ckCtOqKeOw.AbortQuarantine = value; }
+        }
+        /// <summary>
+        /// Kept in QCWtK7Qrwm rather than in this class, so the getter reports that object's
+        /// current state. Setting AbortScan does not change it.
+        /// </summary>
+        public bool AbortDelete
+        {
+            get { return QCWtK7Qrwm.LVc70DqHAr(); }
+            set { QCWtK7Qrwm.DGq7ZeOX3r(value); }
+        }
+        public bool DatabaseNew
+        {
+            get { return LP9YmJ9aC7; }
+            set { LP9YmJ9aC7 = value; }
+        }
+        /// <summary>
+        /// One set fans the flag out to QdCtn2k4fo, the backing field, ckCtOqKeOw.PauseQuarantine
+        /// and QCWtK7Qrwm. The chained assignment yields the value itself, so QCWtK7Qrwm receives
+        /// the same value. The getter reads only the backing field.
+        /// </summary>
+        public bool PauseScan
+        {
+            get { return H4DY3dGH2g; }
+            set
+            {
+                QdCtn2k4fo.KoI7w4JGAW(value);
+                QCWtK7Qrwm.Xj677WhQvy(ckCtOqKeOw.PauseQuarantine = H4DY3dGH2g = value);
+            }
+        }
+
+        public bool AddIgnoreFileList
+        {
+            get { return nyoYfhJRso; }
+            set { nyoYfhJRso = value; }
+        }
+        public bool AddIgnoreFolderList
+        {
+            get { return hE0YRpFhF2; }
+            set { hE0YRpFhF2 = value; }
+        }
+        public bool ShowFileIgnoreList
+        {
+            get { return fHtYSBnxcY; }
+            set { fHtYSBnxcY = value; }
+        }
+        public bool ShowDirectoryIgnoreList
+        {
+            get { return QlpYzhkIAQ; }
+            set { QlpYzhkIAQ = value; }
+        }
+
+        /// <summary>
+        /// Null or empty is replaced by cGlobal.pvZ86E3Ci1 on read and cached. Assigning null or ""
+        /// therefore restores that default on the next read instead of yielding an empty name.
+        /// </summary>
+        public string QuarantineFolderName
+        {
+            get
+            {
+                if (string.IsNullOrEmpty(hlAYGJYeP9))
+                {
+                    hlAYGJYeP9 = cGlobal.pvZ86E3Ci1;
+                }
+                return hlAYGJYeP9;
+            }
+            set { hlAYGJYeP9 = value; }
+        }
+        public string CustomLogFilePath
+        {
+            get { return I97rhsElu4; }
+            set { I97rhsElu4 = value; }
+        }
+
+        public string CustomLogFilePathJSON
+        {
+            get { return abcrLZYnmU; }
+            set { abcrLZYnmU = value; }
+        }
+
+        public string CustomLogFilePathXML
+        {
+            get { return Q3Ur6wneSe; }
+            set { Q3Ur6wneSe = value; }
+        }
+
+        public string CustomScanFilePath
+        {
+            get { return LVQrTXABkk; }
+            set { LVQrTXABkk = value; }
+        }
+
+        public bool QuarantineList
+        {
+            get { return zSHYtMZrSo; }
+            set { zSHYtMZrSo = value; }
+        }
+        public bool QuarantineRestore
+        {
+            get { return rcDYYmJPQq; }
+            set { rcDYYmJPQq = value; }
+        }
+        public string QuarantineRestoreItemName
+        {
+            get { return xFHYrqH3rN; }
+            set { xFHYrqH3rN = value; }
+        }
+        public string ExtentionIncluded
+        {
+            get { return TxKrAVPbsG; }
+            set { TxKrAVPbsG = value; }
+        }
+        public string ExtentionExcluded
+        {
+            get { return gSfruAXMlJ; }
+            set { gSfruAXMlJ = value; }
+        }
+        public bool AllowScanCompressedFiles
+        {
+            get { return wATrdZPXUG; }
+            set { wATrdZPXUG = value; }
+        }
+        public bool UpdateDefinitions
+        {
+            get { return O2Nrldwfji; }
+            set { O2Nrldwfji = value; }
+        }
+        public bool QuarantineDelete
+        {
+            get { return PV2rFHQ5q6; }
+            set { PV2rFHQ5q6 = value; }
+        }
+        public string QuarantineDeleteItemName
+        {
+            get { return hVxrDGMkRq; }
+            set { hVxrDGMkRq = value; }
+        }
+        public cEnums.eCurrentAction CurrentAction
+        {
+            get { return rRmrX99HEE; }
+            set { rRmrX99HEE = value; }
+        }
+        /// <summary>
+        /// This is stored in static cGlobal, not in this instance, so every cScanEngine shares one
+        /// value and setting it on one engine changes it for all of them.
+        /// </summary>
+        public cEnums.eLoadConfiguration LoadConfigurationType
+        {
+            get { return cGlobal.K0DM2Ps9QA; }
+            set { cGlobal.K0DM2Ps9QA = value; }
+        }
+        public bool VerifyDigitalSignature
+        {
+            get { return b7ArjFDkmx; }
+            set { b7ArjFDkmx = value; }
+        }
+        public bool ShowQuarantineOptions
+        {
+            get { return L28rUH0yt9; }
+            set { L28rUH0yt9 = value; }
+        }
+        #endregion Variables
+    }
+}

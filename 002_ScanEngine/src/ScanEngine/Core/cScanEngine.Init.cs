@@ -1,0 +1,130 @@
+using System;
+using System.Collections.Generic;
+
+namespace ScanEngine.Core
+{
+    /// <summary>
+    /// Core class responsible for scanning malwares on the system.
+    /// </summary>
+    public partial class cScanEngine
+    {
+        /// <summary>
+        /// Constructor of class.
+        /// </summary>
+        public cScanEngine()
+        {
+            FoYtkxWuns = new cLoadDatabase();
+            E6WtJopk28 = new ScanEngine.Utils.CUtils();
+            q59tNaC2Mx = new ScanEngine.Utils.cFileCacheManager();
+            BWNtp7sQQx = new ScanEngine.Utils.cXceedZip();
+            Y1gt8Gq7sa = new ScanEngine.Utils.cUnrarWrapper();
+            RCntMED264 = new ScanEngine.Utils.cSerializer();
+            QCWtK7Qrwm = new DuD9vN78xDoUTlkMQoy.HxreVi7po2RCv5aoxIf();
+            ckCtOqKeOw = new cQuarantineSpyware();
+            YZLtvM40QQ = new ScanEngine.Data.cSQliteFunction();
+            QdCtn2k4fo = new LZ4cohVPsvVBQ64e1JV.YvHD3mVQcAfSor664aw();
+
+            idIt5g5gqO = new Dictionary<ulong, List<cFoundItems>>();
+            VSGtEOBfmU = new Dictionary<ulong, List<cFoundItems>>();
+            SL7t9soeWi = new Dictionary<ulong, List<cFoundItems>>();
+            Is5tQnNvjY = new Dictionary<ulong, List<cFoundItems>>();
+            BLjtPbhtOG = new Dictionary<string, List<cFoundItems>>();
+            O5Xtm8N9fh = new Dictionary<string, List<cFoundItems>>();
+            RCdteNHQIj = new Dictionary<string, List<cFoundItems>>();
+            YiKt3jtkAO = new Dictionary<string, List<cFoundItems>>();
+
+            // These defaults are set outside the try, so the fields are never null even if the
+            // setup below fails.
+            cRKYLPirmv = string.Empty;
+            m_ScanType = cEnums.eScanType.DeepScan;
+            TxKrAVPbsG = string.Empty;
+            gSfruAXMlJ = string.Empty;
+            hVxrDGMkRq = string.Empty;
+            iWqr2snpUn = new List<string>();
+            Q4GraVY45d = new List<string>();
+            bAYrx66K1h = new List<string>();
+            oFoundItemsByName = new Dictionary<string, cSkippedFilePath>();
+
+            try
+            {
+                // The configuration picks the collection type for the six signature sets. A
+                // HashSet drops duplicate entries and gives fast lookups; a List keeps duplicates
+                // and insertion order. Code using these fields must work with either type.
+                if (cGlobal.LoadConfiguration.Equals(cEnums.eLoadConfiguration.BEST_APPLICATION_PERFORMANCE))
+                {
+                    a2gt03k3sC = new HashSet<cMalwareInfo<ulong>>();
+                    acKtZ4FOFE = new HashSet<cMalwareInfo<ulong>>();
+                    hEwt4u6XVv = new HashSet<cMalwareInfo<ulong>>();
+                    yk4tVSaaMJ = new HashSet<cMalwareInfo<ulong>>();
+                    qpyt7rYHrF = new HashSet<cMalwareInfo<string>>();
+                    fijtgQ7TD1 = new HashSet<cMalwareInfo<string>>();
+                }
+                else
+                {
+                    a2gt03k3sC = new List<cMalwareInfo<ulong>>();
+                    acKtZ4FOFE = new List<cMalwareInfo<ulong>>();
+                    hEwt4u6XVv = new List<cMalwareInfo<ulong>>();
+                    yk4tVSaaMJ = new List<cMalwareInfo<ulong>>();
+                    qpyt7rYHrF = new List<cMalwareInfo<string>>();
+                    fijtgQ7TD1 = new List<cMalwareInfo<string>>();
+                }
+
+                ckCtOqKeOw.oAskForConfirmationEvent += AskForConfirmationEventHandler;
+                ckCtOqKeOw.oShowQuarantineProgressEvent += ShowQuarantineProgressEventHandler;
+                ckCtOqKeOw.oShowQuarantineProgressFinishedEvent += ShowQuarantineProgressFinishedEventHandler;
+                ckCtOqKeOw.oShowQuarantineRestoreInitEvent += ShowQuarantineRestoreInitEventHandler;
+                ckCtOqKeOw.oShowQuarantineRestoreProgressEvent += ShowQuarantineRestoreProgressEventHandler;
+                ckCtOqKeOw.oShowQuarantineRestoreFinishedEvent += ShowQuarantineRestoreFinishedEventHandler;
+                ckCtOqKeOw.oShowQuarantineDeleteInitEvent += ShowQuarantineDeleteInitEventHandler;
+                ckCtOqKeOw.oShowQuarantineDeleteProgressEvent += ShowQuarantineDeleteProgressEventHandler;
+                ckCtOqKeOw.oShowQuarantineDeleteFinishedEvent += ShowQuarantineDeleteFinishedEventHandler;
+                ckCtOqKeOw.oAskForCompressedDelConfirmationEvent += AskForCompressedDelConfirmationEventHandler;
+
+                cRKYLPirmv = Properties.constResources.SUPPORT_FOLDER2;
+                QdCtn2k4fo.LmU7Tr3Ly4(LoggerEventHandler);
+
+                E6WtJopk28.FillDefaultExclusionDirectoryList(ref Q4GraVY45d);
+                E6WtJopk28.FillDefaultExclusionFileList(ref iWqr2snpUn);
+                E6WtJopk28.FillDefaultQuickScanDirectoryList(ref bAYrx66K1h);
+
+                // Sorting must come after the fill calls, because the lists are passed by ref and
+                // the fill methods may replace them.
+                Q4GraVY45d.Sort();
+                iWqr2snpUn.Sort();
+                bAYrx66K1h.Sort();
+                
+            }
+            catch (Exception e)
+            {
+                // Any exception inside the try is logged and swallowed, so the constructor still
+                // returns. The steps after the failing one are skipped, which can leave handlers
+                // unwired, the support folder empty and the lists unsorted.
+                E6WtJopk28.WriteToFile(Properties.constResources.EXCEPTION_CATCH_CTOR + e.Message);
+            }
+
+        }
+
+        /// <summary>
+        /// Responsible for initializing the scanning parameters of the engine.
+        /// Each sent argument is checked and the scan parameters are set accordingly.
+        /// </summary>
+        /// <param name="args">This must be the arguments sent by the caller.</param>
+        /// <returns>True if all arguments are valid parameters, otherwise false.</returns>
+        public bool InitializeScanParams(string[] args)
+        {
+            for (int i = 0; i < args.Length; i++)
+            {
+                // Each argument is checked against the full argument list, which is rebuilt on
+                // every pass. The first invalid argument stops the loop and returns false.
+                if (!FoundValidParameters(args[i], System.Linq.Enumerable.ToList<string>(args)))
+                {
+                    return false;
+                }
+
+            }
+
+            // An empty argument array has nothing to reject, so it counts as valid.
+            return true;
+        }
+    }
+}
