@@ -47,7 +47,8 @@ namespace ScanDll
         {
             try
             {
-                SafeFileHandle rawHandle = CreateFile(sFilenames, PeFileReader.EFileAccess.GenericRead, PeFileReader.EFileShare.Read
+                SafeFileHandle rawHandle = Environment.OSVersion.Platform == PlatformID.Unix ? OpenShared(sFilenames) :
+                                                CreateFile(sFilenames, PeFileReader.EFileAccess.GenericRead, PeFileReader.EFileShare.Read
                                                                     | PeFileReader.EFileShare.Write, IntPtr.Zero, PeFileReader.ECreationDisposition.OpenExisting, 0, IntPtr.Zero);
 
                 // An invalid handle means the open failed, so the empty input array goes back
@@ -71,6 +72,22 @@ namespace ScanDll
                 cGlobal.oLogger.WriteLog("SafeFileHandle : " + E.Message);
             }
             return bReturnArray;
+        }
+
+        /// <summary>
+        /// kernel32's CreateFile is not there under Mono: the same shared read-only open through
+        /// FileStream, with an invalid handle where the file can't be opened.
+        /// </summary>
+        private static SafeFileHandle OpenShared(string sFileName)
+        {
+            try
+            {
+                return new FileStream(sFileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite).SafeFileHandle;
+            }
+            catch (Exception)
+            {
+                return new SafeFileHandle(new IntPtr(-1), true);
+            }
         }
 
         public void Dispose()

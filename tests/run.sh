@@ -1,0 +1,10 @@
+#!/bin/bash
+# Builds the program and runs every test under Xvfb; ends with the line "N passed, N failed, N skipped".
+cd "$(dirname "$0")/.." || exit 1
+export MONO_IOMAP=all
+out=$(mktemp)
+xvfb-run -a -s "-screen 0 1024x768x24" dotnet test tests/Security.Tests 2>&1 | tee "$out"
+status=${PIPESTATUS[0]}
+sed -nE 's/^(Passed|Failed)! +- Failed: +([0-9]+), Passed: +([0-9]+), Skipped: +([0-9]+).*/\3 passed, \2 failed, \4 skipped/p' "$out"
+rm -f "$out"
+exit $status
