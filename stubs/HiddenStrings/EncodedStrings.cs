@@ -1,11 +1,11 @@
-// Stand-in for the protector's hidden-string helper StringDecoder.StringDecoder.
+// Stand-in for the protector's hidden-string helper EncodedStrings.Get.
 // Its data is not in the tree, so it decodes nothing: it returns the key's decimal digits,
 // which keeps the keys distinct and recovers nothing hidden.
-namespace StringDecoder
+namespace ScanEngine
 {
-    public static class StringDecoder
+    public static class EncodedStrings
     {
-        public static string v34sG7FhlBA(int n)
+        public static string Get(int n)
         {
             return n.ToString();
         }
