@@ -1,0 +1,28 @@
+// Stand-in for libyaraNET's Rules (libyaraNET is not served here): compiled rules, kept as the
+// file that `yarac` wrote, which the `yara` command loads for each scan.
+using System.IO;
+
+namespace libyaraNET
+{
+    public class Rules
+    {
+        internal Rules(string compiledFile)
+        {
+            CompiledFile = compiledFile;
+        }
+
+        internal string CompiledFile { get; private set; }
+
+        // The compiled rules are freed with the object, as the library frees its native rules.
+        ~Rules()
+        {
+            try
+            {
+                File.Delete(CompiledFile);
+            }
+            catch (IOException)
+            {
+            }
+        }
+    }
+}
