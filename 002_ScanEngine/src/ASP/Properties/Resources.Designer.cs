@@ -1301,6 +1301,24 @@ namespace ASP.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        internal static string SCAN_DB_LOAD_ERROR {
+            get {
+                return ResourceManager.GetString("SCAN_DB_LOAD_ERROR", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        internal static string SCAN_PARAM_LOAD_ERROR {
+            get {
+                return ResourceManager.GetString("SCAN_PARAM_LOAD_ERROR", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized resource of type System.Drawing.Bitmap.
         /// </summary>
         internal static System.Drawing.Bitmap setting_tab_left {
@@ -1557,6 +1575,15 @@ namespace ASP.Properties {
             get {
                 object obj = ResourceManager.GetObject("Update_icon", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        internal static string VirusName {
+            get {
+                return ResourceManager.GetString("VirusName", resourceCulture);
             }
         }
         
