@@ -2,6 +2,7 @@
 # Builds the program and runs every test under Xvfb; ends with the line "N passed, N failed, N skipped".
 cd "$(dirname "$0")/.." || exit 1
 export MONO_IOMAP=all
+rm -rf /tmp/security-tests && mkdir -p /tmp/security-tests/home /tmp/security-tests/registry
 out=$(mktemp)
 xvfb-run -a -s "-screen 0 1024x768x24" dotnet test tests/Security.Tests 2>&1 | tee "$out"
 status=${PIPESTATUS[0]}

@@ -20,7 +20,7 @@ namespace ScanEngine
     /// Process-wide settings and helpers shared by the scanner, the tray and the purchase flow. All
     /// state is static, so every window and worker thread sees the same values.
     /// </summary>
-    public static class cGlobal
+    public static partial class cGlobal
     {
         public static string DATABASE_DIR_APP_NAME = "PC Tools Registry Mechanic";
 
@@ -103,7 +103,7 @@ namespace ScanEngine
         /// <summary>
         /// Volatile because scan, repair and UI threads read and write these flags without a lock.
         /// </summary>
-        internal static volatile bool bIsScanRunning = false;
+        internal static volatile bool IsScanRunning = false;
 
         public static uint DATABASE_VERSION = 0;
 
@@ -229,10 +229,10 @@ namespace ScanEngine
         /// </summary>
         internal static long lMaxLogFileSize = 52428800;
 
-        internal static cEnums.eLoadConfiguration eLoadConfig = cEnums.eLoadConfiguration.BEST_APPLICATION_PERFORMANCE;
+        internal static cEnums.eLoadConfiguration LoadConfiguration = cEnums.eLoadConfiguration.BEST_APPLICATION_PERFORMANCE;
 
         public static cScanSettings oScanSettings = new cScanSettings();
-        internal static cScanParams oScanParams = new cScanParams();
+        internal static cScanParams ScanParameters = new cScanParams();
 
         internal static cRegistrySettings oRegistrySettings = new cRegistrySettings();
 
@@ -776,7 +776,7 @@ namespace ScanEngine
             int OpenForm = 0;
             bool bScanIsOpend = false;
 
-            if (bIsScanRunning
+            if (IsScanRunning
                 || bIsRepairRunning
                 || bIsUpdateRunning
                 || m_IsMessageDisplayed)

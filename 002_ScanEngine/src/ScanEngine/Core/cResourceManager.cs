@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows.Forms;
 using ScanEngine.Utils;
 using System.IO;
-using ScanEngine.Database;
 
 namespace ScanEngine.Core
 {

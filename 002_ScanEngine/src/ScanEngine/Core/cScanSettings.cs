@@ -1756,7 +1756,7 @@ namespace ScanEngine.Core
                     else
                     {
                         this.oSQliteHelper.insertData(cGlobal.ShieldSettingsInsertTable, new[] { cGlobal.ShieldTypeIdColumn, cGlobal.ShieldNameColumn, cGlobal.ShieldStateColumn },
-                    new byte[] { 2, 2 },
+                    new byte[] { 2, 1, 2 },
                     new string[] { ((int)oShieldType).ToString(), oShieldType.ToString(), EnabledState.ToString() });
                     }
                     // The in-memory flags are reloaded so HostShieldEnabled and IEHomeScanEnabled

@@ -490,7 +490,9 @@ namespace ScanEngine.Data
                 this.m_Connection.Close();
             }
             this.m_Connection.Open();
-            uint iMaxValue = Convert.ToUInt32(m_SqlCmd.ExecuteScalar());
+            // MAX over no rows comes back as DBNull, which counts as 0.
+            object oMaxValue = m_SqlCmd.ExecuteScalar();
+            uint iMaxValue = (oMaxValue == DBNull.Value) ? 0 : Convert.ToUInt32(oMaxValue);
             this.m_Connection.Close();
             return iMaxValue;
         }
@@ -617,7 +619,7 @@ namespace ScanEngine.Data
                 string sLwrConn = this.m_Connection.ConnectionString.ToLower();
                 if (sLwrConn.IndexOf("data source=") != -1)
                 {
-                    sLwrConn = sLwrConn.Substring(sLwrConn.IndexOf("data source=") + "data source=".Length);
+                    sLwrConn = this.m_Connection.ConnectionString.Substring(sLwrConn.IndexOf("data source=") + "data source=".Length);
                     // Requires a semicolon after the data source value; the connection strings
                     // built by this class always end each key with one.
                     sLwrConn = sLwrConn.Substring(0, sLwrConn.IndexOf(";"));

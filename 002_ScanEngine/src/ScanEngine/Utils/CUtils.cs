@@ -897,6 +897,25 @@ namespace ScanEngine.Utils
             return oRegistryKey;
         }
 
+        /// <summary>
+        /// This function returns the root RegistryKey for a hive given by its full or short
+        /// name (HKEY_LOCAL_MACHINE or HKLM, in any case), or null for any other name.
+        /// </summary>
+        /// <param name="sRegistryHive">Hive name as stored in a found item</param>
+        /// <returns>RegistryKey object or null</returns>
+        public RegistryKey GetRootRegValue(string sRegistryHive)
+        {
+            switch (sRegistryHive.ToLower())
+            {
+                case "hkey_classes_root": case "hkcr": return Registry.ClassesRoot;
+                case "hkey_current_user": case "hkcu": return Registry.CurrentUser;
+                case "hkey_local_machine": case "hklm": return Registry.LocalMachine;
+                case "hkey_current_config": case "hkcc": return Registry.CurrentConfig;
+                case "hkey_users": case "hku": return Registry.Users;
+                default: return null;
+            }
+        }
+
         public string GetCompanyName()
         {
             return "Galvelin";
@@ -1443,6 +1462,101 @@ namespace ScanEngine.Utils
             catch (Exception Ex)
             {
                 this.WriteToFile("KillProcessSystemItem() : " + Ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// This function kills every running process whose executable is the path of the
+        /// found item (Value_1).
+        /// </summary>
+        /// <param name="oFoundItem">FoundItem instance of a memory item</param>
+        public void KillProcess(cFoundItems oFoundItem)
+        {
+            try
+            {
+                string sFilePath = oFoundItem.Value_1;
+                string sFileName = sFilePath.Substring(sFilePath.LastIndexOfAny(new char[] { '\\', '/' }) + 1);
+                string sProcessName = (sFileName.LastIndexOf(".") != -1) ? sFileName.Substring(0, sFileName.LastIndexOf(".")) : sFileName;
+
+                foreach (Process oProc in Process.GetProcessesByName(sProcessName))
+                {
+                    try
+                    {
+                        if (string.Compare(oProc.MainModule.FileName, sFilePath, true) == 0)
+                        {
+                            oProc.Kill();
+                            oProc.WaitForExit(1000);
+                        }
+                    }
+                    catch (Exception Ex)
+                    {
+                        WriteToFile(string.Format("KillProcess() : Item Name [{0}] - {1}", sFilePath, Ex.Message));
+                    }
+                    finally
+                    {
+                        oProc.Dispose();
+                    }
+                }
+            }
+            catch (Exception Ex)
+            {
+                this.WriteToFile("KillProcess() : " + Ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// This function writes a debug message to the debugger and to the log file.
+        /// </summary>
+        /// <param name="msg">Message to be written</param>
+        public void LogDebugString(string msg)
+        {
+            Debug.WriteLine(msg);
+            WriteToFile(msg);
+        }
+
+        [DllImport("kernel32.dll", SetLastError = true, CharSet = CharSet.Unicode)]
+        private static extern bool MoveFileEx(string lpExistingFileName, string lpNewFileName, int dwFlags);
+
+        private const int MOVEFILE_DELAY_UNTIL_REBOOT = 0x4;
+
+        /// <summary>
+        /// Files to delete when the program exits, where Windows cannot delete them at reboot.
+        /// </summary>
+        private static List<string> lstPendingDelete;
+
+        /// <summary>
+        /// This function registers the file to be deleted when the system restarts. Where that
+        /// is not available (Mono on another system), the file is deleted when the program exits.
+        /// </summary>
+        /// <param name="sFilePath">Complete path of the file to be deleted</param>
+        public void RegisterForReBoot(string sFilePath)
+        {
+            try
+            {
+                if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                {
+                    if (!MoveFileEx(sFilePath, null, MOVEFILE_DELAY_UNTIL_REBOOT))
+                    {
+                        WriteToFile(string.Format("RegisterForReBoot() : [{0}] - error {1}", sFilePath, Marshal.GetLastWin32Error()));
+                    }
+                    return;
+                }
+                lock (oLockObject)
+                {
+                    if (lstPendingDelete == null)
+                    {
+                        lstPendingDelete = new List<string>();
+                        AppDomain.CurrentDomain.ProcessExit += (sender, e) => lstPendingDelete.ForEach(x => DeleteFileSystemItem(x));
+                    }
+                    if (!lstPendingDelete.Contains(sFilePath))
+                    {
+                        lstPendingDelete.Add(sFilePath);
+                    }
+                }
+            }
+            catch (Exception Ex)
+            {
+                this.WriteToFile("RegisterForReBoot() : " + Ex.Message);
             }
         }
 
