@@ -426,15 +426,14 @@ namespace ScanEngine.Core
 		}
 
 		/// <summary>
-		/// Packs dt into a Win32 SYSTEMTIME byte image for a binary registry value. GetSystemTime
-		/// only pre-fills the struct, and every field is then overwritten from dt. The result
+		/// Packs dt into a Win32 SYSTEMTIME byte image for a binary registry value. Every field is
+		/// set from dt, so no GetSystemTime pre-fill (kernel32, missing under Mono). The result
 		/// therefore keeps dt's own clock, local or UTC as given, with no conversion.
 		/// </summary>
 		public byte[] SetTime(DateTime dt)
 		{
 			DateTime dateTime = dt;
 			SYSTEMTIME systemTime = default(SYSTEMTIME);
-			GetSystemTime(ref systemTime);
 			systemTime.wYear = (ushort)dateTime.Year;
 			systemTime.wMonth = (ushort)dateTime.Month;
 			// DayOfWeek runs from Sunday = 0 to Saturday = 6, the same numbering SYSTEMTIME uses.
