@@ -24,6 +24,18 @@ namespace ScanDll
         /// Set it to md5 to commpare against the signed md5 file.
         /// </summary>
         Md5 = 2,
+        /// <summary>
+        /// Name the scan engine uses for Md5.
+        /// </summary>
+        MD5 = Md5,
+        /// <summary>
+        /// Name the scan engine uses for Md5: look the MD5 signature up.
+        /// </summary>
+        CrcBySignature = Md5,
+        /// <summary>
+        /// Name the scan engine uses for Signature: look the section checksum up.
+        /// </summary>
+        CrcBySignatureLocation = Signature,
     }
 
     /// <summary>
@@ -55,5 +67,26 @@ namespace ScanDll
         /// Returns if the scanned file is invalid
         /// </summary>
         InValidFile = 5,
+        /// <summary>
+        /// Name the scan engine uses for SignatureSuccess: a signature was made, so the engine
+        /// looks it up in its definitions.
+        /// </summary>
+        MalwareFound = SignatureSuccess,
+        /// <summary>
+        /// Name the scan engine uses for SignatureSuccess when it scans the files of a folder.
+        /// </summary>
+        Infected = SignatureSuccess,
+        /// <summary>
+        /// The file was skipped and is not checked further.
+        /// </summary>
+        SkippedFile = 6,
+        /// <summary>
+        /// The add-on file is malicious.
+        /// </summary>
+        Malicious = 7,
+        /// <summary>
+        /// The add-on file is safe.
+        /// </summary>
+        Safe = 8,
     }
 }

@@ -13,8 +13,19 @@ namespace libyaraNET
 
         internal string CompiledFile { get; private set; }
 
+        public void Dispose()
+        {
+            Free();
+            System.GC.SuppressFinalize(this);
+        }
+
         // The compiled rules are freed with the object, as the library frees its native rules.
         ~Rules()
+        {
+            Free();
+        }
+
+        private void Free()
         {
             try
             {

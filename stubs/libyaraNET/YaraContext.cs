@@ -5,5 +5,8 @@ namespace libyaraNET
 {
     public class YaraContext
     {
+        public void Dispose()
+        {
+        }
     }
 }

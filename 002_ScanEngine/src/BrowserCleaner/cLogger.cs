@@ -90,6 +90,20 @@ namespace BrowserCleaner
 
             return b;
         }
+        /// <summary>
+        /// Writes the level in the function column, after the class name.
+        /// </summary>
+        public bool WriteLog(Logger.Level oLevel, string sClassName, string sMessage)
+        {
+            return WriteLog(sClassName, oLevel.ToString(), sMessage);
+        }
+        /// <summary>
+        /// Writes the log type in the class column, before the function or step name.
+        /// </summary>
+        public bool WriteLog(enumLogType oLogType, string sFunctionName, string sMessage)
+        {
+            return WriteLog(oLogType.ToString(), sFunctionName, sMessage);
+        }
         public bool WriteLog(string sMessage)
         {
             bool b = true;

@@ -24,6 +24,16 @@ namespace ScanEngine.Core
         public static long nDaysLeft = 0;
         public static bool nIsExpired = true;
         public static long nInstalledDays = 0;
+
+        /// <summary>
+        /// Patterns of valid licence keys. The key formats are not in the tree, so no key
+        /// matches them.
+        /// </summary>
+        private static class _copyRights
+        {
+            internal const string nRegMask = "(?!)";
+            internal const string nRegASP = "(?!)";
+        }
         #endregion
 
         #region DLL IMPORTS
@@ -188,7 +198,7 @@ namespace ScanEngine.Core
             string nKey = string.Empty;
             try
             {
-                nKey = Convert.ToString(cGlobal.GetRegistryValue(_cInternal.GetString(_cInternal.eSTR.DATA_S5)));
+                nKey = Convert.ToString(cGlobal.ReadRegistryValue(_cInternal.GetString(_cInternal.eSTR.DATA_S5)));
             }
             catch (Exception) { }
             return nKey;
@@ -297,8 +307,8 @@ namespace ScanEngine.Core
 
                 Microsoft.Win32.Registry.SetValue(string.Format(_cInternal.GetString(_cInternal.eSTR.PATH_S3), _cInternal.GetString(_cInternal.eSTR.MAIL_S40), _cInternal.GetString(_cInternal.eSTR.AV_S8)), _cInternal.GetString(_cInternal.eSTR.AV_S8), encKey, Microsoft.Win32.RegistryValueKind.Binary);
 
-                cGlobal.SetRegistryValue(_cInternal.GetString(_cInternal.eSTR.AV_S4), nKey, Microsoft.Win32.RegistryValueKind.String);
-                cGlobal.SetUserRegistryValue(_cInternal.GetString(_cInternal.eSTR.AV_S3), nKey, Microsoft.Win32.RegistryValueKind.String);
+                cGlobal.SetCommonAppdataRegistryValue(_cInternal.GetString(_cInternal.eSTR.AV_S4), nKey, Microsoft.Win32.RegistryValueKind.String);
+                cGlobal.SetUserAppdataRegistryValue(_cInternal.GetString(_cInternal.eSTR.AV_S3), nKey, Microsoft.Win32.RegistryValueKind.String);
 
                 string commonPath = string.Format(_cInternal.GetString(_cInternal.eSTR.PATH_S4), System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData), _cInternal.GetString(_cInternal.eSTR.AVB_S3));
                 string finalWritePath = Path.Combine(commonPath, _cInternal.GetString(_cInternal.eSTR.AVB_S2));

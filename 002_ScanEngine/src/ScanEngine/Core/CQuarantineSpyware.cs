@@ -316,7 +316,7 @@ namespace ScanEngine.Core
                     // is inserted. InsertQItemInDB reads both and adds rows to the in-memory
                     // table.
                     LoadQuarantineMasters();
-                    _sqlite.FillBlankDataSet("qBackUp");
+                    _sqlite.FillBlankDataSet("SELECT * FROM qBackUp WHERE 1 = 0");
                     foreach (var keyPair in oDictInfectedItems)
                     {
                         while (_pauseQuarantine) Thread.Sleep(200);
@@ -880,7 +880,7 @@ namespace ScanEngine.Core
                 {
                     sQmId = Convert.ToInt32(_sqlite.getScalar(
                         "insert into qMaster(QMId,SpywareName,TimeQuarantined,DBActiontaken) values((select IFNULL(max(QMId),0) +1 from qMaster),'" +
-                        _utils.EncryptString(m_Spywarename)?.Replace("'", "''") + "','" + DateTime.Now + "','1') select QMId from qMaster order by Qmid desc limit 1"));
+                        _utils.EncryptString(m_Spywarename)?.Replace("'", "''") + "','" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "','1'); select QMId from qMaster order by Qmid desc limit 1"));
                     _quarantineMasterIds.Add(m_Spywarename, sQmId);
                 }
 
@@ -2050,8 +2050,8 @@ namespace ScanEngine.Core
                 var eDbValueType = (cEnums.eDbType) Enum.Parse(typeof(cEnums.eDbType), sDbValueType);
                 // The restore path is split at its last backslash into a folder and a leaf name.
                 // For example, "C:\a\b.exe" gives "C:\a" and "b.exe".
-                var fPath = sRestoreFilePath.Substring(0, sRestoreFilePath.LastIndexOf(@"\"));
-                var sKeyName = sRestoreFilePath.Substring(sRestoreFilePath.LastIndexOf(@"\") + 1);
+                var fPath = Path.GetDirectoryName(sRestoreFilePath);
+                var sKeyName = Path.GetFileName(sRestoreFilePath);
 
                 // Skip if the drive letter is not valid.
                 if (!cWin32APIs.IsMinDiskAvalaible(Path.GetPathRoot(sRestoreFilePath)))

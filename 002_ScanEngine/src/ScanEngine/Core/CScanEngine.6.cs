@@ -51,12 +51,12 @@ namespace ScanEngine.Core
               this.GetSpywareDetails(oMalwareInfo.NId, ref oCFoundItems);
               // Skipped items are never recorded. Counters and the callback move only when the add
               // succeeds.
-              if (oCFoundItems.ActionPerformed != cEnums.eActionType.Skipped && this.AddFoundItemsInGenericArray<string>(ref this.BLjtPbhtOG, xKey, oCFoundItems))
+              if (oCFoundItems.ActionPerformed != cEnums.eActionType.Skipped && this.AddFoundItemsInGenericArray<string>(ref this.dicCookies_FoundItems, xKey, oCFoundItems))
               {
                 ++this.t3qtRPaZvw;
-                ++this.kJUYstcLA0;
+                ++this._iCookiesInfectionCount;
                 if (this.PdiYJW4Jgx != null)
-                  this.PdiYJW4Jgx(this.kJUYstcLA0, ref oCFoundItems, xKey);
+                  this.PdiYJW4Jgx(this._iCookiesInfectionCount, ref oCFoundItems, xKey);
               }
               oCFoundItems = (cFoundItems) null;
             }
@@ -158,15 +158,15 @@ namespace ScanEngine.Core
         // Only Memory and FileSystem hits raise a callback. Other areas only raise the total.
         if (eFoundArea == cEnums.eScanArea.Memory)
         {
-          ++this.EfJtz8MSRF;
+          ++this._iMemoryInfectionCount;
           if (this.jnuY8jQB5M != null)
-            this.jnuY8jQB5M(this.EfJtz8MSRF, ref oFoundItems, outCrc64);
+            this.jnuY8jQB5M(this._iMemoryInfectionCount, ref oFoundItems, outCrc64);
         }
         else if (eFoundArea == cEnums.eScanArea.FileSystem)
         {
-          ++this.d2DtScmk3k;
+          ++this._iFileInfectionCount;
           if (this.NLvYNjJlAb != null)
-            this.NLvYNjJlAb(this.d2DtScmk3k, ref oFoundItems, outCrc64);
+            this.NLvYNjJlAb(this._iFileInfectionCount, ref oFoundItems, outCrc64);
         }
       }
       return oAlreadyAddedItem;
@@ -265,7 +265,7 @@ namespace ScanEngine.Core
           if (Regex.IsMatch(sFile.Name, this.gSfruAXMlJ, RegexOptions.IgnoreCase))
             return;
         }
-        if (this.AllowScanCompressedFiles || cGlobal.iANMaaZApy.ScanType == cEnums.eScanType.ContextMenuScan)
+        if (this.AllowScanCompressedFiles || cGlobal.oCustomScanOptions.ScanType == cEnums.eScanType.ContextMenuScan)
         {
           // A matching name is handed to fYXtwyB75J with the outermost path. For a top-level file
           // that path is the file itself. The file is still scanned directly below.
@@ -291,7 +291,7 @@ namespace ScanEngine.Core
           {
             this.ProcessFoundItem<ulong>(oFoundItems, CrcOut, oDbType, cEnums.eScanArea.FileSystem, oMalwareInfo1);
           }
-          else if (this.E6WtJopk28.tb74BIy7y9(sFile.FullName))
+          else if (cGlobal.IsValidLNKFile(sFile.FullName))
           {
             string TargetFileFromShortcut = this.E6WtJopk28.GetShortcutTargetFile(sFile.FullName);
             if (!string.IsNullOrEmpty(TargetFileFromShortcut))
@@ -583,7 +583,7 @@ namespace ScanEngine.Core
                 oFoundItems.SpywareName = yruleMatchedList[0].RuleTag[0] + tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(unchecked(445381435 - -586692149) ^ 1033027964);
                 oFoundItems.FoundType = cEnums.eDbType.YARARuleSet;
                 oFoundItems.Value_4 = this.E6WtJopk28.getMD5(sYaraScanFile);
-                if (Convert.ToString(cGlobal.N7qNM7culU(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(unchecked(-974033792 + -1458546046) ^ 1863792404), tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(~-1298494791 ^ 1299289482))) == tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(-455600160 ^ -455598934))
+                if (Convert.ToString(cGlobal.GetUserAppdataRegistryValue(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(unchecked(-974033792 + -1458546046) ^ 1863792404), tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(~-1298494791 ^ 1299289482))) == tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(-455600160 ^ -455598934))
                   this.E6WtJopk28.WriteToYARAFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(514275997 ^ 514968255), (object) sYaraScanFile, (object) yruleMatchedList[0].RuleTag[0], (object) yruleMatchedList[0].RuleName));
                 GC.Collect();
               }

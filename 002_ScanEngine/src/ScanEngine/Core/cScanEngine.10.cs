@@ -88,7 +88,7 @@ namespace ScanEngine.Core
                         Value_1 = sFilePath,
                         Value_2 = "",
                         Value_3 = "",
-                        Value_4 = objUtils.getMD5(sFilePath),
+                        Value_4 = E6WtJopk28.getMD5(sFilePath),
                         FoundType = cEnums.eDbType.FilePathFIX,
                         FoundArea = cEnums.eScanArea.Memory
                     };
@@ -103,20 +103,20 @@ namespace ScanEngine.Core
                     {
                         // Counters and the listener advance only when the item is reported as
                         // added, so a path the dictionary rejects is not counted.
-                        if (AddFoundItemsInGenericArray(ref oDicInfectedFiles, sKey, oFoundItems))
+                        if (AddFoundItemsInGenericArray(ref RCdteNHQIj, sKey, oFoundItems))
                         {
-                            nTempFileInfections++;
-                            nFileInfections++;
+                            t3qtRPaZvw++;
+                            _iFileInfectionCount++;
                             // The listener gets the running file-infection count; the numeric key
                             // is always 0 here.
-                            if (m_delFixFilePath != null) m_delFixFilePath(nFileInfections, ref oFoundItems, 0);
+                            if (Aa1Y0m1Nxk != null) Aa1Y0m1Nxk(_iFileInfectionCount, ref oFoundItems, 0);
                         }
                     }
                 }
             }
             catch (Exception exp)
             {
-                objUtils.WriteToFile(string.Format("Line No:6540{0}Error:{1}", sFilePath, exp.Message));
+                E6WtJopk28.WriteToFile(string.Format("Line No:6540{0}Error:{1}", sFilePath, exp.Message));
             }
         }
 

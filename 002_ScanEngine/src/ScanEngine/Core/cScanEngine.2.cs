@@ -3,9 +3,7 @@ using LZ4cohVPsvVBQ64e1JV;
 using Microsoft.Win32;
 using Microsoft.Win32.TaskScheduler;
 using ScanDll;
-using ScanEngine.Definitions;
 using ScanEngine.Utils;
-using SevenZ.Sdk.Compression.Lzma;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data.SQLite;
@@ -32,81 +30,11 @@ namespace ScanEngine.Core
 {
     public partial class cScanEngine
     {
-        /// <summary>
-        /// Canceled and finished arrive as separate flags with each progress report, so a handler
-        /// must check both to know whether the operation has ended.
-        /// </summary>
-        public delegate void delShowQuarantineDeleteProgress(FileSystemProgressEventArgs e, bool Canceled, bool finished);
-        public delegate void delShowQuarantineDeleteFinished(StringBuilder Logs);
-        /// <summary>
-        /// The remaining time arrives already split into hours, minutes and seconds. For example,
-        /// 3725 seconds arrives as 1, 2, 5.
-        /// </summary>
-        public delegate void delShowDeleteProgress(uint progress, uint progressMax, long BytedProgress, long BytesProgressMax, uint rate, int totalRemainingTimeHours, int totalRemainingTimeMinutes, int totalRemainingTimeSeconds, string Path, FileActionType fileActiontype, bool Canceled, bool finished);
-        public delegate void delShowDeleteProgressFinished();
-        /// <summary>
-        /// With an out parameter every handler must assign isYes. If several handlers are attached,
-        /// the caller sees only the last one's result.
-        /// </summary>
-        public delegate void delDeleteAskForConfirmation(out DialogResult isYes);
-        /// <summary>
-        /// A handler sets isconfrim through ref. If no handler changes it, the caller keeps its
-        /// initial value.
-        /// </summary>
-        public delegate void delAskForCompressedDelConfirmation(ref bool isconfrim);
-        /// <summary>
-        /// Logs is passed by ref, so a handler may replace the ArrayList itself, not just append to
-        /// it.
-        /// </summary>
-        public delegate void delCookieInfectionFound(ref cBestCookieChecker.oCookie cookieDef, ref ArrayList Logs);
-        /// <summary>
-        /// Every argument is passed by ref, so a handler can change values the scan keeps using,
-        /// such as ReclassifyCanceled or processNumber. With several handlers attached, each sees
-        /// the previous one's changes.
-        /// </summary>
-        public delegate void delFileInfectionFound(ref cEnums.ePermission oPermission, ref cEnums.eScanType ScanType, ref cEnums.eSpywareTypes oSpywareType, ref cFileScanning.oFileItemResult cDefitem, ref cFileScanning.uFileDataFoundEventArgs e, ref int processNumber, ref string FileHexVirusFoundID, ref bool ReclassifyCanceled, ref ArrayList Logs);
-        public delegate void delRegistryInfectionFound(ref cEnums.ePermission oPermission, ref cEnums.eScanType ScanType, ref cRegistryScanning.uRegFoundEventArgs e, ref cEnums.eSpywareTypes oSpywareType, ref int processNumber, ref ArrayList Logs);
-        public delegate void delMemoryInfectionFound(ref cEnums.ePermission oPermission, ref cEnums.eScanType ScanType, ref Process Job, ref Process item, ref cEnums.eSpywareTypes speType, ref bool isSuspend, ref int processNumber, ref ArrayList Logs);
-        public delegate void delWinSettingInfectionFound(ref cEnums.ePermission oPermission, ref cEnums.eScanType ScanType, ref cWindowsSettingsScanning.oWinSettingItemResult winTypeResult, ref int processBadToCheck, ref ArrayList Logs);
         #region Delegates 
-        public delegate void delAddtoIgnoreList_Updating(object sender);
-        public delegate void delRemoveFromIgnoreList_Updating(object sender);
-        public delegate void delShowFileIgnoreList();
-        public delegate void delShowDirectoryIgnoreList();
-        public delegate void delFixFilePathInfectionFound(ref cEnums.ePermission oPermission, ref cFileScanning.oFileFixPathItemResult cDefitem, ref int processNumber, ref ArrayList Logs);
         #endregion
 
         #region Events
 
-        /// <summary>
-        /// Each event keeps its handlers in a private delegate field through explicit add and
-        /// remove accessors. Removing a handler that was never added leaves the field unchanged.
-        /// </summary>
-        public event delShowQuarantineDeleteProgress oShowQuarantineDeleteProgressEvent
-        {
-            add { JEEYat1srA += value; }
-            remove { JEEYat1srA -= value; }
-        }
-        public event delShowQuarantineDeleteFinished oShowQuarantineDeleteFinishedEvent
-        {
-            add { sMQYxjDSZI += value; }
-            remove { sMQYxjDSZI -= value; }
-        }
-        public event delShowDeleteProgress oShowDeleteProgressEvent
-        {
-            add { uHtYUEXD84 += value; }
-            remove { uHtYUEXD84 -= value; }
-        }
-        public event delShowDeleteProgressFinished oShowDeleteProgressFinishedEvent
-        {
-            add { WPyYIW1LbW += value; }
-            remove { WPyYIW1LbW -= value; }
-        }
-        public event delDeleteAskForConfirmation oDeleteAskForConfirmationEvent
-        {
-            add { GxKYqS9Ub3 += value; }
-            remove { GxKYqS9Ub3 -= value; }
-        }
         public event delAskForCompressedDelConfirmation oAskForCompressedDelConfirmationEvent
         {
             add { itJYkNimVL += value; }
@@ -147,16 +75,6 @@ namespace ScanEngine.Core
         {
             add { bAiYOX9lJw += value; }
             remove { bAiYOX9lJw -= value; }
-        }
-        public event delShowFileIgnoreList oShowFileIgnoreListEvent
-        {
-            add { c9AYvTEkYX += value; }
-            remove { c9AYvTEkYX -= value; }
-        }
-        public event delShowDirectoryIgnoreList oShowDirectoryIgnoreListEvent
-        {
-            add { FHTYnS9818 += value; }
-            remove { FHTYnS9818 -= value; }
         }
         public event delFixFilePathInfectionFound oFixFilePathFoundEventArgs
         {
@@ -199,8 +117,8 @@ namespace ScanEngine.Core
         /// </summary>
         public string[] CustomFilePathList
         {
-            get { return toLrBNfk3S; }
-            set { toLrBNfk3S = value; }
+            get { return ListCustomDrives; }
+            set { ListCustomDrives = value; }
         }
 
         public cEnums.eScanType ScanType
@@ -438,8 +356,8 @@ namespace ScanEngine.Core
         /// </summary>
         public cEnums.eLoadConfiguration LoadConfigurationType
         {
-            get { return cGlobal.K0DM2Ps9QA; }
-            set { cGlobal.K0DM2Ps9QA = value; }
+            get { return cGlobal.LoadConfiguration; }
+            set { cGlobal.LoadConfiguration = value; }
         }
         public bool VerifyDigitalSignature
         {

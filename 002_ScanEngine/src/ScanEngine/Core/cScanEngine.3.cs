@@ -6,7 +6,6 @@ using System.Management;
 using System.Security.AccessControl;
 using System.Windows.Forms;
 using Xceed.FileSystem;
-using NordeZo;
 using ScanEngine.Core;
 using ScanDll;
 
@@ -49,12 +48,12 @@ namespace ScanEngine.Core
                         // all, returns false and leaves cGlobal.PerformanceConfig unchanged.
                         if (attrValue == StringDecoder.Decode(-517223435 ^ -517226305))
                         {
-                            cGlobal.PerformanceConfig = cEnums.eLoadConfiguration.BEST_SYSTEM_PERFORMANCE;
+                            cGlobal.LoadConfiguration = cEnums.eLoadConfiguration.BEST_SYSTEM_PERFORMANCE;
                             return true;
                         }
                         else if (attrValue == StringDecoder.Decode(-631123979 ^ -61384615 ^ 641113340))
                         {
-                            cGlobal.PerformanceConfig = cEnums.eLoadConfiguration.BEST_APPLICATION_PERFORMANCE;
+                            cGlobal.LoadConfiguration = cEnums.eLoadConfiguration.BEST_APPLICATION_PERFORMANCE;
                             return true;
                         }
                     }
@@ -158,7 +157,7 @@ namespace ScanEngine.Core
                 {
                     // Delete and restore exclude each other. Whichever comes first in the
                     // arguments wins, and the second is rejected.
-                    if (IsQuarantineRestoreEnbl)
+                    if (rcDYYmJPQq)
                     {
                         return false;
                     }
@@ -167,22 +166,22 @@ namespace ScanEngine.Core
                         return false;
                     }
                     m_ScanType = cEnums.eScanType.None;
-                    IsQuarantineDeleteEnbl = true;
+                    PV2rFHQ5q6 = true;
                     attrIndex = arg_param.IndexOf(StringDecoder.Decode(1757083132 ^ 1756327674));
                     if (attrIndex != -1)
                     {
-                        m_strQuarSelItems = arg_param.Substring(attrIndex + 1);
+                        hVxrDGMkRq = arg_param.Substring(attrIndex + 1);
                     }
                     else
                     {
                         // No value gives an empty item string, never null.
-                        m_strQuarSelItems = string.Empty;
+                        hVxrDGMkRq = string.Empty;
                     }
                     return true;
                 }
                 else if (IsValidParam(arg_param, StringDecoder.Decode(-1451986158 ^ 2076642126 ^ -760895974), StringDecoder.Decode(-631123979 ^ -61384615 ^ 639650274)) && ShowQuarantineOptions)
                 {
-                    if (IsQuarantineDeleteEnbl)
+                    if (PV2rFHQ5q6)
                     {
                         return false;
                     }
@@ -191,15 +190,15 @@ namespace ScanEngine.Core
                         return false;
                     }
                     m_ScanType = cEnums.eScanType.None;
-                    IsQuarantineRestoreEnbl = true;
+                    rcDYYmJPQq = true;
                     attrIndex = arg_param.IndexOf(StringDecoder.Decode(-1179074638 ^ -1179835212));
                     if (attrIndex != -1)
                     {
-                        m_strQuarRestoreItems = arg_param.Substring(attrIndex + 1);
+                        xFHYrqH3rN = arg_param.Substring(attrIndex + 1);
                     }
                     else
                     {
-                        m_strQuarRestoreItems = string.Empty;
+                        xFHYrqH3rN = string.Empty;
                     }
                     return true;
                 }

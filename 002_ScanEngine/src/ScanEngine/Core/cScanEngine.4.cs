@@ -7,7 +7,6 @@ using System.Diagnostics;
 using ScanDll;
 using Microsoft.Win32;
 using ScanEngine.RegistryUtils;
-using ScanEngine.Resource;
 using System.Text.RegularExpressions;
 using ScanEngine.Utils;
 using ScanEngine.Data;
@@ -168,8 +167,8 @@ namespace ScanEngine.Core
         {
             try
             {
-                if (HDaYutmSSW != null)
-                    HDaYutmSSW.Invoke(true);
+                if (oShowScanInitializedEvent != null)
+                    oShowScanInitializedEvent.Invoke(true);
 
                 rRmrX99HEE = cEnums.eCurrentAction.Scan_In_Progress;
                 var obj = new ScanEngine.Updator.cUpdator();
@@ -267,8 +266,8 @@ namespace ScanEngine.Core
                     Directory.Delete(strTempExtractionDirectory, true);
 
 
-                if (HDxYd9mn17 != null)
-                    HDxYd9mn17.Invoke(true);
+                if (oShowScanFinishedEvent != null)
+                    oShowScanFinishedEvent.Invoke(true);
 
                 rRmrX99HEE = cEnums.eCurrentAction.Scan_Finished;
             }
@@ -338,7 +337,7 @@ namespace ScanEngine.Core
         {
             try
             {
-                Action<string, cMalwareInfo<string>> InspectSpyware = InspectSpywareDetails_FIX;
+                Action<string, cMalwareInfo<string>> InspectSpyware = AddFoundFilePathInfection;
                 foreach (var item_CompleteFilePath in Q7PtHXcmes)
                 {
                     try

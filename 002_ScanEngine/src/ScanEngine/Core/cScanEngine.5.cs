@@ -10,8 +10,6 @@ using System.Diagnostics;
 using System.Collections.Generic;
 
 using Timer = System.Timers.Timer;
-using ScanEngine.DBUtils;
-using ScanEngine.ReportWriter;
 using ScanEngine.Utils;
 using ScanEngine.Updator;
 using Microsoft.Win32;
@@ -41,11 +39,11 @@ namespace ScanEngine.Core
                 // in either one does not stop the file system scan.
                 try
                 {
-                    CheckIfDefLoadIsRequired();
+                    InitializeYARA();
                     // When the Reboot value under this registry key reads "1", the result DLL is
                     // deleted before scanning starts. Any failure here is only logged, so the scan
                     // still goes ahead.
-                    if (Convert.ToString(cGlobal.GetRegistryValue(cGlobal.LOCALMACHINE_REGISTRY64 + @"\AhnLab\V3", "Reboot")) == "1")
+                    if (Convert.ToString(Registry.GetValue(cGlobal.LOCALMACHINE_REGISTRY64 + @"\AhnLab\V3", "Reboot", null)) == "1")
                     {
                         File.Delete(cGlobal.AV_SCAN_RESULT_DLL);
                     }
@@ -86,8 +84,8 @@ namespace ScanEngine.Core
                     }
 
                     // search for ignore dir
-                    if (DirStringArray.BinarySearch(CustomFilePathList[i].ToLower()) <= -1 &&
-                        NoSizeCheckDirStringArray.BinarySearch(CustomFilePathList[i].ToLower()) <= -1)
+                    if (s6droN3Ede.BinarySearch(CustomFilePathList[i].ToLower()) <= -1 &&
+                        Q4GraVY45d.BinarySearch(CustomFilePathList[i].ToLower()) <= -1)
                     {
                         // Custom and context menu scans check the directory database first and
                         // then pick either a folder walk or a single file scan. A single file scan
@@ -130,7 +128,7 @@ namespace ScanEngine.Core
                                 // After a context menu item has been scanned, the global
                                 // configuration is switched to CustomScan. Code that later reads
                                 // the scan type will then see CustomScan.
-                                cGlobal.m_ScanConfig.ScanType = cEnums.eScanType.CustomScan;
+                                cGlobal.oCurrentScan.ScanType = cEnums.eScanType.CustomScan;
                             }
 
                         }
@@ -224,8 +222,8 @@ namespace ScanEngine.Core
                     }
                     
                     // search for ignore dir
-                    if (DirStringArray.BinarySearch(CustomFilePathList[i].ToLower()) <= -1 &&
-                        NoSizeCheckDirStringArray.BinarySearch(CustomFilePathList[i].ToLower()) <= -1)
+                    if (s6droN3Ede.BinarySearch(CustomFilePathList[i].ToLower()) <= -1 &&
+                        Q4GraVY45d.BinarySearch(CustomFilePathList[i].ToLower()) <= -1)
                     {
                         if (m_ScanType == cEnums.eScanType.CustomScan)
                         {
@@ -258,7 +256,7 @@ namespace ScanEngine.Core
                                 {
                                     ScanFile(new FileInfo(CustomFilePathList[i]), string.Empty, false);
                                 }
-                                cGlobal.m_ScanConfig.ScanType = cEnums.eScanType.CustomScan;
+                                cGlobal.oCurrentScan.ScanType = cEnums.eScanType.CustomScan;
                             }
 
                         }
@@ -307,11 +305,11 @@ namespace ScanEngine.Core
             ExposeDelegateProperties(cResourceManager.LoadString("IDS_SCAN_REGISTRY_SCAN_STARTING"), true, string.Empty, cEnums.eScanArea.Registry, 0);
 
             //Deseializing database into the Hash Table.
-            if (!cSerializer.DeserializeData<cMalwareInfo<string>>(ref hashRegistry, cEnums.eDbType.Registry, m_SerializerSettings))
+            if (!RCntMED264.DeserializeData<cMalwareInfo<string>>(ref hashRegistry, cEnums.eDbType.Registry, LP9YmJ9aC7))
             {
-                if (Database.LoadData<string>(ref hashRegistry, cEnums.eDbType.Registry))
+                if (FoYtkxWuns.LoadData<string>(ref hashRegistry, cEnums.eDbType.Registry))
                 {
-                    cSerializer.SerializeData<cMalwareInfo<string>>(ref hashRegistry, cEnums.eDbType.Registry);
+                    RCntMED264.SerializeData<cMalwareInfo<string>>(ref hashRegistry, cEnums.eDbType.Registry);
                 }
                 else
                 {
@@ -488,14 +486,14 @@ namespace ScanEngine.Core
         {
             try
             {
-                if (NewSCANFLAG == true)
+                if (O2Nrldwfji == true)
                 {
                     m_cur_action = cEnums.eCurrentAction.Update_In_Progress;
                     // update
                     UpdateSignatures();
                     m_cur_action = cEnums.eCurrentAction.Update_Finished;
                 }
-                else if (GenReport == true)
+                else if (zSHYtMZrSo == true)
                 {
                     List<cFoundItems> list = QuarantineMgr.GetQuarantineList();
                     if (m_QuarantineListEvent != null)
@@ -508,25 +506,25 @@ namespace ScanEngine.Core
                     list.Clear();
                     list = null;
                 }
-                else if (restoreOnScan == true)
+                else if (rcDYYmJPQq == true)
                 {
                     QuarantineRestoreSpyware(string.Empty);
                 }
-                else if (QuarantineDeleteFlag == true)
+                else if (PV2rFHQ5q6 == true)
                 {
                     m_cur_action = cEnums.eCurrentAction.QuarantineDelete_In_Progress;
-                    QuarantineMgr.QuarantineDeleteItems(sQuarantineDeleteName);
+                    QuarantineMgr.QuarantineDeleteItems(hVxrDGMkRq);
                     m_cur_action = cEnums.eCurrentAction.QuarantineDelete_In_Finished;
                 }
-                else if (ADD_FILE_IGNORELIST == true)
+                else if (nyoYfhJRso == true)
                 {
                     System.Boolean bRes = false;
-                    AddToIgnoreList(FILE_IGN_LIST, cEnums.eIgnoreListType.Files, true, out bRes);
+                    AddToIgnoreList(strIgnoreFilesEnbl, cEnums.eIgnoreListType.Files, true, out bRes);
                 }
-                else if (ADD_FLDR_IGNORELIST == true)
+                else if (hE0YRpFhF2 == true)
                 {
                     System.Boolean bRes = false;
-                    AddToIgnoreList(FOLDER_IGN_LIST, cEnums.eIgnoreListType.Folder, true, out bRes);
+                    AddToIgnoreList(strIgnoreFolderEnbl, cEnums.eIgnoreListType.Folder, true, out bRes);
                 }
                 else if (REM_FLDR_IGNORELIST == true)
                 {
@@ -536,16 +534,16 @@ namespace ScanEngine.Core
                 {
                     RemoveFromIgnoreList(FILE_REM_LIST, cEnums.eIgnoreListType.Files);
                 }
-                else if (bEventFlag == true)
+                else if (fHtYSBnxcY == true)
                 {
-                    if (m_FileIgnoreListEvent != null)
+                    if (oShowFileIgnoreListEvent != null)
                     {
-                        m_FileIgnoreListEvent(GetFromIgnoreList(cEnums.eIgnoreListType.Files));
+                        oShowFileIgnoreListEvent(GetFromIgnoreList(cEnums.eIgnoreListType.Files));
                     }
                 }
-                else if ((bEventFlag2 == true) && (m_FolderIgnoreListEvent != null))
+                else if ((QlpYzhkIAQ == true) && (oShowDirectoryIgnoreListEvent != null))
                 {
-                    m_FolderIgnoreListEvent(GetFromIgnoreList(cEnums.eIgnoreListType.Folder));
+                    oShowDirectoryIgnoreListEvent(GetFromIgnoreList(cEnums.eIgnoreListType.Folder));
                 }
             }
             catch (Exception ex)
@@ -565,10 +563,10 @@ namespace ScanEngine.Core
             // the last restore target.
             if (!String.IsNullOrEmpty(sSpywareName))
             {
-                cQuarentine_Spyware_Name = sSpywareName;
+                xFHYrqH3rN = sSpywareName;
             }
 
-            bool bretval = QuarantineMgr.QuarantineRestoreItems(cQuarentine_Spyware_Name);
+            bool bretval = QuarantineMgr.QuarantineRestoreItems(xFHYrqH3rN);
 
             m_cur_action = cEnums.eCurrentAction.QuarantineRestore_Finished;
 
@@ -585,9 +583,9 @@ namespace ScanEngine.Core
             // method.
             if (!string.IsNullOrEmpty(sSpywareName))
             {
-                sQuarantineDeleteName = sSpywareName;
+                hVxrDGMkRq = sSpywareName;
             }
-            QuarantineMgr.QuarantineDeleteItems(sQuarantineDeleteName);
+            QuarantineMgr.QuarantineDeleteItems(hVxrDGMkRq);
             m_cur_action = cEnums.eCurrentAction.QuarantineDelete_In_Finished;
         }
 
@@ -630,7 +628,7 @@ namespace ScanEngine.Core
                 // The cUpdator class object instantiated
                 cUpdator updator = new cUpdator();
                 // delegate to raise an event to display the progress in the ScanScreen after it returns to it.
-                updator.oShowUpdateProgress += new cUpdator.delUpdateProgress(OnUpdateProgress);
+                updator.oShowUpdateProgress += new cUpdator.delUpdateProgress(ReceiveUpdateProgress);
 
                 // to check for update initially, onlyy when there are any
                 if (updator.CheckForUpdate() == cEnums.eUpdateStatus.NewUpdateAvailable)
@@ -835,10 +833,10 @@ namespace ScanEngine.Core
                         cEnums.eDbType dbtype;
                         cMalwareInfo<ulong> malwareinfo = null;
 
-                        if (ScanAndReportThreat(s, ref foundItem, out threatnumber,
+                        if (Y7PtA6snrR(s, ref foundItem, out threatnumber,
                             out dbtype, string.Empty, out malwareinfo, false))
                         {
-                            AddFoundThreat(foundItem, threatnumber, dbtype, cEnums.eScanArea.Memory, malwareinfo);
+                            ProcessFoundItem(foundItem, threatnumber, dbtype, cEnums.eScanArea.Memory, malwareinfo);
                         }
                         foundItem = null;
                     }
@@ -872,7 +870,7 @@ namespace ScanEngine.Core
         // Generate the "ScanDirList" in Quick Scan
         public void GenerateQuickScanDirListFromProcessScan(List<string> sProcFileLs)
         {
-            if (cGlobal.m_ScanConfig.ScanType == cEnums.eScanType.QuickScan)
+            if (cGlobal.oCurrentScan.ScanType == cEnums.eScanType.QuickScan)
             {
                 foreach (string sProcFile in sProcFileLs)
                 {

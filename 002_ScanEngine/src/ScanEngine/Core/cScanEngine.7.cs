@@ -169,7 +169,7 @@ namespace ScanEngine.Core
                     oFoundItems.FoundType = cEnums.eDbType.Folders;
                     oFoundItems.DisplayValue = sDircetoryPath;
                     i8WtW5BMvt++;
-                    OnScanProgress(oFoundItems, oKey, cEnums.eDbType.Folders, cEnums.eScanArea.FileSystem, SingleItem);
+                    ProcessFoundItem(oFoundItems, oKey, cEnums.eDbType.Folders, cEnums.eScanArea.FileSystem, SingleItem);
 
                     //while the directory name exists as a database entry, make a recursive scan for .. Files
                     ScanFolderRecursive(sDircetoryPath, oKey, SingleItem);
@@ -183,7 +183,7 @@ namespace ScanEngine.Core
         /// Extracts the archive to a fresh random temp folder, scans it as an ordinary folder tree,
         /// and then deletes the folder. An archive inside the archive goes through this path again.
         /// </summary>
-        private void HandleCompressedFiles(string sFileName, string PathIfFileIsCompressed)
+        private void fYXtwyB75J(string sFileName, string PathIfFileIsCompressed)
         {
             try
             {
@@ -293,7 +293,7 @@ namespace ScanEngine.Core
                         oFoundItems.Value_4 = E6WtJopk28.getMD5(sFileName);
                         oFoundItems.IsParentId = false;
                         i8WtW5BMvt++;
-                        OnScanProgress(oFoundItems, oKey, cEnums.eDbType.Folders, cEnums.eScanArea.FileSystem, oFoundMalwareInfo);
+                        ProcessFoundItem(oFoundItems, oKey, cEnums.eDbType.Folders, cEnums.eScanArea.FileSystem, oFoundMalwareInfo);
                         oFoundItems = null;
                     }
                     catch (Exception exc)
@@ -321,7 +321,7 @@ namespace ScanEngine.Core
                     oFoundItems.Value_1 = sFolderFilter;
                     oFoundItems.FoundType = cEnums.eDbType.Folders;
                     oFoundItems.IsParentId = false;
-                    OnScanProgress(oFoundItems, oKeyItem, cEnums.eDbType.Folders, cEnums.eScanArea.FileSystem, oFoundMalwareInfo);
+                    ProcessFoundItem(oFoundItems, oKeyItem, cEnums.eDbType.Folders, cEnums.eScanArea.FileSystem, oFoundMalwareInfo);
                     oFoundItems = null;
                     ScanFolderRecursive(sFolderFilter, oKeyItem, oFoundMalwareInfo);
                 }
@@ -352,7 +352,7 @@ namespace ScanEngine.Core
 
                 GC.Collect();
 
-                IEnumerator<cMalwareInfo<string>> gOSpyware = fijtgQ7TD1.GetEnumerator();
+                IEnumerator<cMalwareInfo<string>> gOSpyware = hashRegistry.GetEnumerator();
 
                 while (gOSpyware.MoveNext())
                 {

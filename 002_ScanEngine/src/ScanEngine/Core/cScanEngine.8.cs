@@ -6,48 +6,8 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using ScanDll;
-using ScanEngine.API;
-using ScanEngine.Core.Actions;
 using ScanEngine.Core.Properties;
-using ScanEngine.Crypto;
-using ScanEngine.Database.DatabaseLoader;
-using ScanEngine.DbIntegrity;
-using ScanEngine.Engine.Interfaces;
-using ScanEngine.FileSystem.File;
-using ScanEngine.FileSystem.Folder;
-using ScanEngine.FormInteraction;
-using ScanEngine.FormLoader.Interfaces;
-using ScanEngine.Loggers.ResultLogger;
-using ScanEngine.Loggers.ResultLogger.Enums;
-using ScanEngine.Loggers.ResultLogger.Interfaces;
-using ScanEngine.Networking;
-using ScanEngine.OptimisationFeatures;
-using ScanEngine.PCInfo.Win32_Processor;
-using ScanEngine.Policy;
-using ScanEngine.Processess.ProcessInterface.ProcessMonitor;
-using ScanEngine.ProductApplication;
-using ScanEngine.Properties;
-using ScanEngine.ScanSchedule;
-using ScanEngine.ScanSchedule.Cls;
 using ScanEngine.Utils;
-using ScanEngine.VFS.filesystem;
-using ScanEngine.VFS.FileSystem.File;
-using ScanEngine.VFS.FileSystem.Folder;
-using ScanEngine.VFS.FileSystem.Registry;
-using ScanEngine.VFS.VirtualFileSystem;
-using ScanEngine.WebScan;
-using ScanEngine.WindowsAPIs;
-using ScanEngine.WindowsAPIs.Win7.Advanced.YaraScan;
-using ScanEngine.WindowsAPIs.Win7.Errors;
-using ScanEngine.WindowsAPIs.Win7.InterProcessCommunication;
-using ScanEngine.WindowsAPIs.Win7.ScanModes.NetworkScan;
-using sDatabase;
-using ScanEngine.Core.Enums;
-using ScanEngine.Core.Events;
-using ScanEngine.Comman;
-using ScanEngine.FormInteraction.Views.MainScreen.MainUI;
-using ScanEngine.Core.Delegates;
-using ScanEngine.Core.Interfaces;
 
 namespace ScanEngine.Core
 {
@@ -59,7 +19,7 @@ namespace ScanEngine.Core
         /// the containing archive when the file came from one, otherwise empty. Returns false on
         /// exclusion, on a whitelisted publisher, on no match and on any exception.
         /// </summary>
-        private bool IsFileFound(string sFilePathFix, ref cFoundItems sFoundItems, out ulong SigValue, out cEnums.eDbType DbType,
+        private bool Y7PtA6snrR(string sFilePathFix, ref cFoundItems sFoundItems, out ulong SigValue, out cEnums.eDbType DbType,
             string sExactFilePathFix, out cMalwareInfo<ulong> sMalwareName, bool IsYaraScanEnable = false)
         {
             string DisplayValue = string.Empty;
@@ -140,7 +100,7 @@ namespace ScanEngine.Core
                         // falls through to the location check below.
                         if (objScanDll.SignatureType == ScanDll.eSignatureType.CrcBySignature)
                         {
-                            sMalwareName = SearchInGenericCollection<ulong>(objScanDll.Md5Signature, ref htbSigSection);
+                            sMalwareName = SearchInGenericCollection<ulong>(objScanDll.Md5Signature, ref acKtZ4FOFE);
 
                             if (sMalwareName != null)
                             {
@@ -197,7 +157,7 @@ namespace ScanEngine.Core
                         }
                         else if (objScanDll.SignatureType == ScanDll.eSignatureType.CrcBySignatureLocation)
                         {
-                            sMalwareName = SearchInGenericCollection<ulong>((ulong)objScanDll.Signature, ref htbFileSigSection);
+                            sMalwareName = SearchInGenericCollection<ulong>((ulong)objScanDll.Signature, ref hEwt4u6XVv);
 
                             if (sMalwareName != null)
                             {
@@ -244,7 +204,7 @@ namespace ScanEngine.Core
                         else if (cGlobal.bIsWindows7SP1OrAbove & IsYaraScanEnable)
                         {
                             //Check for the virus Via YaraRules...
-                            if (IsFoundByYaraRules(Value_2, ref sFoundItems, Value_1, DisplayValue))
+                            if (ScanFileWithYARA(Value_2, ref sFoundItems, Value_1, DisplayValue))
                             {
                                 DbType = cEnums.eDbType.YARARuleSet;
 
@@ -277,7 +237,7 @@ namespace ScanEngine.Core
                         // path still costs a hash but is never looked up.
                         if (!string.IsNullOrEmpty(Value_2_Hashcode))
                         {
-                            sMalwareName = SearchInGenericCollection<ulong>(HashCode, ref htbLocSection);
+                            sMalwareName = SearchInGenericCollection<ulong>(HashCode, ref a2gt03k3sC);
 
                             if (sMalwareName != null)
                             {
@@ -327,7 +287,7 @@ namespace ScanEngine.Core
                                                     objFoundItem.FoundType = cEnums.eDbType.FilePaths;
                                                     cEnums.eDbType tempDbType = cEnums.eDbType.FilePaths;
 
-                                                    AddFoundItemsInGenericArray<ulong>(objFoundItem, SigValue, tempDbType, cEnums.eScanArea.FileSystem, sMalwareName);
+                                                    ProcessFoundItem<ulong>(objFoundItem, SigValue, tempDbType, cEnums.eScanArea.FileSystem, sMalwareName);
                                                 }
                                             }
                                         }
@@ -347,7 +307,7 @@ namespace ScanEngine.Core
                                     try
                                     {
                                         //Check for the virus Via YaraRules...
-                                        if (IsFoundByYaraRules(Value_2, ref sFoundItems, Value_1, DisplayValue))
+                                        if (ScanFileWithYARA(Value_2, ref sFoundItems, Value_1, DisplayValue))
                                         {
                                             DbType = cEnums.eDbType.YARARuleSet;
 
@@ -468,7 +428,7 @@ namespace ScanEngine.Core
                         {
                             MD5Value = cGlobal.getUnmanagedFileCrc(MD5Hash);
 
-                            sMalwareName = SearchInGenericCollection<ulong>(MD5Value, ref htbSigSection);
+                            sMalwareName = SearchInGenericCollection<ulong>(MD5Value, ref acKtZ4FOFE);
 
                             if (sMalwareName != null)
                             {
@@ -497,7 +457,7 @@ namespace ScanEngine.Core
                                 {
                                     FileSign = cGlobal.getUnmanagedFileCrc(FileSignHash);
 
-                                    sMalwareName = SearchInGenericCollection<ulong>(FileSign, ref htbFileSigSection);
+                                    sMalwareName = SearchInGenericCollection<ulong>(FileSign, ref hEwt4u6XVv);
 
                                     if (sMalwareName != null)
                                     {
@@ -528,7 +488,7 @@ namespace ScanEngine.Core
 
                 if (!string.IsNullOrEmpty(Value_2_Hashcode))
                 {
-                    sMalwareName = SearchInGenericCollection<ulong>(HashCode, ref htbLocSection);
+                    sMalwareName = SearchInGenericCollection<ulong>(HashCode, ref a2gt03k3sC);
 
                     if (sMalwareName != null)
                     {
@@ -563,7 +523,7 @@ namespace ScanEngine.Core
                                             objFoundItem.FoundType = cEnums.eDbType.FilePaths;
                                             cEnums.eDbType tempDbType = cEnums.eDbType.FilePaths;
 
-                                            AddFoundItemsInGenericArray<ulong>(objFoundItem, SigValue, tempDbType, cEnums.eScanArea.FileSystem, sMalwareName);
+                                            ProcessFoundItem<ulong>(objFoundItem, SigValue, tempDbType, cEnums.eScanArea.FileSystem, sMalwareName);
                                         }
                                     }
                                 }
@@ -635,8 +595,17 @@ namespace ScanEngine.Core
                 }
 
                 //Shows progress no of items been found..
-                cLoadDatabase.oShowResultProgress += new cLoadDatabase.delLoadResultProgress(ShowResultProgress);
+                cLoadDatabase.oShowResultProgress += new cLoadDatabase.delLoadResultProgress(ReceiveFoundItem);
 
+
+                // The temporary stores are this scan's result sets.
+                cGlobal.TempCookies = dicCookies_FoundItems;
+                cGlobal.TempFilePathFix = RCdteNHQIj;
+                cGlobal.TempMD5 = idIt5g5gqO;
+                cGlobal.TempFilePaths = VSGtEOBfmU;
+                cGlobal.TempFolders = Is5tQnNvjY;
+                cGlobal.TempFileSig = SL7t9soeWi;
+                cGlobal.TempRegKeys = O5Xtm8N9fh;
 
                 cLoadDatabase.LoadResultSetArray<string>(ref cGlobal.TempCookies, cEnums.eDbType.Cookies);
                 cLoadDatabase.LoadResultSetArray<string>(ref cGlobal.TempFilePathFix, cEnums.eDbType.FilePathFIX);
@@ -682,6 +651,7 @@ namespace ScanEngine.Core
                 Dictionary<string, List<cFoundItems>> temp = cGlobal.dFinalResultList.Where(a => { return a.Key.ToLower().Equals("wactivexcontrol"); }).ToDictionary(a => a.Key, a => a.Value);
                 cGlobal.dFinalResultList = cGlobal.dFinalResultList.Except(temp).ToDictionary(a => a.Key, a => a.Value); //Remove WActiveX control
                 temp = null;
+                DFinalResultList = cGlobal.dFinalResultList;
 
 
                 GC.Collect();

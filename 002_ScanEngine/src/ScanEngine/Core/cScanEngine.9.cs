@@ -5,23 +5,13 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Runtime.InteropServices;
-using ScanEngine.Library.MemoryAPI;
-using static ScanEngine.Library.MemoryAPI.Functions;
-using ScanEngine.Library.Enums;
 using Xceed.FileSystem;
-using static ScanEngine.Core.cReg;
-using ScanEngine.Library.RegistryUtils;
-using cConnectionInfo = cFrmEditTask.cConnectionInfo;
-using IWshRuntimeLibrary;
 using Microsoft.Win32.TaskScheduler;
-using ScanEngine.Library;
 using static ScanEngine.Core.cScanEngine;
 using static ScanEngine.Core.cScanEngine.cSkippedFilePath;
 using System.Web.UI;
 using Microsoft.Win32;
 using System.Security.Cryptography;
-using ScanEngine.Core.Helpers;
-using ScanEngine.Core.Entities;
 using ScanDll;
 
 namespace ScanEngine.Core
@@ -478,13 +468,13 @@ namespace ScanEngine.Core
         /// </summary>
         private void ReceiveScanProgress(cProgressArgs oProgressArgs)
         {
-            if (ScanProgressChanged != null)
-                ScanProgressChanged(oProgressArgs);
+            if (DSqYFihPEi != null)
+                DSqYFihPEi(oProgressArgs);
         }
         private void ReceiveFoundItem(cFoundItems oFoundItem)
         {
-            if (ItemFound != null)
-                ItemFound(oFoundItem);
+            if (oShowScanResultProgressEvent != null)
+                oShowScanResultProgressEvent(oFoundItem);
         }
         private void DeleteManager_InProgress(bool bInProgress)
         {
@@ -493,8 +483,8 @@ namespace ScanEngine.Core
         }
         private void ReceiveDeleteProgress(cProgressArgs oProgressArgs)
         {
-            if (DeleteProgressChanged != null)
-                DeleteProgressChanged(oProgressArgs);
+            if (oShowDeleteProgressEvent != null)
+                oShowDeleteProgressEvent(oProgressArgs);
         }
         /// <summary>
         /// When no listener is attached, the answer is false, so any prompt a manager raises counts
@@ -514,8 +504,8 @@ namespace ScanEngine.Core
         }
         private void ReceiveQuarantineProgress(cProgressArgs oProgressArgs)
         {
-            if (QuarantineProgressChanged != null)
-                QuarantineProgressChanged(oProgressArgs);
+            if (oShowQuarantineProgressEvent != null)
+                oShowQuarantineProgressEvent(oProgressArgs);
         }
         private void ReceiveQuarantineMessage(string sMessage)
         {
@@ -524,8 +514,8 @@ namespace ScanEngine.Core
         }
         private void ReceiveRestoreProgress(cProgressArgs oProgressArgs)
         {
-            if (RestoreProgressChanged != null)
-                RestoreProgressChanged(oProgressArgs);
+            if (oShowQuarantineRestoreProgressEvent != null)
+                oShowQuarantineRestoreProgressEvent(oProgressArgs);
         }
         private void ReceiveRestoreMessage(string sMessage)
         {
@@ -564,8 +554,8 @@ namespace ScanEngine.Core
         }
         private void ReceiveUpdateProgress(cProgressArgs oProgressArgs)
         {
-            if (UpdateProgressChanged != null)
-                UpdateProgressChanged(oProgressArgs);
+            if (oShowUpdateProgress != null)
+                oShowUpdateProgress(oProgressArgs);
         }
         /// <summary>
         /// The details are passed by ref, so a listener can replace the object that the caller then
@@ -573,8 +563,8 @@ namespace ScanEngine.Core
         /// </summary>
         private void ReceiveRegistryDetails(int iIndex, ref ScanEngine.RegistryUtils.cRegistryDetails oRegistryDetails)
         {
-            if (RegistryDetailsFound != null)
-                RegistryDetailsFound(iIndex, ref oRegistryDetails);
+            if (vZTYMQcRrW != null)
+                vZTYMQcRrW(iIndex, ref oRegistryDetails);
         }
     }
 }

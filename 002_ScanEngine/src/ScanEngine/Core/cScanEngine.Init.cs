@@ -28,10 +28,10 @@ namespace ScanEngine.Core
             VSGtEOBfmU = new Dictionary<ulong, List<cFoundItems>>();
             SL7t9soeWi = new Dictionary<ulong, List<cFoundItems>>();
             Is5tQnNvjY = new Dictionary<ulong, List<cFoundItems>>();
-            BLjtPbhtOG = new Dictionary<string, List<cFoundItems>>();
+            dicCookies_FoundItems = new Dictionary<string, List<cFoundItems>>();
             O5Xtm8N9fh = new Dictionary<string, List<cFoundItems>>();
             RCdteNHQIj = new Dictionary<string, List<cFoundItems>>();
-            YiKt3jtkAO = new Dictionary<string, List<cFoundItems>>();
+            ItemsFound = new Dictionary<string, List<cFoundItems>>();
 
             // These defaults are set outside the try, so the fields are never null even if the
             // setup below fails.
@@ -57,7 +57,7 @@ namespace ScanEngine.Core
                     hEwt4u6XVv = new HashSet<cMalwareInfo<ulong>>();
                     yk4tVSaaMJ = new HashSet<cMalwareInfo<ulong>>();
                     qpyt7rYHrF = new HashSet<cMalwareInfo<string>>();
-                    fijtgQ7TD1 = new HashSet<cMalwareInfo<string>>();
+                    hashRegistry = new HashSet<cMalwareInfo<string>>();
                 }
                 else
                 {
@@ -66,7 +66,7 @@ namespace ScanEngine.Core
                     hEwt4u6XVv = new List<cMalwareInfo<ulong>>();
                     yk4tVSaaMJ = new List<cMalwareInfo<ulong>>();
                     qpyt7rYHrF = new List<cMalwareInfo<string>>();
-                    fijtgQ7TD1 = new List<cMalwareInfo<string>>();
+                    hashRegistry = new List<cMalwareInfo<string>>();
                 }
 
                 ckCtOqKeOw.oAskForConfirmationEvent += AskForConfirmationEventHandler;
@@ -81,7 +81,7 @@ namespace ScanEngine.Core
                 ckCtOqKeOw.oAskForCompressedDelConfirmationEvent += AskForCompressedDelConfirmationEventHandler;
 
                 cRKYLPirmv = Properties.constResources.SUPPORT_FOLDER2;
-                QdCtn2k4fo.LmU7Tr3Ly4(LoggerEventHandler);
+                QdCtn2k4fo.LmU7Tr3Ly4(ReceiveRegistryDetails);
 
                 E6WtJopk28.FillDefaultExclusionDirectoryList(ref Q4GraVY45d);
                 E6WtJopk28.FillDefaultExclusionFileList(ref iWqr2snpUn);
@@ -116,7 +116,7 @@ namespace ScanEngine.Core
             {
                 // Each argument is checked against the full argument list, which is rebuilt on
                 // every pass. The first invalid argument stops the loop and returns false.
-                if (!FoundValidParameters(args[i], System.Linq.Enumerable.ToList<string>(args)))
+                if (!IsValidAttribute(args[i], System.Linq.Enumerable.ToList<string>(args)))
                 {
                     return false;
                 }

@@ -19,35 +19,35 @@ namespace ScanEngine.Core
     [global::System.Security.Permissions.RegistryPermissionAttribute(global::System.Security.Permissions.SecurityAction.Demand, Unrestricted = true)]
     public partial class cScanEngine
     {
-        private cLoadDatabase objLoadDB;
-        private CUtils objCoreUtils;
-        private cFileCacheManager objFileCacheManager;
-        private cXceedZip objXceedZip;
-        private cUnrarWrapper objUnrarWrapper;
-        private cSerializer objSerializer;
-        private HxreVi7po2RCv5aoxIf objSpywareUtilities;
-        private cQuarantineSpyware objSpywareQuarantine;
-        private cSQliteFunction objSqliteConnection;
-        private YvHD3mVQcAfSor664aw objRegAutoRun;
+        private cLoadDatabase FoYtkxWuns;
+        private CUtils E6WtJopk28;
+        private cFileCacheManager q59tNaC2Mx;
+        private cXceedZip BWNtp7sQQx;
+        private cUnrarWrapper Y1gt8Gq7sa;
+        private cSerializer RCntMED264;
+        private HxreVi7po2RCv5aoxIf QCWtK7Qrwm;
+        private cQuarantineSpyware ckCtOqKeOw;
+        private cSQliteFunction YZLtvM40QQ;
+        private YvHD3mVQcAfSor664aw QdCtn2k4fo;
         /// <summary>
         /// The ulong signature lists start empty rather than null. Enumerating or searching one
         /// before entries are added yields no matches instead of throwing NullReferenceException.
         /// </summary>
-        private ICollection<cMalwareInfo<ulong>> _isCrc = new List<cMalwareInfo<ulong>>();
-        private ICollection<cMalwareInfo<ulong>> _md5C = new List<cMalwareInfo<ulong>>();
-        private ICollection<cMalwareInfo<ulong>> _sha1C = new List<cMalwareInfo<ulong>>();
-        private ICollection<cMalwareInfo<ulong>> _isCrcDat = new List<cMalwareInfo<ulong>>();
+        private ICollection<cMalwareInfo<ulong>> a2gt03k3sC = new List<cMalwareInfo<ulong>>();
+        private ICollection<cMalwareInfo<ulong>> acKtZ4FOFE = new List<cMalwareInfo<ulong>>();
+        private ICollection<cMalwareInfo<ulong>> hEwt4u6XVv = new List<cMalwareInfo<ulong>>();
+        private ICollection<cMalwareInfo<ulong>> yk4tVSaaMJ = new List<cMalwareInfo<ulong>>();
 
         /// <summary>
         /// The string-valued signature lists follow the same rule and are empty, not null, at
         /// construction.
         /// </summary>
-        private ICollection<cMalwareInfo<string>> _isBoot = new List<cMalwareInfo<string>>();
-        private ICollection<cMalwareInfo<string>> _isPart = new List<cMalwareInfo<string>>();
-        private ICollection<cMalwareInfo<string>> _isExec = new List<cMalwareInfo<string>>();
+        private ICollection<cMalwareInfo<string>> qpyt7rYHrF = new List<cMalwareInfo<string>>();
+        private ICollection<cMalwareInfo<string>> hashRegistry = new List<cMalwareInfo<string>>();
+        private ICollection<cMalwareInfo<string>> Q7PtHXcmes = new List<cMalwareInfo<string>>();
 
         private List<cFoundItems> FoundItemsList = new List<cFoundItems>();
-        private List<cSpywareDetails> alSpywareItems = new List<cSpywareDetails>();
+        private List<cSpywareDetails> TxDtGMdJyP = new List<cSpywareDetails>();
 
         /// <summary>
         /// List&lt;ulong&gt; keeps duplicates, so a hash added twice is stored twice. Contains
@@ -67,18 +67,18 @@ namespace ScanEngine.Core
         /// item for a hash that is already present has to append to the existing list, because
         /// Dictionary.Add throws ArgumentException on a duplicate key.
         /// </summary>
-        private Dictionary<ulong, List<cFoundItems>> dicHashCrc_FoundItems = new Dictionary<ulong, List<cFoundItems>>();
-        private Dictionary<ulong, List<cFoundItems>> dicHashMD5_FoundItems = new Dictionary<ulong, List<cFoundItems>>();
-        private Dictionary<ulong, List<cFoundItems>> dicHashSHA1_FoundItems = new Dictionary<ulong, List<cFoundItems>>();
-        private Dictionary<ulong, List<cFoundItems>> dicHashCrcDatabase_FoundItems = new Dictionary<ulong, List<cFoundItems>>();
+        private Dictionary<ulong, List<cFoundItems>> idIt5g5gqO = new Dictionary<ulong, List<cFoundItems>>();
+        private Dictionary<ulong, List<cFoundItems>> VSGtEOBfmU = new Dictionary<ulong, List<cFoundItems>>();
+        private Dictionary<ulong, List<cFoundItems>> SL7t9soeWi = new Dictionary<ulong, List<cFoundItems>>();
+        private Dictionary<ulong, List<cFoundItems>> Is5tQnNvjY = new Dictionary<ulong, List<cFoundItems>>();
         /// <summary>
         /// These keys use the default string comparer, which is ordinal and case-sensitive. Two
         /// keys that differ only in letter case become separate entries.
         /// </summary>
         private Dictionary<string, List<cFoundItems>> dicCookies_FoundItems = new Dictionary<string, List<cFoundItems>>();
-        private Dictionary<string, List<cFoundItems>> dicBootRec_FoundItems = new Dictionary<string, List<cFoundItems>>();
-        private Dictionary<string, List<cFoundItems>> dicPartitionRec_FoundItems = new Dictionary<string, List<cFoundItems>>();
-        private Dictionary<string, List<cFoundItems>> dicFinalResultList = new Dictionary<string, List<cFoundItems>>();
+        private Dictionary<string, List<cFoundItems>> O5Xtm8N9fh = new Dictionary<string, List<cFoundItems>>();
+        private Dictionary<string, List<cFoundItems>> RCdteNHQIj = new Dictionary<string, List<cFoundItems>>();
+        private Dictionary<string, List<cFoundItems>> ItemsFound = new Dictionary<string, List<cFoundItems>>();
 
         /// <summary>
         /// The getter returns the live dictionary rather than a copy, so a caller that changes it
@@ -95,8 +95,8 @@ namespace ScanEngine.Core
         /// </summary>
         public Dictionary<string, List<cFoundItems>> DFinalResultList
         {
-            get { return dicFinalResultList; }
-            set { dicFinalResultList = value; }
+            get { return ItemsFound; }
+            set { ItemsFound = value; }
         }
 
         /// <summary>
@@ -112,25 +112,25 @@ namespace ScanEngine.Core
         }
 
 
-        private int _iCountItem;
+        private int t3qtRPaZvw;
         public int TotalItemsFound
         {
-            get { return _iCountItem; }
-            set { _iCountItem = value; }
+            get { return t3qtRPaZvw; }
+            set { t3qtRPaZvw = value; }
         }
 
-        private int _iFileCount;
+        private int i8WtW5BMvt;
         public int FileScanCount
         {
-            get { return _iFileCount; }
-            set { _iFileCount = value; }
+            get { return i8WtW5BMvt; }
+            set { i8WtW5BMvt = value; }
         }
 
-        private int _iRegistryCount;
+        private int DKHt1WlugN;
         public int RegistryScanCount
         {
-            get { return _iRegistryCount; }
-            set { _iRegistryCount = value; }
+            get { return DKHt1WlugN; }
+            set { DKHt1WlugN = value; }
         }
 
         private int _iFileInfectionCount;
@@ -148,11 +148,11 @@ namespace ScanEngine.Core
         }
 
 
-        private int _iRegistryInfectionCount;
+        private int c2UYw9880K;
         public int RegistryInfectionCount
         {
-            get { return _iRegistryInfectionCount; }
-            set { _iRegistryInfectionCount = value; }
+            get { return c2UYw9880K; }
+            set { c2UYw9880K = value; }
         }
 
         private int _iCookiesInfectionCount;
@@ -184,8 +184,8 @@ namespace ScanEngine.Core
         /// <summary>
         /// Each of these fields holds one progress-args object, created together with the engine.
         /// </summary>
-        private cProgressArgs objScanProgressArgs = new cProgressArgs();
-        public event cScanEngine.delScaningProgress oShowScanProgressEvent;
+        private cProgressArgs iMIYlmtOG6 = new cProgressArgs();
+        public event cScanEngine.delScaningProgress oShowScanProgressEvent { add { DSqYFihPEi += value; } remove { DSqYFihPEi -= value; } }
 
         public event cScanEngine.delShowQuarantineList oShowQuarantineListEvent;
         private cProgressArgs objUpProgressArgs = new cProgressArgs();
@@ -262,12 +262,12 @@ namespace ScanEngine.Core
         private string sState;
         private bool bState4;
 
-        private cEnums.eCurrentAction eCurrentAction;
+        private cEnums.eCurrentAction rRmrX99HEE;
         /// <summary>
         /// Unlike the List fields, this array has no initializer and stays null until assigned.
         /// Code that reads it must check for null first.
         /// </summary>
-        private string[] arrItems1;
+        private string[] ListCustomDrives;
         private List<string> alDeleteItems = new List<string>();
         private List<string> alDeleteCompressedItems = new List<string>();
         private List<string> alItemList = new List<string>();
@@ -284,7 +284,7 @@ namespace ScanEngine.Core
         /// <summary>
         /// Both object fields default to null.
         /// </summary>
-        private object objState1;
-        private object objState2;
+        private object RTgrq1VETA;
+        private object UtbrIxfIQY;
     }
 }

@@ -496,7 +496,7 @@ namespace ScanEngine.Core
                         writer.WriteElementString("Encoding", string.Format("{0} ({1}) {2}", OSInfo.Name,
                             ((cWin32APIs.GetPlatform() == cEnums.Platform.X64) ? "x64" : "x86"), Environment.OSVersion.VersionString));
                         writer.WriteElementString("DatabaseVersion", cGlobal.DATABASE_VERSION.ToString());
-                        writer.WriteElementString("ScanType", cGlobal.oScanEngineSettings.ScanType.ToString());
+                        writer.WriteElementString("ScanType", cGlobal.oCurrentScan.ScanType.ToString());
                         writer.WriteElementString("TimeElapsed", logDetails.TimeElapsed);
                         writer.WriteElementString("ObjectsScanned", logDetails.ObjectScanned.ToString());
                         writer.WriteElementString("FoundItems", logDetails.FoundItem.ToString());

@@ -636,10 +636,8 @@ namespace ScanEngine.Data
                         this.m_Connection.Close();
                     }
                     this.m_Connection.Open();
-                    command.CommandText = "select name from sqlite_master where name=@tableName";
-                    // The name is lowercased before the match, and sqlite_master compares names
-                    // exactly. A table created with capital letters is therefore reported as
-                    // missing.
+                    command.CommandText = "select name from sqlite_master where lower(name)=@tableName";
+                    // Both sides are lowercased, so a table created with capital letters is found.
                     command.Parameters.AddWithValue("@tableName", tableName.ToLower());
                     SQLiteDataReader dbDataReader = command.ExecuteReader();
                     if (dbDataReader.HasRows)

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Microsoft.Win32;
-using ScanEngine.FileTypeUtils;
 using ScanEngine.Core;
 
 

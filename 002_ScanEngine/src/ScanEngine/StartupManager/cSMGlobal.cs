@@ -2,6 +2,7 @@
 using System;
 using System.ComponentModel;
 using System.Reflection;
+using cLogger = BrowserCleaner.cLogger;
 
 namespace ScanEngine.StartupManager
 {

@@ -340,7 +340,7 @@ namespace ScanEngine.Updator
 			{
 				if (this.oSqlFunc.doesTableExist("VersionDetails"))
 				{
-					nVersion = this.oSqlFunc.getMax("Version", "VersionDetails");
+					nVersion = this.oSqlFunc.getMax("VersionDetails", "Version");
 					if (nVersion > 0U)
 					{
 						DataSet ds = this.oSqlFunc.SelectData("select Date from VersionDetails where Version = " + this.m_nUpdateVersion);
@@ -384,7 +384,7 @@ namespace ScanEngine.Updator
 				{
 					FileStream fileStream = new FileStream(cGlobal.YaraScanPathsFilePath, FileMode.Create, FileAccess.ReadWrite, FileShare.ReadWrite);
 					StreamWriter streamWriter = new StreamWriter(fileStream);
-					streamWriter.Write(PageContent.ToLower());
+					streamWriter.Write(PageContent);
 					streamWriter.Close();
 					fileStream.Close();
 				}

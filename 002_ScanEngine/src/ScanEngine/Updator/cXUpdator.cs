@@ -191,7 +191,7 @@ namespace ScanEngine.Updator
             {
                 if (oSqlFunc.doesTableExist("tblVersionInfo"))
                 {
-                    nVersion = oSqlFunc.getMax("Version", "tblVersionInfo");
+                    nVersion = oSqlFunc.getMax("tblVersionInfo", "Version");
                     if (nVersion > 0)
                     {
                         DataSet dtReader = oSqlFunc.SelectData("Select * from tblVersionInfo where Version = " + nCurrentUpdateVersion);

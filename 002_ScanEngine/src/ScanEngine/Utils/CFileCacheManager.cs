@@ -6,6 +6,7 @@ using System.Windows.Forms;
 
 using ScanEngine.Utils;
 using ScanEngine.Core;
+using cReadINI = BrowserCleaner.cReadINI;
 
 namespace ScanEngine.Utils {
 

@@ -1067,9 +1067,8 @@ namespace ScanEngine.Utils
         public static string GetApplicationExecutablePath()
         {
             string appPath = Assembly.GetExecutingAssembly().Location;
-            // The text up to the last backslash of the assembly location is the folder, with no
-            // trailing backslash.
-            appPath = appPath.Substring(0, appPath.LastIndexOf("\\"));
+            // The folder of the assembly location, with no trailing separator.
+            appPath = Path.GetDirectoryName(appPath);
             return appPath;    
         }
 
@@ -2518,6 +2517,15 @@ namespace ScanEngine.Utils
         public bool IsWindowsXP()
         {
             return Environment.OSVersion.Version.Major == 5 && Environment.OSVersion.Version.Minor >= 1;
+        }
+
+        /// <summary>
+        /// True when the text matches the wildcard pattern as a whole ('*' any run, '?' one character).
+        /// </summary>
+        public bool MatchPattern(string sText, string sWildcardPattern, bool bIgnoreCase)
+        {
+            string sRegex = "^" + Regex.Escape(sWildcardPattern).Replace(@"\*", ".*").Replace(@"\?", ".") + "$";
+            return Regex.IsMatch(sText, sRegex, bIgnoreCase ? RegexOptions.IgnoreCase : RegexOptions.None);
         }
 
         public bool IsFolder(string path)

@@ -579,6 +579,40 @@ namespace ScanEngine.Utils
 			return bResult;
 		}
 
+		/// <summary>
+		/// Adds one file to the archive (created if missing) under sNameInArchive; a folder part in
+		/// that name ("folder\file") becomes a folder inside the archive.
+		/// </summary>
+		public bool Append(string sArchiveFileName, string sSourceFileName, string sNameInArchive)
+		{
+			bool bResult = false;
+
+			try
+			{
+				Xceed.Zip.ZipArchive arch = new Xceed.Zip.ZipArchive(new Xceed.FileSystem.DiskFile(sArchiveFileName));
+				arch.DefaultCompressionLevel = m_CompressionLevel;
+				arch.DefaultEncryptionPassword = m_Password;
+
+				Xceed.FileSystem.DiskFile source_file = new Xceed.FileSystem.DiskFile(sSourceFileName);
+				source_file.CopyTo(new Xceed.Zip.ZipEvents(), null, arch.GetFile(sNameInArchive), true);
+				bResult = true;
+			}
+			catch (System.Exception e)
+			{
+				oUtils.WriteToFile(string.Format("cXceedZip.Append {0}: {1}", sArchiveFileName, e.Message));
+			}
+			return bResult;
+		}
+
+		/// <summary>
+		/// Drops the progress subscribers. Each archive is closed when its call ends, so nothing
+		/// else is held.
+		/// </summary>
+		public void Dispose()
+		{
+			ZipProgressEvent = null;
+		}
+
 		private void events_ItemProgression(object d, Xceed.FileSystem.ItemProgressionEventArgs e)
 		{
 		}

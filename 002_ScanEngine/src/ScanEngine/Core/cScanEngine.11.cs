@@ -1,0 +1,264 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using libyaraNET;
+using ScanEngine.Data;
+using ScanEngine.RegistryUtils;
+using ScanEngine.Utils;
+
+namespace ScanEngine.Core
+{
+    public partial class cScanEngine
+    {
+        #region Event backing fields
+
+        private cScanEngine.delScaningProgress DSqYFihPEi;
+        private cScanEngine.delAskForCompressedDelConfirmation itJYkNimVL;
+        private cScanEngine.delCookieInfectionFound PdiYJW4Jgx;
+        private cScanEngine.delFileInfectionFound NLvYNjJlAb;
+        private cScanEngine.delRegistryInfectionFound lUYYpGHuPm;
+        private cScanEngine.delMemoryInfectionFound jnuY8jQB5M;
+        private cScanEngine.delWinSettingInfectionFound vZTYMQcRrW;
+        private cScanEngine.delAddtoIgnoreList_Updating UcpYKCYIbf;
+        private cScanEngine.delRemoveFromIgnoreList_Updating bAiYOX9lJw;
+        private cScanEngine.delFixFilePathInfectionFound Aa1Y0m1Nxk;
+
+        #endregion
+
+        #region Property backing fields
+
+        private bool eD6YZws8Ea;
+        private bool k6LY4JalPp;
+        private bool IH5YVii6C1;
+        private bool CwPY78cSUI;
+        private bool jF5YgJj2HV;
+        private bool cM7YHQNG7i;
+        private bool p5mYckfjaQ;
+        private bool p4gY5SyuPS;
+        private bool fCdYEqG0tZ;
+        private bool Di8Y95PUv7;
+        private bool AsUYPkicrD;
+        private bool RO7YQ8BiKL;
+        private bool rPtYeGQnEX;
+        private bool LP9YmJ9aC7;
+        private bool H4DY3dGH2g;
+        private bool nyoYfhJRso;
+        private bool hE0YRpFhF2;
+        private bool fHtYSBnxcY;
+        private bool QlpYzhkIAQ;
+        private bool zSHYtMZrSo;
+        private bool rcDYYmJPQq;
+        private bool wATrdZPXUG;
+        private bool O2Nrldwfji;
+        private bool PV2rFHQ5q6;
+        private bool b7ArjFDkmx;
+        private bool L28rUH0yt9;
+        private string hlAYGJYeP9;
+        private string I97rhsElu4;
+        private string abcrLZYnmU;
+        private string Q3Ur6wneSe;
+        private string LVQrTXABkk;
+        private string xFHYrqH3rN;
+        private string TxKrAVPbsG;
+        private string gSfruAXMlJ;
+        private string hVxrDGMkRq;
+        private List<string> z0yryejLFc = new List<string>();
+        private List<string> s6droN3Ede = new List<string>();
+        private List<string> bAYrx66K1h;
+
+        #endregion
+
+        #region Scan state
+
+        /// <summary>
+        /// Registry items already reported in this registry pass, so the two registry checks
+        /// report an item once.
+        /// </summary>
+        private List<cFoundItems> np0tctNCgr;
+
+        /// <summary>
+        /// Default file and folder exclusions, kept sorted for BinarySearch.
+        /// </summary>
+        private List<string> iWqr2snpUn;
+        private List<string> Q4GraVY45d;
+
+        /// <summary>
+        /// Spyware names on the ignore list; a found item with one of them is marked Skipped.
+        /// </summary>
+        private List<string> rBwrCK2OPP = new List<string>();
+
+        /// <summary>
+        /// Password of the definitions archive.
+        /// </summary>
+        private string cRKYLPirmv;
+
+        private List<ulong> BwFttQkLBC = new List<ulong>();
+        private List<ulong> WW4tYIIaBi = new List<ulong>();
+        private List<string> qvNtrUOIjY = new List<string>();
+
+        /// <summary>
+        /// Separator that a scan path may end with; it is cut off before the path is scanned.
+        /// </summary>
+        private const string charDot = "\\";
+
+        private int TOTAL_FILES_SCANNED, TOTAL_REGISTRY_KEYS_SCANNED, TOTAL_VIRWAREFOUND_DISPLAYED, TOTAL_SPYWAREFOUND_GENERAL,
+            TOTAL_VIRWAREFOUND_GENERAL, TOTAL_BOLT_SCANNED_G, TOTAL_MD5HITCOUNT, TOTAL_NAMEHITCOUNT;
+
+        private ArrayList alMD5ThreatInfo, alSHA1ThreatInfo, alSHA256ThreatInfo, alThreatInfoList;
+        private Hashtable htFileExclusions, htFolderExclusions, htQuarantineFileList;
+        private Hashtable htWindowsProcessList, disp_EnumStatus, htNameStatus, htLocationCache, htKeyFoundList, htValuesFoundList;
+
+        #endregion
+
+        #region Command-line switches (IsValidAttribute)
+
+        private bool IsFileSystemBlnEnbl, IsMemoryBlnEnbl, IsRegistryBlnEnbl, IsSettingsBlnEnbl, IsQcnDbCln, IsQuarantinePathEnbl,
+            IsQuaraCleanupEnbl, IsUpdateDbEnbl, IsUpdateSrvEnbl, IsEnbleLogCln, IsQuarantineClnEnbl, IsResetThreatLogReport,
+            IsLogFileEnbl, IsCustomLogFileEnble, IsEnclZipEnbl, IsReportFileEnbl;
+        private string CustomPathStr, m_strQuarFilePath, strIgnoreFilesEnbl, strIgnoreFolderEnbl, logFileToResetEnableStr,
+            FileToStoreResultString, FilePatternStr, ExtPatternStr, ReportFilePath;
+        private string[] ListUpdateDbFiles, ListUpdateSrvPaths, FILE_REM_LIST, FOLDER_REM_LIST;
+        private bool REM_FILE_IGNORELIST, REM_FLDR_IGNORELIST;
+
+        #endregion
+
+        #region Other names of engine members
+
+        private CUtils cUtils { get { return E6WtJopk28; } }
+        private CUtils Utils { get { return E6WtJopk28; } }
+        private cScanEngine m_LoadDatabase { get { return this; } }
+        private cSQliteFunction SQLiteDataManager { get { return YZLtvM40QQ; } }
+        private cQuarantineSpyware QuarantineMgr { get { return ckCtOqKeOw; } }
+        private cQuarantineSpyware quarantineMan { get { return ckCtOqKeOw; } }
+        private List<cSpywareDetails> TDatabase { get { return TxDtGMdJyP; } }
+        private List<string> _lstSkippedSpywareList { get { return rBwrCK2OPP; } }
+        private cProgressArgs m_ProgressArgs { get { return iMIYlmtOG6; } set { iMIYlmtOG6 = value; } }
+        private bool cancelScanFlag { get { return rPtYeGQnEX; } }
+        private cEnums.eCurrentAction m_cur_action { get { return rRmrX99HEE; } set { rRmrX99HEE = value; } }
+        private cEnums.eCurrentAction currentAction { get { return rRmrX99HEE; } set { rRmrX99HEE = value; } }
+        private Rules m_Scanrules { get { return (Rules)UtbrIxfIQY; } set { UtbrIxfIQY = value; } }
+        private YaraContext m_context { get { return (YaraContext)RTgrq1VETA; } set { RTgrq1VETA = value; } }
+        private cScanEngine.delAskForConfirmation GetActionApproval { get { return oAskForConfirmationEvent; } }
+        private cScanEngine.delShowQuarantineList m_QuarantineListEvent { get { return oShowQuarantineListEvent; } }
+        private cScanEngine.delAddtoIgnoreList_Updating StatusUpdate { get { return UcpYKCYIbf; } }
+        private cScanEngine.delRemoveFromIgnoreList_Updating IgnoreListStatusUpdate { get { return bAiYOX9lJw; } }
+
+        #endregion
+
+        #region Ignore list database
+
+        /// <summary>
+        /// The ignore list database in the application data folder, and the columns of its entries.
+        /// </summary>
+        public const string IgnoreListFileName = "IgnoreList.db";
+        public const string EntryIdentifier = "FilePath_Folder_MD5";
+        public const string ItemDescription = "Item_Description";
+
+        #endregion
+
+        #region Optional spyware removal
+
+        private bool bScanOnDemand;
+        private bool bScanOnPush;
+        /// <summary>
+        /// Passed to the quarantine and delete managers where they take the number of items found.
+        /// </summary>
+        private int bCreateFreshBackup;
+        private cDeleteManager deleteMan = new cDeleteManager();
+        private string sQuarantineLocation, sRestoreLocation, sDeleteLocation;
+
+        private event cDeleteManager.InProgress DeleteInProgress;
+        private event cDeleteManager.InProgress QuarantineInProgress;
+        private event cDeleteManager.GetUserInput UserInputRequested;
+        private event cDeleteManager.GetUserInput UserConfirmationRequested;
+        private event cScanEngine.delScaningProgress SetupProgressChanged;
+        private event cScanEngine.delShowQuarantineRestoreInit QuarantineMessage;
+        private event cScanEngine.delShowQuarantineRestoreInit RestoreMessage;
+        private event cScanEngine.delShowQuarantineRestoreInit ZipProgressMessage;
+        private event cScanEngine.delShowQuarantineRestoreInit StatusMessage;
+
+        #endregion
+
+        /// <summary>
+        /// A scan of single files needs no ignore lists, so they start empty.
+        /// </summary>
+        private void LoadFileScanPrerequisites()
+        {
+            rBwrCK2OPP = new List<string>();
+            z0yryejLFc = new List<string>();
+            s6droN3Ede = new List<string>();
+        }
+
+        /// <summary>
+        /// Scans one browser's cookie folder. sCookieLabel names the browser; the folder's index
+        /// file is not a cookie and is skipped.
+        /// </summary>
+        private void ScanCookieFolder(DirectoryInfo oDir, string sCookieLabel)
+        {
+            ScanCookiesFolder(oDir, "index.dat");
+        }
+
+        #region Quarantine manager events passed on to the engine's listeners
+
+        private bool AskForConfirmationEventHandler(string sQuestion)
+        {
+            return oAskForConfirmationEvent != null && oAskForConfirmationEvent(sQuestion);
+        }
+
+        private bool AskForCompressedDelConfirmationEventHandler(string sQuestion)
+        {
+            return itJYkNimVL != null && itJYkNimVL(sQuestion);
+        }
+
+        private void ShowQuarantineProgressEventHandler(cProgressArgs oProgressArgs)
+        {
+            if (oShowQuarantineProgressEvent != null)
+                oShowQuarantineProgressEvent(oProgressArgs);
+        }
+
+        private void ShowQuarantineProgressFinishedEventHandler(bool bFinished)
+        {
+            if (oShowQuarantineProgressFinishedEvent != null)
+                oShowQuarantineProgressFinishedEvent(bFinished);
+        }
+
+        private void ShowQuarantineRestoreInitEventHandler(string sMessage)
+        {
+            if (oShowQuarantineRestoreInitEvent != null)
+                oShowQuarantineRestoreInitEvent(sMessage);
+        }
+
+        private void ShowQuarantineRestoreProgressEventHandler(cProgressArgs oProgressArgs)
+        {
+            if (oShowQuarantineRestoreProgressEvent != null)
+                oShowQuarantineRestoreProgressEvent(oProgressArgs);
+        }
+
+        private void ShowQuarantineRestoreFinishedEventHandler(string sMessage)
+        {
+            if (oShowQuarantineRestoreFinishedEvent != null)
+                oShowQuarantineRestoreFinishedEvent(sMessage);
+        }
+
+        private void ShowQuarantineDeleteInitEventHandler(string sMessage)
+        {
+            if (oShowQuarantineDeleteInitEvent != null)
+                oShowQuarantineDeleteInitEvent(sMessage);
+        }
+
+        private void ShowQuarantineDeleteProgressEventHandler(cProgressArgs oProgressArgs)
+        {
+            if (oShowQuarantineDeleteProgressEvent != null)
+                oShowQuarantineDeleteProgressEvent(oProgressArgs);
+        }
+
+        private void ShowQuarantineDeleteFinishedEventHandler(string sMessage)
+        {
+            if (oShowQuarantineDeleteFinishedEvent != null)
+                oShowQuarantineDeleteFinishedEvent(sMessage);
+        }
+
+        #endregion
+    }
+}
