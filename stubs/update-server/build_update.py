@@ -5,7 +5,8 @@ everything start.sh serves.
   spyware_2.zip       the newer definitions: the database that the engine's
                       Data/Definitions/build_ts_archive.py ships in TS.archive (version 1), raised
                       to version 2 with one more test threat (the file
-                      /tmp/security-test-threats/filepath-threat-2.txt), packed the same way (ZIP,
+                      /tmp/security-test-threats/filepath-threat-2.txt, under the keys that
+                      build_ts_archive.py gives filepath-threat.txt), packed the same way (ZIP,
                       no password, fixed date). Its entry is Spyware.db: cUpdator.InstallCompleteDatabase
                       unpacks it into the database folder and renames every "*.db" to Spyware.sdb.
   setup.exe           stand-in for the program's installer (the real one can't be had): a small
@@ -42,7 +43,6 @@ ARCHIVE_NAME = "spyware_2.zip"
 DATABASE_VERSION = 2
 DATABASE_DATE = "2024-02-01"
 NEW_THREAT = (5, 2, 1, "Test.SecurityTest.FilePath2")
-NEW_THREAT_PATH = "/tmp/security-test-threats/filepath-threat-2.txt"
 
 
 def load_engine_script():
@@ -59,7 +59,8 @@ def build_database(path):
     db.execute("INSERT INTO SpywareDetails (SpywareId, Threat_Level, Category, SpywareName, Deleted) "
                "VALUES (?, ?, ?, ?, 0)", NEW_THREAT)
     db.execute("INSERT INTO FilePaths (uiID, ulCRC64) VALUES (?, ?)",
-               (NEW_THREAT[0], engine.pack_checksums([engine.crc64(NEW_THREAT_PATH.lower().encode("utf-8"))])))
+               (NEW_THREAT[0], engine.pack_checksums([engine.crc64(k.replace("threat.txt", "threat-2.txt").encode("utf-8"))
+                                                       for k in engine.FILEPATH_THREAT_KEYS])))
     # The version table's name is lower case: cSQliteFunction.doesTableExist looks the lowered name
     # up in sqlite_master, which compares exactly (SQL text finds it under any case).
     db.execute("ALTER TABLE VersionDetails RENAME TO versiondetails_old")

@@ -6,6 +6,7 @@ using Xunit;
 
 namespace Security.Tests
 {
+    [Collection("engine")]
     public class ScanFileTests
     {
         private static string TempCopy(byte[] data)

@@ -10,6 +10,7 @@ using Xunit;
 
 namespace Security.Tests
 {
+    [Collection("engine")]
     public class SettingsTests
     {
         private static cScanSettings Settings => cGlobal.oScanSettings;

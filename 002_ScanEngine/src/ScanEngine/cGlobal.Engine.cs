@@ -121,10 +121,10 @@ namespace ScanEngine
         internal static bool bDelete;
 
         /// <summary>
-        /// Number of items of the current command-line scan, passed to the quarantine and delete
-        /// managers.
+        /// Number of items of the current scan (those of dFinalResultList), passed to the
+        /// quarantine and delete managers.
         /// </summary>
-        internal static int szCurrentScanText;
+        internal static int szCurrentScanText => System.Linq.Enumerable.Sum(dFinalResultList.Values, l => l.Count);
 
         private static cQuarantineSpyware m_objPassalong;
         private static cDeleteManager m_oQuarantine;

@@ -549,6 +549,8 @@ namespace ScanEngine.Core
                 ScanDll.cGlobal.lsSetupStrings = qvNtrUOIjY;
                 ScanDll.cGlobal.nMaxFileSize = cGlobal.cintMaxSize;
                 ScanDll.cGlobal.LogPath = cGlobal.cstrScanLogPath;
+                // The scan library's logger took its folder when it was made: a new one writes here.
+                ScanDll.cGlobal.oLogger = new ScanDll.cLogger();
                 ScanDll.cGlobal.UnpackerExePath = Path.Combine(CUtils.GetApplicationExecutablePath(), "unrar.dll");
                 ScanDll.cGlobal.ExtractionPath = E6WtJopk28.getTempExtractionPath();
                 if (!Directory.Exists(ScanDll.cGlobal.ExtractionPath))
