@@ -372,7 +372,7 @@ namespace ASP
                             System.Windows.Forms.cMultiResTabButton oTempMultiResBtnControl = oControl as cMultiResTabButton;
                             System.Windows.Forms.cMultiResTabButton oTempMultiResBtnControl1 = oControl as cMultiResTabButton;
                             System.Windows.Forms.cMultiResTabButton oTempMultiResBtnControl2 = oControl as cMultiResTabButton;
-                            ((oControl as System.Windows.Forms.cMultiResTabButton).DisabledFont = (oControl as System.Windows.Forms.cMultiResTabButton).HoverFont = oTempMultiResBtnControl2.DownFont = oTempMultiResBtnControl1.NormalFont = oTempMultiResBtnControl.Font = new System.Drawing.Font(oControl.Font.Name, ScanEngine.cGlobal.oScanSettings.CurrentLangSettings.ReduceFontSize, System.Drawing.FontStyle.Regular, GraphicsUnit.Pixel));
+                            (oControl as System.Windows.Forms.cMultiResTabButton).DisabledFont = (oControl as System.Windows.Forms.cMultiResTabButton).HoverFont = oTempMultiResBtnControl2.DownFont = oTempMultiResBtnControl1.NormalFont = oTempMultiResBtnControl.Font = new System.Drawing.Font(oControl.Font.Name, ScanEngine.cGlobal.oScanSettings.CurrentLangSettings.ReduceFontSize, System.Drawing.FontStyle.Regular, GraphicsUnit.Pixel);
                         }
 
                         // For navigate buttons, NormalFont is set together with Font, so the size

@@ -1,7 +1,7 @@
 #region " Imports "
 
 using Microsoft.Win32;
-using ScanDll;
+using cGlobal = ScanEngine.cGlobal;
 using ScanEngine;
 using ScanEngine.Core;
 using ScanEngine.Utils;
@@ -315,7 +315,7 @@ namespace ASP
                 var memory = ScanEngine.Core.cWin32APIs.GetSystemMemory() / (ulong)1024 / (ulong)1024;
                 // The configuration is set to best system performance whatever the memory figure
                 // is.
-                cGlobal.iLoadConfiguration = cEnums.eLoadConfiguration.BEST_SYSTEM_PERFORMANCE;
+                cGlobal.LoadConfiguration = cEnums.eLoadConfiguration.BEST_SYSTEM_PERFORMANCE;
             }
             catch (Exception ex)
             {

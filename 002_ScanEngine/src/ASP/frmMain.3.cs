@@ -189,8 +189,8 @@ namespace ASP
                 // separate script argument and order matters.
                 webMainWindow.Document.InvokeScript(EncodedStrings.Get(unchecked(1817516439 - -141108119) ^ 1957339402), ReturnTemplateTexts());
 
-                wMdXNrDuuo.Text = ScanEngine.Core.cResourceManager.LoadString(EncodedStrings.Get(unchecked(1521556212 + 1266820562) ^ -1507336968));
-                v0EXp5DqVc.Text = ScanEngine.Core.cResourceManager.LoadString(EncodedStrings.Get(-549374222 ^ -548033880));
+                shownotificationToolStripMenuItem.Text = ScanEngine.Core.cResourceManager.LoadString(EncodedStrings.Get(unchecked(1521556212 + 1266820562) ^ -1507336968));
+                exitToolStripMenuItem.Text = ScanEngine.Core.cResourceManager.LoadString(EncodedStrings.Get(-549374222 ^ -548033880));
 
                 if (ScanEngine.cGlobal.cRegDetails.IsRegistered == true && ScanEngine.cGlobal.cRegDetails.IsExpired == false)
                 {

@@ -7,14 +7,12 @@ using ASP.UserControls;
 using ScanEngine;
 using ScanEngine.Core;
 using ScanEngine.Utils;
-using ScanEngine.Logger;
 using System.Timers;
 using ASP.Nags;
 using System.Runtime.InteropServices.ComTypes;
 using System.Linq;
 
 using System.Management;
-using Scheduler;
 using Microsoft.Win32.TaskScheduler;
 
 using static tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe;
@@ -104,10 +102,10 @@ namespace ASP
                         webMainWindow.Document.InvokeScript(EMTsF2yiTkU(1298364082 ^ 1298827170), new Object[] { nDisableTabIdToSetSelected });
                     });
 
-                    if (cGlobal.ifw8ItLq1q == true)
+                    if (cGlobal.bIsUpdateRunning == true)
                         oSettingsUI.UIThread(delegate { oSettingsUI.Enabled = false; });
 
-                    if (cGlobal.Y9X8xo9HAY == false)                    
+                    if (cGlobal.IsScanRunning == false)                    
                         NotifyIconContextMenu.UIThread(delegate { NotifyIconContextMenu.Enabled = false; });                    
                 }
                 else
@@ -212,7 +210,7 @@ namespace ASP
                             oShieldsUI.BringToFront();
                         }
                         else if (arrTableId.Equals(7))
-                            cGlobal.QRBNxhhTl3();
+                            cGlobal.BuyNow();
                         else if (arrTableId.Equals(8))
                             oHomeUI.LaunchASOLink();
                         break;
@@ -278,7 +276,7 @@ namespace ASP
                         {
                             if (cGlobal.w9pMDjk4aE == true)
                             {
-                                cGlobal.iANMaaZApy.ScanType = cEnums.eScanType.QuickScan;
+                                cGlobal.oCustomScanOptions.ScanType = cEnums.eScanType.QuickScan;
                                 yRAXnjdARS.RunWorkerAsync(new object[] { true, true });
                                 return;
                             }
@@ -286,7 +284,7 @@ namespace ASP
                             {
                                 if (MessageBoxEx.Show(this, cResourceManager.LoadString(EMTsF2yiTkU(193613577-880748496 ^ -685800127)), cGlobal.GetProductNameFromDesc(), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                                 {
-                                    cGlobal.iANMaaZApy.ScanType = cEnums.eScanType.QuickScan;
+                                    cGlobal.oCustomScanOptions.ScanType = cEnums.eScanType.QuickScan;
                                     yRAXnjdARS.RunWorkerAsync(new object[] { true, true });
                                 }
                                 return;
@@ -295,7 +293,7 @@ namespace ASP
 
                         // The busy flag is set before the IsBusy check below, so it stays true if
                         // that check returns early.
-                        cGlobal.Y9X8xo9HAY = true;
+                        cGlobal.IsScanRunning = true;
 
                         // To cancel scan if scan abort is issued
                         oScannerUI.BStop = false;
@@ -375,10 +373,10 @@ namespace ASP
                 {
                     String arrRecvUniqueIdNParams = String.Empty;
 
-                    arrRecvUniqueIdNParams = cGlobal.N7qNM7culU(EMTsF2yiTkU(unchecked(-(-1141146214)) ^ 1141907950), string.Empty);
-                    cGlobal.lCXMyKoij1 = System.Convert.ToString(arrRecvUniqueIdNParams).Split('|').ToList();
+                    arrRecvUniqueIdNParams = cGlobal.GetRegValue(EMTsF2yiTkU(unchecked(-(-1141146214)) ^ 1141907950), string.Empty);
+                    cGlobal.CommandLineArgs = System.Convert.ToString(arrRecvUniqueIdNParams).Split('|').ToList();
 
-                    SingleInstance_OnMessageReceivedEvent(cGlobal.lCXMyKoij1.ToArray());
+                    SingleInstance_OnMessageReceivedEvent(cGlobal.CommandLineArgs.ToArray());
 
                     HideLiveSupportNag();
                     return;
@@ -483,14 +481,14 @@ namespace ASP
                             // A new scan is started only when neither the scan flag nor the update
                             // flag is set; otherwise the window is just brought forward so a
                             // running job is not interrupted.
-                            if (cGlobal.Y9X8xo9HAY == false && cGlobal.ifw8ItLq1q == false)
+                            if (cGlobal.IsScanRunning == false && cGlobal.bIsUpdateRunning == false)
                             {
                                 DialogResult result = DialogResult.No;
 
                                 // When this check is true the user is asked to confirm first; any
                                 // answer other than Yes leaves the window untouched and no scan is
                                 // started.
-                                if (cGlobal.FT4Njmr8NW())
+                                if (cGlobal.IsScanOpen())
                                 {
                                     result = MessageBoxEx.Show(this, cResourceManager.LoadString(EMTsF2yiTkU(-1805159067 << 6 ^ 432667992)), cGlobal.GetProductNameFromDesc(), MessageBoxButtons.YesNo, MessageBoxIcon.Question);
                                 }
@@ -516,17 +514,17 @@ namespace ASP
                                 if (sParams[0].ToLower() == EMTsF2yiTkU(-78648214 ^ -77892730))
                                 {
                                     oScannerUI.UseCustomScanSettings = false;
-                                    cGlobal.iANMaaZApy.ScanType = cEnums.eScanType.DeepScan;
+                                    cGlobal.oCustomScanOptions.ScanType = cEnums.eScanType.DeepScan;
                                 }
                                 else if (sParams[0].ToLower() == EMTsF2yiTkU(2038901960 << 4 ^ -1738118006))
                                 {
                                     oScannerUI.UseCustomScanSettings = true;
-                                    cGlobal.iANMaaZApy.ScanType = cEnums.eScanType.CustomScan;
+                                    cGlobal.oCustomScanOptions.ScanType = cEnums.eScanType.CustomScan;
                                 }
                                 else
                                 {
                                     oScannerUI.UseCustomScanSettings = false;
-                                    cGlobal.iANMaaZApy.ScanType = cEnums.eScanType.QuickScan;
+                                    cGlobal.oCustomScanOptions.ScanType = cEnums.eScanType.QuickScan;
                                 }
 
                                 ShowScanner(false);
@@ -545,7 +543,7 @@ namespace ASP
                     if (sParams[0] == EMTsF2yiTkU(-549374222 ^ -548034300))
                     {
                         oScannerUI.UseCustomScanSettings = false;
-                        cGlobal.iANMaaZApy.ScanType = cEnums.eScanType.DeepScan;
+                        cGlobal.oCustomScanOptions.ScanType = cEnums.eScanType.DeepScan;
                         ShowScanner(false);
                     }
                     else if (sParams[0].ToLower() == EMTsF2yiTkU(-989304165 ^ -987962971)) //act: prompt scan
@@ -630,12 +628,12 @@ namespace ASP
                     {
                         // Stop requests are ignored while a message box is on screen, so a running
                         // scan or update is not stopped behind an open prompt.
-                        if (cGlobal.Y9X8xo9HAY == true && cGlobal.m_IsMessageDisplayed == false)
+                        if (cGlobal.IsScanRunning == true && cGlobal.m_IsMessageDisplayed == false)
                         {
                             oScannerUI.StopScan();                            
                         }
 
-                        if (cGlobal.ifw8ItLq1q == true && cGlobal.m_IsMessageDisplayed == false)
+                        if (cGlobal.bIsUpdateRunning == true && cGlobal.m_IsMessageDisplayed == false)
                         {
                             oSettingsUI.cBtnUpdateStop_Click(this, null);
                         }
@@ -654,7 +652,7 @@ namespace ASP
                     }
                     else if (sParams.Length != 0 && sParams[0].ToLower() == EMTsF2yiTkU(514275997 ^ 515089919)) //act: register dlg.
                     {
-                        if (cGlobal.FT4Njmr8NW() == false)
+                        if (cGlobal.IsScanOpen() == false)
                         {
                             this.ShowWindow();
                             ofrmHelp_oOpenForm_CloseMe_Event(cEnums.eOpenHelpMenuItem.RegistrationDialog);
@@ -702,7 +700,7 @@ namespace ASP
                 // BeginInvoke hand-off, so the shared parameter list is emptied even when the
                 // marshalled call has not run yet; the array passed to BeginInvoke is a separate
                 // copy made by ToArray in WndProc, so the queued call still sees its parameters.
-                cGlobal.lCXMyKoij1.Clear();
+                cGlobal.CommandLineArgs.Clear();
             }
         }
 

@@ -39,7 +39,7 @@ namespace ASP
                 {
                     Progress_Show(cResourceManager.LoadString("IDS_SIMILAR_Searching"));
                 }
-                objCUtils.WriteToFile(string.Format("Log Path={0}, File Exists={1}", oLastScan.LogPath, File.Exists(oLastScan.LogPath)));
+                cD9XFOHjNp.WriteToFile(string.Format("Log Path={0}, File Exists={1}", oLastScan.LogPath, File.Exists(oLastScan.LogPath)));
                 // An empty log path leaves bLastScan false, so the scanner opens with default
                 // settings instead of results.
                 if (!String.IsNullOrEmpty(oLastScan.LogPath) && i != -1)
@@ -113,7 +113,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                objCUtils.WriteToFile(string.Format("{0}. Error Perfrom LoadLastScanResults. Msg={1}", this.Name, ex.Message));
+                cD9XFOHjNp.WriteToFile(string.Format("{0}. Error Perfrom LoadLastScanResults. Msg={1}", this.Name, ex.Message));
             }
             finally
             {
@@ -151,7 +151,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                objCUtils.WriteToFile(string.Format("{0}. Error Showing HelpMenu. Msg={1}", this.Name, ex.Message));
+                cD9XFOHjNp.WriteToFile(string.Format("{0}. Error Showing HelpMenu. Msg={1}", this.Name, ex.Message));
             }
         }
 
@@ -219,7 +219,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                objCUtils.WriteToFile(string.Format("{0}. Error Recieving Event from Form. Msg={1}", this.Name, ex.Message));
+                cD9XFOHjNp.WriteToFile(string.Format("{0}. Error Recieving Event from Form. Msg={1}", this.Name, ex.Message));
             }
         }
 
@@ -229,7 +229,7 @@ namespace ASP
             {
                 // The full bundle offer needs neither the registry cleaner nor ASO installed, and
                 // the offer flag must be on.
-                if (!cGlobal.oScanSettings.IsRegistryCleanerInstalled() && !objCUtils.DoesASOExists() && cGlobal.bDisplayBundleOffer)
+                if (!cGlobal.oScanSettings.IsRegistryCleanerInstalled() && !cD9XFOHjNp.DoesASOExists() && cGlobal.bDisplayBundleOffer)
                 {
                     cEnums.PBInstalledState oState = cEnums.PBInstalledState.NotInstalled;
                     cEnums.PBInstalledState oStateADU = cEnums.PBInstalledState.NotInstalled;
@@ -245,14 +245,14 @@ namespace ASP
                         this.webMainWindow.UIThread(() => this.webMainWindow.Navigate(path.urlInstallPowerBundle));
                     }
                 }
-                else if (!objCUtils.DoesASOExists() && cGlobal.bDisplayASOBundleOffer && objCUtils.ShowASOOffer())
+                else if (!cD9XFOHjNp.DoesASOExists() && cGlobal.bDisplayASOBundleOffer && cD9XFOHjNp.ShowASOOffer())
                 {
                     this.webMainWindow.UIThread(() => this.webMainWindow.Navigate(path.urlInstallPowerBundle));//Force To Show ASO Bundle Offer.
                 }
             }
             catch (Exception ex)
             {
-                objCUtils.WriteToFile(string.Format("{0}. Error Show Power Bundle Tab. Msg={1}", this.Name, ex.Message));
+                cD9XFOHjNp.WriteToFile(string.Format("{0}. Error Show Power Bundle Tab. Msg={1}", this.Name, ex.Message));
             }
         }
 
@@ -288,7 +288,7 @@ namespace ASP
 
                         // Results are reloaded only when no scan is running, so reloading does not
                         // replace live counters.
-                        if (!cGlobal.IsScanRunning())
+                        if (!cGlobal.IsScanRunning)
                         {
                             if (oScannerUI.oScanEngine.TotalItemsFound > 0)
                                 LoadLastScanResults();
@@ -308,7 +308,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                objCUtils.WriteToFile(string.Format("{0}. Error Restarting Application. Msg={1}", this.Name, ex.Message));
+                cD9XFOHjNp.WriteToFile(string.Format("{0}. Error Restarting Application. Msg={1}", this.Name, ex.Message));
             }
         }
 
@@ -323,7 +323,7 @@ namespace ASP
         {
             try
             {
-                objCUtils.WriteToFile(string.Format("{0}. Scan Started. Previous Scan, Log Name={1}", this.Name, m_CurrentLogName));
+                cD9XFOHjNp.WriteToFile(string.Format("{0}. Scan Started. Previous Scan, Log Name={1}", this.Name, m_CurrentLogName));
                 bLogExists = false;
                 m_CurrentLogName = string.Empty;
 
@@ -347,7 +347,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                objCUtils.WriteToFile(string.Format("{0}. Error Operation @ ProcessHomeClient_oCleanStatus. Msg={1}", this.Name, ex.Message));
+                cD9XFOHjNp.WriteToFile(string.Format("{0}. Error Operation @ ProcessHomeClient_oCleanStatus. Msg={1}", this.Name, ex.Message));
             }
         }
 
@@ -369,7 +369,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                objCUtils.WriteToFile(string.Format("{0}. Error HomeClient_oReportDetection. Msg={1}", this.Name, ex.Message));
+                cD9XFOHjNp.WriteToFile(string.Format("{0}. Error HomeClient_oReportDetection. Msg={1}", this.Name, ex.Message));
             }
         }
 
@@ -417,7 +417,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                objCUtils.WriteToFile(string.Format("{0}. Error HomeClient_oReportFileDetection. Msg={1}", this.Name, ex.Message));
+                cD9XFOHjNp.WriteToFile(string.Format("{0}. Error HomeClient_oReportFileDetection. Msg={1}", this.Name, ex.Message));
             }
         }
 
@@ -461,7 +461,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                objCUtils.WriteToFile(string.Format("{0}. Error HomeClient_oReportMemoryDetection. Msg={1}", this.Name, ex.Message));
+                cD9XFOHjNp.WriteToFile(string.Format("{0}. Error HomeClient_oReportMemoryDetection. Msg={1}", this.Name, ex.Message));
             }
         }
 
@@ -487,7 +487,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                objCUtils.WriteToFile(string.Format("{0}. Error HomeClient_oReportRegDetection. Msg={1}", this.Name, ex.Message));
+                cD9XFOHjNp.WriteToFile(string.Format("{0}. Error HomeClient_oReportRegDetection. Msg={1}", this.Name, ex.Message));
             }
         }
 
@@ -507,7 +507,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                objCUtils.WriteToFile(string.Format("{0}. Error HomeClient_oReportRegistrySettings. Msg={1}", this.Name, ex.Message));
+                cD9XFOHjNp.WriteToFile(string.Format("{0}. Error HomeClient_oReportRegistrySettings. Msg={1}", this.Name, ex.Message));
             }
         }
 
@@ -527,7 +527,7 @@ namespace ASP
         {
             try
             {
-                if (MessageBoxEx.Show(sQuestion, objCUtils.GetProductName(), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+                if (MessageBoxEx.Show(sQuestion, cD9XFOHjNp.GetProductName(), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                     return true;
                 else
                     return false;
@@ -558,7 +558,7 @@ namespace ASP
             // All() returns true for an empty list, so an entry with no items counts as
             // optional-only. Example: two entries where one is all Optional and one mixes levels
             // gives a count of 1.
-            int count = oScannerUI.oScanEngine.DFinalResultList.Count(k => k.Value.All(vv => vv.ThreatLevel == cEnums.eThreatLevel.Optional));
+            int count = oScannerUI.oScanEngine.DFinalResultList.Count(k => k.Value.All(vv => vv.ThreatLevel == (int)cEnums.eThreatLevel.Optional));
             if (cGlobal.bDeleteOptionals && count > 0)
             {
                 // Cleaning runs on the background worker. The return value only reports that it

@@ -14,7 +14,6 @@ using System.Threading;
 using System.Timers;
 using System.Windows.Forms;
 using HomeClientExports;
-using ASP.Core;
 using ASP.Properties;
 using ASP.UserControls;
 using ScanEngine.Core;
@@ -517,18 +516,18 @@ namespace ASP
                         // While FT4Njmr8NW() is true, the close is refused with a message.
                         // Y9X8xo9HAY takes priority over ifw8ItLq1q in choosing the text. Menu
                         // item 2 stays disabled while the box is open.
-                        if (cGlobal.FT4Njmr8NW())
+                        if (cGlobal.IsScanOpen())
                         {
                             if (this.NotifyIconContextMenu.Items.Count > 2)
                             {
                                 this.NotifyIconContextMenu.Items[2].Enabled = false;
                             }
                             string str = "IDS_UI_MESSAGEBOX_OUTPUT_0x1027_IDS_MESSAGEBOX_OTHER_TASKS_IN_PROGRESS_CLOSING_WINDOW";
-                            if (cGlobal.Y9X8xo9HAY)
+                            if (cGlobal.IsScanRunning)
                             {
                                 str = "IDS_UI_MESSAGEBOX_OUTPUT_0x102D_IDS_MESSAGEBOX_SCANOPTIONS_CLOSING_WINDOW";
                             }
-                            else if (cGlobal.ifw8ItLq1q)
+                            else if (cGlobal.bIsUpdateRunning)
                             {
                                 str = "IDS_UI_MESSAGEBOX_OUTPUT_0x1030_IDS_MESSAGEBOX_SCANHISTORY_CLOSING_WINDOW";
                             }
@@ -540,7 +539,7 @@ namespace ASP
                             e.Cancel = true;
                             return;
                         }
-                        if (Convert.ToInt32(cGlobal.N7qNM7culU("use_ui", 0)) == 0)
+                        if (Convert.ToInt32(cGlobal.GetRegValue("use_ui", 0)) == 0)
                         {
                             // IsUserAllowingPluginsLoading is called only when
                             // IsThresholdChangeNeeded returns false. If both return false, the
@@ -627,7 +626,7 @@ namespace ASP
                 });
                 if (!result)
                 {
-                    if (cGlobal.lCXMyKoij1.Count > 0)
+                    if (cGlobal.CommandLineArgs.Count > 0)
                     {
                         HomeClient.RpcSetStateInfo_(0u, HomeClient.RPC_STATES.RPC_STATE_DB_UPDATE_FAILED, HomeClient.EXIT_CODES.EXIT_CODE_OK, 0);
                     }
@@ -731,7 +730,7 @@ namespace ASP
         /// </summary>
         private void ExitToolStripMenuItemClick(object sender, EventArgs e)
         {
-            if (!cGlobal.Y9X8xo9HAY && !cGlobal.ifw8ItLq1q)
+            if (!cGlobal.IsScanRunning && !cGlobal.bIsUpdateRunning)
             {
                 this.CloseIfOtherWindowsOpen(null);
                 if (!cGlobal.oScanSettings.ExitOnClose)
@@ -746,7 +745,7 @@ namespace ASP
                 this.NotifyIconContextMenu.Items[2].Enabled = false;
             }
             this.ShowWindow();
-            MessageBoxEx.Show(this, cResourceManager.LoadString(cGlobal.Y9X8xo9HAY ? "IDS_UI_MESSAGEBOX_OUTPUT_0x102C_IDS_MESSAGEBOX_SCANOPTIONS_QUIT_WINDOW" : "IDS_UI_MESSAGEBOX_OUTPUT_0x1031_IDS_MESSAGEBOX_SCANHISTORY_QUIT_WINDOW"), cGlobal.GetProductNameFromDesc(), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            MessageBoxEx.Show(this, cResourceManager.LoadString(cGlobal.IsScanRunning ? "IDS_UI_MESSAGEBOX_OUTPUT_0x102C_IDS_MESSAGEBOX_SCANOPTIONS_QUIT_WINDOW" : "IDS_UI_MESSAGEBOX_OUTPUT_0x1031_IDS_MESSAGEBOX_SCANHISTORY_QUIT_WINDOW"), cGlobal.GetProductNameFromDesc(), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             if (this.NotifyIconContextMenu.Items.Count > 2)
             {
                 this.NotifyIconContextMenu.Items[2].Enabled = true;

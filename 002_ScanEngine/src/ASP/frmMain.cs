@@ -16,9 +16,7 @@ using System.Timers;
 using System.Drawing;
 using ScanEngine.Utils;
 using System.Web;
-using SELib;
 using Microsoft.Win32.TaskScheduler;
-using ScanEngine.UIControls;
 using ScanEngine.Core;
 using ScanEngine.Data;
 using ASP.UserControls;
@@ -43,12 +41,12 @@ namespace ASP
 
         private cResourceManager oResourceManager;
 
-        private CUtils oUtilities;
+        private CUtils cD9XFOHjNp;
         public frmShowTransDialog oShowProgressTrans;
         private cSQliteFunction oSQliteFunctions;
         public cSerializer oSerializer;
 
-        private frmHelp oHelpForm;
+        private frmHelp ofrmHelp;
         public frmLiveSupport supportNag;
 
         private bool IsHidden;
@@ -95,21 +93,21 @@ namespace ASP
         public System.Windows.Forms.ContextMenuStrip NotifyIconContextMenu;
         private System.Windows.Forms.ToolStripMenuItem shownotificationToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem exitToolStripMenuItem;
-        private System.Windows.Forms.NotifyIcon ntfyIcon;
+        private System.Windows.Forms.NotifyIcon ri6X8GoR5i;
         private System.ComponentModel.BackgroundWorker bgwInitialize;
         private TransparentLabel lblTitle;
         private TransparentLabel lblVersion;
-        private System.ComponentModel.BackgroundWorker bgwUpdate;
-        private System.ComponentModel.BackgroundWorker bgwScan;
+        private System.ComponentModel.BackgroundWorker yRAXnjdARS;
+        private System.ComponentModel.BackgroundWorker oDSXMYZkok;
         private System.ComponentModel.BackgroundWorker bgwQuarantine;
         private System.ComponentModel.BackgroundWorker bgwRestore;
         private System.Windows.Forms.ContextMenuStrip contextMenuScan;
         private System.Windows.Forms.ContextMenuStrip contextMenuResult;
         private System.ComponentModel.BackgroundWorker bgwScheduler;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator1;
-        private System.ComponentModel.BackgroundWorker bgwLiveUpdate;
+        private System.ComponentModel.BackgroundWorker uKOX7d6Lg2;
         private System.ComponentModel.BackgroundWorker bgwStartupItems;
-        private System.ComponentModel.BackgroundWorker bgwCleaner;
+        private System.ComponentModel.BackgroundWorker h8KXvFSaG8;
         #endregion
 
         #region Form Initialization
@@ -158,7 +156,7 @@ namespace ASP
 
                 // A hidden start only suppresses showing when the page refuses unloading. The tray
                 // balloon then tells the user the program is running.
-                if (cGlobal.StartHidden && !bAllowUnloading)
+                if (cGlobal.g4qMjSg8W4 && !bAllowUnloading)
                 {
                     base.SetVisibleCore(false);
                     showBalloontip();
@@ -169,7 +167,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                oUtilities.WriteToFile(string.Format(StringDecoder.Decode(321202048 ^ 322022736), this, ex.Message));
+                cD9XFOHjNp.WriteToFile(string.Format(StringDecoder.Decode(321202048 ^ 322022736), this, ex.Message));
             }
         }
 
@@ -205,7 +203,7 @@ namespace ASP
 
         public frmMain()
         {
-            oUtilities = new CUtils();
+            cD9XFOHjNp = new CUtils();
             oSQliteFunctions = new cSQliteFunction();
             #region Initialize forms
             oShowProgressTrans = new frmShowTransDialog();
@@ -225,6 +223,7 @@ namespace ASP
                 // Reading Handle here forces the native window to exist before any child control
                 // is added. SetVisibleCore relies on this.
                 cGlobal.MainWindowHandle = Convert.ToUInt32(this.Handle.ToInt32());
+                InitializeComponent();
                 IsHidden = false;
                 m_bShowSplash = true;
                 cGlobal.ContextMenuInvoked = false;
@@ -262,8 +261,8 @@ namespace ASP
 
                     if (cGlobal.CommandLineArgs.Contains(StringDecoder.Decode(316477908 ^ 315202282)))
                     {
-                        cGlobal.StartHidden = true;
-                        ntfyIcon.Visible = false;
+                        cGlobal.g4qMjSg8W4 = true;
+                        ri6X8GoR5i.Visible = false;
                         m_bShowSplash = false;
                         // The network-check timer runs in hidden mode only when the launch did not
                         // come from the context menu.
@@ -272,7 +271,7 @@ namespace ASP
                     else if (cGlobal.CommandLineArgs.Contains(StringDecoder.Decode(-216454540 ^ -217210566)))
                     {
                         string strErrMsg = string.Empty;
-                        cCommunicator.ConnectToServer(true, ref strErrMsg, "");
+                        dtLyjvBfdZDW3bX3RGW.l0HdgUB3ACQwRAq7rys.mBoCLKTZfQ(true, ref strErrMsg, "");
                         // This mode does a single server call and terminates. Environment.Exit
                         // ends the process with code 1 even though no message loop has started
                         // yet.
@@ -284,9 +283,9 @@ namespace ASP
                     {
                         COMMAND_LINE_PARAM = new List<string>(cGlobal.CommandLineArgs);
                         cGlobal.ContextMenuInvoked = true;
-                        cGlobal.StartHidden = true;
+                        cGlobal.g4qMjSg8W4 = true;
                         LAUNCHED_FROM_STARTUP = true;
-                        ntfyIcon.Visible = false;
+                        ri6X8GoR5i.Visible = false;
 
                         // A start-up launch blocks the constructor for STARTUP_DELAY before any UI
                         // is built.
@@ -351,7 +350,7 @@ namespace ASP
                 #endregion
 
                 this.Text = cGlobal.GetProductNameFromDesc();
-                ntfyIcon.Text = shownotificationToolStripMenuItem.Text = StringDecoder.Decode(1652372514 ^ 1651097436) + cGlobal.GetProductNameFromDesc();
+                ri6X8GoR5i.Text = shownotificationToolStripMenuItem.Text = StringDecoder.Decode(1652372514 ^ 1651097436) + cGlobal.GetProductNameFromDesc();
 
                 WindowState = FormWindowState.Minimized;
                 GC.Collect();
@@ -466,7 +465,7 @@ namespace ASP
             }
             catch (Exception exp)
             {
-                oUtilities.WriteToFile(string.Format(StringDecoder.Decode(-687134919 ^ -685789719), this, exp.Message));
+                cD9XFOHjNp.WriteToFile(string.Format(StringDecoder.Decode(-687134919 ^ -685789719), this, exp.Message));
             }
             #endregion
         }
@@ -516,7 +515,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                oUtilities.WriteToFile(string.Format(StringDecoder.Decode(-1280724119 ^ -1279444821), this, ex.Message));
+                cD9XFOHjNp.WriteToFile(string.Format(StringDecoder.Decode(-1280724119 ^ -1279444821), this, ex.Message));
             }
         }
 
@@ -537,7 +536,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                oUtilities.WriteToFile(string.Format(StringDecoder.Decode(unchecked(-1747081524 - 478245951) ^ 2068364959), this, ex.Message));
+                cD9XFOHjNp.WriteToFile(string.Format(StringDecoder.Decode(unchecked(-1747081524 - 478245951) ^ 2068364959), this, ex.Message));
             }
         }
 
@@ -571,7 +570,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                oUtilities.WriteToFile(string.Format(StringDecoder.Decode(~1849423229 ^ -1848604938), this, ex.Message));
+                cD9XFOHjNp.WriteToFile(string.Format(StringDecoder.Decode(~1849423229 ^ -1848604938), this, ex.Message));
 
             }
         }
@@ -596,7 +595,7 @@ namespace ASP
                         {
                             oScannerUI.oScanEngine.PauseScan = false;
                         }
-                        else if (cGlobal.IsUpdateRunning)
+                        else if (cGlobal.bIsUpdateRunning)
                         {
                             oSettingsUI.oUpdator.Pause = false;
                         }
@@ -611,7 +610,7 @@ namespace ASP
                         {
                             oScannerUI.oScanEngine.PauseScan = true;
                         }
-                        if (cGlobal.IsUpdateRunning)
+                        if (cGlobal.bIsUpdateRunning)
                         {
                             oSettingsUI.oUpdator.Pause = true;
                         }
@@ -620,7 +619,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                oUtilities.WriteToFile(string.Format(StringDecoder.Decode(-941119366 ^ -940366680), this, ex.Message));
+                cD9XFOHjNp.WriteToFile(string.Format(StringDecoder.Decode(-941119366 ^ -940366680), this, ex.Message));
             }
         }
 
@@ -652,7 +651,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                oUtilities.WriteToFile(string.Format(StringDecoder.Decode(-1604504848 ^ -1605779528), this, ex.Message));
+                cD9XFOHjNp.WriteToFile(string.Format(StringDecoder.Decode(-1604504848 ^ -1605779528), this, ex.Message));
             }
         }
         /// <summary>
@@ -677,12 +676,12 @@ namespace ASP
                 }
                 else if (bResult < 0)
                 {
-                    oUtilities.WriteToFile(string.Format(StringDecoder.Decode(2038901960 << 4 ^ -1738129034), this, bResult));
+                    cD9XFOHjNp.WriteToFile(string.Format(StringDecoder.Decode(2038901960 << 4 ^ -1738129034), this, bResult));
                 }
             }
             catch (Exception exp)
             {
-                oUtilities.WriteToFile(string.Format(StringDecoder.Decode(-419682219 << 5 ^ -544111390), this, exp.Message));
+                cD9XFOHjNp.WriteToFile(string.Format(StringDecoder.Decode(-419682219 << 5 ^ -544111390), this, exp.Message));
             }
         }
 
@@ -699,7 +698,7 @@ namespace ASP
             }
             catch (Exception exp)
             {
-                oUtilities.WriteToFile(string.Format(StringDecoder.Decode(-1430891025 ^ -1432167575), this, exp.Message));
+                cD9XFOHjNp.WriteToFile(string.Format(StringDecoder.Decode(-1430891025 ^ -1432167575), this, exp.Message));
             }
         }
     }

@@ -52,11 +52,11 @@ namespace ASP
                         }
                         if (free.StartFreeClean)
                         {
-                            if ((ScanEngine.cGlobal.UwmMxPSXWD.OneTimeCleanDateTime == null) || (ScanEngine.cGlobal.UwmMxPSXWD.OneTimeCleanDateTime == ""))
+                            if ((ScanEngine.cGlobal.oRegistrySettings.OneTimeCleanDateTime == null) || (ScanEngine.cGlobal.oRegistrySettings.OneTimeCleanDateTime == ""))
                             {
                                 string format = tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(~1907722150 ^ -1906388141);
                                 string str2 = DateTime.Now.ToString(format);
-                                ScanEngine.cGlobal.UwmMxPSXWD.OneTimeCleanDateTime = str2;
+                                ScanEngine.cGlobal.oRegistrySettings.OneTimeCleanDateTime = str2;
                             }
                             if (ParseDateToTimeInHours() < 24.0)
                             {
@@ -89,13 +89,13 @@ namespace ASP
             double num = 0.0;
             try
             {
-                if ((ScanEngine.cGlobal.UwmMxPSXWD.OneTimeCleanDateTime == "") || (ScanEngine.cGlobal.UwmMxPSXWD.OneTimeCleanDateTime == null))
+                if ((ScanEngine.cGlobal.oRegistrySettings.OneTimeCleanDateTime == "") || (ScanEngine.cGlobal.oRegistrySettings.OneTimeCleanDateTime == null))
                 {
                     return num;
                 }
                 CultureInfo provider = new CultureInfo(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(unchecked(-(216454540)) ^ -217218810));
                 string format = tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(unchecked(500177984 - -1476192498) ^ 1977200184);
-                DateTime endDate = DateTime.ParseExact(ScanEngine.cGlobal.UwmMxPSXWD.OneTimeCleanDateTime, format, provider.DateTimeFormat);
+                DateTime endDate = DateTime.ParseExact(ScanEngine.cGlobal.oRegistrySettings.OneTimeCleanDateTime, format, provider.DateTimeFormat);
                 DateTime time2 = DateTime.ParseExact(DateTime.Now.ToString(format), format, CultureInfo.InvariantCulture);
                 TimeSpan span = time2 - endDate;
                 num = span.TotalHours;
@@ -196,7 +196,7 @@ namespace ASP
                     {
                         this.ShowFinshCleanedScreen();
                     }
-                    ScanEngine.cGlobal.UwmMxPSXWD.SaveSettings();
+                    ScanEngine.cGlobal.oRegistrySettings.SaveSettings();
                     HomeClientExports.HomeClient.RpcSetStateInfo_(0, HomeClientExports.HomeClient.RPC_STATES.RPC_STATE_UPDATE_STRINGS, HomeClientExports.HomeClient.EXIT_CODES.EXIT_CODE_OK, 0);
                 }
                 else
@@ -215,7 +215,7 @@ namespace ASP
                         {
                             this.ShowFinshCleanedScreen();
                         }
-                        ScanEngine.cGlobal.UwmMxPSXWD.SaveSettings();
+                        ScanEngine.cGlobal.oRegistrySettings.SaveSettings();
                         HomeClientExports.HomeClient.RpcSetStateInfo_(0, HomeClientExports.HomeClient.RPC_STATES.RPC_STATE_UPDATE_STRINGS, HomeClientExports.HomeClient.EXIT_CODES.EXIT_CODE_OK, 0);
                     }
                 }
@@ -291,7 +291,7 @@ namespace ASP
         
         private void ScanEngine_Progress(ScanEngine.Core.cProgressArgs args)
         {
-            this.UVnjTi5X06(args);
+            this.ReportProgressEvent(args);
         }
 
         private void ScanEngine_ScanCompleted(bool completed)

@@ -63,6 +63,29 @@ namespace BrowserCleaner
 
             sDatabasePath = m_AppDataApplicationPath;
             InitializeDb();
+            CopyShippedDatabase(sDatabaseName, sDatabasePath);
+            CopyShippedDatabase(m_AddonWhitelistFileName, m_AddonWhitelistPath);
+        }
+
+        /// <summary>
+        /// Puts the database shipped beside the program into its data folder when that folder has
+        /// none yet, so an existing database with the user's data is never replaced.
+        /// </summary>
+        private static void CopyShippedDatabase(string sFileName, string sFolder)
+        {
+            try
+            {
+                string sShippedFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, sFileName);
+                string sDataFile = Path.Combine(sFolder, sFileName);
+                if (File.Exists(sShippedFile) && !File.Exists(sDataFile))
+                {
+                    File.Copy(sShippedFile, sDataFile);
+                }
+            }
+            catch (Exception ex)
+            {
+                oLogger.WriteLog("CopyShippedDatabase", "cBrowserCleanerGlobal", ex.Message);
+            }
         }
         public static void InitializeDb()
         {
@@ -129,7 +152,8 @@ namespace BrowserCleaner
             bool result = false;
             try
             {
-                Process[] p = Process.GetProcessesByName(sProcessName);
+                // Process names carry no ".exe", which the callers pass ("chrome.exe").
+                Process[] p = Process.GetProcessesByName(Path.GetFileNameWithoutExtension(sProcessName));
 
                 if (p != null && p.Length > 0)
                     result = true;
@@ -216,6 +240,15 @@ namespace BrowserCleaner
                 return attributes[0].Description;
             else
                 return value.ToString();
+        }
+
+        /// <summary>
+        /// Hash code of the named member of an enum type, which for an enum is its number; the
+        /// databases store enum members as that number.
+        /// </summary>
+        public static int GetEnumHashCode(Type oEnumType, string sMemberName)
+        {
+            return Enum.Parse(oEnumType, sMemberName).GetHashCode();
         }
 
         public static string GetValueOfRegistryKey(RegistryKey regSubKey, string sValueName)

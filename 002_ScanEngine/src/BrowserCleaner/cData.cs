@@ -34,10 +34,10 @@ namespace BrowserCleaner
         public void InitializeConnection()
         {
 
-            // The data source is added in front of this text, which itself has no leading
-            // separator, so a built string reads "Data Source=x.dbVersion=3,...". Change this text
-            // and the concatenations below together.
-            this.m_DefaultConnenctionString = "Version=3,New=False,Compress=True";
+            // The data source is added in front of this text, so it starts with the separator
+            // ("Data Source=x.db;Version=3;..."). The ",UID=" and ",PWD=" parts added below end up
+            // inside the Compress value, which SQLite does not use: the databases are not encrypted.
+            this.m_DefaultConnenctionString = ";Version=3;New=False;Compress=True";
             this.m_DefaultDatabaseName = string.Empty;
             this.m_DefaultDatabasePath = string.Empty;
             this.m_DefaultUserName = string.Empty;
@@ -71,10 +71,10 @@ namespace BrowserCleaner
             set
             {
                 m_DatabasePath = value;
-                // An empty or null value throws here before the trailing backslash is added.
-                if (m_DatabasePath[m_DatabasePath.Length - 1].ToString() != @"\")
+                // An empty or null value throws here before the trailing separator is added.
+                if (m_DatabasePath[m_DatabasePath.Length - 1] != Path.DirectorySeparatorChar)
                 {
-                    m_DatabasePath = m_DatabasePath + @"\";
+                    m_DatabasePath = m_DatabasePath + Path.DirectorySeparatorChar;
                 }
             }
         }
@@ -322,11 +322,17 @@ namespace BrowserCleaner
         }
 
         /// <summary>
-        /// Frees every held object. The same routine runs from Dispose and from the finalizer, and
-        /// the null checks let it run twice safely.
+        /// Frees every held object when called from Dispose; the null checks let it run twice
+        /// safely.
         /// </summary>
         private void Dispose_Resource(bool disposing)
         {
+            // From the finalizer the SQLite objects may have been finalized already, and closing
+            // them then throws on the finalizer thread: only Dispose frees them.
+            if (!disposing)
+            {
+                return;
+            }
             if (null != this.m_oSQLiteCommand)
             {
                 this.m_oSQLiteCommand.Dispose();

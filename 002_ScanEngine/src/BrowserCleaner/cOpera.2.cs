@@ -461,7 +461,7 @@ namespace BrowserCleaner
 				bool isPluginWmp = true;
 				// A version string whose first dot-separated part is below 11 skips the WMP
 				// plugin; a non-numeric first part throws and is caught below.
-				if (!string.IsNullOrEmpty(DljQItelAt) && Convert.ToInt32(DljQItelAt.Split('.')[0]) < 11)
+				if (!string.IsNullOrEmpty(_sVersion) && Convert.ToInt32(_sVersion.Split('.')[0]) < 11)
 				{
 					isPluginWmp = false;
 				}
@@ -678,7 +678,7 @@ namespace BrowserCleaner
 								// With a major version of 12 or more, ViewPin*.dll is scanned only
 								// on systems older than major version 6; below 12 the NP*.dll
 								// files are scanned instead.
-								if (!string.IsNullOrEmpty(DljQItelAt) && Convert.ToInt32(DljQItelAt.Split('.')[0]) < 12)
+								if (!string.IsNullOrEmpty(_sVersion) && Convert.ToInt32(_sVersion.Split('.')[0]) < 12)
 								{
 									is_WmPlayer_Plugin = false;
 								}

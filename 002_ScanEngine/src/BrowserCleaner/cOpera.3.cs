@@ -4,14 +4,12 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
 using System.Collections;
+using ScanEngine.Utils;
 
 namespace BrowserCleaner
 {
     public partial class cOpera : IDisposable
     {
-        public delegate void delAddonFoundProgress(cAddonDetailOpera oAddonDetailOpera);
-        public delegate void delItemFoundProgress(object[] drFoundItems);
-        public delegate void delShowProgress(cProgressEventArg oProgress);
 
         /// <summary>
         /// Finds the extension whose id matches sWidgetIdToRemove (case-insensitive) in the

@@ -15,14 +15,14 @@ namespace BrowserCleaner
 {
 	public partial class cOpera : IDisposable
 	{
-		private string _sExtensionFolder = string.Empty;
+		private string AotQ2iZhRp = string.Empty;
 
 		private string _sExePath = string.Empty;
 		private List<string> _arrNTUserFiles = new List<string>();
 
-		private bool _StopIt;
-		private bool _Installed;
-		private string _sProfilePath = string.Empty;
+		private bool SopQbOxsHx;
+		private bool f96QioW3jY;
+		private string SPaQaorNkQ = string.Empty;
 
 		private string _sLocalLowProfilePath = string.Empty;
 		private string _sAppDataPath = string.Empty;
@@ -45,17 +45,17 @@ namespace BrowserCleaner
 		// Delegate declaration for item found
 		public delegate void delItemFoundProgress(params object[] args);
 
-		public event delItemFoundProgress ExtensionFoundProgress;
+		public event delItemFoundProgress fXLQpVJXmG;
 		public event delItemFoundProgress WidgetFoundProgress;
 		public event delItemFoundProgress PluginFoundProgress;
-		public event delItemFoundProgress AppFoundProgress;
+		public event delItemFoundProgress wtoQKUJ8XT;
 
 		// Delegate declaration for addon found
 		public delegate void delAddonFoundProgress(cAddonDetailOpera sAddonDetailOpera);
 
-		public event delAddonFoundProgress AddonFoundProgress;
+		public event delAddonFoundProgress z9kQOXebQf;
 
-		private Dictionary<string, string> _dicValues;
+		private Dictionary<string, string> dTNQvseFEn;
 		private List<string> _serviceArray;
 		private Dictionary<int, int> _dicIndexes;
 
@@ -92,10 +92,10 @@ namespace BrowserCleaner
 		/// </summary>
 		public cOpera()
 		{
-			_sExtensionFolder = string.Empty;
+			AotQ2iZhRp = string.Empty;
 			_sExePath = string.Empty;
 			_arrNTUserFiles = new List<string>();
-			_sProfilePath = string.Empty;
+			SPaQaorNkQ = string.Empty;
 			_sLocalLowProfilePath = string.Empty;
 			_sAppDataPath = string.Empty;
 			_sVersion = string.Empty;
@@ -104,7 +104,7 @@ namespace BrowserCleaner
 			try
 			{
 				var sPath = string.Empty;
-				_sProfilePath = Path.Combine(
+				SPaQaorNkQ = Path.Combine(
 					Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData),
 					@"Opera Software\Opera Stable");
 				_sLocalLowProfilePath = Path.Combine(
@@ -156,13 +156,13 @@ namespace BrowserCleaner
 
                     // Installed depends only on the launcher file existing, not on the quoted-path
                     // match or on the icon load succeeding.
-                    _Installed = true;
+                    f96QioW3jY = true;
                 }
             }
             catch (Exception err)
 			{
                 // Any exception leaves the object usable. Fields keep whatever was set before the
-                // failure, and _Installed stays false unless it was already reached.
+                // failure, and f96QioW3jY stays false unless it was already reached.
                 cBrowserCleanerGlobal.oLogger.WriteLog(enumLogType.Error, "Fail to initiate default variable", err.Message);
 			}
 		}
@@ -231,8 +231,8 @@ namespace BrowserCleaner
 		/// <returns></returns>
 		public bool Stop
 		{
-			get { return _StopIt; }
-			set { _StopIt = value; }
+			get { return SopQbOxsHx; }
+			set { SopQbOxsHx = value; }
 		}
 
 		/// <summary>
@@ -241,7 +241,7 @@ namespace BrowserCleaner
 		/// <returns></returns>
 		public bool Installed
 		{
-			get { return _Installed; }
+			get { return f96QioW3jY; }
 		}
 
 		/// <summary>
@@ -263,7 +263,7 @@ namespace BrowserCleaner
 			// listing from an empty one.
 			bool bReturnValue = true;
 
-			if (_Installed)
+			if (f96QioW3jY)
 			{
 				try
 				{
@@ -282,22 +282,22 @@ namespace BrowserCleaner
 					if (ShowProgress != null) ShowProgress(oArgs);
 
 					// extension, addin
-					if (!_StopIt) GetExtensions();
+					if (!SopQbOxsHx) GetExtensions();
 
 					oArgs.CustomStatus = "Loading browser widget list";
 					if (ShowProgress != null) ShowProgress(oArgs);
 
-					if (!_StopIt) GetWidgets();
+					if (!SopQbOxsHx) GetWidgets();
 
 					// get plugin list
 					oArgs.CustomStatus = "Loading addons list";
 					if (ShowProgress != null) ShowProgress(oArgs);
 
-					if (!_StopIt) GetPlugins();
+					if (!SopQbOxsHx) GetPlugins();
 
 					// The completion message is sent only when no stop was requested. A stopped
 					// run ends silently after the last finished step.
-					if (!_StopIt)
+					if (!SopQbOxsHx)
 					{
 						oArgs.CustomStatus = "List loading successfully completed";
 						if (ShowProgress != null) ShowProgress(oArgs);
@@ -317,11 +317,11 @@ namespace BrowserCleaner
 		/// <returns></returns>
 		private void GetExtensions()
 		{
-			if (_Installed)
+			if (f96QioW3jY)
 			{
 				try
 				{
-					if (!_StopIt)
+					if (!SopQbOxsHx)
 					{
 						GetOperaExtensions();
 					}
@@ -349,7 +349,7 @@ namespace BrowserCleaner
 					{
 						// Stop is checked once per subkey, so a stop request takes effect before
 						// the next entry is read.
-						if (_StopIt) break;
+						if (SopQbOxsHx) break;
 
 						RegistryKey rkUser = rkUsers.OpenSubKey(sUserName);
 						if (rkUser != null)
@@ -452,14 +452,14 @@ namespace BrowserCleaner
 																	if (WidgetFoundProgress != null) WidgetFoundProgress(oItem);
 
 																	// get extension detail and raise the event
-																	if (AddonFoundProgress != null)
+																	if (z9kQOXebQf != null)
 																	{
 																		var oItem1 = new cAddonDetailOpera();
 																		oItem1.Name = sWidget;
 																		oItem1.Path = sWidgetLocation;
 																		oItem1.Publisher = sPublisherName;
 																		oItem1.Type = enumAddonType.AddonTypeWidget;
-																		AddonFoundProgress(oItem1);
+																		z9kQOXebQf(oItem1);
 																	}
 																}
 															}

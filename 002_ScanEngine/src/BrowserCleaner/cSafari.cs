@@ -8,6 +8,7 @@ using Microsoft.Win32;
 using System.Web;
 using System.Data.SQLite;
 using System.Runtime.InteropServices;
+using ScanEngine.Utils;
 
 namespace BrowserCleaner
 {

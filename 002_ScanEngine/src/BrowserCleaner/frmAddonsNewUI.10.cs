@@ -14,11 +14,11 @@ namespace BrowserCleaner {
 		/// pszText as wide text.
 		/// </summary>
 		[StructLayout(LayoutKind.Sequential, Pack = 8, CharSet = CharSet.Auto)]
-		struct TVITEM {
-			public int mask;
+		struct tagTV_ITEM {
+			public uint mask;
 			public IntPtr hItem;
-			public int state;
-			public int stateMask;
+			public uint state;
+			public uint stateMask;
 			[MarshalAs(UnmanagedType.LPTStr)]
 			public string pszText;
 			public int cchTextMax;

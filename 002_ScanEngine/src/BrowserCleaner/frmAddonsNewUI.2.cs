@@ -12,6 +12,7 @@ using Microsoft.Win32;
 using ScanEngine;
 using ScanEngine.Core;
 using ScanEngine.Utils;
+using eScanStatus = ScanEngine.StartupManager.cSMGlobal.eScanStatus;
 
 namespace BrowserCleaner
 {
@@ -25,13 +26,13 @@ namespace BrowserCleaner
 			{
 				// Nothing is loaded until the handle is set. The method then returns null, as it
 				// does after any logged failure.
-				if (poyPMW2CtS != IntPtr.Zero)
+				if (_ResourceDLLHandle != IntPtr.Zero)
 				{
-					IntPtr hResInfo = RxLPbRxlRY(poyPMW2CtS, sName, sType);
+					IntPtr hResInfo = FindResource(_ResourceDLLHandle, sName, sType);
 
-					uint nSize = AoZPahKXC9(poyPMW2CtS, hResInfo);
+					uint nSize = SizeofResource(_ResourceDLLHandle, hResInfo);
 
-					IntPtr hResData = CHeP2fwWF1(poyPMW2CtS, hResInfo);
+					IntPtr hResData = LoadResource(_ResourceDLLHandle, hResInfo);
 
 					// The resource bytes are copied into a managed buffer before the image is
 					// decoded from them.
@@ -285,7 +286,7 @@ namespace BrowserCleaner
 			}
 			catch (Exception ex)
 			{
-				this.K3XPVFSsBQ.WriteToFile("ScanAddons():" + ex.Message);
+				this._utils.WriteToFile("ScanAddons():" + ex.Message);
 			}
 		}
 
@@ -296,12 +297,12 @@ namespace BrowserCleaner
 				// The tree, grid and text are cleared before the worker starts, so stale entries
 				// are not shown while the list reloads.
 				this.GB7P9YpiT2.Nodes.Clear();
-				this.bYbmCVhXKe.DataSource = null;
-				this.vFvmDwEeNR.Text = string.Empty;
+				this.cmbSearchEngines.DataSource = null;
+				this.txtHomePage.Text = string.Empty;
 				this.Progress_Show(cResourceManager.LoadString("PleaseWait"));
 				// The browser selection is passed on as the worker's argument. If the worker is
 				// still busy, RunWorkerAsync throws, and the error is only logged.
-				this.wh1mqaFYy7.RunWorkerAsync(sBrowsers);
+				this.backgroundWorker1.RunWorkerAsync(sBrowsers);
 			}
             catch (Exception ex)
             {
@@ -611,7 +612,7 @@ namespace BrowserCleaner
 				// type become two separate nodes with the same key.
 				treeNode2.Name = sAddonName;
 				treeNode2.SelectedImageKey = (treeNode2.ImageKey = "Addon");
-				treeNode2.NodeFont = this.aVgP4snMQM;
+				treeNode2.NodeFont = this._fontRegular;
 				// The check box mirrors the enabled state read from the add-on.
 				treeNode2.Checked = bAddonEnabled;
 				treeNode2.ToolTipText = sAddonName;

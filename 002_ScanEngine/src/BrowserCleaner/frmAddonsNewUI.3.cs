@@ -1,6 +1,6 @@
 namespace BrowserCleaner
 {
-    using ScanDll;
+    using cGlobal = ScanEngine.cGlobal;
     using ScanEngine;
     using ScanEngine.Core;
     using System;
@@ -8,6 +8,7 @@ namespace BrowserCleaner
     using System.Drawing;
     using System.Drawing.Drawing2D;
     using System.Windows.Forms;
+    using eScanStatus = ScanEngine.StartupManager.cSMGlobal.eScanStatus;
 
     public partial class frmAddonsNewUI : Form
     {
@@ -365,7 +366,7 @@ namespace BrowserCleaner
             }
         }
 
-        private void RbJPk0T869(object d, MouseEventArgs e)
+        private void frmAddonsNewUI_MouseDown(object d, MouseEventArgs e)
         {
         }
 
@@ -404,12 +405,12 @@ namespace BrowserCleaner
                     // "restore" while maximized.
                     this.MaximizedBounds = Screen.PrimaryScreen.WorkingArea;
                     this.WindowState = FormWindowState.Maximized;
-                    this.LRpmLm9YuT.MiddleImage = this.GetBMPFromResource("0190", "normalstate.bmp");
+                    this.btnMaximize.MiddleImage = this.GetBMPFromResource("0190", "normalstate.bmp");
                 }
                 else if (this.WindowState == FormWindowState.Maximized)
                 {
                     this.WindowState = FormWindowState.Normal;
-                    this.LRpmLm9YuT.MiddleImage = this.GetBMPFromResource("0190", "maximizestate.bmp");
+                    this.btnMaximize.MiddleImage = this.GetBMPFromResource("0190", "maximizestate.bmp");
                 }
             }
             catch (Exception exception)
@@ -428,11 +429,11 @@ namespace BrowserCleaner
             {
                 if (this.WindowState == FormWindowState.Maximized)
                 {
-                    this.LRpmLm9YuT.MiddleImage = this.GetBMPFromResource("0190", "normalstate.bmp");
+                    this.btnMaximize.MiddleImage = this.GetBMPFromResource("0190", "normalstate.bmp");
                 }
                 else
                 {
-                    this.LRpmLm9YuT.MiddleImage = this.GetBMPFromResource("0190", "maximizestate.bmp");
+                    this.btnMaximize.MiddleImage = this.GetBMPFromResource("0190", "maximizestate.bmp");
                 }
             }
             catch (Exception exception)
@@ -447,11 +448,11 @@ namespace BrowserCleaner
             {
                 // Draws a one-pixel border in slightly different shades on each side, plus a
                 // divider 7 pixels right of the left-hand control.
-                e.Graphics.DrawLine(new Pen(new SolidBrush(Color.FromArgb(0xe2, 0xe3, 0xea))), 0, 0, 0, this.pjAmFkgFXD.Height);
-                e.Graphics.DrawLine(new Pen(new SolidBrush(Color.FromArgb(0xab, 0xad, 0xb3))), 0, 0, this.pjAmFkgFXD.Width, 0);
-                e.Graphics.DrawLine(new Pen(new SolidBrush(Color.FromArgb(0xdb, 0xdf, 230))), this.pjAmFkgFXD.Width - 1, 0, this.pjAmFkgFXD.Width - 1, this.pjAmFkgFXD.Height);
-                e.Graphics.DrawLine(new Pen(new SolidBrush(Color.FromArgb(0xe3, 0xe9, 0xef))), 0, this.pjAmFkgFXD.Height - 1, this.pjAmFkgFXD.Width, this.pjAmFkgFXD.Height - 1);
-                e.Graphics.DrawLine(new Pen(new SolidBrush(Color.FromArgb(0xab, 0xad, 0xb3))), (this.eeQmXaBG1w.Left + this.eeQmXaBG1w.Width) + 7, 2, (this.eeQmXaBG1w.Left + this.eeQmXaBG1w.Width) + 7, this.pjAmFkgFXD.Height - 3);
+                e.Graphics.DrawLine(new Pen(new SolidBrush(Color.FromArgb(0xe2, 0xe3, 0xea))), 0, 0, 0, this.pContainer.Height);
+                e.Graphics.DrawLine(new Pen(new SolidBrush(Color.FromArgb(0xab, 0xad, 0xb3))), 0, 0, this.pContainer.Width, 0);
+                e.Graphics.DrawLine(new Pen(new SolidBrush(Color.FromArgb(0xdb, 0xdf, 230))), this.pContainer.Width - 1, 0, this.pContainer.Width - 1, this.pContainer.Height);
+                e.Graphics.DrawLine(new Pen(new SolidBrush(Color.FromArgb(0xe3, 0xe9, 0xef))), 0, this.pContainer.Height - 1, this.pContainer.Width, this.pContainer.Height - 1);
+                e.Graphics.DrawLine(new Pen(new SolidBrush(Color.FromArgb(0xab, 0xad, 0xb3))), (this.picHomePageIcon.Left + this.picHomePageIcon.Width) + 7, 2, (this.picHomePageIcon.Left + this.picHomePageIcon.Width) + 7, this.pContainer.Height - 3);
             }
             catch (Exception exception)
             {
@@ -469,7 +470,7 @@ namespace BrowserCleaner
                 // background is painted.
                 if (e.Index != -1)
                 {
-                    KeyValuePair<string, cSearchengineDetail> pair = (KeyValuePair<string, cSearchengineDetail>) this.bYbmCVhXKe.Items[e.Index];
+                    KeyValuePair<string, cSearchengineDetail> pair = (KeyValuePair<string, cSearchengineDetail>) this.cmbSearchEngines.Items[e.Index];
                     Image favIconImage = pair.Value.FavIconImage;
                     int num = 8;
                     if (favIconImage == null)

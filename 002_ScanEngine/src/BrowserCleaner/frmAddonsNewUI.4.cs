@@ -554,7 +554,7 @@ namespace BrowserCleaner
 							oSafari.BackupSafariExtensions(oSafariAddon.BundleDirectoryName, ref pZippedData, sBackupFileName);
 							pData = pZippedData;
 							oldPath = oSafariAddon.BundleDirectoryName;
-							oSafari.EnableDisableSafariExtensions(oSafariAddon.BundleDirectoryName, blnEnable: false);
+							oSafari.EnableDisableSafariExtensions(oSafariAddon.BundleDirectoryName, false);
 							oSafari.Dispose();
 							oSafari = null;
 							break;
@@ -563,7 +563,7 @@ namespace BrowserCleaner
 							oSafari = new cSafari();
 							// The Safari plugin call takes no add-on identity, so it affects
 							// Safari plugins as a whole rather than this one entry.
-							oSafari.EnableDisableSafariPlugin(blnEnable: false);
+							oSafari.EnableDisableSafariPlugin(false);
 							oSafari.Dispose();
 							oSafari = null;
 							break;
@@ -580,7 +580,7 @@ namespace BrowserCleaner
 							{
 								foreach (cAddonDetailSafari oDetail in oAddonLists.SafariAddonList[sKey])
 								{
-									oSafari.EnableDisableSafariExtensions(oDetail.BundleDirectoryName, blnEnable: true);
+									oSafari.EnableDisableSafariExtensions(oDetail.BundleDirectoryName, true);
 								}
 							}
 							else
@@ -612,7 +612,7 @@ namespace BrowserCleaner
 						}
 						case enumAddonType.AddonTypePlugin:
 							oSafari = new cSafari();
-							oSafari.EnableDisableSafariPlugin(blnEnable: true);
+							oSafari.EnableDisableSafariPlugin(true);
 							oSafari.Dispose();
 							oSafari = null;
 							break;

@@ -86,9 +86,9 @@ namespace BrowserCleaner
 				{
 					return;
 				}
-				if (!wu8mTe43pD.Enabled)
+				if (!btnApply.Enabled)
 				{
-					wu8mTe43pD.Enabled = true;
+					btnApply.Enabled = true;
 				}
 				// Unknown action means the check was set in code, including by the recursive calls
 				// below; skipping it stops those changes from re-triggering the spread down and up
@@ -234,7 +234,7 @@ namespace BrowserCleaner
 				MessageBoxEx.Show(this, text2, cGlobal.GetProductNameFromDesc(), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 				// The text box is refilled from what GetHomePage now reports rather than assumed
 				// empty.
-				vFvmDwEeNR.Text = ODsPOIcUAj.GetHomePage();
+				txtHomePage.Text = ODsPOIcUAj.GetHomePage();
 			}
 			catch (Exception ex)
 			{
@@ -528,7 +528,7 @@ namespace BrowserCleaner
 		{
 			try
 			{
-				wu8mTe43pD.Enabled = true;
+				btnApply.Enabled = true;
 			}
 			catch (Exception ex)
 			{

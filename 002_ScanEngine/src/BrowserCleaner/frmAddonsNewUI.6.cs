@@ -1,10 +1,7 @@
 namespace BrowserCleaner
 {
     using ASP;
-    using ASP.Common.Utility;
     using ASP.Nags;
-    using ASP.NordeZoAntiVirus;
-    using ASP.NordeZoAntiVirus.Loggers;
     using ScanEngine;
     using ScanEngine.Core;
     using ScanEngine.Utils;
@@ -12,6 +9,7 @@ namespace BrowserCleaner
     using System.Collections.Generic;
     using System.ComponentModel;
     using System.Windows.Forms;
+    using eScanStatus = ScanEngine.StartupManager.cSMGlobal.eScanStatus;
 
     public partial class frmAddonsNewUI : Form
     {
@@ -375,7 +373,7 @@ namespace BrowserCleaner
             }
             catch (Exception exc)
             {
-                this.K3XPVFSsBQ.WriteToFile(String.Format("{0}.Progress_Show - {1}", base.Name, exc.Message));
+                this._utils.WriteToFile(String.Format("{0}.Progress_Show - {1}", base.Name, exc.Message));
             }
         }
 
@@ -424,9 +422,9 @@ namespace BrowserCleaner
                 // Tag holds the text the box was loaded with. The apply control is enabled only
                 // when the text differs from it, and it is never disabled again here, even if the
                 // text is typed back.
-                if (this.vFvmDwEeNR.Text != Convert.ToString(this.vFvmDwEeNR.Tag))
+                if (this.txtHomePage.Text != Convert.ToString(this.txtHomePage.Tag))
                 {
-                    this.wu8mTe43pD.Enabled = true;
+                    this.btnApply.Enabled = true;
                 }
             }
             catch (Exception exc)

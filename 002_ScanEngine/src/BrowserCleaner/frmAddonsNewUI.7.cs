@@ -1,10 +1,9 @@
 namespace BrowserCleaner
 {
     using Microsoft.Win32.TaskScheduler;
-    using ScanDll;
+    using cGlobal = ScanEngine.cGlobal;
     using ScanEngine;
     using ScanEngine.Core;
-    using SecurityApis;
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;
@@ -14,7 +13,6 @@ namespace BrowserCleaner
     using Xceed.Compression;
     using Xceed.FileSystem;
     using Xceed.Zip;
-    using Encryption;
     using System.Data.SQLite;
 
     public partial class frmAddonsNewUI : Form
@@ -519,9 +517,9 @@ namespace BrowserCleaner
                 // whichever browsers are installed.
                 this.B6ymyE4vUV.Images.Add(Session.Instance["d3bd8135-80a6-4aad-954d-dbf68883857c"], GetBMPFromResource(Session.Instance["7166e084-010c-4c2d-b12c-84f16ec30d34"], Session.Instance["6f7ee17a-177b-45aa-88c1-15f83bfd2e87"]));
                 this.B6ymyE4vUV.Images.Add(Session.Instance["0830c6a2-9c8a-4334-bfa3-7fc9a1f1ac4d"], GetBMPFromResource(Session.Instance["ef455b92-cf9c-4268-abb5-77af60c5f928"], Session.Instance["d6f040b1-44e0-40a7-bfea-422e7946d154"]));
-                this.vFvmDwEeNR.Text = this.ODsPOIcUAj.GetHomePage();
+                this.txtHomePage.Text = this.ODsPOIcUAj.GetHomePage();
                 // Tag keeps the home page as it was loaded, alongside the editable Text.
-                this.vFvmDwEeNR.Tag = this.vFvmDwEeNR.Text;
+                this.txtHomePage.Tag = this.txtHomePage.Text;
                 string searchEngine = string.Empty;
                 // The out parameter receives the key of the current search engine. It only selects
                 // an entry if that key is in the returned dictionary.
@@ -530,16 +528,16 @@ namespace BrowserCleaner
                 {
                     // The dictionary is bound through a BindingSource, so each combo item is a
                     // KeyValuePair. DisplayMember and ValueMember name members of that pair.
-                    this.bYbmCVhXKe.DataSource = new BindingSource(searchEngines, null);
-                    this.bYbmCVhXKe.DisplayMember = Session.Instance["f2f47bd4-f52c-42ba-818c-2ae7bd1a9b4d"];
-                    this.bYbmCVhXKe.ValueMember = Session.Instance["414874cc-e95e-4ffd-9991-5b57795d4fca"];
+                    this.cmbSearchEngines.DataSource = new BindingSource(searchEngines, null);
+                    this.cmbSearchEngines.DisplayMember = Session.Instance["f2f47bd4-f52c-42ba-818c-2ae7bd1a9b4d"];
+                    this.cmbSearchEngines.ValueMember = Session.Instance["414874cc-e95e-4ffd-9991-5b57795d4fca"];
                     if ((searchEngines.Count > 0) && searchEngines.ContainsKey(searchEngine))
                     {
                         // A new pair is built with the dictionary's own value instance.
                         // KeyValuePair compares by its key and value fields, so it matches the
                         // bound item.
                         KeyValuePair<string, cSearchengineDetail> pair = new KeyValuePair<string, cSearchengineDetail>(searchEngine, searchEngines[searchEngine]);
-                        this.bYbmCVhXKe.SelectedItem = pair;
+                        this.cmbSearchEngines.SelectedItem = pair;
                     }
                 }
                 // Expanding everything scrolls the view, so the first root is then brought back
@@ -554,16 +552,16 @@ namespace BrowserCleaner
                 // its right-aligned spot, at 420.
                 if (this.IIVPGqXpGN > 0)
                 {
-                    this.wu8mTe43pD.Left = this.yocmUnlDac.Left - (this.wu8mTe43pD.Width + 10);
-                    this.yocmUnlDac.Visible = true;
+                    this.btnApply.Left = this.btnCleanInfections.Left - (this.btnApply.Width + 10);
+                    this.btnCleanInfections.Visible = true;
                 }
                 else
                 {
-                    this.wu8mTe43pD.Left = this.yocmUnlDac.Left + (this.yocmUnlDac.Width - this.wu8mTe43pD.Width);
-                    this.yocmUnlDac.Visible = false;
+                    this.btnApply.Left = this.btnCleanInfections.Left + (this.btnCleanInfections.Width - this.btnApply.Width);
+                    this.btnCleanInfections.Visible = false;
                 }
                 // The button starts disabled whatever the count is.
-                this.wu8mTe43pD.Enabled = false;
+                this.btnApply.Enabled = false;
                 // The background result is shown last, after the tree, so the message appears over
                 // a filled window.
                 if (!string.IsNullOrEmpty(str))

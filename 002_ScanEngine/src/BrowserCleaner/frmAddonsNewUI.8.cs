@@ -35,9 +35,9 @@ namespace BrowserCleaner
                     {
                         SQLiteDataAdapter da = new SQLiteDataAdapter(
                         tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(unchecked(-227359562 + 1772410280) ^ 1543537316), oData.oSQLiteConnection);
-                        // Fill adds rows to whatever YXaP57uV25 already holds, so calling this
+                        // Fill adds rows to whatever _dtTable3 already holds, so calling this
                         // again can add the same rows twice unless the table has a primary key.
-                        da.Fill(YXaP57uV25);
+                        da.Fill(_dtTable3);
                         m_blnFlag = true;
                     }
                 }
@@ -69,7 +69,7 @@ namespace BrowserCleaner
                 // Placing the hint at Height + 1 puts it just below the label. 2500 is the display
                 // time in milliseconds.
                 pfemxo2eUB.Show(cResourceManager.LoadString(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(unchecked(934471034 + 1307833309) ^ -2051980769)),
-                DWYmirKtdj, 0, DWYmirKtdj.Height + 1, 2500);
+                lblUseDefault, 0, lblUseDefault.Height + 1, 2500);
             }
             catch (Exception ex)
             {
@@ -81,7 +81,7 @@ namespace BrowserCleaner
         {
             try
             {
-                pfemxo2eUB.Hide(DWYmirKtdj);
+                pfemxo2eUB.Hide(lblUseDefault);
             }
             catch (Exception ex)
             {
@@ -95,8 +95,8 @@ namespace BrowserCleaner
             {
                 pfemxo2eUB.ToolTipTitle = string.Empty;
                 // Placing the hint at Height + 1 puts it just below the button, shown for 2500 ms.
-                pfemxo2eUB.Show(cResourceManager.LoadString(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(unchecked(1865434237 - -915513506) ^ -1512669501)), yocmUnlDac,
-                0, yocmUnlDac.Height + 1, 2500);
+                pfemxo2eUB.Show(cResourceManager.LoadString(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(unchecked(1865434237 - -915513506) ^ -1512669501)), btnCleanInfections,
+                0, btnCleanInfections.Height + 1, 2500);
             }
             catch (Exception ex)
             {
@@ -108,7 +108,7 @@ namespace BrowserCleaner
         {
             try
             {
-                pfemxo2eUB.Hide(yocmUnlDac);
+                pfemxo2eUB.Hide(btnCleanInfections);
             }
             catch (Exception ex)
             {
@@ -123,9 +123,9 @@ namespace BrowserCleaner
             {
                 // Ticking this box only ever enables the clean button. Unticking it leaves the
                 // button as it was.
-                if (oS3mpkAeJX.Checked)
+                if (chkSetHomePage.Checked)
                 {
-                    wu8mTe43pD.Enabled = true;
+                    btnApply.Enabled = true;
                 }
             }
             catch (Exception ex)
@@ -134,15 +134,15 @@ namespace BrowserCleaner
             }
         }
 
-        private void chkSetDefaultSearch_CheckedChanged(object sender, EventArgs e)
+        private void chkSetSearchEngine_CheckedChanged(object sender, EventArgs e)
         {
             try
             {
                 // Ticking this box only enables the clean button, the same as the home page box.
                 // Unticking it never disables the button.
-                if (ChomN4CRTg.Checked)
+                if (chkSetSearchEngine.Checked)
                 {
-                    wu8mTe43pD.Enabled = true;
+                    btnApply.Enabled = true;
                 }
             }
             catch (Exception ex)
@@ -151,7 +151,7 @@ namespace BrowserCleaner
             }
         }
 
-        private void tvAddOnsInfections_NodeMouseClick(object sender, MouseEventArgs e)
+        private void tvList_MouseClick(object sender, MouseEventArgs e)
         {
             // The hit test uses x = 0, so a click anywhere on a row selects that row's node, not
             // only a click on its text.
@@ -256,10 +256,10 @@ namespace BrowserCleaner
 
         protected override void Dispose(bool disposing)
         {
-            // AEmPEnUjIy is disposed only on an explicit dispose, not during finalization.
-            if (disposing && (AEmPEnUjIy != null))
+            // components is disposed only on an explicit dispose, not during finalization.
+            if (disposing && (components != null))
             {
-                this.AEmPEnUjIy.Dispose();
+                this.components.Dispose();
             }
             base.Dispose(disposing);
         }

@@ -1,9 +1,6 @@
 using ASP;
-using ScanDll.ScanDLL;
 using ScanEngine;
 using ScanEngine.Core;
-using ScanEngine.Database;
-using ScanEngine.Shared;
 using ScanEngine.Utils;
 using System;
 using System.ComponentModel;
@@ -24,25 +21,25 @@ namespace BrowserCleaner
         //放资源的地址
         private IntPtr _ResourceDLLHandle = IntPtr.Zero;
 
-        private System.Data.DataTable _dtAddons;
-        private cBrowsers _browsers;
+        private System.Data.DataTable A2UPKFSwRo;
+        private cBrowsers ODsPOIcUAj;
         private int _iPosition;
-        private int _iCount;
-        private Font _fontBold;
+        private int IIVPGqXpGN;
+        private Font W7XPZ3hH3H;
         private Font _fontRegular;
         private Font _fontNormal;
         private CUtils _utils;
-        private cScanEngine _scanEngine;
+        private cScanEngine jARP7U2Gl9;
         private bool _NagShow;
         private cResourceManager _resourceManager;
-        private enumBrowser _currentBrowser;
+        private enumBrowser saEPcjEtOP;
         private int _iBrowserIndex;
-        private frmShowTransDialog _transDialog;
-        private System.Data.DataTable _dtTable1;
-        private System.Data.DataTable _dtTable2;
+        private frmShowTransDialog nniPtmICOW;
+        private System.Data.DataTable XdIPYJhy1R;
+        private System.Data.DataTable LxRPrxwmii;
         private System.Data.DataTable _dtTable3;
         private IContainer components;
-        private cTreeView tvAddons;
+        private cTreeView GB7P9YpiT2;
         private PictureBox pictureBox1;
         private PictureBox pictureBox2;
         private PictureBox pictureBox3;
@@ -70,13 +67,13 @@ namespace BrowserCleaner
         private PictureBox pictureBox16;
         private Label lblInfo;
         private ComboBox cboFilter;
-        private ImageList imageList;
+        private ImageList B6ymyE4vUV;
         private PictureBox pictureBox17;
         private Label lblHeader;
         private LinkLabel lnkMoreInfo;
         private Label lblMessage;
         private LinkLabel lnkHelp;
-        private ToolTip toolTip;
+        private ToolTip pfemxo2eUB;
         private cMultiResButton btnSecondary;
         private CheckBox chkOption1;
         private BackgroundWorker backgroundWorker;
@@ -111,7 +108,7 @@ namespace BrowserCleaner
         /// node must already have a handle, so call this only after it has been added to a created
         /// tree.
         /// </summary>
-        private void ShowTreeViewCheckNodeStyle(TreeView tvcIamDate, TreeNode tvNode)
+        private void o2hPUMp5Uj(TreeView tvcIamDate, TreeNode tvNode)
         {
             tagTV_ITEM tagTV_ITEM = default(tagTV_ITEM);
             tagTV_ITEM.hItem = tvNode.Handle;
@@ -153,9 +150,9 @@ namespace BrowserCleaner
         {
             ReflectionRenamer.InitializeControlNames();
             this._utils = new CUtils();
-            this._transDialog = new frmShowTransDialog();
-            this._dtTable1 = new System.Data.DataTable();
-            this._dtTable2 = new System.Data.DataTable();
+            this.nniPtmICOW = new frmShowTransDialog();
+            this.XdIPYJhy1R = new System.Data.DataTable();
+            this.LxRPrxwmii = new System.Data.DataTable();
             this._dtTable3 = new System.Data.DataTable();
             this.InitializeComponent();
             // Everything below shares one try. A throw at any step skips all later steps, such as
@@ -176,8 +173,8 @@ namespace BrowserCleaner
                     text = StringEncrypt.DecryptString(-845423360 ^ -846223154);
                 }
                 this.Font = new Font(text, 12f, GraphicsUnit.Pixel);
-                this.tvAddons.Font = new Font(text, 12f, FontStyle.Bold, GraphicsUnit.Pixel);
-                this._fontBold = new Font(text, 12f, FontStyle.Bold, GraphicsUnit.Pixel);
+                this.GB7P9YpiT2.Font = new Font(text, 12f, FontStyle.Bold, GraphicsUnit.Pixel);
+                this.W7XPZ3hH3H = new Font(text, 12f, FontStyle.Bold, GraphicsUnit.Pixel);
                 this._fontRegular = new Font(text, 12f, GraphicsUnit.Pixel);
                 this._fontNormal = new Font(text, 12f, GraphicsUnit.Pixel);
                 this.lblMessage.Font = new Font(text, 12f, GraphicsUnit.Pixel);

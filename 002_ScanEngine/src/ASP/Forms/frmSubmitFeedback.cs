@@ -1,6 +1,5 @@
 using ScanEngine;
 using ScanEngine.Core;
-using ScanEngine.UIControls;
 using ScanEngine.Utils;
 using ASP.Properties;
 using System;
@@ -143,7 +142,7 @@ namespace ASP.Forms
             }
             catch (Exception ex)
             {
-                cGlobal.FKp8hcbokk.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(-112438070 ^ -111552484), (object)this.ToString(), (object)ex.Message));
+                cGlobal.oUtils.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(-112438070 ^ -111552484), (object)this.ToString(), (object)ex.Message));
             }
         }
 
@@ -166,7 +165,7 @@ namespace ASP.Forms
             }
             catch (Exception ex)
             {
-                cGlobal.FKp8hcbokk.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(unchecked(-1442760589 + 1476043599) ^ 32396758), (object)this.ToString(), (object)ex.Message));
+                cGlobal.oUtils.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(unchecked(-1442760589 + 1476043599) ^ 32396758), (object)this.ToString(), (object)ex.Message));
             }
         }
 
@@ -187,7 +186,7 @@ namespace ASP.Forms
             }
             catch (Exception ex)
             {
-                cGlobal.FKp8hcbokk.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(267464777 ^ 266649125), (object)this.ToString(), (object)ex.Message));
+                cGlobal.oUtils.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(267464777 ^ 266649125), (object)this.ToString(), (object)ex.Message));
             }
         }
 
@@ -198,7 +197,7 @@ namespace ASP.Forms
                 string str = this.txtSubject.Text.Trim();
                 // The e-mail address is optional. Only a non-empty entry is validated, and an
                 // empty one is sent as an empty string.
-                if (!string.IsNullOrEmpty(str) && !cGlobal.FKp8hcbokk.IsEmailAddressValid(str))
+                if (!string.IsNullOrEmpty(str) && !cGlobal.oUtils.IsEmailAddressValid(str))
                 {
                     MessageBoxEx.Show((IWin32Window)this, cResourceManager.LoadString(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(-746832335 ^ -748048249)), cGlobal.GetProductNameFromDesc(), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     return;
@@ -268,7 +267,7 @@ namespace ASP.Forms
             }
             catch (Exception ex)
             {
-                cGlobal.FKp8hcbokk.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(-631123979 ^ -61384615 ^ 639834560), (object)this.ToString(), (object)ex.Message));
+                cGlobal.oUtils.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(-631123979 ^ -61384615 ^ 639834560), (object)this.ToString(), (object)ex.Message));
             }
         }
 
@@ -303,7 +302,7 @@ namespace ASP.Forms
             {
                 // On an exception e.Result stays null, and the completed handler then shows the
                 // failure message.
-                cGlobal.FKp8hcbokk.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(1131609745 ^ 1130852835), (object)this.ToString(), (object)ex.Message));
+                cGlobal.oUtils.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(1131609745 ^ 1130852835), (object)this.ToString(), (object)ex.Message));
             }
         }
 
@@ -340,7 +339,7 @@ namespace ASP.Forms
             }
             catch (Exception ex)
             {
-                cGlobal.FKp8hcbokk.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(1167010205 ^ 1167767967), (object)this.ToString(), (object)ex.Message));
+                cGlobal.oUtils.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(1167010205 ^ 1167767967), (object)this.ToString(), (object)ex.Message));
             }
         }
 
@@ -356,7 +355,7 @@ namespace ASP.Forms
             }
             catch (Exception ex)
             {
-                cGlobal.FKp8hcbokk.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(unchecked(-(-1076274193)) ^ 1077097569), (object)this.ToString(), (object)ex.Message));
+                cGlobal.oUtils.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(unchecked(-(-1076274193)) ^ 1077097569), (object)this.ToString(), (object)ex.Message));
             }
         }
 
@@ -389,7 +388,7 @@ namespace ASP.Forms
             }
             catch (Exception ex)
             {
-                cGlobal.FKp8hcbokk.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(627601655 ^ 629006409), (object)this.ToString(), (object)ex.Message));
+                cGlobal.oUtils.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(627601655 ^ 629006409), (object)this.ToString(), (object)ex.Message));
             }
         }
 

@@ -87,7 +87,7 @@ namespace ASP.Nags {
             // Exposes this form to page script. It depends on the ComVisible attribute on the
             // class.
             webBrowser.ObjectForScripting = this;
-            webBrowser.ScriptErrorsSuppressed = cGlobal.UEAMNOfHw1;
+            webBrowser.ScriptErrorsSuppressed = cGlobal.SuppressScriptErrors;
             // Subscribe before setting DocumentText so the first DocumentCompleted is not missed.
             webBrowser.DocumentCompleted += WebBrowser_DocumentCompleted;
             webBrowser.DocumentText = Properties.Resources.DLG_Register;
@@ -229,7 +229,7 @@ namespace ASP.Nags {
                     if (e.KeyValue == 46) {
                         webBrowser.Document.ExecCommand(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(870732926 >> 5 ^ 25943181), true, activeElement.GetAttribute(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(1216357645 ^ 1217718051)));
                     } else if (e.KeyCode == Keys.F1) {
-                        Process.Start(cGlobal.B6dNBLedns(cGlobal.Up8pckEGXO(), true));
+                        Process.Start(cGlobal.BuildProductUrl(cGlobal.GetHelpUrl(), true));
                     }
                     activeElement = null;
                 }

@@ -33,7 +33,7 @@ namespace ASP.Nags
             // Every public member of this form becomes callable from the loaded page, so each
             // public method is effectively an entry point for the HTML.
             this.webBrowser.ObjectForScripting = this;
-            this.webBrowser.ScriptErrorsSuppressed = cGlobal.UEAMNOfHw1;
+            this.webBrowser.ScriptErrorsSuppressed = cGlobal.SuppressScriptErrors;
             this.webBrowser.DocumentCompleted += new WebBrowserDocumentCompletedEventHandler(this.WebBrowser_DocumentCompleted);
             // Setting DocumentText loads asynchronously; the page script is invoked later in
             // DocumentCompleted, not here.

@@ -35,7 +35,7 @@ namespace ASP.Nags
             this.webBrowser.IsWebBrowserContextMenuEnabled = true;
             this.webBrowser.WebBrowserShortcutsEnabled = false;
             this.webBrowser.ObjectForScripting = this;
-            this.webBrowser.ScriptErrorsSuppressed = cGlobal.UEAMNOfHw1;
+            this.webBrowser.ScriptErrorsSuppressed = cGlobal.SuppressScriptErrors;
             this.webBrowser.DocumentCompleted += new WebBrowserDocumentCompletedEventHandler(this.WebBrowser_DocumentCompleted);
             this.webBrowser.PreviewKeyDown += new PreviewKeyDownEventHandler(this.WebBrowser_PreviewKeyDown);
             this.webBrowser.DocumentText = Resources.DLG_Windows_Settings;
@@ -196,7 +196,7 @@ namespace ASP.Nags
             // F1 is handled before the browser sees the key, opening the general help target.
             if (e.KeyCode == Keys.F1)
             {
-                Process.Start(cGlobal.B6dNBLedns(cGlobal.Up8pckEGXO(), true));
+                Process.Start(cGlobal.BuildProductUrl(cGlobal.GetHelpUrl(), true));
             }
         }
 

@@ -3,14 +3,11 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Windows.Forms;
 using System.Security.Permissions;
-using ScanEngine.Core.DataObjects;
+using ScanEngine;
 using ScanEngine.Core;
 using System.Runtime.InteropServices;
 using Microsoft.Win32;
-using ScanEngine.Core.GlobalTaskManager;
-using ScanEngine.Core.Controls;
 using Microsoft.Win32.TaskScheduler;
-using Options;
 using ScanEngine.Utils;
 using IfacesEnumsStructsClasses;
 
@@ -50,7 +47,7 @@ namespace ASP.UserControls
             // through window.external. This needs the class-level ComVisible attribute, and any
             // public member can be reached from the page.
             wbcHome.ObjectForScripting = this;
-            wbcHome.ScriptErrorsSuppressed = cGlobal.bShowScriptErrorLogs;
+            wbcHome.ScriptErrorsSuppressed = cGlobal.m_ScriptErrorSuppressed;
 
             wbcHome.DocumentCompleted+=new WebBrowserDocumentCompletedEventHandler(wbcHome_DocumentCompleted);
             // Assigning DocumentText starts loading the page. The DocumentCompleted handler is
@@ -270,10 +267,10 @@ namespace ASP.UserControls
                         switch (oProducts)
                         {
                             case cEnums.ePBProducts.RegCleanPro:
-                                RCP_Link = cGlobal.GetRCPURL();
+                                RCP_Link = cGlobal.GetBundleBuyNowUrl();
                                 break;
                             case cEnums.ePBProducts.DriverUpdater:
-                                ADU_Link = cGlobal.GetADUURL();
+                                ADU_Link = cGlobal.GetBundleBuyNowUrl();
                                 break;
                         }
                         break;
@@ -291,10 +288,10 @@ namespace ASP.UserControls
                         switch (oProducts)
                         {
                             case cEnums.ePBProducts.RegCleanPro:
-                                RCP_Link = cGlobal.GetRCPURL();
+                                RCP_Link = cGlobal.GetBundleBuyNowUrl();
                                 break;
                             case cEnums.ePBProducts.DriverUpdater:
-                                ADU_Link = cGlobal.GetADUURL();
+                                ADU_Link = cGlobal.GetBundleBuyNowUrl();
                                 break;
                         }
                         break;
@@ -328,12 +325,12 @@ namespace ASP.UserControls
             }
             else if (RCPInstallstate == cEnums.PBInstalledState.UnRegistered || RCPInstallstate == cEnums.PBInstalledState.NotCheckedYet)
             {
-                cGlobal.LaunchRCPUnregistered();
+                cGlobal.OpenBundleBuyNowPage();
                 return;
             }
             else if (RCPInstallstate == cEnums.PBInstalledState.Expired)
             {
-                cGlobal.LaunchRCPExpired();
+                cGlobal.OpenBundleRenewPage();
                 return;
             }
         }
@@ -346,12 +343,12 @@ namespace ASP.UserControls
             }
             else if (ADUInstallstate == cEnums.PBInstalledState.UnRegistered || ADUInstallstate == cEnums.PBInstalledState.NotCheckedYet)
             {
-                cGlobal.LaunchADUUnRegistered();
+                cGlobal.OpenBundleBuyNowPage();
                 return;
             }
             else if (ADUInstallstate == cEnums.PBInstalledState.Expired)
             {
-                cGlobal.LaunchADUExpired();
+                cGlobal.OpenBundleRenewPage();
                 return;
             }
         }
@@ -362,12 +359,12 @@ namespace ASP.UserControls
         {
             if (!cGlobal.cRegDetails.IsRegistered)
             {
-                cGlobal.LaunchASPUnRegistered();
+                cGlobal.BuyNow();
                 return;
             }
             else if (cGlobal.cRegDetails.IsExpired)
             {
-                cGlobal.LaunchASPExpired();
+                cGlobal.Renew();
                 return;
             }
         }
@@ -409,7 +406,7 @@ namespace ASP.UserControls
         /// </summary>
         public void loadDetails()
         {
-            if (!cUtils.DoesASOExists() && cGlobal.bASOPromotion && cUtils.ShowASOOffer())
+            if (!cUtils.DoesASOExists() && cGlobal.bDisplayASOBundleOffer && cUtils.ShowASOOffer())
             {
                 // Load the strings for ASO promotion
                 wbcHome.Document.InvokeScript("LoadASO", SetWelcomeScreenStrings());
@@ -418,7 +415,7 @@ namespace ASP.UserControls
             else
             {
                 wbcHome.Document.InvokeScript("LoadStrings", SetWelcomeScreenStrings());
-                if (cGlobal.bPowerSuite && !cUtils.DoesASOExists())
+                if (cGlobal.bDisplayBundleOffer && !cUtils.DoesASOExists())
                 {
                     wbcHome.Document.InvokeScript("LoadPowerSuiteStrings", LoadPowerSuiteStrings());
                 }
@@ -537,7 +534,7 @@ namespace ASP.UserControls
                 bool bIsUpToDate = false;
                 // Definitions use an 8-day threshold, and bIsUpToDate drives both the
                 // old-definitions warning and the final "True"/"False" entry.
-                string asLastUpdated = DateInStringFormat(cGlobal.DefinitionsDate, true, out bIsUpToDate);
+                string asLastUpdated = DateInStringFormat(cGlobal.DATABASE_DATE, true, out bIsUpToDate);
                 asWelcomeScreenString.Add(asLastUpdated);
                 asWelcomeScreenString.Add(bIsUpToDate ? String.Empty : cResourceManager.LoadString("PMC_Your_Definitions_Are_Old"));
                 asWelcomeScreenString.Add(bIsUpToDate.ToString());
@@ -695,7 +692,7 @@ namespace ASP.UserControls
 
         public void RebateLink()
         {
-            cGlobal.RebateLink();
+            cGlobal.BuyNow();
         }
        
         public void LoadBaseUpdater()
@@ -708,7 +705,7 @@ namespace ASP.UserControls
         {
             // A state of 0, which includes the reset applied for dates outside 0 to 30 days,
             // starts a quick scan. Any other state starts a deep scan.
-            cGlobal.cSpywareScanner.ScanType = iScanState == 0 ? cEnums.eScanType.QuickScan : cEnums.eScanType.DeepScan;
+            cGlobal.oCustomScanOptions.ScanType = iScanState == 0 ? cEnums.eScanType.QuickScan : cEnums.eScanType.DeepScan;
             ((frmMain)this.Parent).ShowScanner(prompt);
         }
        

@@ -1,6 +1,6 @@
 using ASP.Properties;
 using IfacesEnumsStructsClasses;
-using ScanDll;
+using cGlobal = ScanEngine.cGlobal;
 using ScanEngine;
 using ScanEngine.Core;
 using ScanEngine.Utils;
@@ -143,7 +143,7 @@ namespace ASP.UserControls
             this.webScaner.IsWebBrowserContextMenuEnabled = false;
             this.webScaner.WebBrowserShortcutsEnabled = false;
             this.webScaner.ObjectForScripting = this;
-            this.webScaner.ScriptErrorsSuppressed = cGlobal.SHOW_SCRIPTING_ERRORS;
+            this.webScaner.ScriptErrorsSuppressed = cGlobal.m_ScriptErrorSuppressed;
             this.webScaner.DocumentText = Resources.Dlg_SCAN_PROGRESS_HTML;
             // Loading from DocumentText completes asynchronously, so the handler attached after
             // the assignment still receives the event. DoEvents pumps the messages that let the
@@ -243,7 +243,7 @@ namespace ASP.UserControls
             // Quick.
             string sScanType = cResourceManager.LoadString("IDS_MAIN_PROGRESS");
 
-            switch (cGlobal.oScanSettings.ScanType)
+            switch (cGlobal.oCustomScanOptions.ScanType)
             {
                 case cEnums.eScanType.CustomScan:
                     sScanType = cResourceManager.LoadString("IDS_SCAN_TYPE_CUSTOM");
@@ -277,19 +277,19 @@ namespace ASP.UserControls
                     // last scan take effect.
                     cGlobal.oScanSettings.GetCustomScanSettings();
 
-                    this.oScanEngine.ScanType = cGlobal.oScanSettings.ScanType;
+                    this.oScanEngine.ScanType = cGlobal.oCustomScanOptions.ScanType;
 
-                    if (cGlobal.oScanSettings.ScanType == cEnums.eScanType.CustomScan)
+                    if (cGlobal.oCustomScanOptions.ScanType == cEnums.eScanType.CustomScan)
                     {
-                        this.oScanEngine.AllowScanMemory = cGlobal.oScanSettings.ScanMemory; ;
-                        this.oScanEngine.AllowScanFileSystem = cGlobal.oScanSettings.ScanFileSystem;
-                        this.oScanEngine.AllowScanRegistry = cGlobal.oScanSettings.ScanRegistry;
-                        this.oScanEngine.AllowScanCookies = cGlobal.oScanSettings.ScanCookies;
-                        this.oScanEngine.AllowScanWindowsSettings = cGlobal.oScanSettings.ScanWindowsSettings;
+                        this.oScanEngine.AllowScanMemory = cGlobal.oCustomScanOptions.ScanMemory; ;
+                        this.oScanEngine.AllowScanFileSystem = cGlobal.oCustomScanOptions.ScanFileSystem;
+                        this.oScanEngine.AllowScanRegistry = cGlobal.oCustomScanOptions.ScanRegistry;
+                        this.oScanEngine.AllowScanCookies = cGlobal.oCustomScanOptions.ScanCookies;
+                        this.oScanEngine.AllowScanWindowsSettings = cGlobal.oCustomScanOptions.ScanWindowsSettings;
 
                         // Only entries whose value is 1 are scanned. ValidatePath takes the array
                         // by ref and may replace it, so the validated array is the one assigned.
-                        string[] dirList = cGlobal.oScanSettings.CustomScanItems.Where(x => x.Value == 1).Select(x => x.Key).ToArray();
+                        string[] dirList = cGlobal.oCustomScanOptions.CustomScanItems.Where(x => x.Value == 1).Select(x => x.Key).ToArray();
 
                         if (this.oUtils.ValidatePath(ref dirList))
                         {
@@ -302,11 +302,11 @@ namespace ASP.UserControls
                     }
                     else
                     {
-                        if (cGlobal.oScanSettings.ScanType == cEnums.eScanType.DeepScan)
+                        if (cGlobal.oCustomScanOptions.ScanType == cEnums.eScanType.DeepScan)
                         {
                             if (this.UseCustomScanSettings)
                             {
-                                string[] dirList = cGlobal.oScanSettings.CustomScanItems.Where(x => x.Value == 1).Select(x => x.Key).ToArray();
+                                string[] dirList = cGlobal.oCustomScanOptions.CustomScanItems.Where(x => x.Value == 1).Select(x => x.Key).ToArray();
                                 if (this.oUtils.ValidatePath(ref dirList))
                                 {
                                     this.oScanEngine.CustomFilePathList = dirList;
@@ -321,7 +321,7 @@ namespace ASP.UserControls
                                 this.oScanEngine.CustomFilePathList = this.oUtils.GetSystemDrives();
                             }
                         }
-                        else if (cGlobal.oScanSettings.ScanType == cEnums.eScanType.QuickScan)
+                        else if (cGlobal.oCustomScanOptions.ScanType == cEnums.eScanType.QuickScan)
                         {
                             this.oScanEngine.CustomFilePathList = this.oScanEngine.QuickScanDirectoryList.ToArray();
                         }
@@ -338,7 +338,7 @@ namespace ASP.UserControls
                 {
                     // Only Deep and Quick assign a path list here. Any other scan type keeps
                     // whatever CustomFilePathList the engine already holds.
-                    switch (cGlobal.oScanSettings.ScanType)
+                    switch (cGlobal.oCustomScanOptions.ScanType)
                     {
                         case cEnums.eScanType.DeepScan:
                             this.oScanEngine.CustomFilePathList = this.oUtils.GetSystemDrives();
@@ -359,7 +359,7 @@ namespace ASP.UserControls
 
                 // Compressed files are never scanned in a quick scan, whatever the
                 // ScanCompressedFile setting says.
-                this.oScanEngine.AllowScanCompressedFiles = cGlobal.oScanSettings.ScanType != cEnums.eScanType.QuickScan ? cGlobal.oScanSettings.ScanCompressedFile : false;
+                this.oScanEngine.AllowScanCompressedFiles = cGlobal.oCustomScanOptions.ScanType != cEnums.eScanType.QuickScan ? cGlobal.oScanSettings.ScanCompressedFile : false;
 
                 this.webScaner.UIThread(() =>
                 {
@@ -458,6 +458,35 @@ namespace ASP.UserControls
             catch (Exception ex)
             {
                 this.oUtils.WriteToFile(string.Format("[{0}::StopScan - Error] {1}", this, ex.Message));
+            }
+        }
+
+        /// <summary>
+        /// The stop button: stops the scan as the page's Stop does.
+        /// </summary>
+        public void BtnStop_Click(object sender, EventArgs e)
+        {
+            this.StopScan();
+        }
+
+        /// <summary>
+        /// Shows the progress of one scan area on the page: the area, the item being scanned, the
+        /// items found there and their threat level, the percentage done and the time since the
+        /// scan started, which is kept in TimeElapsed for the scan log.
+        /// </summary>
+        public void UpdateScanAreaStatus(cProgressArgs oProgressArgs, int iTotalFound, int iThreatLevel)
+        {
+            try
+            {
+                if (oProgressArgs.StartTime != DateTime.MinValue)
+                {
+                    this.TimeElapsed = DateTime.Now.Subtract(oProgressArgs.StartTime).ToString(@"hh\:mm\:ss");
+                }
+                this.webScaner.Document.InvokeScript("UpdateScanAreaStatus", new object[] { oProgressArgs.CurrentScanAreaAsString, oProgressArgs.ScanItem, iTotalFound, iThreatLevel, oProgressArgs.ProgressPercentage, this.TimeElapsed });
+            }
+            catch (Exception ex)
+            {
+                this.oUtils.WriteToFile(string.Format("[{0}::UpdateScanAreaStatus - Error] {1}", this, ex.Message));
             }
         }
 

@@ -18,47 +18,47 @@ namespace ASP.UserControls
 			try
 			{
 
-			ScanEngine.cGlobal.iANMaaZApy.ScanFileSystem = d5722lmNSD.Checked;
-			ScanEngine.cGlobal.iANMaaZApy.ScanMemory = nlf2xqebAT.Checked;
-			ScanEngine.cGlobal.iANMaaZApy.ScanRegistry = ETI2awVPuA.Checked;
-			ScanEngine.cGlobal.iANMaaZApy.ScanCookies = R2s2U9LppS.Checked;
-			ScanEngine.cGlobal.iANMaaZApy.ScanWindowsSettings = QT8afLq5m3.Checked;
+			ScanEngine.cGlobal.oCustomScanOptions.ScanFileSystem = chkRunInBackground.Checked;
+			ScanEngine.cGlobal.oCustomScanOptions.ScanMemory = chkStartup.Checked;
+			ScanEngine.cGlobal.oCustomScanOptions.ScanRegistry = chkSystem.Checked;
+			ScanEngine.cGlobal.oCustomScanOptions.ScanCookies = chkDesktop.Checked;
+			ScanEngine.cGlobal.oCustomScanOptions.ScanWindowsSettings = chkStartMenu.Checked;
 
 			  // Radio order sets precedence: custom wins over deep, deep over quick, and with none
 			  // checked the scan type falls back to DeepScan.
-			  if (brO2k9opYQ.Checked)
+			  if (rbCustomScan.Checked)
                {
-                ScanEngine.cGlobal.iANMaaZApy.ScanType = ScanEngine.Core.cEnums.eScanType.CustomScan;
+                ScanEngine.cGlobal.oCustomScanOptions.ScanType = ScanEngine.Core.cEnums.eScanType.CustomScan;
               }
-              else if (sdo2qKILWa.Checked)
+              else if (rbDeepScan.Checked)
               { 
-                ScanEngine.cGlobal.iANMaaZApy.ScanType = ScanEngine.Core.cEnums.eScanType.DeepScan;
+                ScanEngine.cGlobal.oCustomScanOptions.ScanType = ScanEngine.Core.cEnums.eScanType.DeepScan;
               }
-              else if (gddaOx7LYU.Checked)
+              else if (rbQuickScan.Checked)
               {
-                ScanEngine.cGlobal.iANMaaZApy.ScanType = ScanEngine.Core.cEnums.eScanType.QuickScan;
+                ScanEngine.cGlobal.oCustomScanOptions.ScanType = ScanEngine.Core.cEnums.eScanType.QuickScan;
               }
 			  else
               {
-                ScanEngine.cGlobal.iANMaaZApy.ScanType = ScanEngine.Core.cEnums.eScanType.DeepScan;
+                ScanEngine.cGlobal.oCustomScanOptions.ScanType = ScanEngine.Core.cEnums.eScanType.DeepScan;
               }
 
     		// The engine's custom item list is rebuilt from scratch so it mirrors the checked list
     		// box exactly. Each path is stored with 1 if checked and 0 if not.
-    		ScanEngine.cGlobal.iANMaaZApy.CustomScanItems.Clear();
-			for (int i = 0; i < DijandSW0L.Items.Count; i++)
+    		ScanEngine.cGlobal.oCustomScanOptions.CustomScanItems.Clear();
+			for (int i = 0; i < clbMainList.Items.Count; i++)
 			{
-					ScanEngine.cGlobal.iANMaaZApy.CustomScanItems.Add(new KeyValuePair<string, int>(DijandSW0L.Items[i].ToString(), Convert.ToInt32(DijandSW0L.GetItemChecked(i))));
+					ScanEngine.cGlobal.oCustomScanOptions.CustomScanItems.Add(new KeyValuePair<string, int>(clbMainList.Items[i].ToString(), Convert.ToInt32(clbMainList.GetItemChecked(i))));
 			}
 
 			// The control's own copy of the locations is refreshed only when the resulting type is
 			// DeepScan and otherwise keeps its previous contents.
-			if (ScanEngine.cGlobal.iANMaaZApy.ScanType == ScanEngine.Core.cEnums.eScanType.DeepScan)
+			if (ScanEngine.cGlobal.oCustomScanOptions.ScanType == ScanEngine.Core.cEnums.eScanType.DeepScan)
 			{
-				this.neJ2u6wuFq.Clear();
-				for (int i = 0; i < DijandSW0L.Items.Count; i++)
+				this.lstScanPath.Clear();
+				for (int i = 0; i < clbMainList.Items.Count; i++)
 				{
-					this.neJ2u6wuFq.Add(new KeyValuePair<string, int>(DijandSW0L.Items[i].ToString(), Convert.ToInt32(DijandSW0L.GetItemChecked(i))));
+					this.lstScanPath.Add(new KeyValuePair<string, int>(clbMainList.Items[i].ToString(), Convert.ToInt32(clbMainList.GetItemChecked(i))));
 				}
 			}
 
@@ -69,12 +69,12 @@ namespace ASP.UserControls
 			}
 		}
 
-		private void btnSave_Click(object sender, EventArgs e)
+		private void cBtnSaveMain_Click(object sender, EventArgs e)
 		{
 			try{
 				// Saving is refused while no scan location is checked. The user sees a message and
 				// the current settings stay as they were.
-				if (DijandSW0L.CheckedItems.Count == 0)
+				if (clbMainList.CheckedItems.Count == 0)
 				{
 					MessageBoxEx.Show(this, ScanEngine.Core.cResourceManager.LoadString("uaDeRmSdB5Cc"), ScanEngine.cGlobal.GetProductNameFromDesc(), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 				}
@@ -89,7 +89,7 @@ namespace ASP.UserControls
 		}
 		
 		
-		private void btnStartScan_Click(object sender, EventArgs e)
+		private void cBtnApplyMain_Click(object sender, EventArgs e)
 		{
 			try{
 				// Settings are saved before validation, so choices are kept even when the scan is
@@ -97,14 +97,14 @@ namespace ASP.UserControls
 				this.SaveScanSettings();
 				// A custom scan with every area unchecked has nothing to scan, so the scan is not
 				// started.
-				if (brO2k9opYQ.Checked && !R2s2U9LppS.Checked && !d5722lmNSD.Checked && !ETI2awVPuA.Checked && !nlf2xqebAT.Checked && !QT8afLq5m3.Checked)
+				if (rbCustomScan.Checked && !chkDesktop.Checked && !chkRunInBackground.Checked && !chkSystem.Checked && !chkStartup.Checked && !chkStartMenu.Checked)
 				{
 					MessageBoxEx.Show(this, ScanEngine.Core.cResourceManager.LoadString("GMLdp2ZJMW"), ScanEngine.cGlobal.GetProductNameFromDesc(), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 					return;
 				}
 				// A custom or deep scan that includes the file system needs at least one checked
 				// location.
-				if ((brO2k9opYQ.Checked || sdo2qKILWa.Checked) && d5722lmNSD.Checked && (this.DijandSW0L.Items.Count == 0 || this.DijandSW0L.CheckedItems.Count == 0))
+				if ((rbCustomScan.Checked || rbDeepScan.Checked) && chkRunInBackground.Checked && (this.clbMainList.Items.Count == 0 || this.clbMainList.CheckedItems.Count == 0))
 				{
 					MessageBoxEx.Show(this, ScanEngine.Core.cResourceManager.LoadString("uaDeRmSdB5Cc"), ScanEngine.cGlobal.GetProductNameFromDesc(), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 					return;
@@ -117,29 +117,29 @@ namespace ASP.UserControls
 			}
 		}
 
-		private void CheckBox1_CheckedChanged(object sender, EventArgs e)
+		private void GeneralOption_Click(object sender, EventArgs e)
 		{
 			// Unchecking any area switches the scan to custom, since a fixed scan type no longer
 			// matches the selection.
 			if (!(sender as CheckBox).Checked)
 			{
-				if (!brO2k9opYQ.Checked)
+				if (!rbCustomScan.Checked)
 				{
-					brO2k9opYQ.Checked = true;
+					rbCustomScan.Checked = true;
 					this.rbCustomScan_Click(sender, e);        
 				}
 			}
 			this.SaveScanSettings();
 		}
 
-		private void btnIgnoreFolder_Click(object sender, EventArgs e)
+		private void cBtnExcRemove_Click(object sender, EventArgs e)
 		{
 			try{
 				bool alreadyExists = false;
 				FolderBrowserDialog folderBrowserDialog = new FolderBrowserDialog();
 				// The folder is added only if it is not under an already excluded folder and does
 				// not clash with the scan locations. Otherwise the dialog closes with no message.
-				if (folderBrowserDialog.ShowDialog() == DialogResult.OK && !((frmMain)base.Parent).CheckForExistingParentPath(folderBrowserDialog.SelectedPath, ((frmMain)base.Parent).oScannerUI.oScanEngine.GetFromIgnoreList(ScanEngine.Core.cEnums.eIgnoreListType.Folder), false) && !((frmMain)base.Parent).CheckForExistingParentPath(folderBrowserDialog.SelectedPath, this.DijandSW0L.Items.Cast<string>().ToList<string>(), true, true))
+				if (folderBrowserDialog.ShowDialog() == DialogResult.OK && !((frmMain)base.Parent).CheckForExistingParentPath(folderBrowserDialog.SelectedPath, ((frmMain)base.Parent).oScannerUI.oScanEngine.GetFromIgnoreList(ScanEngine.Core.cEnums.eIgnoreListType.Folder), false) && !((frmMain)base.Parent).CheckForExistingParentPath(folderBrowserDialog.SelectedPath, this.clbMainList.Items.Cast<string>().ToList<string>(), true, true))
 				{
 					((frmMain)base.Parent).oScannerUI.oScanEngine.AddToIgnoreList(folderBrowserDialog.SelectedPath, ScanEngine.Core.cEnums.eIgnoreListType.Folder, true, out alreadyExists);
 					// The engine reports duplicates through alreadyExists. The list is reloaded
@@ -158,7 +158,7 @@ namespace ASP.UserControls
 			}
 		}
 
-		private void btnIgnoreFile_Click(object sender, EventArgs e)
+		private void cBtnExcAddFile_Click(object sender, EventArgs e)
 		{
 			try{
 				bool alreadyExists = false;
@@ -181,21 +181,21 @@ namespace ASP.UserControls
 			}
 		}
 		
-		private void btnRemoveIgnore_Click(object sender, EventArgs e)
+		private void cBtnExcDelete_Click(object sender, EventArgs e)
 		{
 			try{
-				this.zUj2RmDTA2.Items.Cast<string>().ToArray<string>().All(this.uUWiOhrEc0);
-				if (this.zUj2RmDTA2.CheckedItems.Count > 0)
+				this.clbExclusions.Items.Cast<string>().ToArray<string>().All(this.WriteLogLine);
+				if (this.clbExclusions.CheckedItems.Count > 0)
 				{
 					DialogResult dialogResult = MessageBoxEx.Show(this, ScanEngine.Core.cResourceManager.LoadString("zHwG3llBeN"), ScanEngine.cGlobal.GetProductNameFromDesc(), MessageBoxButtons.YesNo, MessageBoxIcon.Question);
 					if (DialogResult.Yes == dialogResult)
 					{
-						((frmMain)base.Parent).oScannerUI.oScanEngine.RemoveFromIgnoreList(this.zUj2RmDTA2.CheckedItems.Cast<string>().ToArray<string>(), ScanEngine.Core.cEnums.eIgnoreListType.Any);
+						((frmMain)base.Parent).oScannerUI.oScanEngine.RemoveFromIgnoreList(this.clbExclusions.CheckedItems.Cast<string>().ToArray<string>(), ScanEngine.Core.cEnums.eIgnoreListType.Any);
 						// Removed exclusions are also dropped from the scan location list, so a
 						// path never stays in one list after leaving the other.
-						foreach (string path in this.zUj2RmDTA2.CheckedItems)
+						foreach (string path in this.clbExclusions.CheckedItems)
 						{
-							this.DijandSW0L.Items.Remove(path);
+							this.clbMainList.Items.Remove(path);
 						}
 						this.RefillExclusionList();
 					}
@@ -214,80 +214,80 @@ namespace ASP.UserControls
 			try{
 				// The list is rebuilt with folders first, then files, and every entry checked. A
 				// removal without unchecking therefore removes all exclusions.
-				this.zUj2RmDTA2.Items.Clear();
-				this.zUj2RmDTA2.Items.AddRange(((frmMain)base.Parent).oScannerUI.oScanEngine.GetFromIgnoreList(ScanEngine.Core.cEnums.eIgnoreListType.Folder).ToArray<object>());
-				this.zUj2RmDTA2.Items.AddRange(((frmMain)base.Parent).oScannerUI.oScanEngine.GetFromIgnoreList(ScanEngine.Core.cEnums.eIgnoreListType.Files).ToArray<object>());
-				for (int i = 0; i < this.zUj2RmDTA2.Items.Count; i++)
+				this.clbExclusions.Items.Clear();
+				this.clbExclusions.Items.AddRange(((frmMain)base.Parent).oScannerUI.oScanEngine.GetFromIgnoreList(ScanEngine.Core.cEnums.eIgnoreListType.Folder).ToArray<object>());
+				this.clbExclusions.Items.AddRange(((frmMain)base.Parent).oScannerUI.oScanEngine.GetFromIgnoreList(ScanEngine.Core.cEnums.eIgnoreListType.Files).ToArray<object>());
+				for (int i = 0; i < this.clbExclusions.Items.Count; i++)
 				{
-					this.zUj2RmDTA2.SetItemChecked(i, true);
+					this.clbExclusions.SetItemChecked(i, true);
 				}
 				// Delete stays disabled while the list is empty.
-				this.cBtnExcDelete.Enabled = this.zUj2RmDTA2.Items.Count > 0;
+				this.cBtnExcDelete.Enabled = this.clbExclusions.Items.Count > 0;
 			}catch(Exception Ex){
 				dj62LEkGdk.WriteToFile(string.Format("Error in ucSettings.cs --> RefillExclusionList. ERROR = [{0}]", Ex.Message));				
 			}
 		}
 		
-		private void SaveSchedule(int specificDate, DateTime scheduleTime)
+		private void V9HbRExtSe(int specificDate, DateTime scheduleTime)
 		{
 			try{
 				this.rj726s5rBK.CreateConnection(this.dj62LEkGdk.getAppDataApplicationPath(), "ScanSchedule.db", false, true);
 				// Schedule type is 4 when no schedule radio is checked. Types 0 to 3 follow the
 				// radio order.
 				int scheduleType = 4;
-				if (this.UGOxTCcd6r.Checked)
+				if (this.rbDisableSchedule.Checked)
 				{
 					scheduleType = 0;
 				}
-				else if (this.tpUxA7dCvA.Checked)
+				else if (this.rbMonthly.Checked)
 				{
 					scheduleType = 1;
 				}
-				else if (this.XpKxdFsbPm.Checked)
+				else if (this.rbEveryday.Checked)
 				{
 					scheduleType = 2;
 				}
-				else if (this.w7XxuEUT5p.Checked)
+				else if (this.rbEvery7Days.Checked)
 				{
 					scheduleType = 3;
 				}
 				int monday = 0;
-				if (this.L1dxqtSg7Y.Checked)
+				if (this.chkStandby.Checked)
 				{
 					monday = 1;
 				}
 				int tuesday = 0;
-				if (this.QUwxIfvr46.Checked)
+				if (this.chkReboot.Checked)
 				{
 					tuesday = 1;
 				}
 				int wednesday = 0;
-				if (this.m6SxUZGQTa.Checked)
+				if (this.chkHibernate.Checked)
 				{
 					wednesday = 1;
 				}
 				int thursday = 0;
-				if (this.x1cxxY09hP.Checked)
+				if (this.chkPowerOff.Checked)
 				{
 					thursday = 1;
 				}
 				int friday = 0;
-				if (this.psKxayx7Ss.Checked)
+				if (this.chkLogOff.Checked)
 				{
 					friday = 1;
 				}
 				int saturday = 0;
-				if (this.NHAx25ieDx.Checked)
+				if (this.chkExit.Checked)
 				{
 					saturday = 1;
 				}
 				int sunday = 0;
-				if (this.i2AxkX18Zc.Checked)
+				if (this.chkLogoffUser.Checked)
 				{
 					sunday = 1;
 				}
 				int triggerType = 0;
-				if (this.YpUxBf77Ot.Checked)
+				if (this.optAtGivenTime.Checked)
 				{
 					triggerType = 1;
 				}
@@ -505,7 +505,7 @@ namespace ASP.UserControls
 						this.rj726s5rBK.deleteData("DELETE FROM ScheduleDetail");
 					}
 				}
-				this.FEmbWeE599();
+				this.LoadScheduleData();
 			}catch(Exception Ex){
 				dj62LEkGdk.WriteToFile(string.Format("Error in ucSettings.cs --> SaveSchedule. ERROR = [{0}]", Ex.Message));										
 			}
@@ -549,7 +549,7 @@ namespace ASP.UserControls
 								}
 								// The next run time is read only when the task has at least one
 								// action.
-								ScanEngine.cGlobal.UwmMxPSXWD.PbScheduleTime = rootFolder.Tasks[ScanEngine.cGlobal.CX1NNugKl0()].NextRunTime;
+								ScanEngine.cGlobal.oRegistrySettings.PbScheduleTime = rootFolder.Tasks[ScanEngine.cGlobal.CX1NNugKl0()].NextRunTime;
 							}
 							found = true;
 							break;

@@ -47,19 +47,19 @@ namespace ASP.UserControls
 
         private void AddCustomScanListItem(KeyValuePair<string, int> item)
         {
-            DijandSW0L.Items.Add(item.Key, Convert.ToBoolean(item.Value));
+            clbMainList.Items.Add(item.Key, Convert.ToBoolean(item.Value));
         }
 
         private bool AddAppItem(string name)
         {
-            neJ2u6wuFq.Add(new KeyValuePair<string, int>(name, 1));
+            lstScanPath.Add(new KeyValuePair<string, int>(name, 1));
             return true;
         }
 
         private void AddCustomScanItem(KeyValuePair<string, int> item)
         {
-            cGlobal.oEditScanSettings.CustomScanItems.Add(new KeyValuePair<string, int>(item.Key, item.Value));
-            DijandSW0L.Items.Add(item.Key, Convert.ToBoolean(item.Value));
+            cGlobal.oCustomScanOptions.CustomScanItems.Add(new KeyValuePair<string, int>(item.Key, item.Value));
+            clbMainList.Items.Add(item.Key, Convert.ToBoolean(item.Value));
         }
 
         private bool WriteLogLine(string line)
@@ -70,69 +70,69 @@ namespace ASP.UserControls
 
         private void ShowMainScreen()
         {
-            hdb2AJmXjF.ShowScreen(1, 1);
+            oMainForm.ShowScreen(1, 1);
         }
 
         private void EnableStopButton()
         {
-            iws2WU9Xlj.Enabled = true;
+            cBtnUpdateStop.Enabled = true;
         }
 
         private void InvokeWebScript()
         {
-            hdb2AJmXjF.webMainWindow.Document.InvokeScript("<unreadable-1>", (object[])hdb2AJmXjF.GetScriptArguments());
+            oMainForm.webMainWindow.Document.InvokeScript("<unreadable-1>", (object[])oMainForm.ReturnTemplateTexts());
         }
 
         private void ResetCustomBarMinimum()
         {
-            gtPah9sNKQ.Minimum = 0;
+            pbarTotal.Minimum = 0;
         }
 
         private void DisableUpdateButton()
         {
-            NBwaAr2Mq7.Enabled = false;
+            cBtnDownloadUpdateNow.Enabled = false;
         }
 
         private void StartCustomBarMarquee()
         {
-            gtPah9sNKQ.Style = ProgressBarStyle.Marquee;
-            gtPah9sNKQ.Step = 10;
-            gtPah9sNKQ.Maximum = 0;
-            gtPah9sNKQ.Maximum = 100;
+            pbarTotal.Style = ProgressBarStyle.Marquee;
+            pbarTotal.Step = 10;
+            pbarTotal.Maximum = 0;
+            pbarTotal.Maximum = 100;
         }
 
         private void HideFileScanProgress()
         {
-            urr2zuriIh.Visible = false;
+            pbarCurrent.Visible = false;
         }
 
         private void ClearEngineUpdateStatus()
         {
-            D0AawZYLmO.Text = string.Empty;
+            lblProgressValue.Text = string.Empty;
         }
 
         private void EnableUpdateButton()
         {
-            NBwaAr2Mq7.Enabled = true;
+            cBtnDownloadUpdateNow.Enabled = true;
         }
 
         private void ResetCustomBar()
         {
-            gtPah9sNKQ.Maximum = 0;
-            gtPah9sNKQ.Minimum = 0;
-            gtPah9sNKQ.Style = ProgressBarStyle.Continuous;
+            pbarTotal.Maximum = 0;
+            pbarTotal.Minimum = 0;
+            pbarTotal.Style = ProgressBarStyle.Continuous;
         }
 
         private void ResetFileScanProgress()
         {
-            urr2zuriIh.Maximum = 0;
-            urr2zuriIh.Maximum = 0;
-            urr2zuriIh.Style = ProgressBarStyle.Continuous;
+            pbarCurrent.Maximum = 0;
+            pbarCurrent.Maximum = 0;
+            pbarCurrent.Style = ProgressBarStyle.Continuous;
         }
 
         private void ClearEngineUpdateStatusText()
         {
-            D0AawZYLmO.Text = string.Empty;
+            lblProgressValue.Text = string.Empty;
         }
 
         private void ClickUpdateSettingsTab()
@@ -157,78 +157,78 @@ namespace ASP.UserControls
 
         private void DisableUpdateAppButton()
         {
-            NBwaAr2Mq7.Enabled = false;
+            cBtnDownloadUpdateNow.Enabled = false;
         }
 
         private void SetCheckStageStatusA()
         {
-            gigayteOt2.Image = Resources.update_2;
+            pbStep1.Image = Resources.update_2;
         }
 
         private void SetCheckStageStatusB()
         {
-            MW3aCju9uf.Image = Resources.update_4;
+            pbStep2.Image = Resources.update_4;
         }
 
         private void SetCheckStageStatusC()
         {
-            pEJajWVl3e.Image = Resources.update_3;
+            pbStep3.Image = Resources.update_3;
         }
 
         private void SetDownloadStageStatusA()
         {
-            gigayteOt2.Image = Resources.update_1;
+            pbStep1.Image = Resources.update_1;
         }
 
         private void SetDownloadStageStatusB()
         {
-            MW3aCju9uf.Image = Resources.update_2;
+            pbStep2.Image = Resources.update_2;
         }
 
         private void SetDownloadStageStatusC()
         {
-            pEJajWVl3e.Image = Resources.update_3;
+            pbStep3.Image = Resources.update_3;
         }
 
         private void SetInstallStageStatusA()
         {
-            gigayteOt2.Image = Resources.update_4;
+            pbStep1.Image = Resources.update_4;
         }
 
         private void SetInstallStageStatusB()
         {
-            MW3aCju9uf.Image = Resources.update_1;
+            pbStep2.Image = Resources.update_1;
         }
 
         private void SetInstallStageStatusC()
         {
-            pEJajWVl3e.Image = Resources.update_5;
+            pbStep3.Image = Resources.update_5;
         }
 
         private void AddScanListEntry(KeyValuePair<string, int> item)
         {
-            DijandSW0L.Items.Add(item.Key, Convert.ToBoolean(item.Value));
+            clbMainList.Items.Add(item.Key, Convert.ToBoolean(item.Value));
         }
 
         private void AddAppItemPair(KeyValuePair<string, int> item)
         {
-            neJ2u6wuFq.Add(new KeyValuePair<string, int>(item.Key, item.Value));
+            lstScanPath.Add(new KeyValuePair<string, int>(item.Key, item.Value));
         }
 
         private bool AddAppItemByName(string name)
         {
-            neJ2u6wuFq.Add(new KeyValuePair<string, int>(name, 1));
+            lstScanPath.Add(new KeyValuePair<string, int>(name, 1));
             return true;
         }
 
         private void AddCheckedListItem(KeyValuePair<string, int> item)
         {
-            DijandSW0L.Items.Add(item.Key, Convert.ToBoolean(item.Value));
+            clbMainList.Items.Add(item.Key, Convert.ToBoolean(item.Value));
         }
 
         private void AddScanListItem(KeyValuePair<string, int> item)
         {
-            DijandSW0L.Items.Add(item.Key, Convert.ToBoolean(item.Value));
+            clbMainList.Items.Add(item.Key, Convert.ToBoolean(item.Value));
         }
     }
 }

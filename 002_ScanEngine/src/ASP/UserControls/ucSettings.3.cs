@@ -35,8 +35,8 @@ namespace ASP.UserControls
             int TaskType = 0;
             // Sets the defaults before reading. A row with a type the switch does not handle falls
             // back to this same option.
-            UGOxTCcd6r.Checked = true;
-            YpUxBf77Ot.Checked = true;
+            rbDisableSchedule.Checked = true;
+            optAtGivenTime.Checked = true;
             try
             {
                 rj726s5rBK.CreateConnection(dj62LEkGdk.getAppDataApplicationPath(), "ScanConfig.config.se", false, true);
@@ -56,30 +56,30 @@ namespace ASP.UserControls
                             switch (TaskType)
                             {
                                 case 1:
-                                    tpUxA7dCvA.Checked = true;
+                                    rbMonthly.Checked = true;
                                     break;
                                 case 2:
-                                    XpKxdFsbPm.Checked = true;
+                                    rbEveryday.Checked = true;
                                     break;
                                 case 3:
-                                    w7XxuEUT5p.Checked = true;
+                                    rbEvery7Days.Checked = true;
                                     break;
                                 default:
-                                    UGOxTCcd6r.Checked = true;
+                                    rbDisableSchedule.Checked = true;
                                     break;
                             }
                         }
 
                         int iWeekCount = 0;
-                        if (w7XxuEUT5p.Checked)
+                        if (rbEvery7Days.Checked)
                         {
-                            if (getMachineInfoData[2] != null) L1dxqtSg7Y.Checked = (Convert.ToInt32(getMachineInfoData[2]) == 1 ? true : false);
-                            if (getMachineInfoData[3] != null) QUwxIfvr46.Checked = (Convert.ToInt32(getMachineInfoData[3]) == 1 ? true : false);
-                            if (getMachineInfoData[4] != null) m6SxUZGQTa.Checked = (Convert.ToInt32(getMachineInfoData[4]) == 1 ? true : false);
-                            if (getMachineInfoData[5] != null) x1cxxY09hP.Checked = (Convert.ToInt32(getMachineInfoData[5]) == 1 ? true : false);
-                            if (getMachineInfoData[6] != null) psKxayx7Ss.Checked = (Convert.ToInt32(getMachineInfoData[6]) == 1 ? true : false);
-                            if (getMachineInfoData[7] != null) NHAx25ieDx.Checked = (Convert.ToInt32(getMachineInfoData[7]) == 1 ? true : false);
-                            if (getMachineInfoData[8] != null) i2AxkX18Zc.Checked = (Convert.ToInt32(getMachineInfoData[8]) == 1 ? true : false);
+                            if (getMachineInfoData[2] != null) chkStandby.Checked = (Convert.ToInt32(getMachineInfoData[2]) == 1 ? true : false);
+                            if (getMachineInfoData[3] != null) chkReboot.Checked = (Convert.ToInt32(getMachineInfoData[3]) == 1 ? true : false);
+                            if (getMachineInfoData[4] != null) chkHibernate.Checked = (Convert.ToInt32(getMachineInfoData[4]) == 1 ? true : false);
+                            if (getMachineInfoData[5] != null) chkPowerOff.Checked = (Convert.ToInt32(getMachineInfoData[5]) == 1 ? true : false);
+                            if (getMachineInfoData[6] != null) chkLogOff.Checked = (Convert.ToInt32(getMachineInfoData[6]) == 1 ? true : false);
+                            if (getMachineInfoData[7] != null) chkExit.Checked = (Convert.ToInt32(getMachineInfoData[7]) == 1 ? true : false);
+                            if (getMachineInfoData[8] != null) chkLogoffUser.Checked = (Convert.ToInt32(getMachineInfoData[8]) == 1 ? true : false);
                             // This is the bit mask written by SaveData: the box tied to column 2
                             // is worth 2, the next ones 4, 8, 16, 32 and 64, and the box tied to
                             // column 8 is worth 1. It is read only when the weekly option is on,
@@ -90,14 +90,14 @@ namespace ASP.UserControls
                         // A stored 1 leaves this box unchecked, so the stored value and the box
                         // state are opposites. SaveData uses this box to pick the task argument,
                         // "ESD" when checked and "ESM" otherwise.
-                        if (getMachineInfoData[10] != null) CxdxCOVscK.Checked = (Convert.ToInt32(getMachineInfoData[10]) == 1 ? false : true);
+                        if (getMachineInfoData[10] != null) chkShutdownAfterDelay.Checked = (Convert.ToInt32(getMachineInfoData[10]) == 1 ? false : true);
 
                         DateTime scheduleDate = DateTime.Now;
                         if (getMachineInfoData[11] != null)
                         {
                             scheduleDate = Convert.ToDateTime(getMachineInfoData[11]);
-                            Q7XxoGDdIN.Value = scheduleDate;
-                            Aipxb61Xln.Value = scheduleDate;
+                            dtpScheduleDate.Value = scheduleDate;
+                            dtpScheduleTime.Value = scheduleDate;
                         }
 
                         if (TaskType == 1)
@@ -114,7 +114,7 @@ namespace ASP.UserControls
                                     cTaskScheduler.DeleteSchedule(ScanEngine.cGlobal.CX1NNugKl0());
 
 
-                                    UGOxTCcd6r.Checked = true;
+                                    rbDisableSchedule.Checked = true;
                                     V9HbRExtSe(0, scheduleDate);
                                     // The recursion ends because the stored type is now 0, so this
                                     // branch is not entered a second time.
@@ -134,8 +134,8 @@ namespace ASP.UserControls
                 }
 
                 // The schedule detail controls are disabled while the "never" option is selected.
-                R5qxjgSAMi.Enabled = !UGOxTCcd6r.Checked;
-                s8v2VYnS2m.Enabled = false;
+                pnlScheduleTime.Enabled = !rbDisableSchedule.Checked;
+                cBtnSaveSchedule.Enabled = false;
                 // Loading sets the controls programmatically and must not count as a user change
                 // waiting to be saved.
                 bUpdateSchedule = false;
@@ -164,12 +164,12 @@ namespace ASP.UserControls
                 {
                     case 2: //daily
                         ReturnStatus = String.Format("MASTER_SECT_10_Next_Scan", ScanEngine.Core.cResourceManager.LoadString("MASTER_SECT_13_Daily"), dateTimeInfo.ToShortTimeString());
-                        ScanEngine.cGlobal.UwmMxPSXWD.ScheduleType = ScanEngine.Core.cEnums.SCHEDULE_OPTIONS.SCHEDULE_DAILY;
+                        ScanEngine.cGlobal.oRegistrySettings.ScheduleType = ScanEngine.Core.cEnums.SCHEDULE_OPTIONS.SCHEDULE_DAILY;
                         break;
                     case 1://once
                         string timeformat = System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.FullDateTimePattern;
                         ReturnStatus = String.Format("MASTER_SECT_10_Once", ScanEngine.Core.cResourceManager.LoadString("MASTER_SECT_11_On"), dateTimeInfo.ToString(timeformat));
-                        ScanEngine.cGlobal.UwmMxPSXWD.ScheduleType = ScanEngine.Core.cEnums.SCHEDULE_OPTIONS.SCHEDULE_RUNONCE;
+                        ScanEngine.cGlobal.oRegistrySettings.ScheduleType = ScanEngine.Core.cEnums.SCHEDULE_OPTIONS.SCHEDULE_RUNONCE;
                         break;
                     case 3://weekly
                         string Weeks = string.Empty;
@@ -177,10 +177,10 @@ namespace ASP.UserControls
                         trigger.DaysOfWeek = (DaysOfTheWeek)(short)aValue;
                         Weeks = GetWeekDaysString(trigger.DaysOfWeek);
                         ReturnStatus = String.Format("MASTER_SECT_10_Weekly", ScanEngine.Core.cResourceManager.LoadString("HCONLY_SECT_16_Every"), dateTimeInfo.ToShortTimeString(), Weeks);
-                        ScanEngine.cGlobal.UwmMxPSXWD.ScheduleType = ScanEngine.Core.cEnums.SCHEDULE_OPTIONS.SCHEDULE_WEEKLY;
+                        ScanEngine.cGlobal.oRegistrySettings.ScheduleType = ScanEngine.Core.cEnums.SCHEDULE_OPTIONS.SCHEDULE_WEEKLY;
                         break;
                     default:
-                        ScanEngine.cGlobal.UwmMxPSXWD.ScheduleType = ScanEngine.Core.cEnums.SCHEDULE_OPTIONS.SCHEDULE_NEVER;
+                        ScanEngine.cGlobal.oRegistrySettings.ScheduleType = ScanEngine.Core.cEnums.SCHEDULE_OPTIONS.SCHEDULE_NEVER;
                         break;
                 }
 
@@ -189,16 +189,16 @@ namespace ASP.UserControls
                 // with no named member still parses, and the converter then returns NEVER.
                 TaskTriggerType itrigTp = (TaskTriggerType)System.Enum.Parse(typeof(TaskTriggerType), TaskType.ToString());
                 TASK_TRIGGER_TYPE ct = ConvertCHashEnumToCppScheduleType(itrigTp);
-                ScanEngine.cGlobal.UwmMxPSXWD.ScheduleType = ConvertTaskTypeToComboIndex((int)ct);
+                ScanEngine.cGlobal.oRegistrySettings.ScheduleType = ConvertTaskTypeToComboIndex((int)ct);
 
                 // The window handle is narrowed to 32 bits with ToInt32. In a 64-bit process this
                 // throws if the handle value does not fit, and the catch below then skips the
                 // save.
-                ScanEngine.cGlobal.UwmMxPSXWD.TOOLHWND = Convert.ToUInt32(this.Handle.ToInt32());
-                ScanEngine.cGlobal.UwmMxPSXWD.SaveScheduleSettings();
+                ScanEngine.cGlobal.oRegistrySettings.TOOLHWND = Convert.ToUInt32(this.Handle.ToInt32());
+                ScanEngine.cGlobal.oRegistrySettings.SaveScheduleSettings();
                 // The completion state is reported only when the global list is empty or contains
                 // "SCHEDULE_SCAN".
-                if (ScanEngine.cGlobal.lCXMyKoij1.Count == 0 || ScanEngine.cGlobal.lCXMyKoij1.Contains("SCHEDULE_SCAN"))
+                if (ScanEngine.cGlobal.CommandLineArgs.Count == 0 || ScanEngine.cGlobal.CommandLineArgs.Contains("SCHEDULE_SCAN"))
                     HomeClientExports.HomeClient.RpcSetStateInfo_(0, HomeClientExports.HomeClient.RPC_STATES.RPC_STATE_SET_SCHEDULE_COMPLETED, HomeClientExports.HomeClient.EXIT_CODES.EXIT_CODE_OK, 0);
             }
             catch (Exception ex)
@@ -378,7 +378,7 @@ namespace ASP.UserControls
         /// the user must agree to start it, otherwise nothing is saved. General settings are
         /// written only on the schedule path, and the start-up preference is saved afterwards.
         /// </summary>
-        private void SaveData(object sender, EventArgs e)
+        private void cBtnSaveSchedule_Click(object sender, EventArgs e)
         {
             try
             {
@@ -425,7 +425,7 @@ namespace ASP.UserControls
                     {
                         taskName = ScanEngine.cGlobal.CX1NNugKl0();
                         // The date comes from one picker and the time of day from the other.
-                        DateTime dt = new DateTime(Q7XxoGDdIN.Value.Year, Q7XxoGDdIN.Value.Month, Q7XxoGDdIN.Value.Day, Aipxb61Xln.Value.Hour, Aipxb61Xln.Value.Minute, Aipxb61Xln.Value.Second);
+                        DateTime dt = new DateTime(dtpScheduleDate.Value.Year, dtpScheduleDate.Value.Month, dtpScheduleDate.Value.Day, dtpScheduleTime.Value.Hour, dtpScheduleTime.Value.Minute, dtpScheduleTime.Value.Second);
 
 
                         TaskDefinition td = taskSvr.NewTask();
@@ -434,65 +434,65 @@ namespace ASP.UserControls
                         td.Principal.LogonType = TaskLogonType.InteractiveToken;
 
                         ScanEngine.Core.cTaskScheduler sTaskScheduler = new ScanEngine.Core.cTaskScheduler();
-                        ScanEngine.Core.cTaskScheduler.timePicker = Aipxb61Xln.Value;
+                        ScanEngine.Core.cTaskScheduler.timePicker = dtpScheduleTime.Value;
                         ScanEngine.Core.cTaskScheduler.TriggerSettings oTrigger = new ScanEngine.Core.cTaskScheduler.TriggerSettings();
 
-                        if (w7XxuEUT5p.Checked == true) //weekly
+                        if (rbEvery7Days.Checked == true) //weekly
                         {
-                            oTrigger.Weekly.DaysOfWeek[0] = L1dxqtSg7Y.Checked;
-                            oTrigger.Weekly.DaysOfWeek[1] = QUwxIfvr46.Checked;
-                            oTrigger.Weekly.DaysOfWeek[2] = m6SxUZGQTa.Checked;
-                            oTrigger.Weekly.DaysOfWeek[3] = x1cxxY09hP.Checked;
-                            oTrigger.Weekly.DaysOfWeek[4] = psKxayx7Ss.Checked;
-                            oTrigger.Weekly.DaysOfWeek[5] = NHAx25ieDx.Checked;
-                            oTrigger.Weekly.DaysOfWeek[6] = i2AxkX18Zc.Checked;
+                            oTrigger.Weekly.DaysOfWeek[0] = chkStandby.Checked;
+                            oTrigger.Weekly.DaysOfWeek[1] = chkReboot.Checked;
+                            oTrigger.Weekly.DaysOfWeek[2] = chkHibernate.Checked;
+                            oTrigger.Weekly.DaysOfWeek[3] = chkPowerOff.Checked;
+                            oTrigger.Weekly.DaysOfWeek[4] = chkLogOff.Checked;
+                            oTrigger.Weekly.DaysOfWeek[5] = chkExit.Checked;
+                            oTrigger.Weekly.DaysOfWeek[6] = chkLogoffUser.Checked;
                             // Each checked day adds one bit: the first box adds 2, the next 4, 8,
                             // 16, 32, 64, and the last box adds 1. Monday, Wednesday and Friday
                             // together give 2 + 8 + 32 = 42. This is the DaysOfTheWeek flag value
                             // that GetScheduleStatus later casts back into day names.
-                            if (L1dxqtSg7Y.Checked) { itrigWeek += 2; }
-                            if (QUwxIfvr46.Checked) { itrigWeek += 4; }
-                            if (m6SxUZGQTa.Checked) { itrigWeek += 8; }
-                            if (x1cxxY09hP.Checked) { itrigWeek = itrigWeek + 16; }
-                            if (psKxayx7Ss.Checked) { itrigWeek = itrigWeek + 32; }
-                            if (NHAx25ieDx.Checked) { itrigWeek = itrigWeek + 64; }
-                            if (i2AxkX18Zc.Checked) { itrigWeek = itrigWeek + 1; }
+                            if (chkStandby.Checked) { itrigWeek += 2; }
+                            if (chkReboot.Checked) { itrigWeek += 4; }
+                            if (chkHibernate.Checked) { itrigWeek += 8; }
+                            if (chkPowerOff.Checked) { itrigWeek = itrigWeek + 16; }
+                            if (chkLogOff.Checked) { itrigWeek = itrigWeek + 32; }
+                            if (chkExit.Checked) { itrigWeek = itrigWeek + 64; }
+                            if (chkLogoffUser.Checked) { itrigWeek = itrigWeek + 1; }
                             oTrigger.iWeekCount = itrigWeek;
                             // Only the hour of the chosen time is copied into this interval.
                             oTrigger.Daily.Interval = ushort.Parse(dt.Hour.ToString());
                         }
 
-                        if (tpUxA7dCvA.Checked == true) //once
+                        if (rbMonthly.Checked == true) //once
                         {
-                            oTrigger.OneTimeOnly.Active = tpUxA7dCvA.Checked;
+                            oTrigger.OneTimeOnly.Active = rbMonthly.Checked;
                             oTrigger.OneTimeOnly.Date = dt;
                         }
 
-                        oTrigger.b_Daily = XpKxdFsbPm.Checked;
-                        oTrigger.b_Weekly = w7XxuEUT5p.Checked;
-                        oTrigger.b_Once = tpUxA7dCvA.Checked;
-                        oTrigger.b_NoTask = UGOxTCcd6r.Checked;
+                        oTrigger.b_Daily = rbEveryday.Checked;
+                        oTrigger.b_Weekly = rbEvery7Days.Checked;
+                        oTrigger.b_Once = rbMonthly.Checked;
+                        oTrigger.b_NoTask = rbDisableSchedule.Checked;
 
                         bool create = true;
                                                 
                         // When the "never" option is chosen, an existing task is deleted and the
                         // stored plan is rewritten. Without an existing task, nothing happens to
                         // the scheduler.
-                        if (UGOxTCcd6r.Checked == true)
+                        if (rbDisableSchedule.Checked == true)
                         {
                             if (uIg2TMMwcO)
                             {
                                 sTaskScheduler.DeleteSchedule(taskName);
                                 create = uIg2TMMwcO = false;
                                 V9HbRExtSe(itrigWeek, dt);
-                                ScanEngine.cGlobal.UwmMxPSXWD.PbScheduleTime = DateTime.MinValue;///Resetting Datetime made us enable for next schedule
+                                ScanEngine.cGlobal.oRegistrySettings.PbScheduleTime = DateTime.MinValue;///Resetting Datetime made us enable for next schedule
                                 MessageBoxEx.Show(this, ScanEngine.Core.cResourceManager.LoadString("MASTER_SECT_27_Scheduler"),
                                                    ScanEngine.cGlobal.GetProductNameFromDesc(),
                                                    MessageBoxButtons.OK,
                                                    MessageBoxIcon.Information);
                             }
                         }
-                        else if (TrWiwEV0IB(dt) == true)
+                        else if (IsSchedTimeFuture(dt) == true)
                         {
                             // A weekly plan with no days checked is rejected before anything is
                             // created or saved.
@@ -520,9 +520,9 @@ namespace ASP.UserControls
                                 #region Create the schdule
                                 if (sTaskScheduler.CreateSchedule(ref oTrigger, ref td, false))
                                 {
-                                    string sParam = ScanEngine.cGlobal.NMhpVT21mr();
+                                    string sParam = ScanEngine.cGlobal.Aoept75FPM();
                                     string sCmd = "ESM";
-                                    if (CxdxCOVscK.Checked == true)
+                                    if (chkShutdownAfterDelay.Checked == true)
                                     {
                                         sCmd = "ESD";
                                     }
@@ -544,7 +544,7 @@ namespace ASP.UserControls
                                     // The task is looked up again after registration so the next
                                     // run time comes from the scheduler itself.
                                     Task oScheduleInfo = taskSvr.RootFolder.Tasks[taskName];
-                                    ScanEngine.cGlobal.UwmMxPSXWD.PbScheduleTime = oScheduleInfo.NextRunTime;
+                                    ScanEngine.cGlobal.oRegistrySettings.PbScheduleTime = oScheduleInfo.NextRunTime;
                                     MessageBoxEx.Show(this, ScanEngine.Core.cResourceManager.LoadString("MASTER_SECT_26_Unable"),
                                                    ScanEngine.cGlobal.GetProductNameFromDesc(),
                                                    MessageBoxButtons.OK,
@@ -558,7 +558,7 @@ namespace ASP.UserControls
                         {
                             // TrWiwEV0IB returned false here. Only a one-time schedule aborts the
                             // save, while daily and weekly plans continue to the general settings.
-                            if (tpUxA7dCvA.Checked == true)
+                            if (rbMonthly.Checked == true)
                             {
                                 MessageBoxEx.Show(this, ScanEngine.Core.cResourceManager.LoadString("MASTER_SECT_29_Scheduling"),
                                                    ScanEngine.cGlobal.GetProductNameFromDesc(),
@@ -570,9 +570,9 @@ namespace ASP.UserControls
 
                        
                         //update default settings global variables
-                        ScanEngine.cGlobal.oScanSettings.AutoScan = OEGxhrXcjH.Checked;
-                        ScanEngine.cGlobal.oScanSettings.AutoLaunch = PxFazMnLsd.Checked;
-                        ScanEngine.cGlobal.oScanSettings.ProductMessages = etka1EygX5.Checked;
+                        ScanEngine.cGlobal.oScanSettings.AutoScan = chkShutdownAfterScan.Checked;
+                        ScanEngine.cGlobal.oScanSettings.AutoLaunch = chkDisableOnBattery.Checked;
+                        ScanEngine.cGlobal.oScanSettings.ProductMessages = chkLockComputer.Checked;
                         bool bSaveDefaultSettings = ScanEngine.cGlobal.oScanSettings.SaveGeneralSettings();
                         // This message shows only when no task is registered after this save and
                         // the general settings were saved.
@@ -584,7 +584,7 @@ namespace ASP.UserControls
                                                    MessageBoxIcon.Information);
                         }
 
-                        brCisnCa4V();
+                        UpdateUI();
                     }
                     catch (Exception ex)
                     {
@@ -601,7 +601,7 @@ namespace ASP.UserControls
 
                 if (bUpdateStartupSchedule)
                 {
-                    fCiiq5LZLs(runAtStartup);
+                    TakeAction(runAtStartup);
                 }
                 // Both change flags are cleared even when the schedule save failed or returned
                 // early, except for the early returns, which skip this line.

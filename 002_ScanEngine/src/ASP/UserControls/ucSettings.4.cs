@@ -11,6 +11,7 @@ using System.Threading;
 using System.Windows.Forms;
 using HomeClientExports;
 using System.Security.Principal;
+using Action = System.Action;
 
 namespace ASP.UserControls
 {
@@ -55,7 +56,7 @@ namespace ASP.UserControls
             oTime = Convert.ToDateTime(oTime.ToString("hh:mm tt"));
             isSchedTimeFuture = (DateTime.Compare(oTime, dtCurrTime) > 0);
             // Only a one-time scan needs a future time; every other mode always returns true.
-            if (false == rdbScanOnce.Checked)
+            if (false == rbMonthly.Checked)
             {
                 isSchedTimeFuture = true;
             }
@@ -70,12 +71,12 @@ namespace ASP.UserControls
             // Failures are logged and not rethrown, so callers go on with the old schedule.
             try
             {
-                UpdateScheduledTask();
+                SetIPMSchedular();
             }
             catch (Exception ex)
             {
-                oLogger.WriteToFile(string.Format("Exception ={0}; Message={1}", this, ex.Message));
-                oLogger.WriteToFile(string.Format("Schedule task creation failed ={0}; Message={1}", this, ex.Message));
+                dj62LEkGdk.WriteToFile(string.Format("Exception ={0}; Message={1}", this, ex.Message));
+                dj62LEkGdk.WriteToFile(string.Format("Schedule task creation failed ={0}; Message={1}", this, ex.Message));
             }
             finally
             {
@@ -84,59 +85,59 @@ namespace ASP.UserControls
             }
         }
 
-        private void rbtnFileScan_CheckedChanged(object sender, EventArgs e)
+        private void rbEveryday_CheckedChanged(object sender, EventArgs e)
         {
             // Acts only when rdbScanMyComputer becomes checked; the unchecking event just updates
             // the selector button state.
-            if (true == rdbScanMyComputer.Checked)
+            if (true == rbEveryday.Checked)
             {
                 uCUserFileSelector.Enabled = false;
-                dtpScanSchedule.Enabled = true;
-                cboFrequency.Enabled = false;
-                chkSunday.Checked = chkMonday.Checked = chkTuesday.Checked = chkWednesday.Checked = chkThursday.Checked = chkFriday.Checked = chkSaturday.Checked = false;
+                dtpScheduleTime.Enabled = true;
+                dtpScheduleDate.Enabled = false;
+                chkLogoffUser.Checked = chkStandby.Checked = chkReboot.Checked = chkHibernate.Checked = chkPowerOff.Checked = chkLogOff.Checked = chkExit.Checked = false;
                 // This overrides the assignment above, so the final enabled state of the selector
                 // and the day panel depends on chkScanPC.
-                uCUserFileSelector.Enabled = pnlScanDays.Enabled = (false == chkScanPC.Checked);
+                uCUserFileSelector.Enabled = gbScanCompleted.Enabled = (false == rbDisableSchedule.Checked);
             }
             SetFileSelectorBtnState(sender, e);
         }
 
-        private void rbtnFolderScan_CheckedChanged(object sender, EventArgs e)
+        private void rbMonthly_CheckedChanged(object sender, EventArgs e)
         {
-            if (true == rdbScanOnce.Checked)
+            if (true == rbMonthly.Checked)
             {
                 uCUserFileSelector.Enabled = false;
-                dtpScanSchedule.Enabled = cboFrequency.Enabled = true;
-                chkSunday.Checked = chkMonday.Checked = chkTuesday.Checked = chkWednesday.Checked = chkThursday.Checked = chkFriday.Checked = chkSaturday.Checked = false;
-                uCUserFileSelector.Enabled = pnlScanDays.Enabled = (false == chkScanPC.Checked);
+                dtpScheduleTime.Enabled = dtpScheduleDate.Enabled = true;
+                chkLogoffUser.Checked = chkStandby.Checked = chkReboot.Checked = chkHibernate.Checked = chkPowerOff.Checked = chkLogOff.Checked = chkExit.Checked = false;
+                uCUserFileSelector.Enabled = gbScanCompleted.Enabled = (false == rbDisableSchedule.Checked);
             }
             SetFileSelectorBtnState(sender, e);
         }
 
-        private void rbtnCustScan_CheckedChanged(object sender, EventArgs e)
+        private void rbEvery7Days_CheckedChanged(object sender, EventArgs e)
         {
-            if (rdbScanCustom.Checked)
+            if (rbEvery7Days.Checked)
             {
                 uCUserFileSelector.Enabled = true;
-                dtpScanSchedule.Enabled = true;
-                cboFrequency.Enabled = false;
+                dtpScheduleTime.Enabled = true;
+                dtpScheduleDate.Enabled = false;
                 // A custom scan starts with the schedule picker at the current time.
-                dtpScanSchedule.Value = System.DateTime.Now;
-                chkSunday.Checked = chkMonday.Checked = chkTuesday.Checked = chkWednesday.Checked = chkThursday.Checked = chkFriday.Checked = chkSaturday.Checked = false;
-                uCUserFileSelector.Enabled = pnlScanDays.Enabled = (false == chkScanPC.Checked);
+                dtpScheduleTime.Value = System.DateTime.Now;
+                chkLogoffUser.Checked = chkStandby.Checked = chkReboot.Checked = chkHibernate.Checked = chkPowerOff.Checked = chkLogOff.Checked = chkExit.Checked = false;
+                uCUserFileSelector.Enabled = gbScanCompleted.Enabled = (false == rbDisableSchedule.Checked);
             }
             SetFileSelectorBtnState(sender, e);
         }
 
-        private void checkAtSystemLogOn_CheckedChanged(object sender, EventArgs e)
+        private void rbDisableSchedule_CheckedChanged(object sender, EventArgs e)
         {
-            if (true == chkScanPC.Checked)
+            if (true == rbDisableSchedule.Checked)
             {
-                uCUserFileSelector.Enabled = dtpScanSchedule.Enabled = cboFrequency.Enabled = false;
-                chkSunday.Checked = chkMonday.Checked = chkTuesday.Checked = chkWednesday.Checked = chkThursday.Checked = chkFriday.Checked = chkSaturday.Checked = false;
+                uCUserFileSelector.Enabled = dtpScheduleTime.Enabled = dtpScheduleDate.Enabled = false;
+                chkLogoffUser.Checked = chkStandby.Checked = chkReboot.Checked = chkHibernate.Checked = chkPowerOff.Checked = chkLogOff.Checked = chkExit.Checked = false;
                 // Inside this branch chkScanPC is checked, so the selector and the day panel
                 // always end disabled.
-                uCUserFileSelector.Enabled = pnlScanDays.Enabled = (false == chkScanPC.Checked);
+                uCUserFileSelector.Enabled = gbScanCompleted.Enabled = (false == rbDisableSchedule.Checked);
             }
             SetFileSelectorBtnState(sender, e);
         }
@@ -145,55 +146,55 @@ namespace ASP.UserControls
             try
             {
                 // Startup Settings
-                comboBoxDefaultStartupMode.Items.Clear();
-                comboBoxDefaultStartupMode.Items.Add(cResourceManager.LoadString("51055").Replace("{code}", cGlobal.GetProductNameFromDesc()));
-                comboBoxDefaultStartupMode.Items.Add(cResourceManager.LoadString("51056").Replace("{code}", cGlobal.GetProductNameFromDesc()));
+                cmbSkin.Items.Clear();
+                cmbSkin.Items.Add(cResourceManager.LoadString("51055").Replace("{code}", cGlobal.GetProductNameFromDesc()));
+                cmbSkin.Items.Add(cResourceManager.LoadString("51056").Replace("{code}", cGlobal.GetProductNameFromDesc()));
                 // Index 1 is the default, which btnSaveSettings_Click turns into ExitOnClose =
                 // true.
-                comboBoxDefaultStartupMode.SelectedIndex = 1;
+                cmbSkin.SelectedIndex = 1;
 
                 // Languages setting
-                if (cboLanguages.DataSource == null)
+                if (cmbLanguage.DataSource == null)
                 {
-                    cboLanguages.DataSource = cGlobal.oScanSettings.LanguageDetails;
-                    cboLanguages.DisplayMember = "NameLangNtv";
-                    cboLanguages.ValueMember = "LangIdentifier";
+                    cmbLanguage.DataSource = cGlobal.oScanSettings.LanguageDetails;
+                    cmbLanguage.DisplayMember = "NameLangNtv";
+                    cmbLanguage.ValueMember = "LangIdentifier";
                 }
 
 
                 // Selection matches by item equality against LanguageDetails, so
                 // CurrentLangSettings must be an entry of that list.
-                cboLanguages.SelectedItem = cGlobal.oScanSettings.CurrentLangSettings;
+                cmbLanguage.SelectedItem = cGlobal.oScanSettings.CurrentLangSettings;
             }
             catch (Exception ex)
             {
-                oLogger.WriteToFile(string.Format("Exception ={0}; Message={1}", this.Name, ex.Message));
+                dj62LEkGdk.WriteToFile(string.Format("Exception ={0}; Message={1}", this.Name, ex.Message));
             }
         }
 
-        private void btnSaveSettings_Click(object sender, EventArgs e)
+        private void cBtnApplyInterface_Click(object sender, EventArgs e)
         {
             try
             {
 
 
                 // One value feeds both the setting and the main form's checkbox enabled state.
-                oMainForm.chkbxAutoUpdate.Enabled = cGlobal.oScanSettings.AutoUpdate = chkbxAutoUpdate.Checked;
+                oMainForm.chkbxAutoUpdate.Enabled = cGlobal.oScanSettings.AutoUpdate = chkCheckUpdatesOnStart.Checked;
                 // Convert.ToBoolean maps index 0 to false and index 1 to true. The order of the
                 // two startup-mode items added in LoadGeneralSettings therefore decides
                 // ExitOnClose.
-                cGlobal.ExitOnClose = cGlobal.oScanSettings.ExitOnClose = Convert.ToBoolean(comboBoxDefaultStartupMode.SelectedIndex);
+                cGlobal.bExitOnClose = cGlobal.oScanSettings.ExitOnClose = Convert.ToBoolean(cmbSkin.SelectedIndex);
 
-                cGlobal.oScanSettings.ScanCompressedFile = chkEnableZipDecompression.Checked;
+                cGlobal.oScanSettings.ScanCompressedFile = chkHighDpi.Checked;
 
                 // The language fields in memory are updated before the prompt. Only a Yes answer
                 // saves them and restarts; No leaves the new values unsaved in memory.
-                if (Convert.ToInt32(cboLanguages.SelectedValue) != cGlobal.oScanSettings.CurrentLangSettings.LangIdentifier)
+                if (Convert.ToInt32(cmbLanguage.SelectedValue) != (int)cGlobal.oScanSettings.CurrentLangSettings.LangIdentifier)
                 {
-                    cGlobal.oScanSettings.LanguagePref = Convert.ToInt32(cboLanguages.SelectedValue);
+                    cGlobal.oScanSettings.LanguagePref = Convert.ToInt32(cmbLanguage.SelectedValue);
                     // First() throws if no entry matches the selected id. The outer catch logs it,
                     // and the save is abandoned.
-                    cGlobal.oScanSettings.CurrentLangSettings = cGlobal.oScanSettings.LanguageDetails.Where(lang => lang.LangIdentifier == Convert.ToInt32(cboLanguages.SelectedValue)).First();
+                    cGlobal.oScanSettings.CurrentLangSettings = cGlobal.oScanSettings.LanguageDetails.Where(lang => (int)lang.LangIdentifier == Convert.ToInt32(cmbLanguage.SelectedValue)).First();
 
                     cGlobal.oScanSettings.LanguageCode = cGlobal.oScanSettings.CurrentLangSettings.NameAbbv.ToLower();
 
@@ -202,13 +203,13 @@ namespace ASP.UserControls
                     {
                         // These are applied only on Yes; on No the cloud and file-type settings
                         // keep their old values.
-                        cGlobal.CloudScanEnabled = chkEnableCloudFeedback.Checked;
+                        cGlobal.CloudScanEnabled = chkRightClickMenu.Checked;
                         oMainForm.SetFileTypehelperSettings();
                         cGlobal.oScanSettings.SaveGeneralSettings();
                         cGlobal.oScanSettings.SetLanguageInRegistry();
 
-                        cGlobal.ExitOnClose = true;
-                        cGlobal.close = false;
+                        cGlobal.bExitOnClose = true;
+                        cGlobal.Kdi8yZ0TvP = false;
                         cGlobal.lstEventCall.Clear();
                         // Written before the restart so the new process can read it.
                         cGlobal.SetRegValue("UnregisterEvents", 1, RegistryValueKind.DWord);
@@ -221,7 +222,7 @@ namespace ASP.UserControls
                 }
                 else
                 {
-                    cGlobal.CloudScanEnabled = chkEnableCloudFeedback.Checked;
+                    cGlobal.CloudScanEnabled = chkRightClickMenu.Checked;
                     oMainForm.SetFileTypehelperSettings();
 
                     if (cGlobal.oScanSettings.SaveGeneralSettings())
@@ -230,7 +231,7 @@ namespace ASP.UserControls
             }
             catch (Exception ex)
             {
-                oLogger.WriteToFile(string.Format("Exception ={0}; Message={1}", this, ex.Message));
+                dj62LEkGdk.WriteToFile(string.Format("Exception ={0}; Message={1}", this, ex.Message));
             }
         }
 
@@ -255,15 +256,15 @@ namespace ASP.UserControls
                 // The sender becomes the worker argument, and UpdateSignatures checks it for
                 // ePBProducts. If the worker is already running, RunWorkerAsync throws and the
                 // catch below only logs it.
-                bwrkUpdateSignatures.RunWorkerAsync(sender);
+                bgwUpdate.RunWorkerAsync(sender);
 
             }
             catch (Exception ex)
             {
-                oLogger.WriteToFile(string.Format("Exception ={0}; Message={1}", this, ex.Message));
+                dj62LEkGdk.WriteToFile(string.Format("Exception ={0}; Message={1}", this, ex.Message));
             }
         }
-        private void bwrkUpdateSignatures_DoWork(Object sender, DoWorkEventArgs e)
+        private void bgwUpdate_DoWork(Object sender, DoWorkEventArgs e)
         {
             try
             {
@@ -274,11 +275,11 @@ namespace ASP.UserControls
             }
             catch (Exception ex)
             {
-                oLogger.WriteToFile(string.Format("Exception ={0}; Message={1}", this, ex.Message));
+                dj62LEkGdk.WriteToFile(string.Format("Exception ={0}; Message={1}", this, ex.Message));
             }
         }
 
-        private void bwrkUpdateSignatures_RunWorkerCompleted(Object sender, RunWorkerCompletedEventArgs e)
+        private void bgwUpdate_RunWorkerCompleted(Object sender, RunWorkerCompletedEventArgs e)
         {
             try
             {
@@ -291,11 +292,11 @@ namespace ASP.UserControls
                     {
                         oMainForm.webMainWindow.UIThread(new Action(delegate ()
                         {
-                            oMainForm.tabObj.SelectTab(cTabMainSettings);
+                            oMainForm.ShowScreen(cEnums.eScreenType.Settings, cEnums.eSettingsScreenType.Settings);
                         }));
                         // With no database and a pending close, the process ends here and the
                         // cleanup below does not run.
-                        if (cGlobal.DATABASE_VERSION == 0 && cGlobal.close)
+                        if (cGlobal.DATABASE_VERSION == 0 && cGlobal.Kdi8yZ0TvP)
                         {
                             Application.Exit();
                             System.Environment.Exit(1);
@@ -328,16 +329,16 @@ namespace ASP.UserControls
             }
             catch (Exception ex)
             {
-                oLogger.WriteToFile(string.Format("Exception ={0}; Message={1}", this, ex.Message));
+                dj62LEkGdk.WriteToFile(string.Format("Exception ={0}; Message={1}", this, ex.Message));
             }
 
         }
         private void oUpdator_OnNewUpdateAvailable(cProgressArgs args, bool flag)
         {
-            lblUpdateStatus.UIThread(new Action(delegate ()
+            lblStatus.UIThread(new Action(delegate ()
             {
-                lblUpdateStatus.Text = cResourceManager.LoadString("51113");
-                OverAllProgress.Value = 0;
+                lblStatus.Text = cResourceManager.LoadString("51113");
+                pbarTotal.Value = 0;
             }));
 
             lnkLblUpdateStatus.UIThread(new Action(delegate ()
@@ -348,7 +349,7 @@ namespace ASP.UserControls
             }));
 
             // Messages are pumped only while the application is not closing.
-            if (!cGlobal.close)
+            if (!cGlobal.Kdi8yZ0TvP)
             {
                 System.Windows.Forms.Application.DoEvents();
             }
@@ -357,10 +358,10 @@ namespace ASP.UserControls
         private void oUpdator_OnAppUpdateAvailableOpenBrowser(cProgressArgs args)
         {
 
-            lblUpdateStatus.UIThread(new Action(delegate ()
+            lblStatus.UIThread(new Action(delegate ()
             {
-                lblUpdateStatus.Text = cResourceManager.LoadString("51113");
-                OverAllProgress.Value = 0;
+                lblStatus.Text = cResourceManager.LoadString("51113");
+                pbarTotal.Value = 0;
             }));
             lnkLblUpdateStatus.UIThread(new Action(delegate ()
             {
@@ -369,7 +370,7 @@ namespace ASP.UserControls
                 lnkLblUpdateStatus.Enabled = true;
             }));
 
-            if (!cGlobal.close)
+            if (!cGlobal.Kdi8yZ0TvP)
             {
                 System.Windows.Forms.Application.DoEvents();
             }
@@ -378,18 +379,18 @@ namespace ASP.UserControls
         {
             try
             {
-                StatusCurrentFile.UIThread(new Action(delegate ()
+                lblProgressValue.UIThread(new Action(delegate ()
                 {
-                    StatusCurrentFile.Text = args.CustomMessage;
+                    lblProgressValue.Text = args.CustomMessage;
                 }));
-                lblUpdateStatus.UIThread(new Action(delegate ()
+                lblStatus.UIThread(new Action(delegate ()
                 {
                     // Updating signatures: <DB version>
-                    lnkLblUpdateStatus.Text = string.Format("{0} {1}", lblUpdateStatus.Text, cDatabaseVersion);
+                    lnkLblUpdateStatus.Text = string.Format("{0} {1}", lblStatus.Text, cDatabaseVersion);
                 }));
-                OverAllProgress.UIThread(new Action(delegate ()
+                pbarTotal.UIThread(new Action(delegate ()
                 {
-                    OverAllProgress.Value = args.ProgressPercentage;
+                    pbarTotal.Value = args.ProgressPercentage;
                 }));
                 // The fallback is set after the link text has been queued, so the link can show an
                 // empty version while the RPC below already carries the fallback.
@@ -399,14 +400,14 @@ namespace ASP.UserControls
                 string msg = string.Format("{0} {1}", lnkLblUpdateStatus.Text, args.CustomMessage);
                 HomeClient.RpcSetStateInfo_(0, HomeClient.RPC_STATES.RPC_STATE_DISABLE_STOP_SCANNING, HomeClient.EXIT_CODES.EXIT_CODE_OK, 0);
                 HomeClient.RpcSetProgress_(0, 22, cDatabaseVersion, msg, string.Empty, 0, 0, 0);
-                if (!cGlobal.close)
+                if (!cGlobal.Kdi8yZ0TvP)
                 {
                     System.Windows.Forms.Application.DoEvents();
                 }
             }
             catch (Exception ex)
             {
-                oLogger.WriteToFile(string.Format("Exception ={0}; Message={1}", this, ex.Message));
+                dj62LEkGdk.WriteToFile(string.Format("Exception ={0}; Message={1}", this, ex.Message));
             }
         }
 
@@ -414,25 +415,25 @@ namespace ASP.UserControls
         {
             try
             {
-                StatusTotalFiles.UIThread(new Action(delegate ()
+                lblTotalProgress.UIThread(new Action(delegate ()
                 {
-                    StatusTotalFiles.Text = string.Format("{0} {1}", StatusTotalFiles.Text, cDatabaseVersion);
+                    lblTotalProgress.Text = string.Format("{0} {1}", lblTotalProgress.Text, cDatabaseVersion);
                 }));
                 // Entering the install stage sets progress to 100 and replaces the download texts.
                 SetWizardState(eWizardState.InstallUpdates);
-                OverAllProgress.UIThread(new Action(delegate ()
+                pbarTotal.UIThread(new Action(delegate ()
                 {
-                    OverAllProgress.Value = 100;
+                    pbarTotal.Value = 100;
                 }));
-                StatusCurrentFile.UIThread(new Action(delegate ()
+                lblProgressValue.UIThread(new Action(delegate ()
                 {
-                    StatusCurrentFile.Text = message;
+                    lblProgressValue.Text = message;
                 }));
-                lblUpdateStatus.UIThread(new Action(delegate ()
+                lblStatus.UIThread(new Action(delegate ()
                 {
                     // The install label changes only when a version text was received.
                     if (cDatabaseVersion != string.Empty)
-                        lblUpdateStatus.Text = ScanEngine.Core.cResourceManager.LoadString("51106");
+                        lblStatus.Text = ScanEngine.Core.cResourceManager.LoadString("51106");
                 }));
                 lnkLblUpdateStatus.UIThread(new Action(delegate ()
                 {
@@ -441,7 +442,7 @@ namespace ASP.UserControls
                     lnkLblUpdateStatus.Enabled = true;
                 }));
 
-                if (!cGlobal.close)
+                if (!cGlobal.Kdi8yZ0TvP)
                 {
                     System.Windows.Forms.Application.DoEvents();
                 }
@@ -451,7 +452,7 @@ namespace ASP.UserControls
             }
             catch (Exception ex)
             {
-                oLogger.WriteToFile(string.Format("Exception ={0}; Message={1}", this, ex.Message));
+                dj62LEkGdk.WriteToFile(string.Format("Exception ={0}; Message={1}", this, ex.Message));
             }
         }
 
@@ -463,31 +464,31 @@ namespace ASP.UserControls
                 // below are reset regardless.
                 if (oUpdator.Pause == false && oUpdator.Stop == false)
                 {
-                    StatusTotalFiles.UIThread(new Action(delegate ()
+                    lblTotalProgress.UIThread(new Action(delegate ()
                     {
 
-                        StatusTotalFiles.Text = cResourceManager.LoadString("51107");
-                        StatusTotalFiles.Visible = true;
-                        StatusTotalFiles.Enabled = true;
+                        lblTotalProgress.Text = cResourceManager.LoadString("51107");
+                        lblTotalProgress.Visible = true;
+                        lblTotalProgress.Enabled = true;
                     }));
                 }
 
-                OverAllProgress.UIThread(new Action(delegate ()
+                pbarTotal.UIThread(new Action(delegate ()
                 {
-                    OverAllProgress.Value = 0;
+                    pbarTotal.Value = 0;
                 }));
 
-                lblUpdateStatus.UIThread(new Action(delegate ()
+                lblStatus.UIThread(new Action(delegate ()
                 {
-                    lblUpdateStatus.Text = ScanEngine.Core.cResourceManager.LoadString("51112");
-                    lblUpdateStatus.Visible = true;
-                    lblUpdateStatus.Enabled = true;
+                    lblStatus.Text = ScanEngine.Core.cResourceManager.LoadString("51112");
+                    lblStatus.Visible = true;
+                    lblStatus.Enabled = true;
                 }));
 
                 // Cleared first, then set to the new message before the link text below is built
                 // from it.
                 cDatabaseVersion = string.Empty;
-                StatusCurrentFile.UIThread(new Action(delegate ()
+                lblProgressValue.UIThread(new Action(delegate ()
                 {
                     cDatabaseVersion = message;
                 }));
@@ -495,12 +496,12 @@ namespace ASP.UserControls
                 lnkLblUpdateStatus.UIThread(new Action(delegate ()
                 {
                     // Updating signatures: <DB version>
-                    lnkLblUpdateStatus.Text = string.Format("{0} {1}", lblUpdateStatus.Text, cDatabaseVersion);
+                    lnkLblUpdateStatus.Text = string.Format("{0} {1}", lblStatus.Text, cDatabaseVersion);
                 }));
 
 
                 cGlobal.INetworkAvailable = true;
-                if (!cGlobal.close)
+                if (!cGlobal.Kdi8yZ0TvP)
                 {
                     System.Windows.Forms.Application.DoEvents();
                 }
@@ -516,7 +517,7 @@ namespace ASP.UserControls
             }
             catch (Exception ex)
             {
-                oLogger.WriteToFile(string.Format("Exception ={0}; Message={1}", this, ex.Message));
+                dj62LEkGdk.WriteToFile(string.Format("Exception ={0}; Message={1}", this, ex.Message));
             }
 
         }
@@ -549,7 +550,7 @@ namespace ASP.UserControls
                 if (!cancelScanner && !oMainForm.minimizedToTray)
                 {
 
-                    if (cGlobal.close == false)
+                    if (cGlobal.Kdi8yZ0TvP == false)
                     {
                         if (StartScanAfterUpdate == false || cGlobal.DATABASE_VERSION == 0)
                         {
@@ -557,11 +558,11 @@ namespace ASP.UserControls
                             {
                                 this.UIThread(new Action(delegate()
                                                                 {
-                                                                    lblUpdateStatus.Text = string.Empty;
+                                                                    lblStatus.Text = string.Empty;
                                                                     lnkLblUpdateStatus.Visible = true;
                                                                     lnkLblUpdateStatus.Text = completeMsg;
                                                                     lnkLblUpdateStatus.Enabled = true;
-                                                                    lblUpdateStatus.Visible = false;
+                                                                    lblStatus.Visible = false;
                                                                     cTabUpdateSettings.Visible = true;
                                                                 }));
                             }
@@ -584,7 +585,7 @@ namespace ASP.UserControls
 
             catch (Exception ex)
             {
-                oLogger.WriteToFile(string.Format("Exception ={0}; Message={1}", this, ex.Message));
+                dj62LEkGdk.WriteToFile(string.Format("Exception ={0}; Message={1}", this, ex.Message));
             }
         }
 
@@ -637,7 +638,7 @@ namespace ASP.UserControls
                 {
                     DialogResult eUserMsgSel = DialogResult.No;
 
-                    if (cGlobal.isUserInterfaceMode)
+                    if (!cGlobal.bSilentMode)
                     {
                         oMainForm.ShowWindow();
                         // eUserMsgSel is read right after this call, so the answer only counts if
@@ -686,7 +687,7 @@ namespace ASP.UserControls
             }
             catch (Exception ex)
             {
-                oLogger.WriteToFile(string.Format("Exception ={0}; Message={1}", this, ex.Message));
+                dj62LEkGdk.WriteToFile(string.Format("Exception ={0}; Message={1}", this, ex.Message));
                 status = false;
             }
             return status;

@@ -10,20 +10,15 @@ using System.Diagnostics;
 using Microsoft.Win32.TaskScheduler;
 using IWshRuntimeLibrary;
 
-using RegistrationLib;
-using ScanDll;
+using cGlobal = ScanEngine.cGlobal;
 using ScanEngine;
 using ScanEngine.Core;
-using ScanEngine.Core.XML;
-using ScanEngine.Reports;
 using ScanEngine.Updator;
 using ScanEngine.Utils;
-using ScanEngine.Updator.OEMDevice;
 using Action = System.Action;
 
 namespace ASP.UserControls
 {
-    [System.Runtime.InteropServices.ComVisible(true)]
     [System.Security.Permissions.PermissionSet(System.Security.Permissions.SecurityAction.Demand, Name = "FullTrust")]
     public partial class ucSettings : UserControl
     {        
@@ -36,7 +31,7 @@ namespace ASP.UserControls
             {
                 // The update button is disabled through UIThread first, so it cannot be pressed
                 // again while the stop is handled.
-                this.cBtnUpdate.UIThread(new Action(ActionBtnUpdateDisable));            
+                this.cBtnDownloadUpdateNow.UIThread(new Action(DisableUpdateButton));            
 
                 // When a manual stop is already flagged, the updater is stopped at once with no
                 // question and no state report.
@@ -68,7 +63,7 @@ namespace ASP.UserControls
                         else
                         {
                             //Enable the update button as all Manual update is completed and later product update connection stopped by user
-                            cBtnUpdate.Enabled = true;
+                            cBtnDownloadUpdateNow.Enabled = true;
                             Application.DoEvents();
                         }
 
@@ -84,7 +79,7 @@ namespace ASP.UserControls
             }
             catch (Exception ex)
             {
-                objUtils.WriteToFile(string.Format("Class : {0}, Method : cBtnUpdateStop_Click, Exception : {1}", this, ex.Message));
+                dj62LEkGdk.WriteToFile(string.Format("Class : {0}, Method : cBtnUpdateStop_Click, Exception : {1}", this, ex.Message));
             }
         }       
 
@@ -100,47 +95,47 @@ namespace ASP.UserControls
 
                 clColor = Color.FromArgb(255, 239, 187);
                 SelColor = Color.FromArgb(254, 204, 38);
-                fLabelFont = new Font(lblCheckUpdateStep.Font.Name, (float)cGlobal.oScanSettings.CurrentLangSettings.ReduceFontSize, FontStyle.Regular, GraphicsUnit.Pixel);
-                fSelFont = new Font(lblCheckUpdateStep.Font.Name, (float)cGlobal.oScanSettings.CurrentLangSettings.ReduceFontSize, FontStyle.Bold, GraphicsUnit.Pixel);
+                fLabelFont = new Font(lblFoundNewVersion.Font.Name, (float)cGlobal.oScanSettings.CurrentLangSettings.ReduceFontSize, FontStyle.Regular, GraphicsUnit.Pixel);
+                fSelFont = new Font(lblFoundNewVersion.Font.Name, (float)cGlobal.oScanSettings.CurrentLangSettings.ReduceFontSize, FontStyle.Bold, GraphicsUnit.Pixel);
 
                 // Each case sets the background and foreground of all three step labels and their
                 // pictures. A state without a case leaves the wizard display unchanged.
                 switch (oWizardState)
                 {
                     case eWizardState.CheckUpdates:
-                        this.lblCheckUpdateStep.UIThread(new Action(ActionlblCheckUpdateStepBackson));
-                        this.lblCheckUpdateStep.UIThread(new Action(ActionlblCheckUpdateStepForesettings));
-                        this.picCheckUpdates.UIThread(new Action(ActionpicCheckUpdates));                        
-                        this.lblDownloadStep.UIThread(new Action(ActionlblDownloadStepBackcolorettings));
-                        this.lblDownloadStep.UIThread(new Action(ActionlblDownloadStepForeson));                        
-                        this.picDownloadUpdates.UIThread(new Action(ActionpicDownloadUpdates));
-                        this.lblInstallStep.UIThread(new Action(ActionlblInstallStepForesettings));
-                        this.lblInstallStep.UIThread(new Action(ActionlblInstallStepBacksettings));                        
-                        this.picInstallUpdates.UIThread(new Action(ActionpicInstallUpdates));
+                        this.lblFoundNewVersion.UIThread(new Action(ActionlblCheckUpdateStepBackson));
+                        this.lblFoundNewVersion.UIThread(new Action(ActionlblCheckUpdateStepForesettings));
+                        this.pbStep1.UIThread(new Action(SetCheckStageStatusA));                        
+                        this.lblDownloading.UIThread(new Action(ActionlblDownloadStepBackcolorettings));
+                        this.lblDownloading.UIThread(new Action(ActionlblDownloadStepForeson));                        
+                        this.pbStep2.UIThread(new Action(SetCheckStageStatusB));
+                        this.lblPleaseWait.UIThread(new Action(ActionlblInstallStepForesettings));
+                        this.lblPleaseWait.UIThread(new Action(ActionlblInstallStepBacksettings));                        
+                        this.pbStep3.UIThread(new Action(SetCheckStageStatusC));
                         break;
 
                     case eWizardState.DownloadUpdates:
-                        this.lblCheckUpdateStep.UIThread(new Action(ActionlblCheckUpdateStepBackyclick));
-                        this.lblCheckUpdateStep.UIThread(new Action(ActionlblCheckUpdateStepFordowson));                        
-                        this.picCheckUpdates.UIThread(new Action(ActionpicCheckUpdatesonsettings));
-                        this.lblDownloadStep.UIThread(new Action(ActionlblDownloadStepBackcolorettingsdone));
-                        this.lblDownloadStep.UIThread(new Action(ActionlblDownloadStepForedisethewizard));                        
-                        this.picDownloadUpdates.UIThread(new Action(ActionpicDownloadUpdatescessutils));
-                        this.lblInstallStep.UIThread(new Action(ActionlblInstallStepForesettings));
-                        this.lblInstallStep.UIThread(new Action(ActionlblInstallStepBacksettings));                        
-                        this.picInstallUpdates.UIThread(new Action(ActionpicInstallUpdatesessive));
+                        this.lblFoundNewVersion.UIThread(new Action(ActionlblCheckUpdateStepBackyclick));
+                        this.lblFoundNewVersion.UIThread(new Action(ActionlblCheckUpdateStepFordowson));                        
+                        this.pbStep1.UIThread(new Action(SetDownloadStageStatusA));
+                        this.lblDownloading.UIThread(new Action(ActionlblDownloadStepBackcolorettingsdone));
+                        this.lblDownloading.UIThread(new Action(ActionlblDownloadStepForedisethewizard));                        
+                        this.pbStep2.UIThread(new Action(SetDownloadStageStatusB));
+                        this.lblPleaseWait.UIThread(new Action(ActionlblInstallStepForesettings));
+                        this.lblPleaseWait.UIThread(new Action(ActionlblInstallStepBacksettings));                        
+                        this.pbStep3.UIThread(new Action(SetDownloadStageStatusC));
                         break;
 
                     case eWizardState.InstallUpdates:
-                        this.lblCheckUpdateStep.UIThread(new Action(ActionlblCheckUpdateStepBacksettings));
-                        this.lblCheckUpdateStep.UIThread(new Action(ActionlblCheckUpdateStepForesettings));                        
-                        this.picCheckUpdates.UIThread(new Action(ActionpicCheckUpdatesressive));
-                        this.lblDownloadStep.UIThread(new Action(ActionlblDownloadStepBacksettings));
-                        this.lblDownloadStep.UIThread(new Action(ActionlblDownloadStepFordisethew));                        
-                        this.picDownloadUpdates.UIThread(new Action(ActionpicDownloadUpdatesetTitle));
-                        this.lblInstallStep.UIThread(new Action(ActionlblInstallStepFordisethew));
-                        this.lblInstallStep.UIThread(new Action(ActionlblInstallStepBackcolorettingsdone));                        
-                        this.picInstallUpdates.UIThread(new Action(ActionpicInstallUpdatesitle));
+                        this.lblFoundNewVersion.UIThread(new Action(ActionlblCheckUpdateStepBacksettings));
+                        this.lblFoundNewVersion.UIThread(new Action(ActionlblCheckUpdateStepForesettings));                        
+                        this.pbStep1.UIThread(new Action(SetInstallStageStatusA));
+                        this.lblDownloading.UIThread(new Action(ActionlblDownloadStepBacksettings));
+                        this.lblDownloading.UIThread(new Action(ActionlblDownloadStepFordisethew));                        
+                        this.pbStep2.UIThread(new Action(SetInstallStageStatusB));
+                        this.lblPleaseWait.UIThread(new Action(ActionlblInstallStepFordisethew));
+                        this.lblPleaseWait.UIThread(new Action(ActionlblInstallStepBackcolorettingsdone));                        
+                        this.pbStep3.UIThread(new Action(SetInstallStageStatusC));
                         break;
                 }
 
@@ -153,15 +148,15 @@ namespace ASP.UserControls
             }
             catch (Exception ex)
             {
-                objUtils.WriteToFile(string.Format("Class : {0}, Method : SetWizardState, Exception : {1}", this, ex.Message));
+                dj62LEkGdk.WriteToFile(string.Format("Class : {0}, Method : SetWizardState, Exception : {1}", this, ex.Message));
             }
         }
         
-        private void chkAutoUpdate_CheckedChanged(object sender, EventArgs e)
+        private void cBtnApplyUpdates_Click(object sender, EventArgs e)
         {
             try
             {
-                cGlobal.oScanSettings.AutoUpdate = chkAutoUpdate.Checked;
+                cGlobal.oScanSettings.AutoUpdate = chkCheckUpdatesOnStart.Checked;
 
                 // The flag is stored as 1 or 0.
                 cGlobal.oScanSettings.SaveUpdateSettings(Convert.ToInt32(cGlobal.oScanSettings.AutoUpdate));
@@ -170,7 +165,7 @@ namespace ASP.UserControls
                 {
                     // The timer is only switched on here. Unchecking leaves it in whatever state
                     // it already has.
-                    this.parent.updateTimer.Enabled = true;
+                    this.oMainForm.EABXbLVJZT.Enabled = true;
                 }
 
                 // ApplyInternetSettings validates and shows its own message boxes, so toggling
@@ -179,7 +174,7 @@ namespace ASP.UserControls
             }
             catch (Exception ex)
             {
-                objUtils.WriteToFile(string.Format("Class : {0}, Method : chkAutoUpdate_CheckedChanged, Exception : {1}", this, ex.Message));
+                dj62LEkGdk.WriteToFile(string.Format("Class : {0}, Method : chkAutoUpdate_CheckedChanged, Exception : {1}", this, ex.Message));
             }
         }
 
@@ -190,15 +185,15 @@ namespace ASP.UserControls
         {
             try
             {
-                bool UseProxy               = rbUseProxyServer.Checked;
-                bool UseDirectInternet      = rbDirectInternet.Checked;
-                string IPAddress            = Convert.ToString(txtIPAddress.Text.Trim());
+                bool UseProxy               = rbNotifyOnly.Checked;
+                bool UseDirectInternet      = rbDownloadInstall.Checked;
+                string IPAddress            = Convert.ToString(txtProxyServer.Text.Trim());
                 // PortNumber stays 0 when the text does not parse, so the check below rejects both
                 // a typed 0 and non-numeric text.
                 int PortNumber              = 0;                
-                Int32.TryParse(txtPortNumber.Text.Trim(), out PortNumber);
+                Int32.TryParse(txtProxyPort.Text.Trim(), out PortNumber);
                 bool bAuthenticate          = chkAuthenticate.Checked;
-                string Username             = txtUserName.Text.Trim();
+                string Username             = txtUsername.Text.Trim();
                 string Password             = txtPassword.Text.Trim();
 
                 #region Valid User Input Check
@@ -261,7 +256,7 @@ namespace ASP.UserControls
             }
             catch (Exception ex)
             {
-                objUtils.WriteToFile(string.Format("Class : {0}, Method : ApplyInternetSettings, Exception : {1}", this.Name, ex.Message));
+                dj62LEkGdk.WriteToFile(string.Format("Class : {0}, Method : ApplyInternetSettings, Exception : {1}", this.Name, ex.Message));
             }
         }
 
@@ -290,68 +285,68 @@ namespace ASP.UserControls
                 {
                     // UseProxy is true in this branch, so both the radio button and the panel end
                     // up true.
-                    rbUseProxyServer.Checked = pnlProxy.Enabled = cGlobal.oScanSettings.UseProxy;
+                    rbNotifyOnly.Checked = pnlProxy.Enabled = cGlobal.oScanSettings.UseProxy;
 
                     // With IE auto-detection on, the address, port and credential fields are left
                     // as they are.
                     if (!cGlobal.oScanSettings.AutoDetectIESettings)
                     {
-                        txtIPAddress.Enabled = txtPortNumber.Enabled = true;
-                        txtIPAddress.Text = cGlobal.oScanSettings.IPAddress;
-                        txtPortNumber.Text = cGlobal.oScanSettings.Port.ToString();
+                        txtProxyServer.Enabled = txtProxyPort.Enabled = true;
+                        txtProxyServer.Text = cGlobal.oScanSettings.IPAddress;
+                        txtProxyPort.Text = cGlobal.oScanSettings.Port.ToString();
 
                         if (cGlobal.oScanSettings.UseAuthenication)
                         {
-                            txtUserName.Enabled = txtPassword.Enabled = true;
+                            txtUsername.Enabled = txtPassword.Enabled = true;
                             chkAuthenticate.Checked = cGlobal.oScanSettings.UseAuthenication;
-                            txtUserName.Text = cGlobal.oScanSettings.UserName;
+                            txtUsername.Text = cGlobal.oScanSettings.UserName;
                             txtPassword.Text = cGlobal.oScanSettings.Passoword;
                         }
                         else
                         {
                             // The chained assignment sets all three to false.
-                            chkAuthenticate.Checked = txtUserName.Enabled = txtPassword.Enabled = false;
+                            chkAuthenticate.Checked = txtUsername.Enabled = txtPassword.Enabled = false;
                         }
                     }
                 }
                 else
                 {                    
                     pnlProxy.Enabled = false;
-                    rbDirectInternet.Checked = true;
+                    rbDownloadInstall.Checked = true;
                 }
             }
             catch (Exception ex)
             {
-                objUtils.WriteToFile(string.Format("Class : {0}, Method : SetInternetSettingsTab, Exception : {1}", this.Name, ex.Message));
+                dj62LEkGdk.WriteToFile(string.Format("Class : {0}, Method : SetInternetSettingsTab, Exception : {1}", this.Name, ex.Message));
             }
         }
 
         /// <summary>
         /// Enable the proxy settings
         /// </summary>
-        private void rbUseProxyServer_CheckedChanged(object sender, EventArgs e)
+        private void rbNotifyOnly_Click(object sender, EventArgs e)
         {
             // CheckedChanged fires on both check and uncheck, and the panel is enabled either way.
             // The credential fields are then synced with the checkbox.
             pnlProxy.Enabled = true;
-            chkAuthenticate_CheckedChanged(sender, e);
+            chkAuthenticate_Click(sender, e);
         }
 
         /// <summary>
         /// Enable the proxy authentication settings
         /// </summary>
-        private void chkAuthenticate_CheckedChanged(object sender, EventArgs e)
+        private void chkAuthenticate_Click(object sender, EventArgs e)
         {
-            txtUserName.Enabled = txtPassword.Enabled = chkAuthenticate.Checked;
+            txtUsername.Enabled = txtPassword.Enabled = chkAuthenticate.Checked;
         }
 
         /// <summary>
         /// Enable/disable the proxy settings
         /// </summary>
-        private void rbUseIESettings_CheckedChanged(object sender, EventArgs e)
+        private void rbDownloadInstall_Click(object sender, EventArgs e)
         {
             // Only the direct internet choice disables the proxy panel.
-            pnlProxy.Enabled = !rbDirectInternet.Checked;
+            pnlProxy.Enabled = !rbDownloadInstall.Checked;
         }
 
         /// <summary>
@@ -371,19 +366,19 @@ namespace ASP.UserControls
                 chkAutorun.Checked =  chkExcFiles.Checked = chkExcFolder.Checked = chkIncludeExtns.Checked = chkSubFolder.Checked = true;
 
                 //Enable the scan path
-                clbScanDrives.Items.Clear();
+                clbMainList.Items.Clear();
                 
                 //Read cpath config to load the drivers
                 cGlobal.oScanSettings.GetScanPathList(cEnums.eScanType.DeepScan);
                 
                 //User Scan path will be there
-                if (cGlobal.Cfg.CustomScanItems.Count > 0)
+                if (cGlobal.oCustomScanOptions.CustomScanItems.Count > 0)
                 {
-                    cGlobal.Cfg.CustomScanItems.ForEach(kvp => clbScanDrives.Items.Add(kvp.Key, kvp.Value > 0 ? true : false));
+                    cGlobal.oCustomScanOptions.CustomScanItems.ForEach(kvp => clbMainList.Items.Add(kvp.Key, kvp.Value > 0 ? true : false));
                     // lstScanPath is rebuilt in the order of CustomScanItems so that it keeps
                     // lining up, row for row, with the entries just added to clbScanDrives.
                     lstScanPath.Clear();
-                    cGlobal.Cfg.CustomScanItems.ForEach(kvp => lstScanPath.Add(new KeyValuePair<string, int>(kvp.Key, kvp.Value > 0 ? 1 : 0)));
+                    cGlobal.oCustomScanOptions.CustomScanItems.ForEach(kvp => lstScanPath.Add(new KeyValuePair<string, int>(kvp.Key, kvp.Value > 0 ? 1 : 0)));
                 }
                 else    //Default configured scan path will be added
                 {
@@ -392,7 +387,7 @@ namespace ASP.UserControls
                     if (lstScanPath.Count == 0)
                     {
                         //System Drives available in the system
-                        objUtils.GetSystemDrives().All(strLocalDrive =>
+                        dj62LEkGdk.GetSystemDrives().All(strLocalDrive =>
                         {
                             // A drive letter such as "D" becomes the path "D:\" with value 1,
                             // meaning selected.
@@ -403,7 +398,7 @@ namespace ASP.UserControls
                         });
                     }
 
-                    lstScanPath.ForEach(kvp => clbScanDrives.Items.Add(kvp.Key, kvp.Value > 0 ?true:false));
+                    lstScanPath.ForEach(kvp => clbMainList.Items.Add(kvp.Key, kvp.Value > 0 ?true:false));
                 }
 
                 //save the settings
@@ -411,7 +406,7 @@ namespace ASP.UserControls
             }
             catch (Exception ex)
             {
-                objUtils.WriteToFile(string.Format("Class : {0}, Method : rbDeepScan_Click, Exception : {1}", this, ex.Message));
+                dj62LEkGdk.WriteToFile(string.Format("Class : {0}, Method : rbDeepScan_Click, Exception : {1}", this, ex.Message));
             }
         }
 
@@ -430,21 +425,21 @@ namespace ASP.UserControls
 
                 // The list is cleared before reloading, so drives from the previous scan type do
                 // not remain.
-                clbScanDrives.Items.Clear();
+                clbMainList.Items.Clear();
 
                 //Read cpath config to load the drivers
                 cGlobal.oScanSettings.GetScanPathList(cEnums.eScanType.CustomScan);
 
                 // Saved custom paths are shown with their checked state. With none saved, only the
                 // system drive is shown, checked.
-                if (cGlobal.Cfg.CustomScanItems.Count > 0)
+                if (cGlobal.oCustomScanOptions.CustomScanItems.Count > 0)
                 {
-                    cGlobal.Cfg.CustomScanItems.ForEach(kvp => clbScanDrives.Items.Add(kvp.Key, kvp.Value > 0 ? true : false));
+                    cGlobal.oCustomScanOptions.CustomScanItems.ForEach(kvp => clbMainList.Items.Add(kvp.Key, kvp.Value > 0 ? true : false));
                 }
                 else
                 {
                     // SystemDrive holds a value like "C:", so appending a backslash gives "C:\".
-                    clbScanDrives.Items.Add(Environment.GetEnvironmentVariable("SystemDrive") + @"\", true);
+                    clbMainList.Items.Add(Environment.GetEnvironmentVariable("SystemDrive") + @"\", true);
                 }
 
                 //save the settings
@@ -452,7 +447,7 @@ namespace ASP.UserControls
             }
             catch (Exception ex)
             {
-                objUtils.WriteToFile(string.Format("Class : {0}, Method : rbCustomScan_Click, Exception : {1}", this, ex.Message));
+                dj62LEkGdk.WriteToFile(string.Format("Class : {0}, Method : rbCustomScan_Click, Exception : {1}", this, ex.Message));
             }
         }
 
@@ -469,16 +464,16 @@ namespace ASP.UserControls
                 // Quick scan hides the spyware panel and always scans only the system drive.
                 pnlSpyware.Visible = false;
 
-                clbScanDrives.Items.Clear();
+                clbMainList.Items.Clear();
 
-                clbScanDrives.Items.Add(Environment.GetEnvironmentVariable("SystemDrive") + @"\", true);
+                clbMainList.Items.Add(Environment.GetEnvironmentVariable("SystemDrive") + @"\", true);
                 
                 //save the settings
                 SaveScanSettings();
             }
             catch (Exception ex)
             {
-                objUtils.WriteToFile(string.Format("Class : {0}, Method : rbQuickScan_Click, Exception : {1}", this, ex.Message));
+                dj62LEkGdk.WriteToFile(string.Format("Class : {0}, Method : rbQuickScan_Click, Exception : {1}", this, ex.Message));
             }
         }
 
@@ -500,7 +495,7 @@ namespace ASP.UserControls
         /// <summary>
         /// Selection changed
         /// </summary>
-        private void dtpScheduleScanStartTime_ValueChanged(object sender, EventArgs e)
+        private void ScheduleSetting_Changed(object sender, EventArgs e)
         {
             // Changing either picker marks the schedule as edited and enables Apply.
             dtpMonthlyScanDate_ValueChanged(sender, e);
@@ -511,43 +506,43 @@ namespace ASP.UserControls
         /// </summary>
         private void dtpMonthlyScanDate_ValueChanged(object sender, EventArgs e)
         {
-            btnUpdateApply.Enabled = true;
+            cBtnSaveSchedule.Enabled = true;
             bUpdateSchedule = true;
         }
 
         /// <summary>
         /// To Enable the excluded items add & delete buttons
         /// </summary>
-        private void lvwExcFolders_ItemCheck(object sender, ItemCheckEventArgs e)
+        private void clbExclusions_ItemCheck(object sender, ItemCheckEventArgs e)
         {
             // Checking any excluded item enables the add file, add folder and delete buttons
             // together.
-            cBtnExcAddFile.Enabled = cBtnExcAddFolder.Enabled = cBtnExcDelete.Enabled = true;
+            cBtnExcAddFile.Enabled = cBtnExcRemove.Enabled = cBtnExcDelete.Enabled = true;
         }
 
         /// <summary>
         /// To update the checked state of the selected scan path
         /// </summary>
-        private void clbScanDrives_ItemCheck(object sender, ItemCheckEventArgs e)
+        private void clbMainList_ItemCheck(object sender, ItemCheckEventArgs e)
         {
             try
             {
                 // Nothing is recorded when no row is selected.
-                if (clbScanDrives.SelectedItem != null)
+                if (clbMainList.SelectedItem != null)
                 {
                     // The row index is used directly as a position in CustomScanItems or
                     // lstScanPath, so both lists must hold the same paths in the same order as
                     // clbScanDrives. ItemCheck fires before the box changes, so e.NewValue is the
                     // state being set; Checked converts to 1 and Unchecked to 0.
                     if(rbCustomScan.Checked)
-                    cGlobal.Cfg.CustomScanItems[e.Index] = new KeyValuePair<string, int>(clbScanDrives.SelectedItem.ToString().ToLower(), Convert.ToInt32(e.NewValue));
+                    cGlobal.oCustomScanOptions.CustomScanItems[e.Index] = new KeyValuePair<string, int>(clbMainList.SelectedItem.ToString().ToLower(), Convert.ToInt32(e.NewValue));
                     if(rbDeepScan.Checked)
-                    lstScanPath[e.Index] = new KeyValuePair<string, int>(clbScanDrives.SelectedItem.ToString().ToLower(), Convert.ToInt32(e.NewValue));
+                    lstScanPath[e.Index] = new KeyValuePair<string, int>(clbMainList.SelectedItem.ToString().ToLower(), Convert.ToInt32(e.NewValue));
                 }
             }
             catch (Exception ex)
             {
-                objUtils.WriteToFile(string.Format("Class : {0}, Method : clbScanDrives_ItemCheck, Exception : {1}", this, ex.Message));
+                dj62LEkGdk.WriteToFile(string.Format("Class : {0}, Method : clbScanDrives_ItemCheck, Exception : {1}", this, ex.Message));
             }
         }
 
@@ -583,7 +578,7 @@ namespace ASP.UserControls
                 
                 // The date part comes from the monthly date picker and the time part from the
                 // start time picker.
-                DateTime myDate = new DateTime(dtpMonthlyScanDate.Value.Year, dtpMonthlyScanDate.Value.Month, dtpMonthlyScanDate.Value.Day, dtpScheduleScanStartTime.Value.Hour, dtpScheduleScanStartTime.Value.Minute, dtpScheduleScanStartTime.Value.Second);
+                DateTime myDate = new DateTime(dtpScheduleDate.Value.Year, dtpScheduleDate.Value.Month, dtpScheduleDate.Value.Day, dtpScheduleTime.Value.Hour, dtpScheduleTime.Value.Minute, dtpScheduleTime.Value.Second);
                                
                 #region "New Task"
 
@@ -610,7 +605,7 @@ namespace ASP.UserControls
                 trigger.b_NoTask = false;
                 
                 //Check duplicate for schedule
-                if (IsValidSchedule(myDate))
+                if (IsSchedTimeFuture(myDate))
                 {
                     td.Principal.LogonType = TaskLogonType.InteractiveToken;
                     
@@ -627,7 +622,7 @@ namespace ASP.UserControls
                     {
                         // Create an action that will launch our process whenever the trigger fires
                         //Get the exe that need to launch as sub process
-                        string strExePath = cGlobal.GetAsulaunchExecutableFilePath();
+                        string strExePath = cGlobal.Aoept75FPM();
 
                         //Get the command line arguments to launch the exe
                         string strCmdLineArgs = "-i";
@@ -657,7 +652,7 @@ namespace ASP.UserControls
             }
             catch (Exception ex)
             {
-                objUtils.WriteToFile(string.Format("Class : {0}, Method : SetIPMSchedular, Exception : {1}", this, ex.Message));
+                dj62LEkGdk.WriteToFile(string.Format("Class : {0}, Method : SetIPMSchedular, Exception : {1}", this, ex.Message));
                 return;
             }
             finally
@@ -703,13 +698,13 @@ namespace ASP.UserControls
                         {
                             //Frame arguments for session info
                             strArguments = string.Format("-i on -s {0} -c {1} -n \"{2}\" -v \"{3}\" -lc \"{4}\" -ui \"{5}\" -isky -key \"{6}\"",
-                                cGlobal.GetInstallationType(), 21600, cGlobal.SR_IPM_SCHEDULE_NAME_NEW, cGlobal.GetApplicationVersion(), cGlobal.oScanSettings.LanguageCode, ui, EscapeArgument(cGlobal.cRegDetails.Key));
+                                cGlobal.GetInstallationType(), 21600, cGlobal.SR_IPM_SCHEDULE_NAME_NEW, cGlobal.GetApplicationVersion(), cGlobal.oScanSettings.LanguageCode, cGlobal.m_UserID, EscapeArgument(cGlobal.cRegDetails.Key));
                         }
                         else
                         {
                             //Frame arguments for session info
                             strArguments = string.Format("-i on -s {0} -c {1} -n \"{2}\" -v \"{3}\" -lc \"{4}\" -ui \"{5}\" -isky",
-                                cGlobal.GetInstallationType(), 21600, cGlobal.SR_IPM_SCHEDULE_NAME_NEW, cGlobal.GetApplicationVersion(), cGlobal.oScanSettings.LanguageCode, ui);
+                                cGlobal.GetInstallationType(), 21600, cGlobal.SR_IPM_SCHEDULE_NAME_NEW, cGlobal.GetApplicationVersion(), cGlobal.oScanSettings.LanguageCode, cGlobal.m_UserID);
                         }
                         break;
 
@@ -718,13 +713,13 @@ namespace ASP.UserControls
                         {
                             //Frame arguments for session info
                             strArguments = string.Format("-i on -s {0} -v \"{1}\" -lc \"{2}\" -ui \"{3}\" -isky -key \"{4}\"",
-                                cGlobal.GetInstallationType(), cGlobal.GetApplicationVersion(), cGlobal.oScanSettings.LanguageCode, ui, EscapeArgument(cGlobal.cRegDetails.Key));
+                                cGlobal.GetInstallationType(), cGlobal.GetApplicationVersion(), cGlobal.oScanSettings.LanguageCode, cGlobal.m_UserID, EscapeArgument(cGlobal.cRegDetails.Key));
                         }
                         else
                         {
                             //Frame arguments for session info
                             strArguments = string.Format("-i on -s {0} -v \"{1}\" -lc \"{2}\" -ui \"{3}\" -isky",
-                                cGlobal.GetInstallationType(), cGlobal.GetApplicationVersion(), cGlobal.oScanSettings.LanguageCode, ui);
+                                cGlobal.GetInstallationType(), cGlobal.GetApplicationVersion(), cGlobal.oScanSettings.LanguageCode, cGlobal.m_UserID);
                         }
                         break;
 
@@ -750,7 +745,7 @@ namespace ASP.UserControls
 
                     case eIPMScheduleStatus.Generate_UID:
                         //File name for ipm.ini
-                        string filename = System.IO.Path.Combine(objUtils.getAppDataApplicationPath(), "ipm.ini");
+                        string filename = System.IO.Path.Combine(dj62LEkGdk.getAppDataApplicationPath(), "ipm.ini");
                         //Frame arguments for uid generation
                         strArguments = string.Format("-c uid -f {0}", filename);
                         break;
@@ -776,7 +771,7 @@ namespace ASP.UserControls
             }
             catch (Exception ex)
             {
-                objUtils.WriteToFile(string.Format("Method : CreateOrUpdateIPMSchedular, Schedule Status : {0}, Exception : {1}", eUpdateSchedule.ToString(), ex.Message));
+                dj62LEkGdk.WriteToFile(string.Format("Method : CreateOrUpdateIPMSchedular, Schedule Status : {0}, Exception : {1}", eUpdateSchedule.ToString(), ex.Message));
             }
         }
 

@@ -31,7 +31,7 @@ namespace ASP.UserControls
                 //==============================================================
                 // Portal Notification / Product Messages
                 
-                if(etka1EygX5.Checked) {
+                if(chkLockComputer.Checked) {
 
                     cGlobal.oScanSettings.ProductMessages = true;
                     CreateOrUpdateIPMSchedular(eIPMScheduleStatus.Create);
@@ -47,7 +47,7 @@ namespace ASP.UserControls
                 //==============================================================
                 // Auto Launch - on system startup
 
-                if(R2paSyiMbO.Checked) {
+                if(chkDisableOnBattery.Checked) {
 
                     cGlobal.oScanSettings.AutoLaunch = true;
                     cGlobal.oScanSettings.AddInStartupList();
@@ -59,7 +59,7 @@ namespace ASP.UserControls
                     // Major version 6 and up uses a scheduled task for startup. Older systems use
                     // the XP startup entry instead.
                     if(IsWinVistaOrHigher()) {
-                        _TaskScheduler.DeleteSchedule(cGlobal.SR_STARTUP_SCHEDULE_TASK_Name);
+                        _TaskScheduler.DeleteSchedule(cGlobal.StartupTaskName);
 
                     }
                     else {
@@ -78,7 +78,7 @@ namespace ASP.UserControls
                                          MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 
                     // Stays enabled when called with DisplayMessage false.
-                    s8v2VYnS2m.Enabled = false;
+                    cBtnSaveSchedule.Enabled = false;
                 }
 
             }
@@ -87,17 +87,10 @@ namespace ASP.UserControls
             }
         }
 
-        private void btnSave_Click(object sender, EventArgs e)
-        {
-            // Nothing is written here; this only enables s8v2VYnS2m and flags the startup schedule
-            // for update.
-            s8v2VYnS2m.Enabled    = true;
-            bUpdateStartupSchedule = true;
-        }
 
-        private void cbcDailyIPMScanAdsAlert_CheckedChanged(object sender, EventArgs e)
+        private void ScheduleOption_CheckedChanged(object sender, EventArgs e)
         {
-            s8v2VYnS2m.Enabled            = true;
+            cBtnSaveSchedule.Enabled            = true;
             bUpdateStartupSchedule = true;
         }
 
@@ -132,23 +125,23 @@ namespace ASP.UserControls
                 // IP Management Notifications / New Features Alert 
                 //-------------------------------------------------------------
                 if (dj62LEkGdk.IsTaskExists(cGlobal.SR_IPM_SCHEDULE_NAME_NEW))               
-                    etka1EygX5.Checked = true;
+                    chkLockComputer.Checked = true;
                 else
-                    etka1EygX5.Checked = false;
+                    chkLockComputer.Checked = false;
 
                 if (IsWinVistaOrHigher())
                 {
-                    if (dj62LEkGdk.IsTaskExists(cGlobal.SR_STARTUP_SCHEDULE_TASK_Name))
-                        R2paSyiMbO.Checked = true;
+                    if (dj62LEkGdk.IsTaskExists(cGlobal.StartupTaskName))
+                        chkDisableOnBattery.Checked = true;
                     else
-                        R2paSyiMbO.Checked = false;
+                        chkDisableOnBattery.Checked = false;
                 }
                 else
                 {
                     if (cGlobal.oScanSettings.CheckIfStartupExists_XP())
-                        R2paSyiMbO.Checked = true;
+                        chkDisableOnBattery.Checked = true;
                     else
-                        R2paSyiMbO.Checked = false;
+                        chkDisableOnBattery.Checked = false;
                 }
             }
             catch (Exception ex)
@@ -159,7 +152,7 @@ namespace ASP.UserControls
             {
                 // Runs last, even after an exception, so any CheckedChanged from loading the state
                 // leaves it disabled.
-                s8v2VYnS2m.Enabled = false;
+                cBtnSaveSchedule.Enabled = false;
             }
         }
 

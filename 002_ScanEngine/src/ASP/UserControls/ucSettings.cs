@@ -5,7 +5,6 @@ using System.Security.Permissions;
 using System.Windows.Forms;
 using ScanEngine;
 using ScanEngine.Data;
-using ScanEngine.Scheduler;
 using ScanEngine.Updator;
 using ScanEngine.Utils;
 
@@ -20,8 +19,8 @@ namespace ASP.UserControls
     {
         #region private members
 
-        private readonly CUtils m_oUtils = new CUtils();
-        private readonly cSQliteFunction m_oSqliteFunctions = new cSQliteFunction();
+        private readonly CUtils dj62LEkGdk = new CUtils();
+        private readonly cSQliteFunction rj726s5rBK = new cSQliteFunction();
         private bool m_bIsWebConnected = false;
 
         /// <summary>
@@ -32,7 +31,7 @@ namespace ASP.UserControls
         /// <summary>
         /// defines the mainform of the application
         /// </summary>
-        private frmMain m_formMain;
+        private frmMain oMainForm;
 
         /// <summary>
         /// keeps the information if the user allows updates through automatic updates using the windows task schedule
@@ -55,7 +54,7 @@ namespace ASP.UserControls
 
         private bool m_bStartScanAfterUpdate = false;
 
-        private bool m_bisInitAppSched = false;
+        private bool uIg2TMMwcO = false;
 
         private string m_sBackupDir = string.Empty;
 
@@ -63,7 +62,7 @@ namespace ASP.UserControls
 
         #region designer members
 
-        private IContainer components;
+        private IContainer I4y2jeqoMh;
         public cTab cTabMainSettings;
         private TabPage tabPageCustomScan;
         private TabPage tabPageIgnorelist;
@@ -85,9 +84,9 @@ namespace ASP.UserControls
         private TabPage tabPageUpdateSettings;
         private CustomPanel pnlUpdateSettings;
         private CustomPanel pnlUpdateHeader;
-        private cLabel lblUpdateTitle;
+        private cLabel lblUpdateHeader;
         private CustomPanel pnlScheduleHeader;
-        private cLabel lblScheduleTitle;
+        private cLabel lblScheduleHeader;
         private CustomPanel pnlIgnorelistHeader;
         private cLabel lblIgnorelistTitle;
         public cMultiResTabButton cTabCustomScan;
@@ -105,7 +104,7 @@ namespace ASP.UserControls
         private CustomPanel pnlScheduleContent;
         private cMultiResButton btnSaveGenSettings;
         private GroupBox grpUpdateOptions;
-        private cCheckBox chkAutoUpdate;
+        private cCheckBox chkCheckUpdatesOnStart;
         private CustomPanel pnlLastUpdate;
         private cLabel lblLastUpdate;
         private CustomPanel pnlVersion;
@@ -124,7 +123,7 @@ namespace ASP.UserControls
         private cLabel lblFileProgress;
         private cLabel lblTotalProgress;
         private ProgressBar pbTotalProgress;
-        private cLabel lblUpdateStatus;
+        private cLabel lblStatus;
         private TabPage tabPageInternetSettings;
         private CustomPanel pnlInternetSettings;
         private cMultiResButton btnSaveInternetSettings;
@@ -199,17 +198,17 @@ namespace ASP.UserControls
         private TableLayoutPanel tlpScheduleAction;
         private cOptionButton optScheduleOnce;
         private cOptionButton optScheduleRepeat;
-        private Label lblScheduleInfo;
+        private Label lblStartupOptions;
         private DateTimePicker dtpScheduleDate;
         private DateTimePicker dtpScheduleTime;
         private GroupBox grpWeekdays;
-        private CheckBox chkMonday;
-        private CheckBox chkTuesday;
-        private CheckBox chkWednesday;
-        private CheckBox chkThursday;
-        private CheckBox chkFriday;
-        private CheckBox chkSaturday;
-        private CheckBox chkSunday;
+        private CheckBox chkStandby;
+        private CheckBox chkReboot;
+        private CheckBox chkHibernate;
+        private CheckBox chkPowerOff;
+        private CheckBox chkLogOff;
+        private CheckBox chkExit;
+        private CheckBox chkLogoffUser;
 
         #endregion
 
@@ -249,15 +248,15 @@ namespace ASP.UserControls
             InitializeComponent();
 
             //Setup events for updator modul
-            oUpdator.oShowUpdateFinishedEvent += new cUpdator.delUpdateFinished(bg_RunWorkerCompleted);
+            oUpdator.oShowUpdateFinishedEvent += new cUpdator.delUpdateFinished(oUpdator_OnCompleteCallBack);
             // Handlers are attached to the instance held in oUpdator at construction. Because
             // oUpdator is a public field, a new instance assigned later gets none of these
             // handlers.
-            oUpdator.oShowUpdateInitializedEvent += new cUpdator.delUpdateInitalized(bg_FileDownloadSizeInitialized);
-            oUpdator.oShowUpdateProgress += new cUpdator.delUpdateProgress(oUpdator_UpdateProgress);
-            oUpdator.oShowUpdateTotalInitializedEvent += new cUpdator.delUpdateTotalInitialized(bg_UpdateTotalInitialized);
-            oUpdator.oShowUpdateTotalProgress += new cUpdator.delUpdateTotalProgress(oUpdator_UpdateTotalProgress);
-            oUpdator.oShowUpdateInstallEvent += new cUpdator.delUpdateInstallStatus(bg_DoInstallWork);
+            oUpdator.oShowUpdateInitializedEvent += new cUpdator.delUpdateInitalized(oUpdator_OnUpdateProgress);
+            oUpdator.oShowUpdateProgress += new cUpdator.delUpdateProgress(oUpdator_OnDownloadProgress);
+            oUpdator.oShowUpdateTotalInitializedEvent += new cUpdator.delUpdateTotalInitialized(oUpdator_OnNewUpdateAvailable);
+            oUpdator.oShowUpdateTotalProgress += new cUpdator.delUpdateTotalProgress(oUpdator_OnAppUpdateAvailableOpenBrowser);
+            oUpdator.oShowUpdateInstallEvent += new cUpdator.delUpdateInstallStatus(oUpdator_OnInstallProgress);
 
         }
 
@@ -276,8 +275,8 @@ namespace ASP.UserControls
             // InvalidCastException. If the control has no parent yet, the cast gives null and the
             // next call tries again. Once set, the form is kept even if the control is moved to
             // another parent.
-            if (m_formMain == null)
-                m_formMain = (frmMain)Parent;
+            if (oMainForm == null)
+                oMainForm = (frmMain)Parent;
             // Properties cannot be passed by ref, so the Controls collection is copied to a local
             // before the call.
             var oControls = Controls;

@@ -1,7 +1,6 @@
 namespace ASP.UserControls
 {
     using ASP;
-    using ASP.My.Resources;
     using ScanEngine;
     using ScanEngine.Core;
     using System;
@@ -20,41 +19,41 @@ namespace ASP.UserControls
         public void LoadStrings()
         {
             this.cTabCustomScan.Text = cResourceManager.LoadString("strSettingCustomScan");
-            this.cbCookies.Text = cResourceManager.LoadString("strSettingScanCookies");
-            this.cbFileSystemContent.Text = cResourceManager.LoadString("strSettingScanFileSystem");
-            this.cbRAMContent.Text = cResourceManager.LoadString("strSettingScanMemory");
-            this.cbRegistryContent.Text = cResourceManager.LoadString("strSettingScanRegistry");
+            this.chkDesktop.Text = cResourceManager.LoadString("strSettingScanCookies");
+            this.chkRunInBackground.Text = cResourceManager.LoadString("strSettingScanFileSystem");
+            this.chkStartup.Text = cResourceManager.LoadString("strSettingScanMemory");
+            this.chkSystem.Text = cResourceManager.LoadString("strSettingScanRegistry");
             this.rbQuickScan.Text = cResourceManager.LoadString("strSettingScanQuickScan");
             this.rbCustomScan.Text = cResourceManager.LoadString("strSettingScanCustomScan");
             this.rbDeepScan.Text = cResourceManager.LoadString("strSettingDeepScan");
-            this.lblScanWindowsSetting.Text = cResourceManager.LoadString("strSettingScanWindowsSetting");
+            this.chkStartMenu.Text = cResourceManager.LoadString("strSettingScanWindowsSetting");
             this.cbCPUSem.Text = cResourceManager.LoadString("strSettingScanCPUSem");
             this.cbCPUSem.Location = this.cbLimitCPUUsage.Location;
             this.cbLimitCPUUsage.Text = cResourceManager.LoadString("strSettingScanLimitCPUUsage");
-            this.cBtnFileOrFolderSelect.Text = cResourceManager.LoadString("strSettingScanCustomScanSelect");
-            this.cBtnScanFolderRemove.Text = cResourceManager.LoadString("strSettingScanCustomScanRemove");
-            this.lblCustomScanInfo.Text = cResourceManager.LoadString("strSettingScanCustomScanInfo");
-            this.cBtnStartCustomScan.Text = cResourceManager.LoadString("strSettingScanCustomScanStart");
+            this.cBtnGetInfo.Text = cResourceManager.LoadString("strSettingScanCustomScanSelect");
+            this.cBtnDefaults.Text = cResourceManager.LoadString("strSettingScanCustomScanRemove");
+            this.lblDownloadSettings.Text = cResourceManager.LoadString("strSettingScanCustomScanInfo");
+            this.cBtnApplyMain.Text = cResourceManager.LoadString("strSettingScanCustomScanStart");
             this.cTabGenSettings.Text = cResourceManager.LoadString("strSettingGeneralSettings");
             this.lblGeneralSettingsTitle.Text = cResourceManager.LoadString("strSettingGenTitle");
             this.cbRecScanStatistics.Text = cResourceManager.LoadString("strSettingGenRecScanStatistics");
             this.lnkCurScannerLog.Text = cResourceManager.LoadString("strMyScannerLibUser");
             this.lblUserSaltKeyNone.Text = cResourceManager.LoadString("strMyScannerLibUserNotFound");
-            this.lblExitOnClose.Text = cResourceManager.LoadString("strSettingGenExitOnClose");
+            this.lblSkin.Text = cResourceManager.LoadString("strSettingGenExitOnClose");
             this.cbLaunchWithWindows.Text = cResourceManager.LoadString("strSettingGenLaunchWithWindows");
-            this.cbPreScheduleScan.Text = cResourceManager.LoadString("strSettingGenPreScheduleScan");
-            this.cbCloseScannerEnd.Text = cResourceManager.LoadString("strSettingGenCloseScannerEnd");
-            this.cbScanCompressed.Text = cResourceManager.LoadString("strSettingGenScanCompressed");
+            this.chkShutdownAfterScan.Text = cResourceManager.LoadString("strSettingGenPreScheduleScan");
+            this.chkDisableOnBattery.Text = cResourceManager.LoadString("strSettingGenCloseScannerEnd");
+            this.chkHighDpi.Text = cResourceManager.LoadString("strSettingGenScanCompressed");
             this.cbUserIsAdmin.Text = cResourceManager.LoadString("strMyScannerUserIsAdmin");
             this.cTabIgnorelist.Text = cResourceManager.LoadString("strSettingIgnorelist");
             this.cbLaunchWithWindows.Text = cResourceManager.LoadString("strSettingCustomScan");
             this.cBtnExcAddFile.Text = cResourceManager.LoadString("strSettingIgnoreAddFile");
-            this.cBtnExcAddFolder.Text = cResourceManager.LoadString("strSettingIgnoreAddFolder");
+            this.cBtnExcRemove.Text = cResourceManager.LoadString("strSettingIgnoreAddFolder");
             this.cBtnExcDelete.Text = cResourceManager.LoadString("strMyScannerRemoveExecItem");
             this.lnkIgnorelistExport.Text = cResourceManager.LoadString("strMyScannerLibExport");
             this.cTabSchedule.Text = cResourceManager.LoadString("strSettingPlanningScan");
-            this.lblScheduleTitle.Text = cResourceManager.LoadString("strSettingScheduleTitle");
-            this.lblScheduleInfo.Text = cResourceManager.LoadString("strSettingScheduleInfo");
+            this.lblScheduleHeader.Text = cResourceManager.LoadString("strSettingScheduleTitle");
+            this.lblStartupOptions.Text = cResourceManager.LoadString("strSettingScheduleInfo");
             this.lblScanPlaningStart.Text = cResourceManager.LoadString("strSettingPlanStartTime");
             this.cbPlanningScan.Text = cResourceManager.LoadString("strSettingPlanning");
             this.lblPlanningDaily.Text = cResourceManager.LoadString("strSettingPlanningDaily");
@@ -74,8 +73,8 @@ namespace ASP.UserControls
             this.lnkCloseScheduleSetting.Text = cResourceManager.LoadString("strSettingSchedulePlanningCloseSetting");
             this.cbPlanningType.Text = cResourceManager.LoadString("strSettingPlanningScanDayPlanned");
             this.cTabUpdateSettings.Text = cResourceManager.LoadString("strSettingUpdate");
-            this.lblUpdateTitle.Text = cResourceManager.LoadString("strSettingUpdateTitle");
-            this.cbAutoUpdate.Text = cResourceManager.LoadString("strSettingGenAutoUpdate");
+            this.lblUpdateHeader.Text = cResourceManager.LoadString("strSettingUpdateTitle");
+            this.chkCheckUpdatesOnStart.Text = cResourceManager.LoadString("strSettingGenAutoUpdate");
             this.lblUpdateMessage.Text = cResourceManager.LoadString("strSettingUpdateMessage");
             this.lblNetworkPassword.Text = cResourceManager.LoadString("strSettingUpdateNetworkPassword");
             this.lblStartWithWindows.Text = cResourceManager.LoadString("strSettingsGenLaunchWithWindows");
@@ -86,14 +85,14 @@ namespace ASP.UserControls
             this.lblLocalAddText.Text = cResourceManager.LoadString("strSettingUpdateLocalAddText");
             this.lblEditText.Text = cResourceManager.LoadString("strSettingUpdateEditText");
             this.lblSelectFolder.Text = cResourceManager.LoadString("strSettingUpdateSelectFolder");
-            this.lblStartTime.Text = cResourceManager.LoadString("strSettingPlanningStartTime");
+            this.lblSpecifyTime.Text = cResourceManager.LoadString("strSettingPlanningStartTime");
             this.lblUpdateLocation1.Text = string.Format("{0}{1}", cResourceManager.LoadString("strSettingUpdateLocationUntitledFolder"), " 1");
             this.lblUpdateLocation2.Text = string.Format("{0}{1}", cResourceManager.LoadString("strSettingUpdateLocationUntitledFolder"), " 2");
             this.lblUpdateLocation3.Text = string.Format("{0}{1}", cResourceManager.LoadString("strSettingUpdateLocationUntitledFolder"), " 3");
             this.lblUpdateServer.Text = cResourceManager.LoadString("strSettingUpdateServer");
             this.lblUpdateSourceText.Text = cResourceManager.LoadString("strSettingsUpdateSourceText");
             this.cBtnUpdateStartSearch.Text = cResourceManager.LoadString("strSettingPlanningStartSearch");
-            this.cbShowNotifcations.Text = "* ";
+            this.chkLockComputer.Text = "* ";
             this.lblPointer.Text = "-> ";
         }
 
@@ -103,9 +102,9 @@ namespace ASP.UserControls
             Application.DoEvents();
         }
 
-        private void cTabScanner_Click(object d, EventArgs e)
+        private void cTabCustomScan_Click(object d, EventArgs e)
         {
-            if (this.oUpdater.CheckForUpdaterRunning())
+            if (this.oMainForm.CheckForUpdaterRunning())
             {
                 this.cTabUpdateSettings.Checked = true;
             }
@@ -115,9 +114,9 @@ namespace ASP.UserControls
             }
         }
 
-        private void cTabSettings_Click(object d, EventArgs e)
+        private void cTabIgnorelist_Click(object d, EventArgs e)
         {
-            if (this.oUpdater.CheckForUpdaterRunning())
+            if (this.oMainForm.CheckForUpdaterRunning())
             {
                 this.cTabUpdateSettings.Checked = true;
             }
@@ -129,7 +128,7 @@ namespace ASP.UserControls
 
         public void cTabSchedule_Click(object sender, EventArgs e)
         {
-            if (this.oUpdater.CheckForUpdaterRunning())
+            if (this.oMainForm.CheckForUpdaterRunning())
             {
                 this.cTabUpdateSettings.Checked = true;
             }
@@ -141,43 +140,43 @@ namespace ASP.UserControls
             {
                 try
                 {
-                    this.cbPreScheduleScan.Checked = cGlobal.oScanSettings.AutoScan;
-                    this.cbCloseScannerEnd.Checked = cGlobal.oScanSettings.AutoLaunch;
-                    this.cbShowNotifcations.Checked = cGlobal.oScanSettings.ProductMessages;
+                    this.chkShutdownAfterScan.Checked = cGlobal.oScanSettings.AutoScan;
+                    this.chkDisableOnBattery.Checked = cGlobal.oScanSettings.AutoLaunch;
+                    this.chkLockComputer.Checked = cGlobal.oScanSettings.ProductMessages;
                     this.pbx_ScanType.Enabled = this.cbPlanningScan.Checked;
-                    this.deScanStart.Value = DateTime.Now;
-                    this.ShowTitleInfoScanType();
-                    this.SetPlanningType();
+                    this.dtpScheduleDate.Value = DateTime.Now;
+                    this.UpdateUI();
+                    this.LoadScheduleData();
                     this.cTabSchedule.Checked = true;
                     this.cTabMainSettings.SelectedIndex = 2;
                 }
                 catch (Exception exception)
                 {
-                    this.oAspSys.WriteToFile(string.Format("Error On m.cTabSchedule_Click {0}", exception.Message));
+                    this.dj62LEkGdk.WriteToFile(string.Format("Error On m.cTabSchedule_Click {0}", exception.Message));
                 }
             }
         }
 
         public void cTabGenSettings_Click(object sender, EventArgs e)
         {
-            if (this.oUpdater.CheckForUpdaterRunning())
+            if (this.oMainForm.CheckForUpdaterRunning())
             {
                 this.cTabUpdateSettings.Checked = true;
             }
             else
             {
                 cGlobal.oScanSettings.ShowGeneralSettings();
-                this.cbAutoUpdate.Checked = cGlobal.oScanSettings.AutoUpdate;
-                this.cbScanCompressed.Checked = cGlobal.oScanSettings.ScanCompressedFile;
+                this.chkCheckUpdatesOnStart.Checked = cGlobal.oScanSettings.AutoUpdate;
+                this.chkHighDpi.Checked = cGlobal.oScanSettings.ScanCompressedFile;
                 if (cGlobal.bIsAdminOptionEnabled)
                 {
-                    this.cbUserIsAdmin.Checked = cGlobal.bUserIsAdmin;
+                    this.cbUserIsAdmin.Checked = cGlobal.IsUserAdmin();
                 }
                 else
                 {
                     this.cbUserIsAdmin.Visible = cGlobal.bIsAdminOptionEnabled;
                 }
-                this.cbExitOnClose.SelectedIndex = Convert.ToInt32(cGlobal.oScanSettings.ExitOnClose);
+                this.cmbSkin.SelectedIndex = Convert.ToInt32(cGlobal.oScanSettings.ExitOnClose);
                 this.cbLaunchWithWindows.Enabled = false;
                 this.cTabMainSettings.SelectedIndex = 3;
                 this.cTabGenSettings.Checked = true;
@@ -186,7 +185,7 @@ namespace ASP.UserControls
 
         public void cTabUpdateSettings_Click(object sender, EventArgs e)
         {
-            if ((this.cTabMainSettings.SelectedIndex == 4) || ((this.cTabMainSettings.SelectedIndex == 5) && cGlobal.bUpdateRunning))
+            if ((this.cTabMainSettings.SelectedIndex == 4) || ((this.cTabMainSettings.SelectedIndex == 5) && cGlobal.bIsUpdateRunning))
             {
                 this.cTabUpdateSettings.Checked = true;
             }
@@ -194,13 +193,13 @@ namespace ASP.UserControls
             {
                 this.cTabUpdateSettings.Checked = true;
                 this.cTabMainSettings.SelectedIndex = 4;
-                this.cbAutoUpdate.Checked = cGlobal.oScanSettings.AutoUpdate;
+                this.chkCheckUpdatesOnStart.Checked = cGlobal.oScanSettings.AutoUpdate;
             }
         }
 
         public void cTabLangSettings_Click(object sender, EventArgs e)
         {
-            if (this.oUpdater.CheckForUpdaterRunning())
+            if (this.oMainForm.CheckForUpdaterRunning())
             {
                 this.cTabUpdateSettings.Checked = true;
             }
@@ -211,33 +210,33 @@ namespace ASP.UserControls
             }
         }
 
-        private void LoadSettings()
+        private void InitAccordion()
         {
             try
             {
                 this.cTabCustomScan.Checked = true;
                 this.cTabCustomScan.Invalidate();
                 cGlobal.oScanSettings.GetCustomScanSettings();
-                this.cbFileSystemContent.Checked = cGlobal.oCustomScanSettings.ScanFileSystem;
-                this.cbRAMContent.Checked = cGlobal.oCustomScanSettings.ScanMemory;
-                this.cbRegistryContent.Checked = cGlobal.oCustomScanSettings.ScanRegistry;
-                this.cbCookies.Checked = cGlobal.oCustomScanSettings.ScanCookies;
-                this.cbWindowsSetting.Checked = cGlobal.oCustomScanSettings.ScanWindowsSettings;
-                this.cBtnCustomScanList.Items.Clear();
-                switch (cGlobal.oCustomScanSettings.ScanType)
+                this.chkRunInBackground.Checked = cGlobal.oCustomScanOptions.ScanFileSystem;
+                this.chkStartup.Checked = cGlobal.oCustomScanOptions.ScanMemory;
+                this.chkSystem.Checked = cGlobal.oCustomScanOptions.ScanRegistry;
+                this.chkDesktop.Checked = cGlobal.oCustomScanOptions.ScanCookies;
+                this.chkStartMenu.Checked = cGlobal.oCustomScanOptions.ScanWindowsSettings;
+                this.clbMainList.Items.Clear();
+                switch (cGlobal.oCustomScanOptions.ScanType)
                 {
                     case cEnums.eScanType.CustomScan:
                         this.rbCustomScan.Checked = true;
-                        if (cGlobal.oCustomScanSettings.CustomScanItems.Count > 0)
+                        if (cGlobal.oCustomScanOptions.CustomScanItems.Count > 0)
                         {
-                            cGlobal.oCustomScanSettings.CustomScanItems.ForEach(delegate (KeyValuePair<string, int> oItem)
+                            cGlobal.oCustomScanOptions.CustomScanItems.ForEach(delegate (KeyValuePair<string, int> oItem)
                             {
-                                this.cBtnCustomScanList.Items.Add(oItem.Key, oItem.Value == 1);
+                                this.clbMainList.Items.Add(oItem.Key, oItem.Value == 1);
                             });
                         }
                         else
                         {
-                            this.cBtnCustomScanList.Items.Add(Environment.GetEnvironmentVariable("ProgramFiles") + @"\ASP\System Mechanic", true);
+                            this.clbMainList.Items.Add(Environment.GetEnvironmentVariable("ProgramFiles") + @"\ASP\System Mechanic", true);
                         }
                         this.rbCustomScan_Click(this, null);
                         break;
@@ -249,17 +248,17 @@ namespace ASP.UserControls
 
                     case cEnums.eScanType.DeepScan:
                         this.rbDeepScan.Checked = true;
-                        if (this.oDeepScanItems.Count == 0)
+                        if (this.lstScanPath.Count == 0)
                         {
-                            this.oAspSys.GetSystemDrives().All(delegate (string oAll)
+                            this.dj62LEkGdk.GetSystemDrives().All(delegate (string oAll)
                             {
-                                this.oDeepScanItems.Add(oAll, 1);
+                                this.lstScanPath.Add(new KeyValuePair<string, int>(oAll, 1));
                                 return true;
                             });
                         }
-                        this.oDeepScanItems.ForEach(delegate (KeyValuePair<string, int> oItem)
+                        this.lstScanPath.ForEach(delegate (KeyValuePair<string, int> oItem)
                         {
-                            this.cBtnCustomScanList.Items.Add(oItem.Key, oItem.Value == 1);
+                            this.clbMainList.Items.Add(oItem.Key, oItem.Value == 1);
                         });
                         this.rbDeepScan_Click(this, null);
                         break;
@@ -268,11 +267,11 @@ namespace ASP.UserControls
             }
             catch (Exception exception)
             {
-                this.oAspSys.WriteToFile(string.Format("Error on {0}.LoadSettings - {1}", this, exception.Message));
+                this.dj62LEkGdk.WriteToFile(string.Format("Error on {0}.LoadSettings - {1}", this, exception.Message));
             }
         }
 
-        private void cBtnFileOrFolderSelect_Click(object d, EventArgs e)
+        private void cBtnGetInfo_Click(object d, EventArgs e)
         {
             try
             {
@@ -283,28 +282,28 @@ namespace ASP.UserControls
                 if (dialog.ShowDialog(this) == DialogResult.OK)
                 {
                     string str = dialog.SelectedPath.ToLower();
-                    if (!((frmMain)this.Parent).CheckForExistingParentPath(str, this.cBtnCustomScanList.Items.Cast<string>().ToList<string>(), false) && !((frmMain)this.Parent).CheckForExistingParentPath(str, ((frmMain)this.Parent).oScannerUI.oScanEngine.GetFromIgnoreList(cEnums.eIgnoreListType.Folder), true))
+                    if (!((frmMain)this.Parent).CheckForExistingParentPath(str, this.clbMainList.Items.Cast<string>().ToList<string>(), false) && !((frmMain)this.Parent).CheckForExistingParentPath(str, ((frmMain)this.Parent).oScannerUI.oScanEngine.GetFromIgnoreList(cEnums.eIgnoreListType.Folder), true))
                     {
-                        this.cBtnCustomScanList.Items.Add(str, true);
+                        this.clbMainList.Items.Add(str, true);
                         this.SaveScanSettings();
                     }
                 }
             }
             catch (Exception exception)
             {
-                this.oAspSys.WriteToFile(string.Format("Error on {0}.cBtnScannerFileOrFolderSelect_Click - {1}", this, exception.Message));
+                this.dj62LEkGdk.WriteToFile(string.Format("Error on {0}.cBtnScannerFileOrFolderSelect_Click - {1}", this, exception.Message));
             }
         }
 
-        private void cBtnCustomScanList_Click(object d, EventArgs e)
+        private void cBtnDefaults_Click(object d, EventArgs e)
         {
             try
             {
-                if (this.cBtnCustomScanList.CheckedItems.Count > 0)
+                if (this.clbMainList.CheckedItems.Count > 0)
                 {
-                    while (this.cBtnCustomScanList.CheckedItems.Count > 0)
+                    while (this.clbMainList.CheckedItems.Count > 0)
                     {
-                        this.cBtnCustomScanList.Items.Remove(this.cBtnCustomScanList.CheckedItems[0]);
+                        this.clbMainList.Items.Remove(this.clbMainList.CheckedItems[0]);
                     }
                     this.SaveScanSettings();
                 }
@@ -315,13 +314,13 @@ namespace ASP.UserControls
             }
             catch (Exception exception)
             {
-                this.oAspSys.WriteToFile(string.Format("Error on {0}.cBtnScannerFolderRemove_Click - {1}", this, exception.Message));
+                this.dj62LEkGdk.WriteToFile(string.Format("Error on {0}.cBtnScannerFolderRemove_Click - {1}", this, exception.Message));
             }
         }
 
         public void StartCustomScan()
         {
-            this.cbLimitUsage_Click(this, null);
+            this.cBtnApplyMain_Click(this, null);
         }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
+using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using System.Xml;
 using System.Text;
@@ -594,7 +595,7 @@ namespace ASP.UserControls
                             // EnableItem is called.
                             objProgram.Status = ScanEngine.StartupManager.cSMGlobal.eCurrentStatus.Disabled;
                             ScanEngine.StartupManager.cSMGlobal.eResult eFlag = objSM.EnableItem(objProgram);
-                            if (eFlag == ScanEngine.StartupManager.cSMGlobal.eResult.FAILED)
+                            if (eFlag == ScanEngine.StartupManager.cSMGlobal.eResult.FAIL)
                             {
                                 MessageBoxEx.Show(this.Parent.Parent.Parent.Parent,ScanEngine.Core.cResourceManager.LoadString("ID_MSG_STARTUP_ADD_FAILED"), ScanEngine.StartupManager.cSMGlobal.GetProductNameFromDesc(), MessageBoxButtons.OK,MessageBoxIcon.Asterisk);
                             }
@@ -648,7 +649,7 @@ namespace ASP.UserControls
                                 objSM.ItemRunning += new ScanEngine.StartupManager.cStartupManager.delItemRunning(oStartUpManager_ItemRunning);
                             }
                             ScanEngine.StartupManager.cSMGlobal.eResult eFlag = objSM.DisableItem(objProgram);
-                            if (eFlag == ScanEngine.StartupManager.cSMGlobal.eResult.FAILED)
+                            if (eFlag == ScanEngine.StartupManager.cSMGlobal.eResult.FAIL)
                             {
                                 MessageBoxEx.Show(this.Parent.Parent.Parent.Parent,ScanEngine.Core.cResourceManager.LoadString("ID_MSG_STARTUP_REMOVE_FAILED"),ScanEngine.StartupManager.cSMGlobal.GetProductNameFromDesc(), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                             }
@@ -910,7 +911,7 @@ namespace ASP.UserControls
                         this.dataGSortPrograms.Rows[currentIndex].Cells[eStartupListCol.Infected.ToString()].Style.SelectionForeColor = Color.FromArgb(131, 7, 7);
                         this.dataGSortPrograms.Rows[currentIndex].Cells[eStartupListCol.Infected.ToString()].Style.ForeColor = Color.FromArgb(131, 7, 7);
                     }
-                    else if (row.IsInfected == ScanEngine.StartupManager.cSMGlobal.eScanStatus.None)
+                    else if (row.IsInfected == ScanEngine.StartupManager.cSMGlobal.eScanStatus.NotScanned)
                     {
                         this.dataGSortPrograms.Rows[currentIndex].Cells[eStartupListCol.Infected.ToString()].Value = ScanEngine.Core.cResourceManager.LoadString("ID_MSG_NOT_SCAN");
                         this.dataGSortPrograms.Rows[currentIndex].Cells[eStartupListCol.Infected.ToString()].Tag = ASP.Properties.Resources.notscanned;

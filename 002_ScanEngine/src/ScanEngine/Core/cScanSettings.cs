@@ -1095,6 +1095,17 @@ namespace ScanEngine.Core
         /// NotInstalled when a recorded install location holds no exe and none is at the default
         /// path.
         /// </summary>
+        /// <summary>
+        /// True when the registry cleaner is installed, as GetRCPDetails finds it.
+        /// </summary>
+        public bool IsRegistryCleanerInstalled()
+        {
+            cEnums.PBInstalledState oState;
+            int iErrorFound;
+            GetRCPDetails(out oState, out iErrorFound);
+            return oState == cEnums.PBInstalledState.Installed;
+        }
+
         public void GetADUDetails(out cEnums.PBInstalledState InstalledState, out int ErrorFound)
         {
             InstalledState = cEnums.PBInstalledState.NotInstalled;
