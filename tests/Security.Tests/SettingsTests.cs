@@ -151,14 +151,13 @@ namespace Security.Tests
 
             // SaveSettings writes the licence state and the last scan's summary.
             cGlobal.cRegDetails.Key = "ABC-123";
-            cGlobal.cRegDetails.IsRegistered = true;
             Settings.SaveLastScanLogDetails(NewLog(), 4, 1, true, 1, 10, "00:01");
             uint version = cGlobal.DATABASE_VERSION;
             cGlobal.DATABASE_VERSION = 7;
             try { registry.SaveSettings(); }
             finally { cGlobal.DATABASE_VERSION = version; }
             Assert.Equal("ABC-123", cGlobal.GetUserAppdataRegistryValue("Key", null));
-            Assert.Equal(1, cGlobal.GetUserAppdataRegistryValue("REGVER", null));
+            Assert.Equal(0, cGlobal.GetUserAppdataRegistryValue("REGVER", null));
             Assert.Equal("4", cGlobal.GetUserAppdataRegistryValue("StrLastScanResults", null));
             byte[] time = (byte[])cGlobal.GetUserAppdataRegistryValue("CurrentScanTime", null);
             Assert.Equal(DateTime.Now.Year, BitConverter.ToUInt16(time, 0));

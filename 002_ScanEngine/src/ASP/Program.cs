@@ -7,9 +7,10 @@ namespace ASP
     static class Program
     {
         /// <summary>
-        /// One instance: a second start passes its arguments to the running one and ends. The
-        /// main window is made with the arguments; it shows itself once frmMain_Shown has loaded
-        /// its page, which runs as the first thing of the message loop.
+        /// One instance: a second start passes its arguments to the running one and ends (they
+        /// reach SingleInstance_OnMessageReceivedEvent). The main window is made with the
+        /// arguments; it shows itself once frmMain_Shown has loaded its page, which runs as the
+        /// first thing of the message loop.
         /// </summary>
         [STAThread]
         static void Main(string[] args)
@@ -23,6 +24,7 @@ namespace ASP
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
             frmMain oMainForm = new frmMain(args, args.Length > 0);
+            WinSingleInstance.OnMessageReceivedEvent += oMainForm.SingleInstance_OnMessageReceivedEvent;
             oMainForm.BeginInvoke(new MethodInvoker(oMainForm.frmMain_Shown));
             Application.Run(oMainForm);
         }

@@ -451,7 +451,7 @@ namespace ASP
             {
                 if (this.InvokeRequired)
                 {
-                    this.BeginInvoke(new Action<string[]>(SingleInstance_OnMessageReceivedEvent), sParams);
+                    this.BeginInvoke(new Action<string[]>(SingleInstance_OnMessageReceivedEvent), new object[] { sParams });
                 }
                 else
                 {

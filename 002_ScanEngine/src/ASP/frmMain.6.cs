@@ -86,7 +86,8 @@ namespace ASP
 
                 ScanEngine.cGlobal.oScanSettings.SaveLastScanLogDetails(m_CurrentLogName, this.oScannerUI.TotalItemCount, 0, ScanEngine.cGlobal.cRegDetails.IsRegistered, this.oScannerUI.TotalThreatLevel, this.oScannerUI.oScanEngine.FileScanCount, this.oScannerUI.TimeElapsed);
 
-                if (ScanEngine.cGlobal.GetCommandLineArgs().Contains("/AUTO") || ScanEngine.cGlobal.GetCommandLineArgs().Contains("/AUTOFIX"))
+                // GetCommandLineArgs strips '/' and lower-cases, so "/AUTO" is listed as "auto".
+                if (ScanEngine.cGlobal.GetCommandLineArgs().Contains("auto") || ScanEngine.cGlobal.GetCommandLineArgs().Contains("autofix"))
                 {
                     // RunWorkerAsync throws if the worker is still busy. That exception lands in
                     // the outer catch and skips the rest of this method.
@@ -251,7 +252,7 @@ namespace ASP
 
                 // Antivirus details are sent whenever auto-send is on and the run is automatic,
                 // even if no findings were uploaded above.
-                if (ScanEngine.cGlobal.oScanSettings.AutoSendLogs && (ScanEngine.cGlobal.GetCommandLineArgs().Contains("/AUTO") || ScanEngine.cGlobal.GetCommandLineArgs().Contains("/AUTOFIX")))
+                if (ScanEngine.cGlobal.oScanSettings.AutoSendLogs && (ScanEngine.cGlobal.GetCommandLineArgs().Contains("auto") || ScanEngine.cGlobal.GetCommandLineArgs().Contains("autofix")))
                 {
                     ScanEngine.Utils.cAntiVirusDetails mbamDetails = new ScanEngine.Utils.cAntiVirusDetails();
                     ScanEngine.Core.cMbamDetails mbDetails = mbamDetails.getMBMDetails();

@@ -583,10 +583,10 @@ namespace ASP
         {
             try
             {
-                string sNewPath = sPath.TrimEnd('\\', '/').ToLower() + "\\";
+                string sNewPath = sPath.TrimEnd('\\', '/').ToLower() + System.IO.Path.DirectorySeparatorChar;
                 foreach (string sEntry in lstPaths)
                 {
-                    string sExistingPath = sEntry.TrimEnd('\\', '/').ToLower() + "\\";
+                    string sExistingPath = sEntry.TrimEnd('\\', '/').ToLower() + System.IO.Path.DirectorySeparatorChar;
                     if (sNewPath.StartsWith(sExistingPath) || (bCheckChildren && sExistingPath.StartsWith(sNewPath)))
                     {
                         if (bShowMessage)

@@ -56,6 +56,38 @@ namespace BrowserCleaner
 			this.btnMinimize = new global::System.Windows.Forms.cMultiResButton();
 			this.btnClose = new global::System.Windows.Forms.cMultiResButton();
 			this.GB7P9YpiT2 = new global::System.Windows.Forms.cTreeView();
+			// The constructor and LoadStrings (frmAddonsNewUI.cs) also set fonts, texts and images on
+			// the controls of another layout declared there; they are created here, not shown, so that
+			// the constructor runs on to the safe lists.
+			this.lblTitle = new global::System.Windows.Forms.Label();
+			this.lblSubTitle = new global::System.Windows.Forms.Label();
+			this.lblMessage = new global::System.Windows.Forms.Label();
+			this.lblHeader = new global::System.Windows.Forms.Label();
+			this.lblInfo = new global::System.Windows.Forms.Label();
+			this.lblNote = new global::System.Windows.Forms.Label();
+			this.lnkMoreInfo = new global::System.Windows.Forms.LinkLabel();
+			this.lnkHelp = new global::System.Windows.Forms.LinkLabel();
+			this.btnPrimary = new global::System.Windows.Forms.cMultiResButton();
+			this.btnSecondary = new global::System.Windows.Forms.cMultiResButton();
+			this.btnBrowser1 = new global::System.Windows.Forms.cMultiResButton();
+			this.btnBrowser2 = new global::System.Windows.Forms.cMultiResButton();
+			this.btnBrowser3 = new global::System.Windows.Forms.cMultiResButton();
+			this.cboFilter = new global::System.Windows.Forms.ComboBox();
+			this.chkOption1 = new global::System.Windows.Forms.CheckBox();
+			this.pnlSearch = new global::System.Windows.Forms.Panel();
+			this.txtSearch = new global::System.Windows.Forms.TextBox();
+			this.pictureBox1 = new global::System.Windows.Forms.PictureBox();
+			this.pictureBox2 = new global::System.Windows.Forms.PictureBox();
+			this.pictureBox3 = new global::System.Windows.Forms.PictureBox();
+			this.pictureBox4 = new global::System.Windows.Forms.PictureBox();
+			this.pictureBox5 = new global::System.Windows.Forms.PictureBox();
+			this.pictureBox6 = new global::System.Windows.Forms.PictureBox();
+			this.pictureBox7 = new global::System.Windows.Forms.PictureBox();
+			this.pictureBox8 = new global::System.Windows.Forms.PictureBox();
+			this.pictureBox10 = new global::System.Windows.Forms.PictureBox();
+			this.pictureBox11 = new global::System.Windows.Forms.PictureBox();
+			this.pictureBox16 = new global::System.Windows.Forms.PictureBox();
+			this.pictureBox17 = new global::System.Windows.Forms.PictureBox();
 			this.pContainer.SuspendLayout();
 			((global::System.ComponentModel.ISupportInitialize)this.picHomePageIcon).BeginInit();
 			((global::System.ComponentModel.ISupportInitialize)this.picListHeader).BeginInit();

@@ -149,7 +149,10 @@ namespace ScanEngine
         internal const string LogDateColumn = "LogDate";
         internal const string LogProblemsFoundColumn = "ProblemsFound";
         internal const string LogFixedCountColumn = "FixedCount";
-        internal const string LogPathColumn = "LogPath";
+        // frmMain.CompareCurrentLogWithOldLogs reads the log path by this name. The path is kept
+        // as written (a case-sensitive file system needs it so) and compared without case
+        // (COLLATE NOCASE), as the lower-cased lookups of cScanSettings expect.
+        internal const string LogPathColumn = "SCAN_LOG";
         internal const string LogDbVersionColumn = "DbVersion";
         internal const string LogThreatLevelColumn = "ThreatLevel";
         internal const string LogObjectsScannedColumn = "ObjectsScanned";
@@ -158,7 +161,7 @@ namespace ScanEngine
         internal const string LogEntryCountColumn = LogIdColumn;
 
         internal const string CreateLogsTable = "CREATE TABLE " + LogsTable + " (" + LogIdColumn + " INTEGER PRIMARY KEY AUTOINCREMENT, " + LogDateColumn + " TEXT, "
-            + LogProblemsFoundColumn + " INTEGER DEFAULT 0, " + LogFixedCountColumn + " INTEGER DEFAULT 0, " + LogPathColumn + " TEXT, " + LogDbVersionColumn + " INTEGER DEFAULT 0, "
+            + LogProblemsFoundColumn + " INTEGER DEFAULT 0, " + LogFixedCountColumn + " INTEGER DEFAULT 0, " + LogPathColumn + " TEXT COLLATE NOCASE, " + LogDbVersionColumn + " INTEGER DEFAULT 0, "
             + LogThreatLevelColumn + " INTEGER DEFAULT 0, " + LogObjectsScannedColumn + " INTEGER DEFAULT 0, " + LogTimeElapsedColumn + " TEXT)";
         /// <summary>
         /// {0} lower-cased log path. The scalar is the row id, 0 when there is none.
@@ -341,10 +344,11 @@ namespace ScanEngine
             try
             {
                 // .NET stores a non-string value of kind String as its text; Mono's registry
-                // refuses it, so the text is made here.
-                if (kind == RegistryValueKind.String && value != null)
+                // refuses it, so the text is made here. No value (the key of an unregistered
+                // copy) is stored as "".
+                if (kind == RegistryValueKind.String)
                 {
-                    value = value.ToString();
+                    value = Convert.ToString(value);
                 }
                 Registry.SetValue(Registry.CurrentUser.Name + @"\" + GetAppRegistryPath(), name, value, kind);
             }
@@ -359,10 +363,11 @@ namespace ScanEngine
             try
             {
                 // .NET stores a non-string value of kind String as its text; Mono's registry
-                // refuses it, so the text is made here.
-                if (kind == RegistryValueKind.String && value != null)
+                // refuses it, so the text is made here. No value (the key of an unregistered
+                // copy) is stored as "".
+                if (kind == RegistryValueKind.String)
                 {
-                    value = value.ToString();
+                    value = Convert.ToString(value);
                 }
                 Registry.SetValue(Registry.LocalMachine.Name + @"\" + GetAppRegistryPath(), name, value, kind);
             }
@@ -450,11 +455,12 @@ namespace ScanEngine
 
         #region Start-up entry and context menu
         /// <summary>
-        /// Name of the start-up task and of the Run value.
+        /// Name of the start-up task and of the Run value. Not the product name alone: that names
+        /// the scheduled scan's task (CX1NNugKl0), which the start-up code would replace or delete.
         /// </summary>
         internal static string StartupTaskName
         {
-            get { return GetProductNameFromDesc(); }
+            get { return GetProductNameFromDesc() + " Startup"; }
         }
 
         /// <summary>

@@ -102,8 +102,9 @@ namespace ASP.UserControls
             try
             {
                 OperatingSystem OS = Environment.OSVersion;
-                // For example, 6.1 gives true and 5.1 gives false.
-                bResult = (OS.Platform == PlatformID.Win32NT) && (OS.Version.Major >= 6);
+                // For example, 6.1 gives true and 5.1 gives false. The same test as cScanSettings'
+                // start-up code (Major > 5), so the screen reads and deletes the entry it writes.
+                bResult = OS.Version.Major >= 6;
 
             }
             catch (Exception ex)

@@ -894,6 +894,9 @@ namespace ASP.UserControls
                         iIndex = currentIndex;
                     }
 
+                    // Mono's cells made by RowCount share their column template's style object, so
+                    // each status cell gets its own before its colours are set.
+                    this.dataGSortPrograms.Rows[currentIndex].Cells[eStartupListCol.Infected.ToString()].Style = new DataGridViewCellStyle(this.dataGSortPrograms.Rows[currentIndex].Cells[eStartupListCol.Infected.ToString()].Style);
                     if (row.IsInfected == ScanEngine.StartupManager.cSMGlobal.eScanStatus.Clean)
                     {
                         this.dataGSortPrograms.Rows[currentIndex].Cells[eStartupListCol.Infected.ToString()].Value = ScanEngine.Core.cResourceManager.LoadString("ID_MSG_CLEAN");

@@ -1,25 +1,36 @@
 using System;
+using System.IO;
 using System.Runtime.InteropServices;
-using System.Threading;
 using Microsoft.Win32;
 
 namespace ScanEngine.Core
 {
     /// <summary>
-    /// One running program per user session, marked by a named mutex. A second start hands its
-    /// arguments to the first one and ends: the arguments go "|"-joined into the per-user value
-    /// that frmMain.WndProc reads, then the registered message WM_SHOWFIRSTINSTANCE tells it.
+    /// One running program per user, marked by a lock on a file in the user's application data
+    /// (a named mutex would do on Windows, but Mono's reaches no other process). A second start
+    /// hands its arguments to the first one and ends: the arguments go "|"-joined into the
+    /// per-user value that frmMain.WndProc reads, then the registered message
+    /// WM_SHOWFIRSTINSTANCE tells it. Where there is no user32 (Mono off Windows) the arguments
+    /// go into a file beside the lock instead, and the first instance raises
+    /// OnMessageReceivedEvent with them.
     /// </summary>
     public static class WinSingleInstance
     {
         private static readonly IntPtr HWND_BROADCAST = new IntPtr(0xFFFF);
 
-        private static readonly string m_sMutexName = typeof(WinSingleInstance).Assembly.GetName().Name + ".SingleInstance";
+        private static readonly string m_sLockFile = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), typeof(WinSingleInstance).Assembly.GetName().Name + ".SingleInstance");
 
         /// <summary>
-        /// Held as long as the first instance runs.
+        /// Open and locked as long as the first instance runs.
         /// </summary>
-        private static Mutex m_oInstanceMutex;
+        private static FileStream m_oInstanceLock;
+
+        private static FileSystemWatcher m_oArgsWatcher;
+
+        /// <summary>
+        /// The arguments of a second start, raised on a worker thread of the first instance.
+        /// </summary>
+        public static event Action<string[]> OnMessageReceivedEvent;
 
         [DllImport("user32.dll")]
         private static extern bool PostMessage(IntPtr hWnd, int Msg, IntPtr wParam, IntPtr lParam);
@@ -29,9 +40,16 @@ namespace ScanEngine.Core
         /// </summary>
         public static bool CreateInstance()
         {
-            bool bCreatedNew;
-            m_oInstanceMutex = new Mutex(true, m_sMutexName, out bCreatedNew);
-            return bCreatedNew;
+            m_oInstanceLock = LockInstanceFile();
+            if (m_oInstanceLock == null)
+            {
+                return false;
+            }
+            m_oArgsWatcher = new FileSystemWatcher(Path.GetDirectoryName(m_sLockFile), Path.GetFileName(m_sLockFile) + ".*.args");
+            m_oArgsWatcher.Created += ArgsFileArrived;
+            m_oArgsWatcher.Renamed += ArgsFileArrived;
+            m_oArgsWatcher.EnableRaisingEvents = true;
+            return true;
         }
 
         /// <summary>
@@ -39,13 +57,32 @@ namespace ScanEngine.Core
         /// </summary>
         public static bool isApplicationRunning()
         {
-            Mutex oMutex;
-            if (Mutex.TryOpenExisting(m_sMutexName, out oMutex))
+            FileStream oLock = LockInstanceFile();
+            if (oLock == null)
             {
-                oMutex.Dispose();
                 return true;
             }
+            oLock.Dispose();
             return false;
+        }
+
+        /// <summary>
+        /// The lock file, open and locked, or null when another process holds the lock.
+        /// </summary>
+        private static FileStream LockInstanceFile()
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(m_sLockFile));
+            FileStream oLock = new FileStream(m_sLockFile, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
+            try
+            {
+                oLock.Lock(0, 1);
+                return oLock;
+            }
+            catch (IOException)
+            {
+                oLock.Dispose();
+                return null;
+            }
         }
 
         /// <summary>
@@ -60,7 +97,30 @@ namespace ScanEngine.Core
             }
             catch (TypeLoadException)
             {
-                // No user32 (Mono off Windows): no window messages between processes.
+                // No user32 (Mono off Windows): the file is written under another name first, so
+                // the first instance sees it only whole.
+                string sArgsFile = m_sLockFile + "." + Guid.NewGuid().ToString("N");
+                File.WriteAllText(sArgsFile, string.Join("|", args));
+                File.Move(sArgsFile, sArgsFile + ".args");
+            }
+        }
+
+        private static void ArgsFileArrived(object sender, FileSystemEventArgs e)
+        {
+            string sArgs;
+            try
+            {
+                sArgs = File.ReadAllText(e.FullPath);
+                File.Delete(e.FullPath);
+            }
+            catch (IOException)
+            {
+                // Both events may come for one file: the other one has taken it.
+                return;
+            }
+            if (OnMessageReceivedEvent != null)
+            {
+                OnMessageReceivedEvent(sArgs.Split('|'));
             }
         }
     }

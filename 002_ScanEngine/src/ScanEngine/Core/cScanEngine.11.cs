@@ -260,5 +260,21 @@ namespace ScanEngine.Core
         }
 
         #endregion
+
+        #region Result load passed on to the engine's listeners (LoadResults)
+
+        private void InitializeScanResultEventHandler(string sMessage)
+        {
+            if (oInitializeScanResultEvent != null)
+                oInitializeScanResultEvent(sMessage);
+        }
+
+        private void ScanResultLoadCompleteEventHandler(string sMessage)
+        {
+            if (oScanResultLoadCompleteEvent != null)
+                oScanResultLoadCompleteEvent(sMessage);
+        }
+
+        #endregion
     }
 }

@@ -587,6 +587,11 @@ namespace ScanEngine.Core
                     cGlobal.ProgressArgs = new cProgressArgs();
                 }
 
+                // The start and the end of the result load are told to this engine's listeners
+                // (frmMain: the report follows).
+                cGlobal.ResultFoundDict = InitializeScanResultEventHandler;
+                cGlobal.StatusUpdateUIDict = ScanResultLoadCompleteEventHandler;
+
                 if (cGlobal.ProgressArgs != null & cGlobal.ProgressUpdate != null)
                 {
                     cGlobal.ProgressArgs.PrintOnNewLine = true;

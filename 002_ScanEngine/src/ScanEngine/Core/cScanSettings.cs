@@ -340,7 +340,7 @@ namespace ScanEngine.Core
                     cGlobal.LogDbVersionColumn,cGlobal.LogThreatLevelColumn,cGlobal.LogObjectsScannedColumn,cGlobal.LogTimeElapsedColumn},
                         new byte[] { 1, 2, 2, 1, 2, 2, 2, 1 },
                         new string[] { DateTime.Now.ToString(), TotalProblemFound.ToString(), TotalFixedCount.ToString(), 
-                            sConfiguredLogPath.ToLower(),cGlobal.DATABASE_VERSION.ToString(), nThreatLevel.ToString(),
+                            sConfiguredLogPath,cGlobal.DATABASE_VERSION.ToString(), nThreatLevel.ToString(),
                             uObjectsScanned.ToString(),sTimeElapsed});
                 }
                 else

@@ -107,6 +107,8 @@ namespace ScanEngine.Core
 
         /// <summary>
         /// The state of the Task Scheduler service; Stopped when it can't be queried (not installed).
+        /// Where the platform has no service control at all (Mono: NotImplementedException) the
+        /// tasks are kept by the TaskService stand-in, which needs no service: Running.
         /// </summary>
         public static ServiceControllerStatus GetSchedulerServiceStatus()
         {
@@ -116,6 +118,10 @@ namespace ScanEngine.Core
                 {
                     return oService.Status;
                 }
+            }
+            catch (NotImplementedException)
+            {
+                return ServiceControllerStatus.Running;
             }
             catch (Exception)
             {

@@ -115,12 +115,20 @@ namespace ScanEngine.Utils
 
         /// <summary>
         /// Writes the dictionary as an XML file: one Entry element per pair, holding the key and
-        /// the value as XmlSerializer writes them.
+        /// the value as XmlSerializer writes them. A bare file name (frmMain's log name) is a scan
+        /// log in the user log folder, with ".xml" added when it has no extension, where
+        /// SaveLastScanLogDetails and cServiceManager.SendLogViaWebService look for it.
         /// </summary>
         public void SerializeToXML<TKey, TValue>(Dictionary<TKey, TValue> oDictionary, string sFilePath)
         {
             try
             {
+                if (Path.GetFileName(sFilePath) == sFilePath)
+                {
+                    sFilePath = Path.Combine(this.oUtils.getUserAppDataLogPath(), sFilePath);
+                    if (Path.GetExtension(sFilePath) == string.Empty)
+                        sFilePath += cGlobal.LogFileExtension;
+                }
                 XmlSerializer oKeySerializer = new XmlSerializer(typeof(TKey));
                 XmlSerializer oValueSerializer = new XmlSerializer(typeof(TValue));
                 XmlSerializerNamespaces ns = new XmlSerializerNamespaces();
