@@ -1,10 +1,15 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Threading;
+using System.Windows.Forms;
+using ASP;
+using ASP.UserControls;
 using ScanEngine;
 using ScanEngine.Core;
 using ScanEngine.Updator;
@@ -51,9 +56,10 @@ namespace Security.Tests
     }
 
     /// <summary>
-    /// The definitions update as ucSettings' download-now button runs it (cBtnDownloadUpdateNow_Click
-    /// → UpdateSignatures: CheckForUpdate, then StartDownloadUpdates, which downloads and installs),
-    /// with the cUpdator events ucSettings subscribes to, and its stop button (Stop).
+    /// The definitions update run by the settings screen of a frmMain: its download-now button
+    /// (cBtnDownloadUpdateNow_Click → bgwUpdate → UpdateSignatures: CheckForUpdate, then
+    /// StartDownloadUpdates, which downloads and installs, ending in ucSettings'
+    /// oUpdator_OnCompleteCallBack) and its stop button (cBtnUpdateStop_Click, answered Yes).
     /// </summary>
     [Collection("engine")]
     public class UpdateTests : IClassFixture<UpdateServer>, IDisposable
@@ -91,10 +97,10 @@ namespace Security.Tests
             File.Copy(Path.Combine(TestOutput, "definitions", "TS.archive"), Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TS.archive"), true);
         }
 
-        /// <summary>A cUpdator with ucSettings' handlers, each recording its event.</summary>
-        private cUpdator NewUpdator()
+        /// <summary>The cUpdator (a new one by default) with a handler recording each event.</summary>
+        private cUpdator NewUpdator(cUpdator updator = null)
         {
-            var updator = new cUpdator();
+            updator = updator ?? new cUpdator();
             updator.oShowUpdateFinishedEvent += (message, newLine, success) => events.Add("finished " + success + " " + message);
             updator.oShowUpdateInitializedEvent += (message, newLine) => events.Add("initialized");
             updator.oShowUpdateProgress += progress => events.Add("progress " + progress.ProgressPercentage);
@@ -124,24 +130,59 @@ namespace Security.Tests
             return found;
         }
 
+        private static T Get<T>(ucSettings screen, string name) =>
+            (T)typeof(ucSettings).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(screen);
+
+        /// <summary>
+        /// A click on the screen's button (its OnClick, as SettingsScreenTests does), then the
+        /// window's messages pumped until the update worker has ended, modal questions answered Yes.
+        /// </summary>
+        private static void ClickAndWait(ucSettings screen, string button, Func<bool> busy)
+        {
+            using (var answer = new System.Windows.Forms.Timer { Interval = 20 })
+            {
+                answer.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToList().ForEach(f => f.DialogResult = DialogResult.Yes);
+                answer.Start();
+                typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Get<Control>(screen, button), new object[] { EventArgs.Empty });
+                var clock = Stopwatch.StartNew();
+                while (busy() && clock.ElapsedMilliseconds < 20000)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(10);
+                }
+            }
+        }
+
+        /// <summary>The main window, its automatic update timer off.</summary>
+        private static frmMain NewMain()
+        {
+            var main = new frmMain();
+            main.EABXbLVJZT.Enabled = false;
+            return main;
+        }
+
         [Fact]
         public void DownloadNowInstallsNewerDefinitionsThatTheNextScanUses()
         {
             Assert.DoesNotContain(NewThreat, ScanNewThreatFolder(true).Select(f => f.Value_1));
             server.Start();
-            cUpdator updator = NewUpdator();
             Assert.Equal(1u, cGlobal.DATABASE_VERSION);
+            using (frmMain main = NewMain())
+            {
+                ucSettings screen = main.oSettingsUI;
+                NewUpdator(screen.oUpdator);
+                BackgroundWorker worker = Get<BackgroundWorker>(screen, "bgwUpdate");
+                ClickAndWait(screen, "cBtnDownloadUpdateNow", () => worker.IsBusy);
 
-            updator.Stop = false;
-            Assert.Equal(cEnums.eUpdateStatus.NewUpdateAvailable, updator.CheckForUpdate());
-            Assert.True(updator.StartDownloadUpdates());
-
-            Assert.Equal(2u, cGlobal.DATABASE_VERSION);
-            Assert.Equal("initialized", events.First());
-            Assert.Contains("progress 100", events);
-            Assert.Contains("total progress", events);
-            Assert.Contains("install", events);
-            Assert.Equal("finished True " + cResourceManager.LoadString("strFileUpdate_DownloadSuccessMsg"), events.Last());
+                Assert.Equal(2u, cGlobal.DATABASE_VERSION);
+                Assert.Equal("initialized", events.First());
+                Assert.Contains("progress 100", events);
+                Assert.Contains("install", events);
+                Assert.Equal("finished True " + cResourceManager.LoadString("strFileUpdate_DownloadSuccessMsg"), events.Last());
+                // Set last by ucSettings' completion handler (oUpdator_OnCompleteCallBack).
+                Assert.True(screen.ShowUpateMSG);
+                Assert.Null(screen.oUpdator.oUpdateProgressClass);
+            }
             Assert.Contains(NewThreat, ScanNewThreatFolder(false).Select(f => f.Value_1));
         }
 
@@ -166,15 +207,31 @@ namespace Security.Tests
         public void StopEndsARunningDownload()
         {
             server.Start();
-            cUpdator updator = NewUpdator();
-            // The stop button, answered yes (ucSettings.cBtnUpdateStop_Click), while the download runs.
-            updator.oShowUpdateTotalProgress += progress => { updator.Pause = true; updator.Stop = true; updator.Pause = false; };
-            updator.Stop = false;
-            Assert.Equal(cEnums.eUpdateStatus.NewUpdateAvailable, updator.CheckForUpdate());
-            Assert.False(updator.StartDownloadUpdates());
+            using (frmMain main = NewMain())
+            {
+                ucSettings screen = main.oSettingsUI;
+                NewUpdator(screen.oUpdator);
+                BackgroundWorker worker = Get<BackgroundWorker>(screen, "bgwUpdate");
+                // The download holds at its first total progress until the stop button has been
+                // clicked (on this thread, as the user would) and its question answered Yes.
+                var running = new ManualResetEventSlim();
+                var stopped = new ManualResetEventSlim();
+                screen.oUpdator.oShowUpdateTotalProgress += progress => { if (!stopped.IsSet) { running.Set(); stopped.Wait(20000); } };
+                ClickAndWait(screen, "cBtnDownloadUpdateNow", () =>
+                {
+                    if (running.IsSet && !stopped.IsSet)
+                    {
+                        ClickAndWait(screen, "cBtnUpdateStop", () => false);
+                        stopped.Set();
+                    }
+                    return worker.IsBusy;
+                });
 
-            Assert.Equal("finished False " + cResourceManager.LoadString("strFileUpdate_DownloadAbortedMsg"), events.Last());
-            Assert.DoesNotContain("install", events);
+                Assert.True(screen.oUpdator.Stop);
+                Assert.Equal("finished False " + cResourceManager.LoadString("strFileUpdate_DownloadAbortedMsg"), events.Last());
+                Assert.DoesNotContain("install", events);
+                Assert.True(screen.ShowUpateMSG);
+            }
             Assert.Equal(1u, new cUpdator().CurrentUpdateVersion);
         }
     }
