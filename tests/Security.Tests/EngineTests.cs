@@ -42,7 +42,7 @@ namespace Security.Tests
 
         private string NewFolder(string parent = null)
         {
-            string folder = Path.Combine(parent ?? Path.GetTempPath(), "security-engine-" + Guid.NewGuid().ToString("N"));
+            string folder = Path.Combine(parent ?? Path.GetTempPath(), "Security-Engine-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
             if (parent == null)
                 folders.Add(folder);

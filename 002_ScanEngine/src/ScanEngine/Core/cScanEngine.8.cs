@@ -33,8 +33,9 @@ namespace ScanEngine.Core
             try
             {
                 // ToLower throws on a null path and is caught by the outer handler, so a null for
-                // either path makes the method return false without scanning.
-                Value_2 = Value_2.ToLower();
+                // either path makes the method return false without scanning. The file itself is
+                // opened by the path as given (file systems may tell case apart); only the
+                // matching below uses it lower-cased.
                 Value_1 = Value_1.ToLower();
 
                 DisplayValue = Value_2;
@@ -71,12 +72,12 @@ namespace ScanEngine.Core
                 // The extracted or plain file is checked against the same exact-match and
                 // substring exclusions as the archive, so either path being excluded skips the
                 // file.
-                if (cGlobal.cLocationsToMatch.BinarySearch(Value_2) > -1)
+                if (cGlobal.cLocationsToMatch.BinarySearch(Value_2.ToLower()) > -1)
                 {
                     return false;
                 }
 
-                if (cGlobal.ArrayExclusionPathFix.Count(ab => Value_2.Contains(ab)) > 0)
+                if (cGlobal.ArrayExclusionPathFix.Count(ab => Value_2.ToLower().Contains(ab)) > 0)
                 {
                     return false;
                 }
@@ -366,7 +367,6 @@ namespace ScanEngine.Core
 
             try
             {
-                Value_2 = Value_2.ToLower();
                 Value_1 = Value_1.ToLower();
 
                 DisplayValue = Value_2;
@@ -389,13 +389,13 @@ namespace ScanEngine.Core
                     sFoundItems.PackedType = cEnums.ePackedType.CompressedZip;
                 }
 
-                if (cGlobal.cLocationsToMatch.BinarySearch(Value_2) > -1)
+                if (cGlobal.cLocationsToMatch.BinarySearch(Value_2.ToLower()) > -1)
                 
                 {
                     return false;
                 }
 
-                if (cGlobal.ArrayExclusionPathFix.Count(ab => Value_2.Contains(ab)) > 0)
+                if (cGlobal.ArrayExclusionPathFix.Count(ab => Value_2.ToLower().Contains(ab)) > 0)
                 {
                     return false;
                 }
