@@ -1,39 +1,15 @@
 using System;
-using System.ComponentModel;
 
 namespace ASP.AspManager
 {
     /// <summary>
-    /// Outcome of cAspManager's GetLogXmlIP call: the service's Result and sError.
-    /// Reading them after a failed call throws, with the call's exception inside, as Error holds
-    /// it.
+    /// Outcome of cAspManager's GetLogXmlIP call.
     /// </summary>
-    public class GetLogXmlIPCompletedEventArgs : AsyncCompletedEventArgs
+    public class GetLogXmlIPCompletedEventArgs : AspManagerCompletedEventArgs
     {
-        private readonly object[] results;
-
         public GetLogXmlIPCompletedEventArgs(object[] results, Exception exception, bool cancelled, object userState)
-            : base(exception, cancelled, userState)
+            : base(results, exception, cancelled, userState)
         {
-            this.results = results;
-        }
-
-        public bool Result
-        {
-            get
-            {
-                RaiseExceptionIfNecessary();
-                return (bool)results[0];
-            }
-        }
-
-        public string sError
-        {
-            get
-            {
-                RaiseExceptionIfNecessary();
-                return (string)results[1];
-            }
         }
     }
 }
