@@ -311,6 +311,27 @@ namespace BrowserCleaner
         {
             return ScanEngine.cGlobal.GetCopyrightDetails();
         }
+        /// <summary>
+        /// Zips sPath into sBackupFileName (replacing an older backup) and returns in objData the
+        /// add-on's id, its path and its settings entry, which the browser's restore reads back.
+        /// </summary>
+        public static bool ZipAddonBackup(string sBackupFileName, string sPath, string sId, string sEntry, ref byte[] objData)
+        {
+            if (File.Exists(sBackupFileName))
+            {
+                File.Delete(sBackupFileName);
+            }
+            cXceedZip oZipper = new cXceedZip();
+            bool bRetVal = oZipper.CreateArchive(sBackupFileName, sPath);
+            oZipper.Dispose();
+            System.Collections.ArrayList lstDetails = new System.Collections.ArrayList();
+            lstDetails.Add(sId);
+            lstDetails.Add(sPath);
+            lstDetails.Add(sEntry);
+            objData = GetObjectToByteArray(lstDetails);
+            return bRetVal;
+        }
+
         public static byte[] GetObjectToByteArray(object obj)
         {
             byte[] bytes = null;

@@ -352,18 +352,7 @@ namespace BrowserCleaner
                         break;
                     }
                 }
-                if (File.Exists(sBackupFileName))
-                {
-                    File.Delete(sBackupFileName);
-                }
-                cXceedZip oZipper = new cXceedZip();
-                bRetVal = oZipper.CreateArchive(sBackupFileName, sPath);
-                oZipper.Dispose();
-                ArrayList lstDetails = new ArrayList();
-                lstDetails.Add(sId);
-                lstDetails.Add(sPath);
-                lstDetails.Add(sEntry);
-                objData = cBrowserCleanerGlobal.GetObjectToByteArray(lstDetails);
+                bRetVal = cBrowserCleanerGlobal.ZipAddonBackup(sBackupFileName, sPath, sId, sEntry, ref objData);
             }
             catch (Exception ex)
             {

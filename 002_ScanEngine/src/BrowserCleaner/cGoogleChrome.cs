@@ -416,18 +416,7 @@ namespace BrowserCleaner
                         break;
                     }
                 }
-                if (File.Exists(sBackupFileName))
-                {
-                    File.Delete(sBackupFileName);
-                }
-                cXceedZip oZipper = new cXceedZip();
-                bRetVal = oZipper.CreateArchive(sBackupFileName, sPath);
-                oZipper.Dispose();
-                ArrayList lstDetails = new ArrayList();
-                lstDetails.Add(sKey);
-                lstDetails.Add(sPath);
-                lstDetails.Add(sSetting);
-                objData = cBrowserCleanerGlobal.GetObjectToByteArray(lstDetails);
+                bRetVal = cBrowserCleanerGlobal.ZipAddonBackup(sBackupFileName, sPath, sKey, sSetting, ref objData);
             }
             catch (Exception ex)
             {
