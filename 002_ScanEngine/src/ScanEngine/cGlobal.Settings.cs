@@ -315,7 +315,7 @@ namespace ScanEngine
         /// </summary>
         internal static string GetAppRegistryPath()
         {
-            return string.Format(@"Software\{0}\{1}", GetCompanyName(), DATABASE_DIR_APP_NAME);
+            return GetUserProductRegistryPath();
         }
 
         /// <summary>
@@ -326,55 +326,32 @@ namespace ScanEngine
             return GetAppRegistryPath() + @"\";
         }
 
+        /// <summary>
+        /// ReadUserValue; on an exception it gives "" where defaultValue was given before, which every
+        /// caller reads the same way.
+        /// </summary>
         internal static object GetUserAppdataRegistryValue(string name, object defaultValue)
         {
-            try
-            {
-                return Registry.GetValue(Registry.CurrentUser.Name + @"\" + GetAppRegistryPath(), name, defaultValue);
-            }
-            catch (Exception eEx)
-            {
-                oUtils.WriteToFile(string.Format(@"GetUserAppdataRegistryValue   {0}", eEx.Message));
-                return defaultValue;
-            }
+            return ReadUserValue(name, defaultValue);
         }
 
         internal static void SetUserAppdataRegistryValue(string name, object value, RegistryValueKind kind)
         {
-            try
-            {
-                // .NET stores a non-string value of kind String as its text; Mono's registry
-                // refuses it, so the text is made here. No value (the key of an unregistered
-                // copy) is stored as "".
-                if (kind == RegistryValueKind.String)
-                {
-                    value = Convert.ToString(value);
-                }
-                Registry.SetValue(Registry.CurrentUser.Name + @"\" + GetAppRegistryPath(), name, value, kind);
-            }
-            catch (Exception eEx)
-            {
-                oUtils.WriteToFile(string.Format(@"SetUserAppdataRegistryValue   {0}", eEx.Message));
-            }
+            WriteUserValue(name, RegistryValueForMono(value, kind), kind);
         }
 
         internal static void SetCommonAppdataRegistryValue(string name, object value, RegistryValueKind kind)
         {
-            try
-            {
-                // .NET stores a non-string value of kind String as its text; Mono's registry
-                // refuses it, so the text is made here. No value (the key of an unregistered
-                // copy) is stored as "".
-                if (kind == RegistryValueKind.String)
-                {
-                    value = Convert.ToString(value);
-                }
-                Registry.SetValue(Registry.LocalMachine.Name + @"\" + GetAppRegistryPath(), name, value, kind);
-            }
-            catch (Exception eEx)
-            {
-                oUtils.WriteToFile(string.Format(@"SetCommonAppdataRegistryValue   {0}", eEx.Message));
-            }
+            WriteRegistryValue(name, RegistryValueForMono(value, kind), kind);
+        }
+
+        /// <summary>
+        /// .NET stores a non-string value of kind String as its text; Mono's registry refuses it, so
+        /// the text is made here. No value (the key of an unregistered copy) is stored as "".
+        /// </summary>
+        private static object RegistryValueForMono(object value, RegistryValueKind kind)
+        {
+            return kind == RegistryValueKind.String ? Convert.ToString(value) : value;
         }
 
         /// <summary>
@@ -384,7 +361,7 @@ namespace ScanEngine
         {
             try
             {
-                return Registry.GetValue(GetProductRegistryPath(), ValueName, DefaultValue);
+                return ReadProductValue(ValueName, DefaultValue);
             }
             catch (Exception aEx)
             {
@@ -408,15 +385,7 @@ namespace ScanEngine
 
         internal static object GetTechSupLnNum2FrmDB()
         {
-            try
-            {
-                return Registry.GetValue(Registry.LocalMachine.Name + @"\" + GetAppRegistryPath(), "PhoneNoPB", string.Empty);
-            }
-            catch (Exception eEx)
-            {
-                oUtils.WriteToFile(string.Format(@"GetTechSupLnNum2FrmDB   {0}", eEx.Message));
-                return string.Empty;
-            }
+            return ReadRegistryValue("PhoneNoPB", string.Empty);
         }
 
         // Language key below GetRegistryBasePath(), in HKCU and HKLM.
