@@ -12,7 +12,7 @@ namespace System.Windows.Forms
     /// are centred unless UseTextLeft/UseTextTop and UseIconLeft/UseIconTop place them. State fonts,
     /// colours and icons fall back to the normal ones, then to Font and ForeColor.
     /// </summary>
-    public class cMultiResButton : Control, ISupportInitialize
+    public class cMultiResButton : cStateButton
     {
         #region private members
 
@@ -21,8 +21,6 @@ namespace System.Windows.Forms
         private const int STATE_DOWN = 2;
         private const int STATE_DISABLED = 3;
 
-        private bool m_bHover = false;
-        private bool m_bDown = false;
         private bool m_bThreePart = false;
         private bool m_bContainsDisable = false;
 
@@ -50,18 +48,11 @@ namespace System.Windows.Forms
 
         public cMultiResButton()
         {
-            SetStyle(ControlStyles.SupportsTransparentBackColor | ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint |
-                     ControlStyles.OptimizedDoubleBuffer | ControlStyles.ResizeRedraw, true);
             BackColor = Color.Transparent;
             MinimumFontSize = 7F;
         }
 
         #region properties
-
-        /// <summary>
-        /// When not None, a click sets this result on the form holding the button.
-        /// </summary>
-        public DialogResult DialogResult { get; set; }
 
         public bool ThreePartImage { get { return m_bThreePart; } set { m_bThreePart = value; Invalidate(); } }
         public bool ImageContainsDisableImage { get { return m_bContainsDisable; } set { m_bContainsDisable = value; Invalidate(); } }
@@ -247,61 +238,5 @@ namespace System.Windows.Forms
         }
 
         #endregion
-
-        #region mouse
-
-        protected override void OnMouseEnter(EventArgs e)
-        {
-            m_bHover = true;
-            Invalidate();
-            base.OnMouseEnter(e);
-        }
-
-        protected override void OnMouseLeave(EventArgs e)
-        {
-            m_bHover = m_bDown = false;
-            Invalidate();
-            base.OnMouseLeave(e);
-        }
-
-        protected override void OnMouseDown(MouseEventArgs e)
-        {
-            if (e.Button == MouseButtons.Left)
-            {
-                m_bDown = true;
-                Invalidate();
-            }
-            base.OnMouseDown(e);
-        }
-
-        protected override void OnMouseUp(MouseEventArgs e)
-        {
-            m_bDown = false;
-            Invalidate();
-            base.OnMouseUp(e);
-        }
-
-        protected override void OnClick(EventArgs e)
-        {
-            if (DialogResult != DialogResult.None)
-            {
-                Form form = FindForm();
-                if (form != null)
-                {
-                    form.DialogResult = DialogResult;
-                }
-            }
-            base.OnClick(e);
-        }
-
-        #endregion
-
-        void ISupportInitialize.BeginInit()
-        {
-        }
-
-        void ISupportInitialize.EndInit()
-        {
-        }
     }
 }

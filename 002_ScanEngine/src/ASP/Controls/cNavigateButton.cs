@@ -11,28 +11,15 @@ namespace System.Windows.Forms
     /// UseCaptionLeft is set, else centred. A click selects the entry, and selecting one deselects
     /// the other entries of the same parent with the same GroupName.
     /// </summary>
-    public class cNavigateButton : Control, ISupportInitialize
+    public class cNavigateButton : cStateButton
     {
         #region private members
 
-        private bool m_bHover = false;
-        private bool m_bDown = false;
         private bool m_bSelected = false;
 
         #endregion
 
-        public cNavigateButton()
-        {
-            SetStyle(ControlStyles.SupportsTransparentBackColor | ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint |
-                     ControlStyles.OptimizedDoubleBuffer | ControlStyles.ResizeRedraw, true);
-        }
-
         #region properties
-
-        /// <summary>
-        /// When not None, a click sets this result on the form holding the entry.
-        /// </summary>
-        public DialogResult DialogResult { get; set; }
 
         public string GroupName { get; set; }
 
@@ -146,61 +133,10 @@ namespace System.Windows.Forms
 
         #endregion
 
-        #region mouse
-
-        protected override void OnMouseEnter(EventArgs e)
-        {
-            m_bHover = true;
-            Invalidate();
-            base.OnMouseEnter(e);
-        }
-
-        protected override void OnMouseLeave(EventArgs e)
-        {
-            m_bHover = m_bDown = false;
-            Invalidate();
-            base.OnMouseLeave(e);
-        }
-
-        protected override void OnMouseDown(MouseEventArgs e)
-        {
-            if (e.Button == MouseButtons.Left)
-            {
-                m_bDown = true;
-                Invalidate();
-            }
-            base.OnMouseDown(e);
-        }
-
-        protected override void OnMouseUp(MouseEventArgs e)
-        {
-            m_bDown = false;
-            Invalidate();
-            base.OnMouseUp(e);
-        }
-
         protected override void OnClick(EventArgs e)
         {
             Selected = true;
-            if (DialogResult != DialogResult.None)
-            {
-                Form form = FindForm();
-                if (form != null)
-                {
-                    form.DialogResult = DialogResult;
-                }
-            }
             base.OnClick(e);
-        }
-
-        #endregion
-
-        void ISupportInitialize.BeginInit()
-        {
-        }
-
-        void ISupportInitialize.EndInit()
-        {
         }
     }
 }
