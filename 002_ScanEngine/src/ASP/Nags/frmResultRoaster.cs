@@ -15,8 +15,8 @@ namespace ASP.Nags
     public class frmResultRoaster : Form
     {
         private bool m_ShowResults;
-        private Label lblMessage;
-        private CheckBox chkNeverShow;
+        protected Label lblMessage;
+        protected CheckBox chkNeverShow;
         private Button btnShowResults;
         private Button btnClose;
 
