@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using ScanEngine;
 using ScanEngine.Core;
-using ScanEngine.Utils;
 
 namespace ASP.UserControls
 {
@@ -13,9 +12,8 @@ namespace ASP.UserControls
     /// read again from the last scan log whenever the screen becomes visible. The parent must be
     /// frmMain.
     /// </summary>
-    public class ucFinish : UserControl
+    public class ucFinish : ucFinishBase
     {
-        private CUtils oUtils;
         private Label lblTitle;
         private Label lblMessage;
         private Button btnRegister;
@@ -24,46 +22,20 @@ namespace ASP.UserControls
 
         public ucFinish()
         {
-            oUtils = new CUtils();
             InitializeComponent();
         }
 
-        public void InitControl()
+        protected override void SetTexts()
         {
-            try
-            {
-                lblTitle.Text = cResourceManager.LoadString("IDS_FINISH_TITLE");
-                btnRegister.Text = cResourceManager.LoadString("Home_Btn_RegisterNow");
-                btnBuyNow.Text = cResourceManager.LoadString("Home_Btn_BuyNow");
-                btnShowResults.Text = "Show results";
-                LoadDetails();
-            }
-            catch (Exception ex)
-            {
-                oUtils.WriteToFile(string.Format("{0}::InitControl::{1}", this.Name, ex.Message));
-            }
+            lblTitle.Text = cResourceManager.LoadString("IDS_FINISH_TITLE");
+            btnRegister.Text = cResourceManager.LoadString("Home_Btn_RegisterNow");
+            btnBuyNow.Text = cResourceManager.LoadString("Home_Btn_BuyNow");
+            btnShowResults.Text = "Show results";
         }
 
-        protected override void OnVisibleChanged(EventArgs e)
+        protected override void ShowDetails(cLastScanLogDetails oLastScan)
         {
-            base.OnVisibleChanged(e);
-            if (this.Visible)
-            {
-                LoadDetails();
-            }
-        }
-
-        private void LoadDetails()
-        {
-            try
-            {
-                cLastScanLogDetails oLastScan = cGlobal.oScanSettings.ShowLastScanLogDetails();
-                lblMessage.Text = string.Format("{0} of {1} items were cleaned. Register the full version to clean the remaining items.", oLastScan.CurrentFixedCount, oLastScan.FoundItem);
-            }
-            catch (Exception ex)
-            {
-                oUtils.WriteToFile(string.Format("{0}::LoadDetails::{1}", this.Name, ex.Message));
-            }
+            lblMessage.Text = string.Format("{0} of {1} items were cleaned. Register the full version to clean the remaining items.", oLastScan.CurrentFixedCount, oLastScan.FoundItem);
         }
 
         private void btnRegister_Click(object sender, EventArgs e)

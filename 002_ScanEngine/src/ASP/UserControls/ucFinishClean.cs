@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using ScanEngine;
 using ScanEngine.Core;
-using ScanEngine.Utils;
 
 namespace ASP.UserControls
 {
@@ -12,9 +11,8 @@ namespace ASP.UserControls
     /// cleaned state and the counts of the last scan, read again whenever the screen becomes
     /// visible, with buttons to scan again or go home. The parent must be frmMain.
     /// </summary>
-    public class ucFinishClean : UserControl
+    public class ucFinishClean : ucFinishBase
     {
-        private CUtils oUtils;
         private Label lblTitle;
         private Label lblMessage;
         private Label lblDetails;
@@ -23,46 +21,20 @@ namespace ASP.UserControls
 
         public ucFinishClean()
         {
-            oUtils = new CUtils();
             InitializeComponent();
         }
 
-        public void InitControl()
+        protected override void SetTexts()
         {
-            try
-            {
-                lblTitle.Text = cResourceManager.LoadString("IDS_FINISH_TITLE");
-                lblMessage.Text = cResourceManager.LoadString("IDS_STATUS_CLEANED");
-                btnScanAgain.Text = cResourceManager.LoadString("Home_Btn_LaunchSpywareScanner");
-                btnHome.Text = "Home";
-                LoadDetails();
-            }
-            catch (Exception ex)
-            {
-                oUtils.WriteToFile(string.Format("{0}::InitControl::{1}", this.Name, ex.Message));
-            }
+            lblTitle.Text = cResourceManager.LoadString("IDS_FINISH_TITLE");
+            lblMessage.Text = cResourceManager.LoadString("IDS_STATUS_CLEANED");
+            btnScanAgain.Text = cResourceManager.LoadString("Home_Btn_LaunchSpywareScanner");
+            btnHome.Text = "Home";
         }
 
-        protected override void OnVisibleChanged(EventArgs e)
+        protected override void ShowDetails(cLastScanLogDetails oLastScan)
         {
-            base.OnVisibleChanged(e);
-            if (this.Visible)
-            {
-                LoadDetails();
-            }
-        }
-
-        private void LoadDetails()
-        {
-            try
-            {
-                cLastScanLogDetails oLastScan = cGlobal.oScanSettings.ShowLastScanLogDetails();
-                lblDetails.Text = string.Format("Items found: {0}    Items fixed: {1}    Objects scanned: {2}", oLastScan.FoundItem, oLastScan.TotalFixedCount, oLastScan.ObjectScanned);
-            }
-            catch (Exception ex)
-            {
-                oUtils.WriteToFile(string.Format("{0}::LoadDetails::{1}", this.Name, ex.Message));
-            }
+            lblDetails.Text = string.Format("Items found: {0}    Items fixed: {1}    Objects scanned: {2}", oLastScan.FoundItem, oLastScan.TotalFixedCount, oLastScan.ObjectScanned);
         }
 
         private void btnScanAgain_Click(object sender, EventArgs e)
