@@ -24,7 +24,6 @@ namespace BrowserCleaner
         private readonly string _sFirefoxDataPath;
         private readonly bool _bInstalled;
         private Icon _oIcon;
-        private bool _bStop;
 
         public cFireFox()
         {
@@ -58,12 +57,6 @@ namespace BrowserCleaner
         public Icon ApplicationIcon
         {
             get { return _oIcon; }
-        }
-
-        public bool Stop
-        {
-            get { return _bStop; }
-            set { _bStop = value; }
         }
 
         /// <summary>
@@ -155,10 +148,6 @@ namespace BrowserCleaner
             {
                 foreach (string sProfilePath in GetProfilePaths())
                 {
-                    if (_bStop)
-                    {
-                        break;
-                    }
                     ArrayList oAddons = GetAddons(ReadExtensionsJson(sProfilePath));
                     if (oAddons != null)
                     {

@@ -25,7 +25,6 @@ namespace BrowserCleaner
         private readonly string _sUserDataPath;
         private readonly bool _bInstalled;
         private Icon _oIcon;
-        private bool _bStop;
 
         public cGoogleChrome()
         {
@@ -59,12 +58,6 @@ namespace BrowserCleaner
         public Icon ApplicationIcon
         {
             get { return _oIcon; }
-        }
-
-        public bool Stop
-        {
-            get { return _bStop; }
-            set { _bStop = value; }
         }
 
         /// <summary>
@@ -195,10 +188,6 @@ namespace BrowserCleaner
             {
                 foreach (string sProfilePath in GetProfilePaths())
                 {
-                    if (_bStop)
-                    {
-                        break;
-                    }
                     Hashtable oSettings = GetExtensionSettings(sProfilePath);
                     List<string> lstExtensionPaths = new List<string>();
                     string sExtensionsPath = Path.Combine(sProfilePath, "Extensions");

@@ -32,7 +32,6 @@ namespace BrowserCleaner
 
         private readonly bool _bInstalled;
         private Icon _oIcon;
-        private bool _bStop;
 
         public cInternetExplorer()
         {
@@ -70,12 +69,6 @@ namespace BrowserCleaner
         public Icon ApplicationIcon
         {
             get { return _oIcon; }
-        }
-
-        public bool Stop
-        {
-            get { return _bStop; }
-            set { _bStop = value; }
         }
 
         /// <summary>
@@ -177,10 +170,6 @@ namespace BrowserCleaner
         /// </summary>
         private void ReportClass(string sId, enumAddonType oType, string sName, string sPath = null)
         {
-            if (_bStop)
-            {
-                return;
-            }
             foreach (string sClassKey in new string[] { @"CLSID\" + sId, @"Wow6432Node\CLSID\" + sId })
             {
                 RegistryKey rkClass = Registry.ClassesRoot.OpenSubKey(sClassKey, false);
