@@ -14,16 +14,10 @@ namespace BrowserCleaner
     /// gives for ApplicationData). Each profile lists its add-ons in extensions.json (kept by
     /// Firefox) and keeps their files in its extensions folder; its settings are in prefs.js.
     /// </summary>
-    public class cFireFox : IDisposable
+    public class cFireFox : cBrowser<cAddonDetailFF>
     {
-        public delegate void delAddonFoundProgress(cAddonDetailFF oAddonDetailFF);
-
-        public event delAddonFoundProgress AddonFoundProgress;
-
         private const string APP_DISABLED = "<app-disabled>";
         private readonly string _sFirefoxDataPath;
-        private readonly bool _bInstalled;
-        private Icon _oIcon;
 
         public cFireFox()
         {
@@ -47,16 +41,6 @@ namespace BrowserCleaner
             {
                 cBrowserCleanerGlobal.oLogger.WriteLog("cFireFox", "cFireFox", ex.Message);
             }
-        }
-
-        public bool Installed
-        {
-            get { return _bInstalled; }
-        }
-
-        public Icon ApplicationIcon
-        {
-            get { return _oIcon; }
         }
 
         /// <summary>
@@ -172,7 +156,7 @@ namespace BrowserCleaner
 
         private void ReportAddon(string sProfilePath, Hashtable oAddon)
         {
-            if (oAddon == null || AddonFoundProgress == null)
+            if (oAddon == null || AddonFound == null)
             {
                 return;
             }
@@ -204,7 +188,7 @@ namespace BrowserCleaner
             oDetail.AddonEnabled = !Convert.ToBoolean(oAddon["userDisabled"] ?? false);
             oDetail.Active = Convert.ToBoolean(oAddon["active"] ?? oDetail.AddonEnabled);
             oDetail.AppDisabled = Convert.ToBoolean(oAddon["appDisabled"] ?? false) ? APP_DISABLED : string.Empty;
-            AddonFoundProgress(oDetail);
+            AddonFound(oDetail);
         }
 
         /// <summary>
@@ -214,7 +198,7 @@ namespace BrowserCleaner
         private void ReportExtensionsFolder(string sProfilePath)
         {
             string sExtensionsPath = Path.Combine(sProfilePath, "extensions");
-            if (!Directory.Exists(sExtensionsPath) || AddonFoundProgress == null)
+            if (!Directory.Exists(sExtensionsPath) || AddonFound == null)
             {
                 return;
             }
@@ -239,7 +223,7 @@ namespace BrowserCleaner
                 oDetail.Type = enumAddonType.AddonTypeExtension;
                 oDetail.AddonEnabled = true;
                 oDetail.Active = true;
-                AddonFoundProgress(oDetail);
+                AddonFound(oDetail);
             }
         }
 
@@ -543,11 +527,6 @@ namespace BrowserCleaner
                 cBrowserCleanerGlobal.oLogger.WriteLog("cFireFox", "SetHomePage", ex.Message);
             }
             return bRetVal;
-        }
-
-        public void Dispose()
-        {
-            AddonFoundProgress = null;
         }
     }
 }

@@ -16,15 +16,9 @@ namespace BrowserCleaner
     /// (or Secure Preferences). On other systems the same layout is looked for under the folder
     /// Environment.GetFolderPath gives for LocalApplicationData.
     /// </summary>
-    public class cGoogleChrome : IDisposable
+    public class cGoogleChrome : cBrowser<cAddonDetailGoogleChrome>
     {
-        public delegate void delAddonFoundProgress(cAddonDetailGoogleChrome oAddonDetailGoogleChrome);
-
-        public event delAddonFoundProgress AddonFoundProgress;
-
         private readonly string _sUserDataPath;
-        private readonly bool _bInstalled;
-        private Icon _oIcon;
 
         public cGoogleChrome()
         {
@@ -48,16 +42,6 @@ namespace BrowserCleaner
             {
                 cBrowserCleanerGlobal.oLogger.WriteLog("cGoogleChrome", "cGoogleChrome", ex.Message);
             }
-        }
-
-        public bool Installed
-        {
-            get { return _bInstalled; }
-        }
-
-        public Icon ApplicationIcon
-        {
-            get { return _oIcon; }
         }
 
         /// <summary>
@@ -226,7 +210,7 @@ namespace BrowserCleaner
             {
                 string sVersionPath = GetVersionPath(sExtensionPath);
                 Hashtable oManifest = ReadJsonFile(Path.Combine(sVersionPath, "manifest.json"));
-                if (oManifest == null || AddonFoundProgress == null)
+                if (oManifest == null || AddonFound == null)
                 {
                     return;
                 }
@@ -266,7 +250,7 @@ namespace BrowserCleaner
                 {
                     oDetail.Name = sKey;
                 }
-                AddonFoundProgress(oDetail);
+                AddonFound(oDetail);
 
                 ArrayList oPlugins = oManifest["plugins"] as ArrayList;
                 if (oPlugins != null)
@@ -289,7 +273,7 @@ namespace BrowserCleaner
                         oPluginDetail.PluginWithExtension = true;
                         oPluginDetail.KeyOfExtension = sKey;
                         oPluginDetail.PathWithForwardSlash = oPluginDetail.Path.Replace('\\', '/');
-                        AddonFoundProgress(oPluginDetail);
+                        AddonFound(oPluginDetail);
                     }
                 }
             }
@@ -306,7 +290,7 @@ namespace BrowserCleaner
         {
             Hashtable oPreferences = ReadJsonFile(Path.Combine(sProfilePath, "Preferences"));
             ArrayList oPlugins = GetChild(oPreferences, "plugins") != null ? GetChild(oPreferences, "plugins")["plugins_list"] as ArrayList : null;
-            if (oPlugins == null || AddonFoundProgress == null)
+            if (oPlugins == null || AddonFound == null)
             {
                 return;
             }
@@ -331,7 +315,7 @@ namespace BrowserCleaner
                 oDetail.Description = Convert.ToString(oPlugin["description"]);
                 oDetail.Type = enumAddonType.AddonTypePlugin;
                 oDetail.AddonEnabled = !oPlugin.ContainsKey("enabled") || Convert.ToBoolean(oPlugin["enabled"]);
-                AddonFoundProgress(oDetail);
+                AddonFound(oDetail);
             }
         }
 
@@ -621,11 +605,6 @@ namespace BrowserCleaner
                 cBrowserCleanerGlobal.oLogger.WriteLog("cGoogleChrome", "SetHomePage", ex.Message);
             }
             return bRetVal;
-        }
-
-        public void Dispose()
-        {
-            AddonFoundProgress = null;
         }
     }
 }

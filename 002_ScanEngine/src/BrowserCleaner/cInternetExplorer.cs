@@ -13,12 +13,8 @@ namespace BrowserCleaner
     /// file, and switched off by the user through Flags=1 under
     /// HKCU\...\Ext\Settings\{id}. Home page and search scopes are IE's settings under HKCU.
     /// </summary>
-    public class cInternetExplorer : IDisposable
+    public class cInternetExplorer : cBrowser<cAddonDetailIE>
     {
-        public delegate void delAddonFoundProgress(cAddonDetailIE oAddonDetailIE);
-
-        public event delAddonFoundProgress AddonFoundProgress;
-
         private const string BHO_KEY = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Explorer\Browser Helper Objects";
         private const string BHO_KEY_WOW = @"SOFTWARE\Wow6432Node\Microsoft\Windows\CurrentVersion\Explorer\Browser Helper Objects";
         private const string TOOLBAR_KEY = @"SOFTWARE\Microsoft\Internet Explorer\Toolbar";
@@ -30,8 +26,6 @@ namespace BrowserCleaner
         private const string MAIN_KEY = @"Software\Microsoft\Internet Explorer\Main";
         private const string SEARCH_SCOPES_KEY = @"Software\Microsoft\Internet Explorer\SearchScopes";
 
-        private readonly bool _bInstalled;
-        private Icon _oIcon;
 
         public cInternetExplorer()
         {
@@ -61,16 +55,6 @@ namespace BrowserCleaner
             }
         }
 
-        public bool Installed
-        {
-            get { return _bInstalled; }
-        }
-
-        public Icon ApplicationIcon
-        {
-            get { return _oIcon; }
-        }
-
         /// <summary>
         /// Raises AddonFoundProgress for every registered BHO, toolbar, extension and ActiveX
         /// control. Returns false only when the listing failed.
@@ -78,7 +62,7 @@ namespace BrowserCleaner
         public bool ListAddon()
         {
             bool bRetVal = true;
-            if (!_bInstalled || AddonFoundProgress == null)
+            if (!_bInstalled || AddonFound == null)
             {
                 return bRetVal;
             }
@@ -200,7 +184,7 @@ namespace BrowserCleaner
             oDetail.Publisher = File.Exists(oDetail.Path) ? cBrowserCleanerGlobal.getPropertyFromFile(oDetail.Path, "CompanyName") : string.Empty;
             oDetail.Type = oType;
             oDetail.AddonEnabled = IsEnabled(sId);
-            AddonFoundProgress(oDetail);
+            AddonFound(oDetail);
         }
 
         private static bool IsEnabled(string sId)
@@ -526,11 +510,6 @@ namespace BrowserCleaner
                 cBrowserCleanerGlobal.oLogger.WriteLog("cInternetExplorer", "SetSearchEngine", ex.Message);
             }
             return bRetVal;
-        }
-
-        public void Dispose()
-        {
-            AddonFoundProgress = null;
         }
     }
 }
