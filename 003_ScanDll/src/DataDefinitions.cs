@@ -80,13 +80,5 @@ namespace ScanDll
         /// The file was skipped and is not checked further.
         /// </summary>
         SkippedFile = 6,
-        /// <summary>
-        /// The add-on file is malicious.
-        /// </summary>
-        Malicious = 7,
-        /// <summary>
-        /// The add-on file is safe.
-        /// </summary>
-        Safe = 8,
     }
 }

@@ -262,10 +262,6 @@ namespace ScanEngine.Core
             CompressedZip
         }
 
-        public enum ePermission
-        {
-        }
-
         public enum eRestartType
         {
             None,
@@ -324,10 +320,6 @@ namespace ScanEngine.Core
         {
             HostFileMonitor = 1,
             IEHomePageMonitor = 2
-        }
-
-        public enum eSpywareTypes
-        {
         }
 
         /// <summary>
