@@ -14,17 +14,10 @@ namespace BrowserCleaner
     /// gives for ApplicationData). Each profile lists its add-ons in extensions.json (kept by
     /// Firefox) and keeps their files in its extensions folder; its settings are in prefs.js.
     /// </summary>
-    public class cFireFox : IDisposable
+    public class cFireFox : cBrowser<cAddonDetailFF>
     {
-        public delegate void delAddonFoundProgress(cAddonDetailFF oAddonDetailFF);
-
-        public event delAddonFoundProgress AddonFoundProgress;
-
         private const string APP_DISABLED = "<app-disabled>";
         private readonly string _sFirefoxDataPath;
-        private readonly bool _bInstalled;
-        private Icon _oIcon;
-        private bool _bStop;
 
         public cFireFox()
         {
@@ -48,22 +41,6 @@ namespace BrowserCleaner
             {
                 cBrowserCleanerGlobal.oLogger.WriteLog("cFireFox", "cFireFox", ex.Message);
             }
-        }
-
-        public bool Installed
-        {
-            get { return _bInstalled; }
-        }
-
-        public Icon ApplicationIcon
-        {
-            get { return _oIcon; }
-        }
-
-        public bool Stop
-        {
-            get { return _bStop; }
-            set { _bStop = value; }
         }
 
         /// <summary>
@@ -155,10 +132,6 @@ namespace BrowserCleaner
             {
                 foreach (string sProfilePath in GetProfilePaths())
                 {
-                    if (_bStop)
-                    {
-                        break;
-                    }
                     ArrayList oAddons = GetAddons(ReadExtensionsJson(sProfilePath));
                     if (oAddons != null)
                     {
@@ -183,7 +156,7 @@ namespace BrowserCleaner
 
         private void ReportAddon(string sProfilePath, Hashtable oAddon)
         {
-            if (oAddon == null || AddonFoundProgress == null)
+            if (oAddon == null || AddonFound == null)
             {
                 return;
             }
@@ -215,7 +188,7 @@ namespace BrowserCleaner
             oDetail.AddonEnabled = !Convert.ToBoolean(oAddon["userDisabled"] ?? false);
             oDetail.Active = Convert.ToBoolean(oAddon["active"] ?? oDetail.AddonEnabled);
             oDetail.AppDisabled = Convert.ToBoolean(oAddon["appDisabled"] ?? false) ? APP_DISABLED : string.Empty;
-            AddonFoundProgress(oDetail);
+            AddonFound(oDetail);
         }
 
         /// <summary>
@@ -225,7 +198,7 @@ namespace BrowserCleaner
         private void ReportExtensionsFolder(string sProfilePath)
         {
             string sExtensionsPath = Path.Combine(sProfilePath, "extensions");
-            if (!Directory.Exists(sExtensionsPath) || AddonFoundProgress == null)
+            if (!Directory.Exists(sExtensionsPath) || AddonFound == null)
             {
                 return;
             }
@@ -250,7 +223,7 @@ namespace BrowserCleaner
                 oDetail.Type = enumAddonType.AddonTypeExtension;
                 oDetail.AddonEnabled = true;
                 oDetail.Active = true;
-                AddonFoundProgress(oDetail);
+                AddonFound(oDetail);
             }
         }
 
@@ -554,11 +527,6 @@ namespace BrowserCleaner
                 cBrowserCleanerGlobal.oLogger.WriteLog("cFireFox", "SetHomePage", ex.Message);
             }
             return bRetVal;
-        }
-
-        public void Dispose()
-        {
-            AddonFoundProgress = null;
         }
     }
 }

@@ -13,12 +13,8 @@ namespace BrowserCleaner
     /// file, and switched off by the user through Flags=1 under
     /// HKCU\...\Ext\Settings\{id}. Home page and search scopes are IE's settings under HKCU.
     /// </summary>
-    public class cInternetExplorer : IDisposable
+    public class cInternetExplorer : cBrowser<cAddonDetailIE>
     {
-        public delegate void delAddonFoundProgress(cAddonDetailIE oAddonDetailIE);
-
-        public event delAddonFoundProgress AddonFoundProgress;
-
         private const string BHO_KEY = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Explorer\Browser Helper Objects";
         private const string BHO_KEY_WOW = @"SOFTWARE\Wow6432Node\Microsoft\Windows\CurrentVersion\Explorer\Browser Helper Objects";
         private const string TOOLBAR_KEY = @"SOFTWARE\Microsoft\Internet Explorer\Toolbar";
@@ -30,9 +26,6 @@ namespace BrowserCleaner
         private const string MAIN_KEY = @"Software\Microsoft\Internet Explorer\Main";
         private const string SEARCH_SCOPES_KEY = @"Software\Microsoft\Internet Explorer\SearchScopes";
 
-        private readonly bool _bInstalled;
-        private Icon _oIcon;
-        private bool _bStop;
 
         public cInternetExplorer()
         {
@@ -62,22 +55,6 @@ namespace BrowserCleaner
             }
         }
 
-        public bool Installed
-        {
-            get { return _bInstalled; }
-        }
-
-        public Icon ApplicationIcon
-        {
-            get { return _oIcon; }
-        }
-
-        public bool Stop
-        {
-            get { return _bStop; }
-            set { _bStop = value; }
-        }
-
         /// <summary>
         /// Raises AddonFoundProgress for every registered BHO, toolbar, extension and ActiveX
         /// control. Returns false only when the listing failed.
@@ -85,7 +62,7 @@ namespace BrowserCleaner
         public bool ListAddon()
         {
             bool bRetVal = true;
-            if (!_bInstalled || AddonFoundProgress == null)
+            if (!_bInstalled || AddonFound == null)
             {
                 return bRetVal;
             }
@@ -177,10 +154,6 @@ namespace BrowserCleaner
         /// </summary>
         private void ReportClass(string sId, enumAddonType oType, string sName, string sPath = null)
         {
-            if (_bStop)
-            {
-                return;
-            }
             foreach (string sClassKey in new string[] { @"CLSID\" + sId, @"Wow6432Node\CLSID\" + sId })
             {
                 RegistryKey rkClass = Registry.ClassesRoot.OpenSubKey(sClassKey, false);
@@ -211,7 +184,7 @@ namespace BrowserCleaner
             oDetail.Publisher = File.Exists(oDetail.Path) ? cBrowserCleanerGlobal.getPropertyFromFile(oDetail.Path, "CompanyName") : string.Empty;
             oDetail.Type = oType;
             oDetail.AddonEnabled = IsEnabled(sId);
-            AddonFoundProgress(oDetail);
+            AddonFound(oDetail);
         }
 
         private static bool IsEnabled(string sId)
@@ -537,11 +510,6 @@ namespace BrowserCleaner
                 cBrowserCleanerGlobal.oLogger.WriteLog("cInternetExplorer", "SetSearchEngine", ex.Message);
             }
             return bRetVal;
-        }
-
-        public void Dispose()
-        {
-            AddonFoundProgress = null;
         }
     }
 }
