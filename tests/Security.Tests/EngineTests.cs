@@ -3,9 +3,12 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
+using ASP.UserControls;
 using Microsoft.Win32;
 using ScanEngine;
 using ScanEngine.Core;
+using ScanEngine.RegistryUtils;
 using ScanEngine.Utils;
 using Xunit;
 
@@ -80,8 +83,6 @@ namespace Security.Tests
             engine.CustomFilePathList = paths;
             engine.oFileFoundEventArgs += (int n, ref cFoundItems item, ulong key) => files.Add(new KeyValuePair<int, cFoundItems>(n, item));
             engine.oRegistryFoundEventArgs += (int n, ref cFoundItems item, string key) => keys.Add(new KeyValuePair<int, cFoundItems>(n, item));
-            // frmMain clears the last scan's final list through its one engine; a new engine here.
-            cGlobal.dFinalResultList.Clear();
 
             File.Copy(Path.Combine(Definitions, "TS.archive"), Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TS.archive"), true);
             Assert.True(engine.ExtractDatabase());
@@ -124,6 +125,13 @@ namespace Security.Tests
             // The final list holds the three items under their spyware names, and nothing else.
             Assert.Equal(3, engine.TotalItemsFound);
             Assert.Equal(new[] { byMd5, byPath, key }.OrderBy(i => i.SpywareName), engine.DFinalResultList.OrderBy(e => e.Key).Select(e => Assert.Single(e.Value)));
+
+            // The result screen names them in plain text (the Windows settings entry's name is
+            // plain already) and a key by its hive and path.
+            var screen = new ucResultScreen();
+            screen.LoadResults(new List<cFoundItems> { key, new cFoundItems { FoundArea = cEnums.eScanArea.WindowsSettings, SpywareName = cRegistrySections.MalwareName_For_WindowsSettings } });
+            ListViewItem[] rows = screen.Controls.OfType<ListView>().Single().Items.Cast<ListViewItem>().ToArray();
+            Assert.Equal(new[] { "Test.SecurityTest.RegistryKey", @"hkey_current_user\" + RegistryThreat, "Windows Settings" }, new[] { rows[0].Text, rows[0].SubItems[2].Text, rows[1].Text });
         }
 
         [Fact]
@@ -151,6 +159,9 @@ namespace Security.Tests
             Assert.Empty(QuarantineRows(engine, md5Threat));
             engine.QuarantineRestoreSpyware(name);
             Assert.False(File.Exists(md5Threat));
+
+            // A new scan of the folder, clean now, lists nothing.
+            Assert.Empty(Scan(new[] { Path.GetDirectoryName(md5Threat) }).DFinalResultList);
         }
 
         [Fact]

@@ -79,15 +79,17 @@ namespace Security.Tests
                     engine.AllowScanFileSystem = true;
                     engine.AllowScanRegistry = engine.AllowScanMemory = engine.AllowScanCookies = engine.AllowScanWindowsSettings = false;
                     engine.CustomFilePathList = new[] { folder };
-                    // The program's one engine shares its final list with cGlobal; other tests' do not.
-                    cGlobal.dFinalResultList.Clear();
-                    Assert.True(engine.ExtractDatabase() && engine.LoadPrerequisites() && engine.InitializeScan());
-                    engine.LoadResults();
+                    // Scanned twice: the second scan lists the threat once again.
+                    for (int scan = 0; scan < 2; scan++)
+                    {
+                        Assert.True(engine.ExtractDatabase() && engine.LoadPrerequisites() && engine.InitializeScan());
+                        engine.LoadResults();
+                    }
 
                     // The report follows the load: the result screen comes to front with the threat.
                     Assert.Same(main.oResultScreenUI, main.Controls[0]);
                     ListViewItem row = Assert.Single(main.oResultScreenUI.Controls.OfType<ListView>().Single().Items.Cast<ListViewItem>());
-                    Assert.Equal(threat, row.SubItems[2].Text);
+                    Assert.Equal(new[] { "Test.SecurityTest.Md5File", threat }, new[] { row.Text, row.SubItems[2].Text });
                     Assert.True(row.Checked);
                     Assert.Equal(1, main.oScannerUI.TotalItemCount);
 
@@ -101,14 +103,16 @@ namespace Security.Tests
                     Assert.Same(main.oFinishUI, main.Controls[0]);
                     Assert.False(File.Exists(threat));
 
-                    // The quarantine screen lists it; Restore leaves it there, since the backup
-                    // archive holds nothing here (cXceedZip's file mask is a hidden string).
+                    // The quarantine screen lists it by its name; Restore leaves it there, since
+                    // the backup archive holds nothing here (cXceedZip's file mask is a hidden string).
                     main.oQuarantineUI.InitControl();
                     ListView quarantine = main.oQuarantineUI.Controls.OfType<ListView>().First();
-                    ListViewItem item = quarantine.Items[row.Text];
+                    string name = ((cFoundItems)row.Tag).SpywareName;
+                    ListViewItem item = quarantine.Items[name];
+                    Assert.Equal(row.Text, item.Text);
                     item.Checked = true;
                     main.oQuarantineUI.Controls.OfType<Button>().Single(b => b.Text == "Restore").PerformClick();
-                    Assert.NotNull(quarantine.Items[row.Text]);
+                    Assert.NotNull(quarantine.Items[name]);
                     Assert.False(File.Exists(threat));
                 }
                 finally

@@ -322,6 +322,8 @@ namespace Security.Tests
             Assert.Equal(Color.FromArgb(0, 120, 20), Row("SmTestClean").Cells["Infected"].Style.ForeColor);
             var listed = Field<List<cSMGlobal.STARTUP_PROGRAM>>(ui, "m_lstStartupItems").Single(p => p.Item == "SmTestThreat");
             Assert.Equal(new object[] { cSMGlobal.eScanStatus.Infected, new ScanEngine.Utils.CUtils().EncryptString("Test.SecurityTest.Md5File") }, new object[] { listed.IsInfected, listed.InfectionName });
+            // Its details name the threat in plain text.
+            Assert.Contains(Labels(new frmStartupViewDetails(listed, null)), l => l.EndsWith("(Test.SecurityTest.Md5File)"));
         }
     }
 }

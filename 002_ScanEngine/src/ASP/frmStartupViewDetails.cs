@@ -27,7 +27,7 @@ namespace ASP
 
             AddRow("Name", oProgram.Item);
             AddRow("Status", oProgram.Status.ToString());
-            AddRow("Scan status", cSMGlobal.GetEnumDescription(oProgram.IsInfected) + (string.IsNullOrEmpty(oProgram.InfectionName) ? string.Empty : " (" + oProgram.InfectionName + ")"));
+            AddRow("Scan status", cSMGlobal.GetEnumDescription(oProgram.IsInfected) + (string.IsNullOrEmpty(oProgram.InfectionName) ? string.Empty : " (" + new ScanEngine.Utils.CUtils().EncryptString(oProgram.InfectionName) + ")"));
             AddRow("Command", oProgram.Command);
             AddRow("Location", oProgram.ScheduleLocation + ": " + oProgram.SchedulePath);
             AddRow("File path", oProgram.FilePath);

@@ -66,7 +66,8 @@ namespace ASP.UserControls
                     ListViewItem oItem = lvQuarantine.Items[sName];
                     if (oItem == null)
                     {
-                        oItem = new ListViewItem(sName);
+                        // Shown in plain text; the encoded name (Name) is what Restore and Delete pass.
+                        oItem = new ListViewItem(oUtils.EncryptString(sName));
                         oItem.Name = sName;
                         oItem.SubItems.Add(Convert.ToString(oRow["TimeQuarantined"]));
                         oItem.SubItems.Add("0");

@@ -52,9 +52,11 @@ namespace ASP.UserControls
             {
                 lvResults.UIThread(delegate
                 {
-                    ListViewItem oItem = new ListViewItem(oFoundItem.SpywareName);
+                    // The engine keeps names encoded (not the Windows settings entry's fixed name);
+                    // EncryptString gives them back in plain text.
+                    ListViewItem oItem = new ListViewItem(oFoundItem.FoundArea == cEnums.eScanArea.WindowsSettings ? oFoundItem.SpywareName : oUtils.EncryptString(oFoundItem.SpywareName));
                     oItem.SubItems.Add(oFoundItem.FoundArea.ToString());
-                    oItem.SubItems.Add(string.IsNullOrEmpty(oFoundItem.DisplayValue) ? oFoundItem.Value_1 : oFoundItem.DisplayValue);
+                    oItem.SubItems.Add(string.IsNullOrEmpty(oFoundItem.DisplayValue) ? (oFoundItem.Type == enuObjectType.Registry ? string.Format(@"{0}\{1}", oFoundItem.Value_1, oFoundItem.Value_2) : oFoundItem.Value_1) : oFoundItem.DisplayValue);
                     oItem.SubItems.Add(((cEnums.eThreatLevel)oFoundItem.ThreatLevel).ToString());
                     oItem.Checked = oFoundItem.ActionPerformed == cEnums.eActionType.NoActionTaken;
                     oItem.Tag = oFoundItem;

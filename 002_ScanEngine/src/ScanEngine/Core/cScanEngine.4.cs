@@ -169,6 +169,8 @@ namespace ScanEngine.Core
             {
                 if (oShowScanInitializedEvent != null)
                     oShowScanInitializedEvent.Invoke(true);
+                // LoadResults merges into the global final list, so a new scan empties it first.
+                cGlobal.dFinalResultList.Clear();
 
                 rRmrX99HEE = cEnums.eCurrentAction.Scan_In_Progress;
                 var obj = new ScanEngine.Updator.cUpdator();
