@@ -31,9 +31,11 @@ namespace ScanEngine
         internal const string SR_TASKSCHEDULER = "Schedule";
 
         /// <summary>
-        /// Scan logs are XML files (CUtils.GenerateFinalLogXML loads them as XML).
+        /// Scan logs are XML files (CUtils.GenerateFinalLogXML loads them as XML) with an extension
+        /// of their own: the log sender writes its upload beside them, under the log name with
+        /// ".xml", and deletes it after sending.
         /// </summary>
-        internal const string LogFileExtension = ".xml";
+        internal const string LogFileExtension = ".scanlog";
 
         /// <summary>
         /// The program's own log, written by CUtils.WriteToFile, in the per-user log folder.

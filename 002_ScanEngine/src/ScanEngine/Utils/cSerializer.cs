@@ -115,9 +115,10 @@ namespace ScanEngine.Utils
 
         /// <summary>
         /// Writes the dictionary as an XML file: one Entry element per pair, holding the key and
-        /// the value as XmlSerializer writes them. A bare file name (frmMain's log name) is a scan
-        /// log in the user log folder, with ".xml" added when it has no extension, where
-        /// SaveLastScanLogDetails and cServiceManager.SendLogViaWebService look for it.
+        /// the value as XmlSerializer writes them. A bare file name (frmMain's log name) is a file
+        /// in the user log folder: a scan log, with LogFileExtension added, where
+        /// SaveLastScanLogDetails looks for it, or with its ".xml" the log sender's upload, where
+        /// cServiceManager.SendLogViaWebService looks for it.
         /// </summary>
         public void SerializeToXML<TKey, TValue>(Dictionary<TKey, TValue> oDictionary, string sFilePath)
         {
