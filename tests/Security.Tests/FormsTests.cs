@@ -311,22 +311,30 @@ namespace Security.Tests
         [Fact]
         public void LogSenderSendsTheNewFindingsOfTheScanLog()
         {
-            // A scan found an item; UpdateReport saves its log as after every scan.
+            // A scan found an item, the next one more; UpdateReport saves each log as after every scan.
             var item = new cFoundItems { FoundArea = cEnums.eScanArea.FileSystem, Value_1 = "/tmp/security-log-sender/found.bin", SpywareName = "Test.LogSender", SpywareId = 7 };
-            main.oScannerUI.oScanEngine.DFinalResultList = new Dictionary<string, List<cFoundItems>> { { item.SpywareName, new List<cFoundItems> { item } } };
+            var added = new cFoundItems { FoundArea = cEnums.eScanArea.FileSystem, Value_1 = "/tmp/security-log-sender/added.bin", SpywareName = "Test.LogSender", SpywareId = 7 };
             bool autoSend = cGlobal.oScanSettings.AutoSendLogs;
             cGlobal.oScanSettings.AutoSendLogs = true;
             try
             {
-                typeof(frmMain).GetMethod("UpdateReport", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(main, new object[] { string.Empty });
-                // After an automatic scan (/AUTO, which the test host's command line can't hold)
-                // UpdateReport starts the log sender.
-                var sender = Field<BackgroundWorker>(main, "jXgXcqwD8g");
-                sender.RunWorkerAsync();
-                PumpUntil(() => !sender.IsBusy && server.Calls("GetLogXmlIP_SL").Length > 0);
+                for (int scan = 1; scan <= 2; scan++)
+                {
+                    Thread.Sleep(1000); // a log's name is its second
+                    main.oScannerUI.oScanEngine.DFinalResultList = new Dictionary<string, List<cFoundItems>> { { item.SpywareName, new[] { item, added }.Take(scan).ToList() } };
+                    typeof(frmMain).GetMethod("UpdateReport", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(main, new object[] { string.Empty });
+                    // After an automatic scan (/AUTO, which the test host's command line can't hold)
+                    // UpdateReport starts the log sender.
+                    var sender = Field<BackgroundWorker>(main, "jXgXcqwD8g");
+                    sender.RunWorkerAsync();
+                    PumpUntil(() => !sender.IsBusy && server.Calls("GetLogXmlIP_SL").Length == scan);
+                }
             }
             finally { cGlobal.oScanSettings.AutoSendLogs = autoSend; }
-            Assert.Contains("Test.LogSender", File.ReadAllText(Path.Combine(Assert.Single(server.Calls("GetLogXmlIP_SL")), "bLogXml.xml")));
+            // The first upload sends the item, the second only the new one; the scan logs stay.
+            string[] uploads = server.Calls("GetLogXmlIP_SL").Select(c => File.ReadAllText(Path.Combine(c, "bLogXml.xml"))).ToArray();
+            Assert.Equal(new[] { true, false, true }, new[] { uploads[0].Contains("found.bin"), uploads[1].Contains("found.bin"), uploads[1].Contains("added.bin") });
+            Assert.True(File.Exists(cGlobal.oScanSettings.ShowLastScanLogDetails().LogPath));
         }
 
         [Fact]

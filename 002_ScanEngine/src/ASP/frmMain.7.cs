@@ -96,9 +96,8 @@ namespace ASP
                 {
                     if (previousScanLog.ContainsKey(keyValuePair.Key))
                     {
-                        // Except matches items through cFoundItems' Equals and GetHashCode, so
-                        // what counts as already reported depends on how that type defines
-                        // equality. Except also drops duplicates: current [a, b, b] against
+                        // Except matches items by value (cFoundItems.Equals: found at the same
+                        // place). Except also drops duplicates: current [a, b, b] against
                         // earlier [a] gives [b].
                         List<cFoundItems> list = keyValuePair.Value.Except(previousScanLog[keyValuePair.Key]).ToList<cFoundItems>();
                         if (list.Count > 0)

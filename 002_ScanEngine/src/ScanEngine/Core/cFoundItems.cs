@@ -116,5 +116,22 @@ namespace ScanEngine.Core
                 }
             }
         }
+
+        /// <summary>
+        /// Items are equal when they are found at the same place (area, type, Value_1 to Value_3),
+        /// as the registry scan's duplicate checks (Contains on items not yet named) and
+        /// frmMain.CompareCurrentLogWithOldLogs (Except on the items of two scan logs) expect.
+        /// </summary>
+        public override bool Equals(object obj)
+        {
+            cFoundItems oOther = obj as cFoundItems;
+            return oOther != null && oOther.FoundArea == this.FoundArea && oOther.FoundType == this.FoundType
+                && oOther.Value_1 == this.Value_1 && oOther.Value_2 == this.Value_2 && oOther.Value_3 == this.Value_3;
+        }
+
+        public override int GetHashCode()
+        {
+            return string.Join("|", this.FoundArea, this.FoundType, this.Value_1, this.Value_2, this.Value_3).GetHashCode();
+        }
     }
 }

@@ -734,8 +734,7 @@ namespace ScanEngine.Core
         public bool AddFoundItemsInGenericArray<TKey>(ref Dictionary<TKey, List<cFoundItems>> oResultDict, object oKeyItem, cFoundItems oFoundItems)
         {
             // Returns true only when the item was newly added. Duplicates are found with
-            // List.Contains, which uses cFoundItems equality, reference equality unless that type
-            // overrides it.
+            // List.Contains, which uses cFoundItems equality (the same place).
             bool retValue = false;
 
             if (oResultDict == null)
