@@ -52,6 +52,10 @@ namespace ScanEngine
         internal static bool bLaunchNags;
         internal static string m_UserID = string.Empty;
 
+        // Brought over from 001_ScanEngine's cGlobal: AppManager sets it once a schedule is applied.
+        internal static bool IsDebugMode = false;
+        internal static string StartupDataFilePath;
+
         /// <summary>
         /// Handle of the main window, as the constructor read it.
         /// </summary>
@@ -347,6 +351,20 @@ namespace ScanEngine
         internal static string dAppDir()
         {
             return Application.StartupPath;
+        }
+
+        /// <summary>
+        /// Brought over from 001_ScanEngine's cGlobal: the program that AppManager starts and
+        /// schedules. The 001 copy named a file of its own beside AppManager; here it is the main
+        /// program, the assembly of cGlobal (Security.exe, which AppManager's folder also holds).
+        /// </summary>
+        internal static string GetStartupDataFilePath()
+        {
+            if (string.IsNullOrEmpty(StartupDataFilePath))
+            {
+                StartupDataFilePath = typeof(cGlobal).Assembly.Location;
+            }
+            return StartupDataFilePath;
         }
 
         /// <summary>

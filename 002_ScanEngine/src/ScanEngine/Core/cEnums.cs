@@ -25,6 +25,7 @@ namespace ScanEngine.Core
         public enum AnimateWindowFlags
         {
             AW_HOR_POSITIVE = 0x00000001,
+            AW_VER_NEGATIVE = 0x00000008,
             AW_ACTIVATE = 0x00020000,
             AW_SLIDE = 0x00040000
         }

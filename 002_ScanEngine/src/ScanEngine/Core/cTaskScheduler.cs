@@ -92,6 +92,58 @@ namespace ScanEngine.Core
         }
 
         /// <summary>
+        /// Registers the scheduled scan's task (named as the settings screen names it) that runs
+        /// the program (cGlobal.GetStartupDataFilePath) with sArgs, on the schedule of iCode, a key
+        /// of AppManager's frequency list: 65536 every day at 12:00 AM, 98304 every week at 4:00 PM
+        /// (on today's weekday), 114688 every month at 3:30 PM (as the settings screen's monthly
+        /// choice: one run on a date, a month from today), 131072 every quarter hour, 4 times.
+        /// Any other code registers nothing.
+        /// </summary>
+        public void ApplySchedule(int iCode, string sArgs)
+        {
+            TriggerSettings oTrigger = new TriggerSettings();
+            using (TaskService oTaskService = new TaskService())
+            {
+                TaskDefinition td = oTaskService.NewTask();
+                td.RegistrationInfo.Author = Environment.UserName;
+                td.RegistrationInfo.Description = cGlobal.CX1NNugKl0();
+                td.Principal.LogonType = TaskLogonType.InteractiveToken;
+                if (Environment.OSVersion.Version.Major > 5)
+                {
+                    td.Principal.RunLevel = TaskRunLevel.Highest;
+                }
+                switch (iCode)
+                {
+                    case 65536:
+                        timePicker = DateTime.Today;
+                        oTrigger.b_Daily = true;
+                        break;
+                    case 98304:
+                        timePicker = DateTime.Today.AddHours(16);
+                        oTrigger.b_Weekly = true;
+                        oTrigger.Weekly.DaysOfWeek[((int)DateTime.Today.DayOfWeek + 6) % 7] = true;
+                        break;
+                    case 114688:
+                        oTrigger.b_Once = oTrigger.OneTimeOnly.Active = true;
+                        oTrigger.OneTimeOnly.Date = DateTime.Today.AddMonths(1).AddHours(15.5);
+                        break;
+                    case 131072:
+                        // CreateSchedule keeps the triggers td already holds.
+                        for (int i = 1; i <= 4; i++)
+                        {
+                            td.Triggers.Add(new TimeTrigger { StartBoundary = DateTime.Now.AddMinutes(15 * i) });
+                        }
+                        break;
+                }
+                if (CreateSchedule(ref oTrigger, ref td, false))
+                {
+                    td.Actions.Add(new ExecAction(cGlobal.GetStartupDataFilePath(), sArgs, null));
+                    oTaskService.RootFolder.RegisterTaskDefinition(cGlobal.CX1NNugKl0(), td);
+                }
+            }
+        }
+
+        /// <summary>
         /// Deletes the task of that name from the root folder; nothing happens when there is none.
         /// </summary>
         public void DeleteSchedule(string sTaskName)
