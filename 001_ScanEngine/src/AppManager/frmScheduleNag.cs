@@ -105,35 +105,39 @@ namespace AppManager
             }
         }
 
+        /// <summary>
+        /// The language code (last in part 1's own language class) goes second here, where the
+        /// built cLanguageSettings keeps it as NameAbbv, which the constructor's lookup reads.
+        /// </summary>
         public void LoadLanguageDetails()
         {
-            ScanEngine.cGlobal.oScanSettings.LanguageDetails.Add(new ScanEngine.Core.cLanguageSettings("English (US)", "English - US (1033)", "English", "2.1.1000.0", "E", 0, ScanEngine.Core.cEnums.LanguageIdentifier.Lang_English, null, "EN"));
+            ScanEngine.cGlobal.oScanSettings.LanguageDetails.Add(new ScanEngine.Core.cLanguageSettings("English (US)", "EN", "English", "2.1.1000.0", "E", 0, ScanEngine.Core.cEnums.LanguageIdentifier.Lang_English, null, "English - US (1033)"));
 
-            ScanEngine.cGlobal.oScanSettings.LanguageDetails.Add(new ScanEngine.Core.cLanguageSettings("Dansk", "Danish (1030)", "Dansk", "2.1.1001.0", "D", 11, ScanEngine.Core.cEnums.LanguageIdentifier.Lang_Danish, null, "DA"));
+            ScanEngine.cGlobal.oScanSettings.LanguageDetails.Add(new ScanEngine.Core.cLanguageSettings("Dansk", "DA", "Dansk", "2.1.1001.0", "D", 11, ScanEngine.Core.cEnums.LanguageIdentifier.Lang_Danish, null, "Danish (1030)"));
 
-            ScanEngine.cGlobal.oScanSettings.LanguageDetails.Add(new ScanEngine.Core.cLanguageSettings("Nederlands", "Dutch (Standard) (1043)", "Nederlands", "2.1.1001.0", "N", 11, ScanEngine.Core.cEnums.LanguageIdentifier.Lang_Dutch__Standard_, null, "NL"));
+            ScanEngine.cGlobal.oScanSettings.LanguageDetails.Add(new ScanEngine.Core.cLanguageSettings("Nederlands", "NL", "Nederlands", "2.1.1001.0", "N", 11, ScanEngine.Core.cEnums.LanguageIdentifier.Lang_Dutch__Standard_, null, "Dutch (Standard) (1043)"));
 
-            ScanEngine.cGlobal.oScanSettings.LanguageDetails.Add(new ScanEngine.Core.cLanguageSettings("French (Standard)", "Français (France) (1036)", "Français", "2.1.1001.0", "F", 10, ScanEngine.Core.cEnums.LanguageIdentifier.Lang_French__Standard_, null, "FR"));
+            ScanEngine.cGlobal.oScanSettings.LanguageDetails.Add(new ScanEngine.Core.cLanguageSettings("French (Standard)", "FR", "Français", "2.1.1001.0", "F", 10, ScanEngine.Core.cEnums.LanguageIdentifier.Lang_French__Standard_, null, "Français (France) (1036)"));
 
-            ScanEngine.cGlobal.oScanSettings.LanguageDetails.Add(new ScanEngine.Core.cLanguageSettings("Deutsch (Hochdeutsch)", "German (Standard) (1031)", "Deutsch", "2.1.1001.0", "D", 11, ScanEngine.Core.cEnums.LanguageIdentifier.Lang_German__Standard_, null, "DE"));
+            ScanEngine.cGlobal.oScanSettings.LanguageDetails.Add(new ScanEngine.Core.cLanguageSettings("Deutsch (Hochdeutsch)", "DE", "Deutsch", "2.1.1001.0", "D", 11, ScanEngine.Core.cEnums.LanguageIdentifier.Lang_German__Standard_, null, "German (Standard) (1031)"));
 
-            ScanEngine.cGlobal.oScanSettings.LanguageDetails.Add(new ScanEngine.Core.cLanguageSettings("Italiano (Standard)", "Italian (Standard) (1040)", "Italiano", "2.1.1002.0", "I", 12, ScanEngine.Core.cEnums.LanguageIdentifier.Lang_Italian__Standard_, null, "IT"));
+            ScanEngine.cGlobal.oScanSettings.LanguageDetails.Add(new ScanEngine.Core.cLanguageSettings("Italiano (Standard)", "IT", "Italiano", "2.1.1002.0", "I", 12, ScanEngine.Core.cEnums.LanguageIdentifier.Lang_Italian__Standard_, null, "Italian (Standard) (1040)"));
 
-            ScanEngine.cGlobal.oScanSettings.LanguageDetails.Add(new ScanEngine.Core.cLanguageSettings("Japanese", "Japanese - Microsoft Input Method Editor (IME) format. (1041)", "Japanese", "2.1.1002.0", "J", 12, ScanEngine.Core.cEnums.LanguageIdentifier.Lang_Japanese, null, "JP"));
+            ScanEngine.cGlobal.oScanSettings.LanguageDetails.Add(new ScanEngine.Core.cLanguageSettings("Japanese", "JP", "Japanese", "2.1.1002.0", "J", 12, ScanEngine.Core.cEnums.LanguageIdentifier.Lang_Japanese, null, "Japanese - Microsoft Input Method Editor (IME) format. (1041)"));
 
-            ScanEngine.cGlobal.oScanSettings.LanguageDetails.Add(new ScanEngine.Core.cLanguageSettings("Nynorsk", "Norwegian - Nynorsk (2068)", "Nynorsk", "2.1.1002.0", "N", 12, ScanEngine.Core.cEnums.LanguageIdentifier.Lang_Norwegian__Nynorsk_, null, "NO"));
+            ScanEngine.cGlobal.oScanSettings.LanguageDetails.Add(new ScanEngine.Core.cLanguageSettings("Nynorsk", "NO", "Nynorsk", "2.1.1002.0", "N", 12, ScanEngine.Core.cEnums.LanguageIdentifier.Lang_Norwegian__Nynorsk_, null, "Norwegian - Nynorsk (2068)"));
 
-            ScanEngine.cGlobal.oScanSettings.LanguageDetails.Add(new ScanEngine.Core.cLanguageSettings("Português (Brazil)", "Portuguese - Brazil (1046)", "Português", "2.1.1001.0", "P", 11, ScanEngine.Core.cEnums.LanguageIdentifier.Lang_Portuguese__Brazil_, null, "PT"));
+            ScanEngine.cGlobal.oScanSettings.LanguageDetails.Add(new ScanEngine.Core.cLanguageSettings("Português (Brazil)", "PT", "Português", "2.1.1001.0", "P", 11, ScanEngine.Core.cEnums.LanguageIdentifier.Lang_Portuguese__Brazil_, null, "Portuguese - Brazil (1046)"));
 
-            ScanEngine.cGlobal.oScanSettings.LanguageDetails.Add(new ScanEngine.Core.cLanguageSettings("Español (España)", "Spanish - Spain (Traditional) (1034)", "Español - España", "2.1.1001.0", "E", 11, ScanEngine.Core.cEnums.LanguageIdentifier.Lang_Spanish__Spain_, null, "ES"));
+            ScanEngine.cGlobal.oScanSettings.LanguageDetails.Add(new ScanEngine.Core.cLanguageSettings("Español (España)", "ES", "Español - España", "2.1.1001.0", "E", 11, ScanEngine.Core.cEnums.LanguageIdentifier.Lang_Spanish__Spain_, null, "Spanish - Spain (Traditional) (1034)"));
 
-            ScanEngine.cGlobal.oScanSettings.LanguageDetails.Add(new ScanEngine.Core.cLanguageSettings("Svenska", "Swedish (1053)", "Svenska", "2.1.1001.0", "S", 11, ScanEngine.Core.cEnums.LanguageIdentifier.Lang_Swedish, null, "SV"));
+            ScanEngine.cGlobal.oScanSettings.LanguageDetails.Add(new ScanEngine.Core.cLanguageSettings("Svenska", "SV", "Svenska", "2.1.1001.0", "S", 11, ScanEngine.Core.cEnums.LanguageIdentifier.Lang_Swedish, null, "Swedish (1053)"));
 
-            ScanEngine.cGlobal.oScanSettings.LanguageDetails.Add(new ScanEngine.Core.cLanguageSettings("Suomi", "Finnish (1035)", "Suomi", "2.1.1001.0", "S", 11, ScanEngine.Core.cEnums.LanguageIdentifier.Lang_Finnish, null, "FI"));
+            ScanEngine.cGlobal.oScanSettings.LanguageDetails.Add(new ScanEngine.Core.cLanguageSettings("Suomi", "FI", "Suomi", "2.1.1001.0", "S", 11, ScanEngine.Core.cEnums.LanguageIdentifier.Lang_Finnish, null, "Finnish (1035)"));
 
-            ScanEngine.cGlobal.oScanSettings.LanguageDetails.Add(new ScanEngine.Core.cLanguageSettings("Русский", "Russian (1049)", "Русский", "2.1.1001.0", "Р", 11, ScanEngine.Core.cEnums.LanguageIdentifier.Lang_Russian, null, "RU"));
+            ScanEngine.cGlobal.oScanSettings.LanguageDetails.Add(new ScanEngine.Core.cLanguageSettings("Русский", "RU", "Русский", "2.1.1001.0", "Р", 11, ScanEngine.Core.cEnums.LanguageIdentifier.Lang_Russian, null, "Russian (1049)"));
 
-            ScanEngine.cGlobal.oScanSettings.LanguageDetails.Add(new ScanEngine.Core.cLanguageSettings("繁體中文", "Chinese - Taiwan (1028)", "繁體中文", "2.1.1002.0", "C", 12, ScanEngine.Core.cEnums.LanguageIdentifier.Lang_Chinese__Taiwan_, null, "ZT"));
+            ScanEngine.cGlobal.oScanSettings.LanguageDetails.Add(new ScanEngine.Core.cLanguageSettings("繁體中文", "ZT", "繁體中文", "2.1.1002.0", "C", 12, ScanEngine.Core.cEnums.LanguageIdentifier.Lang_Chinese__Taiwan_, null, "Chinese - Taiwan (1028)"));
         }
 
         private void SetupLabels()
@@ -224,10 +228,11 @@ namespace AppManager
 
 				// When another instance is already running, this one hands its arguments on by
 				// launching the startup executable and then exits without showing itself. The path
-				// is quoted so a path containing spaces reaches the process as a single argument.
+				// goes unquoted: the shell start takes it whole, spaces and all (Mono finds no file
+				// by a quoted name).
 				if (ScanEngine.Core.WinSingleInstance.isApplicationRunning())
 				{
-					string ExecutablePath = "\"" + ScanEngine.cGlobal.GetStartupDataFilePath() + "\"";
+					string ExecutablePath = ScanEngine.cGlobal.GetStartupDataFilePath();
 
 					string CommandLineArguments = string.Join(" ", _args);
 
