@@ -341,23 +341,32 @@ namespace Security.Tests
             Assert.False(frmLiveSupport.IsOpen);
         }
 
-        [Fact]
-        public void TrayExitClosesTheProgram()
+        /// <summary>
+        /// With exit on close off, tray Exit sets the flag that lets the close through; with it on,
+        /// the flag is set already and the close button ends the program.
+        /// </summary>
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void TrayExitOrExitOnCloseEndsTheProgram(bool exitOnClose)
         {
-            bool exitOnClose = cGlobal.oScanSettings.ExitOnClose;
-            cGlobal.oScanSettings.ExitOnClose = false;
+            bool saved = cGlobal.oScanSettings.ExitOnClose;
+            cGlobal.oScanSettings.ExitOnClose = exitOnClose;
             try
             {
                 using (new Dialogs())
                 {
-                    Field<ToolStripMenuItem>(main, "exitToolStripMenuItem").PerformClick();
+                    if (exitOnClose)
+                        main.CloseMain();
+                    else
+                        Field<ToolStripMenuItem>(main, "exitToolStripMenuItem").PerformClick();
                     PumpUntil(() => main.IsDisposed);
                 }
             }
             finally
             {
                 cGlobal.Kdi8yZ0TvP = false;
-                cGlobal.oScanSettings.ExitOnClose = exitOnClose;
+                cGlobal.oScanSettings.ExitOnClose = saved;
             }
         }
     }

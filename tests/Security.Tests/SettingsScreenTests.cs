@@ -380,6 +380,7 @@ namespace Security.Tests
                     Get<ComboBox>("cmbSkin").SelectedIndex = exit ? 0 : 1;
                     Click("cBtnApplyInterface");
                     Assert.Equal(new[] { "51043" }, dialogs.Messages);
+                    Assert.Equal(!exit, cGlobal.Kdi8yZ0TvP);
                 }
                 Settings().ShowGeneralSettings();
                 Assert.Equal(new[] { !update, !compressed, !exit }, new[] { Settings().AutoUpdate, Settings().ScanCompressedFile, Settings().ExitOnClose });

@@ -107,9 +107,25 @@ namespace ScanEngine
         internal static bool shown;
 
         /// <summary>
-        /// The program really ends when its window closes (otherwise it goes to the tray).
+        /// The program really ends when its window closes (otherwise it goes to the tray): the
+        /// exit-on-close setting, bExitOnClose, under the names the code sets it by.
         /// </summary>
-        internal static bool Kdi8yZ0TvP;
+        internal static bool Kdi8yZ0TvP
+        {
+            get { return bExitOnClose; }
+            set { bExitOnClose = value; }
+        }
+
+        internal static bool ExitOnClose
+        {
+            get { return bExitOnClose; }
+            set { bExitOnClose = value; }
+        }
+
+        /// <summary>
+        /// The program is closing (ucSettings.4.cs): the updater's handlers stop pumping messages.
+        /// </summary>
+        internal static bool close;
 
         internal static bool DoWeNeedTocloseTheApplication()
         {

@@ -183,7 +183,7 @@ namespace ASP.UserControls
                 // Convert.ToBoolean maps index 0 to false and index 1 to true. The order of the
                 // two startup-mode items added in LoadGeneralSettings therefore decides
                 // ExitOnClose.
-                cGlobal.bExitOnClose = cGlobal.oScanSettings.ExitOnClose = Convert.ToBoolean(cmbSkin.SelectedIndex);
+                cGlobal.ExitOnClose = cGlobal.oScanSettings.ExitOnClose = Convert.ToBoolean(cmbSkin.SelectedIndex);
 
                 cGlobal.oScanSettings.ScanCompressedFile = chkHighDpi.Checked;
 
@@ -208,8 +208,8 @@ namespace ASP.UserControls
                         cGlobal.oScanSettings.SaveGeneralSettings();
                         cGlobal.oScanSettings.SetLanguageInRegistry();
 
-                        cGlobal.bExitOnClose = true;
-                        cGlobal.Kdi8yZ0TvP = false;
+                        cGlobal.ExitOnClose = true;
+                        cGlobal.close = false;
                         cGlobal.lstEventCall.Clear();
                         // Written before the restart so the new process can read it.
                         cGlobal.SetRegValue("UnregisterEvents", 1, RegistryValueKind.DWord);
@@ -296,7 +296,7 @@ namespace ASP.UserControls
                         }));
                         // With no database and a pending close, the process ends here and the
                         // cleanup below does not run.
-                        if (cGlobal.DATABASE_VERSION == 0 && cGlobal.Kdi8yZ0TvP)
+                        if (cGlobal.DATABASE_VERSION == 0 && cGlobal.close)
                         {
                             Application.Exit();
                             System.Environment.Exit(1);
@@ -349,7 +349,7 @@ namespace ASP.UserControls
             }));
 
             // Messages are pumped only while the application is not closing.
-            if (!cGlobal.Kdi8yZ0TvP)
+            if (!cGlobal.close)
             {
                 System.Windows.Forms.Application.DoEvents();
             }
@@ -370,7 +370,7 @@ namespace ASP.UserControls
                 lnkLblUpdateStatus.Enabled = true;
             }));
 
-            if (!cGlobal.Kdi8yZ0TvP)
+            if (!cGlobal.close)
             {
                 System.Windows.Forms.Application.DoEvents();
             }
@@ -400,7 +400,7 @@ namespace ASP.UserControls
                 string msg = string.Format("{0} {1}", lnkLblUpdateStatus.Text, args.CustomMessage);
                 HomeClient.RpcSetStateInfo_(0, HomeClient.RPC_STATES.RPC_STATE_DISABLE_STOP_SCANNING, HomeClient.EXIT_CODES.EXIT_CODE_OK, 0);
                 HomeClient.RpcSetProgress_(0, 22, cDatabaseVersion, msg, string.Empty, 0, 0, 0);
-                if (!cGlobal.Kdi8yZ0TvP)
+                if (!cGlobal.close)
                 {
                     System.Windows.Forms.Application.DoEvents();
                 }
@@ -442,7 +442,7 @@ namespace ASP.UserControls
                     lnkLblUpdateStatus.Enabled = true;
                 }));
 
-                if (!cGlobal.Kdi8yZ0TvP)
+                if (!cGlobal.close)
                 {
                     System.Windows.Forms.Application.DoEvents();
                 }
@@ -501,7 +501,7 @@ namespace ASP.UserControls
 
 
                 cGlobal.INetworkAvailable = true;
-                if (!cGlobal.Kdi8yZ0TvP)
+                if (!cGlobal.close)
                 {
                     System.Windows.Forms.Application.DoEvents();
                 }
@@ -550,7 +550,7 @@ namespace ASP.UserControls
                 if (!cancelScanner && !oMainForm.minimizedToTray)
                 {
 
-                    if (cGlobal.Kdi8yZ0TvP == false)
+                    if (cGlobal.close == false)
                     {
                         if (StartScanAfterUpdate == false || cGlobal.DATABASE_VERSION == 0)
                         {
