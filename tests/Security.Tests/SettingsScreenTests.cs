@@ -282,6 +282,10 @@ namespace Security.Tests
             using (var dialogs = new Dialogs())
             {
                 Click("cTabSchedule");
+                Click("rbEveryday");
+                Click("cBtnSaveSchedule");
+                Assert.IsType<DailyTrigger>(ListedSchedule());
+
                 Click("rbEvery7Days");
                 Click("chkStandby");
                 Click("chkLogOff");
@@ -297,12 +301,17 @@ namespace Security.Tests
                 Assert.Equal(time.TimeOfDay, weekly.StartBoundary.TimeOfDay);
                 Assert.Equal(task.NextRunTime, cGlobal.oRegistrySettings.PbScheduleTime);
 
-                Click("rbEveryday");
-                Click("cBtnSaveSchedule");
-                Assert.IsType<DailyTrigger>(ListedSchedule());
-
-                Click("rbDisableSchedule");
-                Click("cBtnSaveSchedule");
+                // The program started again shows the saved schedule, and its Disable removes it.
+                using (var again = new frmMain())
+                {
+                    ucSettings shown = again.oSettingsUI;
+                    Click(Get<Control>("cTabSchedule", shown));
+                    Assert.True(Get<RadioButton>("rbEvery7Days", shown).Checked);
+                    Assert.Equal(new[] { "chkStandby", "chkLogOff" }, new[] { "chkStandby", "chkReboot", "chkHibernate", "chkPowerOff", "chkLogOff", "chkExit", "chkLogoffUser" }.Where(day => Get<CheckBox>(day, shown).Checked));
+                    Assert.Equal(time, Get<DateTimePicker>("dtpScheduleTime", shown).Value);
+                    Click(Get<Control>("rbDisableSchedule", shown));
+                    Click(Get<Control>("cBtnSaveSchedule", shown));
+                }
                 Assert.Null(StoredTask(cGlobal.CX1NNugKl0()));
                 Assert.Null(ListedSchedule());
                 Assert.Equal(new[] { "MASTER_SECT_26_Unable", "MASTER_SECT_26_Unable", "MASTER_SECT_27_Scheduler", "MASTER_SECT_30_Scheduler" }, dialogs.Messages);

@@ -228,6 +228,11 @@ namespace ASP.UserControls
 			}
 		}
 		
+		/// <summary>
+		/// The table the schedule is kept in (ScanSchedule.db), made where it is found missing.
+		/// </summary>
+		private const string CreateScheduleDetailTable = "CREATE TABLE ScheduleDetail (ID INTEGER PRIMARY KEY, ScheduleType INTEGER, Monday INTEGER, Tuesday INTEGER, Wednesday INTEGER, Thursday INTEGER, Friday INTEGER, Saturday INTEGER, Sunday INTEGER, SpecificDate INTEGER, TriggerType INTEGER, ScheduleTime TEXT, ScanType INTEGER, CreatedOn TEXT)";
+
 		private void V9HbRExtSe(int specificDate, DateTime scheduleTime)
 		{
 			try{
@@ -293,7 +298,8 @@ namespace ASP.UserControls
 				}
 				if (!this.rj726s5rBK.doesTableExist("ScheduleDetail"))
 				{
-					string sql = "UPDATE ScheduleDetail SET [ScheduleType]= " + monday.ToString() + "WHERE ID=7002";
+					this.rj726s5rBK.deleteData(CreateScheduleDetailTable);
+					string sql = "UPDATE ScheduleDetail SET [ScheduleType]= " + monday.ToString() + " WHERE ID=7002";
 					this.rj726s5rBK.deleteData(sql);
 				}
 				if (this.rj726s5rBK.doesTableExist("ScheduleDetail"))
@@ -325,9 +331,9 @@ namespace ASP.UserControls
 							specificDate,
 							"', ",
 							triggerType,
-							", ",
+							", '",
 							scheduleTime.ToString(),
-							",0)"
+							"',0, CURRENT_TIMESTAMP)"
 						});
 						this.rj726s5rBK.deleteData(sql);
 					}
@@ -454,7 +460,8 @@ namespace ASP.UserControls
 					int deepScan = Convert.ToInt32(eScanType == ScanEngine.Core.cEnums.eScanType.DeepScan);
 					if (!this.rj726s5rBK.doesTableExist("ScheduleDetail"))
 					{
-						string sql = "UPDATE ScheduleDetail SET [ScheduleType]= " + deepScan.ToString() + "WHERE ID=7002";
+						this.rj726s5rBK.deleteData(CreateScheduleDetailTable);
+						string sql = "UPDATE ScheduleDetail SET [ScheduleType]= " + deepScan.ToString() + " WHERE ID=7002";
 						this.rj726s5rBK.deleteData(sql);
 					}
 					if (this.rj726s5rBK.doesTableExist("ScheduleDetail"))
@@ -487,9 +494,9 @@ namespace ASP.UserControls
 								specificDays,
 								"', ",
 								deepScan,
-								", ",
+								", '",
 								runtime.ToString(),
-								",1)"
+								"',1, CURRENT_TIMESTAMP)"
 							});
 							this.rj726s5rBK.deleteData(sql);
 						}

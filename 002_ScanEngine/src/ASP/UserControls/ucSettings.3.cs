@@ -39,10 +39,10 @@ namespace ASP.UserControls
             optAtGivenTime.Checked = true;
             try
             {
-                rj726s5rBK.CreateConnection(dj62LEkGdk.getAppDataApplicationPath(), "ScanConfig.config.se", false, true);
-                if (rj726s5rBK.doesTableExist("ScheduleInfo"))
+                rj726s5rBK.CreateConnection(dj62LEkGdk.getAppDataApplicationPath(), "ScanSchedule.db", false, true);
+                if (rj726s5rBK.doesTableExist("ScheduleDetail"))
                 {                    
-                    string getMachineInfoQuery = string.Format("SELECT * FROM ScheduleInfo");                
+                    string getMachineInfoQuery = string.Format("SELECT ID, ScheduleType, Monday, Tuesday, Wednesday, Thursday, Friday, Saturday, Sunday, SpecificDate, TriggerType, ScheduleTime FROM ScheduleDetail");                
                     SQLiteDataReader getMachineInfoData = rj726s5rBK.SelectDataReader(getMachineInfoQuery);
                     while (getMachineInfoData.Read())
                     {
