@@ -329,8 +329,16 @@ namespace Security.Tests
                 Click("cBtnSaveSchedule");
                 Click("rbEvery7Days");
                 Click("cBtnSaveSchedule");
-                Assert.Equal(new[] { "MASTER_SECT_29_Scheduling", "MASTER_SECT_28_Schedule" }, dialogs.Messages);
                 Assert.Null(StoredTask(cGlobal.CX1NNugKl0()));
+
+                // Tomorrow at that earlier hour is taken.
+                Click("rbMonthly");
+                Get<DateTimePicker>("dtpScheduleTime").Value = Get<DateTimePicker>("dtpScheduleDate").Value = DateTime.Today.AddDays(1);
+                Click("cBtnSaveSchedule");
+                Assert.IsType<TimeTrigger>(ListedSchedule());
+                Click("rbDisableSchedule");
+                Click("cBtnSaveSchedule");
+                Assert.Equal(new[] { "MASTER_SECT_29_Scheduling", "MASTER_SECT_28_Schedule", "MASTER_SECT_26_Unable", "MASTER_SECT_27_Scheduler", "MASTER_SECT_30_Scheduler" }, dialogs.Messages);
             }
         }
 

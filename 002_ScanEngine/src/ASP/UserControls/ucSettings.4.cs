@@ -49,11 +49,8 @@ namespace ASP.UserControls
         private bool IsSchedTimeFuture(DateTime oTime)
         {
             bool isSchedTimeFuture = true;
-            // Formatting to "hh:mm tt" and parsing back drops the date and seconds, so both values
-            // become today's date at that clock time. A schedule for 23:30 yesterday against 09:15
-            // now gives 23:30 > 09:15, which counts as future.
-            DateTime dtCurrTime = Convert.ToDateTime(DateTime.Now.ToString("hh:mm tt"));
-            oTime = Convert.ToDateTime(oTime.ToString("hh:mm tt"));
+            // The date and time the schedule will use, against now.
+            DateTime dtCurrTime = DateTime.Now;
             isSchedTimeFuture = (DateTime.Compare(oTime, dtCurrTime) > 0);
             // Only a one-time scan needs a future time; every other mode always returns true.
             if (false == rbMonthly.Checked)
