@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using ASP;
 using ASP.Nags;
@@ -141,6 +142,15 @@ namespace Security.Tests
                     Assert.Equal(0, second.ExitCode);
                     Pump(() => main.COMMAND_LINE_PARAM.Count > 0);
                     Assert.Equal(new[] { "showme" }, main.COMMAND_LINE_PARAM);
+
+                    // A start while this instance ends (as Application.Restart starts one): it
+                    // takes the lock let go two seconds later and runs.
+                    var restarted = Process.Start(new ProcessStartInfo("mono", "\"" + typeof(frmMain).Assembly.Location + "\"") { UseShellExecute = false });
+                    System.Threading.Thread.Sleep(2000);
+                    ((IDisposable)typeof(WinSingleInstance).GetField("m_oInstanceLock", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Dispose();
+                    Pump(() => restarted.HasExited || WinSingleInstance.isApplicationRunning());
+                    Assert.False(restarted.HasExited);
+                    restarted.Kill();
                 }
                 finally
                 {

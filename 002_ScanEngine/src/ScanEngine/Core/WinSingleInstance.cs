@@ -36,11 +36,18 @@ namespace ScanEngine.Core
         private static extern bool PostMessage(IntPtr hWnd, int Msg, IntPtr wParam, IntPtr lParam);
 
         /// <summary>
-        /// Marks this process as the running instance. False when another one already is.
+        /// Marks this process as the running instance. False when another one already is. A lock
+        /// that an ending instance still holds (Application.Restart starts this one before the old
+        /// one has ended) is waited for, up to five seconds.
         /// </summary>
         public static bool CreateInstance()
         {
             m_oInstanceLock = LockInstanceFile();
+            for (int i = 0; i < 50 && m_oInstanceLock == null; i++)
+            {
+                System.Threading.Thread.Sleep(100);
+                m_oInstanceLock = LockInstanceFile();
+            }
             if (m_oInstanceLock == null)
             {
                 return false;
