@@ -282,6 +282,10 @@ namespace Security.Tests
             using (var dialogs = new Dialogs())
             {
                 Click("cTabSchedule");
+                Click("rbEveryday");
+                Click("cBtnSaveSchedule");
+                Assert.IsType<DailyTrigger>(ListedSchedule());
+
                 Click("rbEvery7Days");
                 Click("chkStandby");
                 Click("chkLogOff");
@@ -297,12 +301,17 @@ namespace Security.Tests
                 Assert.Equal(time.TimeOfDay, weekly.StartBoundary.TimeOfDay);
                 Assert.Equal(task.NextRunTime, cGlobal.oRegistrySettings.PbScheduleTime);
 
-                Click("rbEveryday");
-                Click("cBtnSaveSchedule");
-                Assert.IsType<DailyTrigger>(ListedSchedule());
-
-                Click("rbDisableSchedule");
-                Click("cBtnSaveSchedule");
+                // The program started again shows the saved schedule, and its Disable removes it.
+                using (var again = new frmMain())
+                {
+                    ucSettings shown = again.oSettingsUI;
+                    Click(Get<Control>("cTabSchedule", shown));
+                    Assert.True(Get<RadioButton>("rbEvery7Days", shown).Checked);
+                    Assert.Equal(new[] { "chkStandby", "chkLogOff" }, new[] { "chkStandby", "chkReboot", "chkHibernate", "chkPowerOff", "chkLogOff", "chkExit", "chkLogoffUser" }.Where(day => Get<CheckBox>(day, shown).Checked));
+                    Assert.Equal(time, Get<DateTimePicker>("dtpScheduleTime", shown).Value);
+                    Click(Get<Control>("rbDisableSchedule", shown));
+                    Click(Get<Control>("cBtnSaveSchedule", shown));
+                }
                 Assert.Null(StoredTask(cGlobal.CX1NNugKl0()));
                 Assert.Null(ListedSchedule());
                 Assert.Equal(new[] { "MASTER_SECT_26_Unable", "MASTER_SECT_26_Unable", "MASTER_SECT_27_Scheduler", "MASTER_SECT_30_Scheduler" }, dialogs.Messages);
@@ -320,8 +329,16 @@ namespace Security.Tests
                 Click("cBtnSaveSchedule");
                 Click("rbEvery7Days");
                 Click("cBtnSaveSchedule");
-                Assert.Equal(new[] { "MASTER_SECT_29_Scheduling", "MASTER_SECT_28_Schedule" }, dialogs.Messages);
                 Assert.Null(StoredTask(cGlobal.CX1NNugKl0()));
+
+                // Tomorrow at that earlier hour is taken.
+                Click("rbMonthly");
+                Get<DateTimePicker>("dtpScheduleTime").Value = Get<DateTimePicker>("dtpScheduleDate").Value = DateTime.Today.AddDays(1);
+                Click("cBtnSaveSchedule");
+                Assert.IsType<TimeTrigger>(ListedSchedule());
+                Click("rbDisableSchedule");
+                Click("cBtnSaveSchedule");
+                Assert.Equal(new[] { "MASTER_SECT_29_Scheduling", "MASTER_SECT_28_Schedule", "MASTER_SECT_26_Unable", "MASTER_SECT_27_Scheduler", "MASTER_SECT_30_Scheduler" }, dialogs.Messages);
             }
         }
 
@@ -380,6 +397,7 @@ namespace Security.Tests
                     Get<ComboBox>("cmbSkin").SelectedIndex = exit ? 0 : 1;
                     Click("cBtnApplyInterface");
                     Assert.Equal(new[] { "51043" }, dialogs.Messages);
+                    Assert.Equal(!exit, cGlobal.Kdi8yZ0TvP);
                 }
                 Settings().ShowGeneralSettings();
                 Assert.Equal(new[] { !update, !compressed, !exit }, new[] { Settings().AutoUpdate, Settings().ScanCompressedFile, Settings().ExitOnClose });
