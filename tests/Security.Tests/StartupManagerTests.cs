@@ -308,8 +308,6 @@ namespace Security.Tests
         {
             File.Copy(Path.Combine(Definitions, "TS.archive"), Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TS.archive"), true);
             Assert.True(new cScanEngine().ExtractDatabase());
-            // The engine opens a file by its lower-cased path, so on Linux the threat's path is
-            // lower case.
             string threat = Path.Combine(folder, "threat.exe");
             File.Copy(Path.Combine(Definitions, "securitytest-md5.bin"), threat);
             SetValue(Registry.CurrentUser, RunKey, "SmTestThreat", "\"" + threat + "\" /q");
