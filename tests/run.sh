@@ -2,6 +2,8 @@
 # Builds the program and runs every test under Xvfb; ends with the line "N passed, N failed, N skipped".
 cd "$(dirname "$0")/.." || exit 1
 export MONO_IOMAP=all
+# Build nodes left from an earlier run would keep that run's DISPLAY and XAUTHORITY for the test host.
+export MSBUILDDISABLENODEREUSE=1
 rm -rf /tmp/security-tests && mkdir -p /tmp/security-tests/home /tmp/security-tests/registry
 out=$(mktemp)
 xvfb-run -a -s "-screen 0 1024x768x24" dotnet test tests/Security.Tests 2>&1 | tee "$out"

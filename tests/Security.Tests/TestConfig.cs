@@ -17,6 +17,10 @@ namespace Security.Tests
 
         public static void Use()
         {
+            // The page's load closes the splash (frmMain.OnBrowserDocumentCompleted), which never
+            // comes under Mono: asked for once, each splash that a test's frmMain starts closes as
+            // it loads, and no second UI thread runs beside the tests' own.
+            ASP.SplashScreen.CloseSplashScreen();
             if (done)
                 return;
             var setup = (AppDomainSetup)typeof(AppDomain).GetProperty("SetupInformationNoCopy", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(AppDomain.CurrentDomain);

@@ -30,7 +30,6 @@ namespace ASP
             {
                 return;
             }
-            m_bCloseRequested = false;
             m_frmSplash = new SplashScreen();
             Application.Run(m_frmSplash);
             m_frmSplash = null;
