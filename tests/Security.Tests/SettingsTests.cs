@@ -180,9 +180,13 @@ namespace Security.Tests
             cLanguageSettings current = Settings.CurrentLangSettings;
             try
             {
-                File.WriteAllText(file, shipped + "wc_t2_hello = Hello from <PRODUCT>\n[Other]\nWC_T2_BYE=Bye\n");
                 Settings.CurrentLangSettings = language;
-                Assert.True(new cResourceManager(language).LoadStringsFromIni());
+                // Loaded again, as after a change of language, the file's new text replaces the old.
+                foreach (string bye in new[] { "See you", "Bye" })
+                {
+                    File.WriteAllText(file, shipped + "wc_t2_hello = Hello from <PRODUCT>\n[Other]\nWC_T2_BYE=" + bye + "\n");
+                    Assert.True(new cResourceManager(language).LoadStringsFromIni());
+                }
             }
             finally
             {

@@ -44,9 +44,8 @@ Decoding.StringDecoder.BQdsqcoyoFT(1303942266 ^ 1303966018)));
             string[] ssects = oPbIniFile.GetSectionNames();
             foreach (string ssect in ssects)
             {
-                // The same merge rule as LoadStringsFromIni applies here, but there is no
-                // try/catch. A key repeated in two sections with different values throws out of
-                // this method.
+                // Union keeps a pair equal in key and value once. A key repeated in two sections
+                // with different values throws out of this method, as there is no try/catch.
                 oOtherDictMaster = oOtherDictMaster.Union(oPbIniFile.GetSectionValuesAsList(ssect)
 .GroupBy(x => x.Key).Select(y => y.First())).ToDictionary(item => item.Key, item => item.Value);
             }  
@@ -66,13 +65,12 @@ Decoding.StringDecoder.BQdsqcoyoFT(1303942266 ^ 1303966018)));
                 {
                     try
                     {
-                        // Union drops only pairs that are identical in key and value, and GroupBy
-                        // keeps the first entry per key within one section. If the same key
-                        // appears with a different value, ToDictionary throws. That includes keys
-                        // that differ only in case, because keys are uppercased. The catch below
-                        // then skips that section and leaves the table as it was.
-                        cGlobal.dictResourceString = cGlobal.dictResourceString.Union(oIniFile.GetSectionValuesAsList(sect).
-                            GroupBy(x => x.Key).Select(y => y.First())).ToDictionary(item => item.Key.ToUpper(), item => item.Value);
+                        // Keys are uppercased, and GroupBy keeps the first entry per key within one
+                        // section, including keys that differ only in case. A key already in the
+                        // table takes the value from this section.
+                        cGlobal.dictResourceString = oIniFile.GetSectionValuesAsList(sect).
+                            GroupBy(x => x.Key.ToUpper()).Select(y => new KeyValuePair<string, string>(y.Key, y.First().Value))
+                            .Concat(cGlobal.dictResourceString).GroupBy(x => x.Key).ToDictionary(g => g.Key, g => g.First().Value);
                     }
                     catch (Exception ex)
                     {

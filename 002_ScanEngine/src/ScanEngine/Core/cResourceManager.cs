@@ -55,11 +55,10 @@ namespace ScanEngine.Core
                     try
                     {
                         // Keys are uppercased on load, so LoadString uppercases its argument
-                        // before lookup. Union only drops pairs whose key and value both match, so
-                        // a key repeated across sections with a different value makes ToDictionary
-                        // throw; the per-section catch logs that and goes on with the next
-                        // section.
-                        cGlobal.dicResColl = cGlobal.dicResColl.Union(iniFile.GetSectionValuesAsList(s).GroupBy(x => x.Key).Select(y => y.First())).ToDictionary(x => x.Key.ToUpper(), y => y.Value);
+                        // before lookup. GroupBy keeps the first entry per key within one section,
+                        // and a key already in the table takes the value from this section.
+                        cGlobal.dicResColl = iniFile.GetSectionValuesAsList(s).GroupBy(x => x.Key.ToUpper()).Select(y => new KeyValuePair<string, string>(y.Key, y.First().Value))
+                            .Concat(cGlobal.dicResColl).GroupBy(x => x.Key).ToDictionary(g => g.Key, g => g.First().Value);
                     }
                     catch (Exception ex)
                     {
