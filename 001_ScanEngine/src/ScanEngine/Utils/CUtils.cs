@@ -281,9 +281,8 @@ namespace ScanEngine.Utils
             catch (Exception ex)
             {
                 WriteToFile(string.Format("Error : [getSHA128] : Filepath: {0} Message : {1}", sFilepath, ex.Message));
-                // On failure this returns the exception text, not an empty string, so callers
-                // cannot treat an empty result as "no hash".
-                return ex.ToString();
+                // On failure an empty string is returned.
+                return string.Empty;
             }
         }
 
@@ -584,12 +583,20 @@ namespace ScanEngine.Utils
                 if (IsFolder(CustomPathList[i]))
                 {
                     if (!Directory.Exists(CustomPathList[i]))
+                    {
+                        if (m_bIsApiDisabled)
+                            cWin32APIs.EnableWin64FsRedirection();
                         return false;
+                    }
                 }
                 else
                 {
                     if (!File.Exists(CustomPathList[i]))
+                    {
+                        if (m_bIsApiDisabled)
+                            cWin32APIs.EnableWin64FsRedirection();
                         return false;
+                    }
                 }
 
                 if (m_bIsApiDisabled)
@@ -618,7 +625,11 @@ namespace ScanEngine.Utils
                 }
 
                 if (!File.Exists(CustomPathList[i]))
+                {
+                    if (m_bIsApiDisabled)
+                        cWin32APIs.EnableWin64FsRedirection();
                     return false;
+                }
                 if (m_bIsApiDisabled)
                 {
                     cWin32APIs.EnableWin64FsRedirection();
@@ -960,7 +971,7 @@ namespace ScanEngine.Utils
                     }
                     if (oRegistry == null)
                     {
-                        oRegistryHive.CreateSubKey(sSubKey);
+                        oRegistry = oRegistryHive.CreateSubKey(sSubKey);
                     }
                     if (oRegistry.GetSubKeyNames() == null)
                     {
@@ -1424,7 +1435,7 @@ namespace ScanEngine.Utils
         /// <returns></returns>
         public bool IsWindows8OrAbove()
         {
-            return Environment.OSVersion.Version.Major > 5  && Environment.OSVersion.Version.Minor >= 2;
+            return Environment.OSVersion.Version.Major > 6 || (Environment.OSVersion.Version.Major == 6 && Environment.OSVersion.Version.Minor >= 2);
         }
 
         /// <summary>

@@ -1676,6 +1676,7 @@ namespace ScanEngine.Utils
                 }
                 if (!File.Exists(CustomPathList[iLooper]))
                 {
+                    if (bIS64BitProcess) cWin32APIs.EnableWin64FsRedirection();
                     return false;
                 }
 
@@ -2509,9 +2510,8 @@ namespace ScanEngine.Utils
 
         public bool IsWindows8OrAbove()
         {
-            // True for any major version above 5 with a minor version of at least 2. This excludes
-            // versions whose minor number is 0 or 1.
-            return Environment.OSVersion.Version.Major > 5 && Environment.OSVersion.Version.Minor >= 2;
+            // True for 6.2 (Windows 8) and later, including major versions above 6 such as 10.0.
+            return Environment.OSVersion.Version.Major > 6 || (Environment.OSVersion.Version.Major == 6 && Environment.OSVersion.Version.Minor >= 2);
         }
 
         public bool IsWindowsXP()
