@@ -610,13 +610,14 @@ namespace ASP.UserControls
                 {
                     sDays = cResourceManager.LoadString(isTypeDbDef ? "Last_Update_Status_Text_NotSet" : "Last_Scan_Status_Text_NotSet"); // if NULL or Never
                 }
-                else if (iDays >= 0 && iDays <= 15) // 0 - 15
+                else if (iDays == 0) // today
                 {
                     isUpToDate = true;
                     sDays = cResourceManager.LoadString(isTypeDbDef ? "PMC_Today" : "PMC_Today_Last_Scan");
                 }
                 else if (iDays >= 0 && iDays <= iUpToDateDays)
                 {
+                    isUpToDate = true;
                     sDays = string.Format(cResourceManager.LoadString(isTypeDbDef ? "PMC_X_Days_Ago" : "PMC_X_Days_Scan"), iDays);
                 }
                 else if (iDays > iUpToDateDays)
