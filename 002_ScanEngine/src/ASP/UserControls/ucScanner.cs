@@ -218,7 +218,7 @@ namespace ASP.UserControls
             return new List<string>() { cResourceManager.LoadString("IDS_MAIN_PROGRESS"),
                 cResourceManager.LoadString("IDS_MAIN_PROGRESS_SCAN_TITLE").Replace("PRODUCT", cGlobal.GetProductNameFromDesc()) ,
                 cResourceManager.LoadString("IDS_MAIN_PROGRESS_DESC"),
-                string.Format("IDS_PROGRESS_TIMER", GetScanTypeStr(), cResourceManager.LoadString("IDS_MNU_APPS")),
+                string.Format(cResourceManager.LoadString("IDS_PROGRESS_TIMER"), GetScanTypeStr(), cResourceManager.LoadString("IDS_MNU_APPS")),
                 string.Empty,
                 cResourceManager.LoadString("IDS_STATUS_CLEAN"),
                 cResourceManager.LoadString("IDS_ThreatFound"),
@@ -297,7 +297,7 @@ namespace ASP.UserControls
                         }
                         else
                         {
-                            bSuccess = false;
+                            return false;
                         }
                     }
                     else
@@ -313,7 +313,7 @@ namespace ASP.UserControls
                                 }
                                 else
                                 {
-                                    bSuccess = false;
+                                    return false;
                                 }
                             }
                             else
