@@ -1746,7 +1746,7 @@ namespace ASP.UserControls
             // 
             // dtpScheduleDate
             // 
-            this.dtpScheduleDate.CustomFormat = "Tuesday, July 12, 2011";
+            this.dtpScheduleDate.CustomFormat = "dddd, MMMM d, yyyy";
             this.dtpScheduleDate.Font = new System.Drawing.Font("Verdana", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel);
             this.dtpScheduleDate.Format = System.Windows.Forms.DateTimePickerFormat.Custom;
             this.dtpScheduleDate.Location = new System.Drawing.Point(12, 29);
