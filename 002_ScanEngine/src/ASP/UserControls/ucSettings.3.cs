@@ -163,12 +163,12 @@ namespace ASP.UserControls
                 switch (TaskType)
                 {
                     case 2: //daily
-                        ReturnStatus = String.Format("MASTER_SECT_10_Next_Scan", ScanEngine.Core.cResourceManager.LoadString("MASTER_SECT_13_Daily"), dateTimeInfo.ToShortTimeString());
+                        ReturnStatus = String.Format(ScanEngine.Core.cResourceManager.LoadString("MASTER_SECT_10_Next_Scan"), ScanEngine.Core.cResourceManager.LoadString("MASTER_SECT_13_Daily"), dateTimeInfo.ToShortTimeString());
                         ScanEngine.cGlobal.oRegistrySettings.ScheduleType = ScanEngine.Core.cEnums.SCHEDULE_OPTIONS.SCHEDULE_DAILY;
                         break;
                     case 1://once
                         string timeformat = System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.FullDateTimePattern;
-                        ReturnStatus = String.Format("MASTER_SECT_10_Once", ScanEngine.Core.cResourceManager.LoadString("MASTER_SECT_11_On"), dateTimeInfo.ToString(timeformat));
+                        ReturnStatus = String.Format(ScanEngine.Core.cResourceManager.LoadString("MASTER_SECT_10_Once"), ScanEngine.Core.cResourceManager.LoadString("MASTER_SECT_11_On"), dateTimeInfo.ToString(timeformat));
                         ScanEngine.cGlobal.oRegistrySettings.ScheduleType = ScanEngine.Core.cEnums.SCHEDULE_OPTIONS.SCHEDULE_RUNONCE;
                         break;
                     case 3://weekly
@@ -176,7 +176,7 @@ namespace ASP.UserControls
                         WeeklyTrigger trigger = new WeeklyTrigger();
                         trigger.DaysOfWeek = (DaysOfTheWeek)(short)aValue;
                         Weeks = GetWeekDaysString(trigger.DaysOfWeek);
-                        ReturnStatus = String.Format("MASTER_SECT_10_Weekly", ScanEngine.Core.cResourceManager.LoadString("HCONLY_SECT_16_Every"), dateTimeInfo.ToShortTimeString(), Weeks);
+                        ReturnStatus = String.Format(ScanEngine.Core.cResourceManager.LoadString("MASTER_SECT_10_Weekly"), ScanEngine.Core.cResourceManager.LoadString("HCONLY_SECT_16_Every"), dateTimeInfo.ToShortTimeString(), Weeks);
                         ScanEngine.cGlobal.oRegistrySettings.ScheduleType = ScanEngine.Core.cEnums.SCHEDULE_OPTIONS.SCHEDULE_WEEKLY;
                         break;
                     default:
@@ -276,7 +276,7 @@ namespace ASP.UserControls
         {
             // Enum ToString on a flags value gives names joined by ", ", for example "Monday,
             // Friday". The split on ',' leaves a leading space on every name after the first, so
-            // only the first name matches a case below.
+            // each name is trimmed before it is matched against a case below.
             string Weeks = oDaysofWeek.ToString();
             try
             {
@@ -296,7 +296,7 @@ namespace ASP.UserControls
                 else
                 {
                     List<string> WeekList = new List<string>();
-                    string[] weekDays = Weeks.Split(',');
+                    string[] weekDays = Weeks.Split(',').Select(d => d.Trim()).ToArray();
 
                     // All is used only to visit every item. The lambda always returns true, so
                     // iteration never stops early.
