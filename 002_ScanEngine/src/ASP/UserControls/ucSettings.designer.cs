@@ -46,7 +46,7 @@ namespace ASP.UserControls
             this.chkHighDpi.Text = cResourceManager.LoadString("strSettingGenScanCompressed");
             this.cbUserIsAdmin.Text = cResourceManager.LoadString("strMyScannerUserIsAdmin");
             this.cTabIgnorelist.Text = cResourceManager.LoadString("strSettingIgnorelist");
-            this.cbLaunchWithWindows.Text = cResourceManager.LoadString("strSettingCustomScan");
+            this.cbLaunchWithWindows.Text = cResourceManager.LoadString("strSettingGenLaunchWithWindows");
             this.cBtnExcAddFile.Text = cResourceManager.LoadString("strSettingIgnoreAddFile");
             this.cBtnExcRemove.Text = cResourceManager.LoadString("strSettingIgnoreAddFolder");
             this.cBtnExcDelete.Text = cResourceManager.LoadString("strMyScannerRemoveExecItem");
