@@ -456,7 +456,7 @@ namespace ASP.UserControls
                         {
                             object oItemTag = dataGSortPrograms.Rows[e.RowIndex].Cells[eStartupListCol.ItemName.ToString()].Tag;
                             // Falls back to the default icon when the row has no icon in its Tag.
-                            objIcon = (oItemTag != null) ? (Icon)oItemTag : ASP.Properties.Resources._default;
+                            objIcon = (oItemTag != null) ? new Icon((Icon)oItemTag, ((Icon)oItemTag).Size) : ASP.Properties.Resources._default;
                         }
                         else
                         {
@@ -477,8 +477,8 @@ namespace ASP.UserControls
                             // 28 high cell and 16 high icon give a top of y + 14 - 8 = y + 6.
                             Rectangle rcIcon = new Rectangle(e.CellBounds.X + 5, e.CellBounds.Y + e.CellBounds.Height / 2 - iIconHeight / 2, iIconWidth, iIconHeight);
                             e.Graphics.DrawIconUnstretched(objIcon, rcIcon);
-                            // Disposes the drawn icon, which is either the row's Tag icon or the
-                            // default icon, or the 16x16 copy.
+                            // Disposes the drawn icon, which is either a copy of the row's Tag
+                            // icon or the default icon, or the 16x16 copy.
                             objIcon.Dispose();
                             objIcon = null;
                         }
