@@ -338,6 +338,22 @@ namespace Security.Tests
         }
 
         [Fact]
+        public void LastScanResultsAreShownAgainFromTheirLogWithTheirCounts()
+        {
+            // A scan found a file; UpdateReport saves its log, and the results are loaded again
+            // from that log, as the finish screen's view button does.
+            var item = new cFoundItems { FoundArea = cEnums.eScanArea.FileSystem, Value_1 = "/tmp/security-last-scan/found.bin", SpywareName = "Test.LastScan", SpywareId = 7, ThreatLevel = 3 };
+            Thread.Sleep(1000); // a log's name is its second
+            main.oScannerUI.oScanEngine.DFinalResultList = new Dictionary<string, List<cFoundItems>> { { item.SpywareName, new List<cFoundItems> { item } } };
+            typeof(frmMain).GetMethod("UpdateReport", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(main, new object[] { string.Empty });
+            main.oScannerUI.oScanEngine.DFinalResultList = new Dictionary<string, List<cFoundItems>>();
+            main.oScannerUI.FileThreatLevel = 0;
+            main.LoadLastScanResults(true);
+            Assert.Equal(new[] { item.SpywareName }, main.oScannerUI.oScanEngine.DFinalResultList.Keys);
+            Assert.Equal(new[] { 1, 1, 0, 3 }, new[] { main.oScannerUI.TotalItemCount, main.oScannerUI.TotalFilesFound, main.oScannerUI.TotalRegistryFound, main.oScannerUI.FileThreatLevel });
+        }
+
+        [Fact]
         public void LiveSupportPanelsButtonClosesItAndAllowsTheNextOne()
         {
             // As frmMain.ShowLiveSupportNag opens it, with the number read from the registry.

@@ -49,7 +49,7 @@ namespace ASP
                     bLastScan = oSerializer.DeserializeFromXML<string, List<cFoundItems>>(ref dict, oLastScan.LogPath);
                     oScannerUI.oScanEngine.DFinalResultList = dict.ToDictionary(k => k.Key, v => v.Value);
 
-                    oScannerUI.oScanEngine.DFinalResultList = oScannerUI.oScanEngine.DFinalResultList.Where(k => k.Value.First().FoundArea == cEnums.eScanArea.Digsigs).ToDictionary(k => k.Key, v => v.Value);
+                    oScannerUI.oScanEngine.DFinalResultList = oScannerUI.oScanEngine.DFinalResultList.Where(k => k.Value.First().FoundArea != cEnums.eScanArea.Digsigs).ToDictionary(k => k.Key, v => v.Value);
                     oScannerUI.oScanEngine.DFinalResultList = oScannerUI.oScanEngine.DFinalResultList.OrderBy(key => (short)key.Value.First().FoundArea).ToDictionary(k => k.Key, v => v.Value);
 
                     // First() throws on an entry with an empty list. That exception lands in the
