@@ -15,10 +15,10 @@ namespace ASP
         {
             try
             {
-                this.oScannerUI.oScanEngine.RegistryInfectionCount = this.oScannerUI.TotalRegistryFound = this.oScannerUI.oScanEngine.DFinalResultList.Sum(x => x.Value.Count);
+                this.oScannerUI.oScanEngine.RegistryInfectionCount = this.oScannerUI.TotalRegistryFound = this.oScannerUI.oScanEngine.DFinalResultList.Sum(x => x.Value.Count(f => f.Type == ScanEngine.Core.enuObjectType.Registry));
                 this.oScannerUI.oScanEngine.CookiesInfectionCount = this.oScannerUI.TotalCookiesFound = this.oScannerUI.oScanEngine.DFinalResultList.Sum(x => x.Value.Count);
-                this.oScannerUI.oScanEngine.FileInfectionCount = this.oScannerUI.TotalFilesFound = this.oScannerUI.oScanEngine.DFinalResultList.Sum(x => x.Value.Count);
-                this.oScannerUI.oScanEngine.MemoryInfectionCount = this.oScannerUI.TotalMemoryFound = this.oScannerUI.oScanEngine.DFinalResultList.Sum(x => x.Value.Count);
+                this.oScannerUI.oScanEngine.FileInfectionCount = this.oScannerUI.TotalFilesFound = this.oScannerUI.oScanEngine.DFinalResultList.Sum(x => x.Value.Count(f => f.Type == ScanEngine.Core.enuObjectType.File));
+                this.oScannerUI.oScanEngine.MemoryInfectionCount = this.oScannerUI.TotalMemoryFound = this.oScannerUI.oScanEngine.DFinalResultList.Sum(x => x.Value.Count(f => f.Type == ScanEngine.Core.enuObjectType.Process));
                 this.oScannerUI.oScanEngine.TotalItemsFound = this.oScannerUI.TotalItemCount = this.oScannerUI.oScanEngine.DFinalResultList.Sum(x => x.Value.Count);
 
                 if (this.oScannerUI.oScanEngine.CookiesInfectionCount > 0)
@@ -33,8 +33,7 @@ namespace ASP
                     foundreglist = foundreglist.Where(l => l.Value.Any(f => f.Type == ScanEngine.Core.enuObjectType.Registry)).ToDictionary(i => i.Key, i => i.Value);
                     // The level is the minimum over all items of every entry that holds at least
                     // one registry item, not over the registry items alone. The Count > 0 check
-                    // above does not guarantee that such an entry exists, and Min on an empty
-                    // sequence throws.
+                    // above counts registry items only, so such an entry exists.
                     this.oScannerUI.RegistryThreatLevel = foundreglist.Min(li => li.Value.Min(f => f.ThreatLevel));
                     foundreglist.Clear();
                     foundreglist = null;
@@ -68,11 +67,12 @@ namespace ASP
         {
             try
             {
-                // Entries are ordered by the lowest ThreatLevel among their items, and the
+                // Entries are ordered by the lowest ThreatLevel among their items, with entries
+                // that have no items last, and the
                 // dictionary is rebuilt from that order. Any exception from here on is caught by
                 // the outer handler, which skips every later step, including saving the log and
                 // the RPC update.
-                this.oScannerUI.oScanEngine.DFinalResultList = this.oScannerUI.oScanEngine.DFinalResultList.OrderBy(x => x.Value.Min(l => l.ThreatLevel)).ToDictionary(k => k.Key, v => v.Value);
+                this.oScannerUI.oScanEngine.DFinalResultList = this.oScannerUI.oScanEngine.DFinalResultList.OrderBy(x => x.Value.Count == 0).ThenBy(x => x.Value.Select(l => l.ThreatLevel).DefaultIfEmpty().Min()).ToDictionary(k => k.Key, v => v.Value);
 
                 this.oScannerUI.webScaner.UIThread((Action)(() => this.oScannerUI.webScaner.Navigate(new Uri("about:Scan_Final_Report"))));
 
