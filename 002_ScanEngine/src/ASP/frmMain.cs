@@ -148,7 +148,7 @@ namespace ASP
                 // catch below.
                 webMainWindow.UIThread(delegate()
                 {
-                    if ((bool)webMainWindow.Document.InvokeScript(string.Concat(StringDecoder.Decode(406567039 ^ 407119762), "function ", StringDecoder.Decode(-1724707659 - -2137250465), "\r\n(", StringDecoder.Decode(1236046550 >> 5 ^ 80266696), ") {\r\n", " var ", StringDecoder.Decode(1851858055 ^ 819007040), ";\r\n", " if (", StringDecoder.Decode(1099112545 + -181123814), ")\r\n", " return false;\r\n", " return true", StringDecoder.Decode(-1544315172 + 115599441), "\r\n"), null))
+                    if ((webMainWindow.Document.InvokeScript(string.Concat(StringDecoder.Decode(406567039 ^ 407119762), "function ", StringDecoder.Decode(-1724707659 - -2137250465), "\r\n(", StringDecoder.Decode(1236046550 >> 5 ^ 80266696), ") {\r\n", " var ", StringDecoder.Decode(1851858055 ^ 819007040), ";\r\n", " if (", StringDecoder.Decode(1099112545 + -181123814), ")\r\n", " return false;\r\n", " return true", StringDecoder.Decode(-1544315172 + 115599441), "\r\n"), null) as bool?) == true)
                     {
                         bAllowUnloading = false;
                     }
@@ -490,8 +490,6 @@ namespace ASP
                 {
                     foreach (Form item in Application.OpenForms)
                     {
-                        supportNag.Close();
-                        supportNag.Dispose();
                         if (item.Name == StringDecoder.Decode(1652372514 ^ 1651097258))
                         {
                             frmLiveSupport.IsOpen = true;
@@ -503,8 +501,11 @@ namespace ASP
                     // found in the loop above.
                     if (frmLiveSupport.IsOpen == false)
                     {
-                        supportNag.Close();
-                        supportNag.Dispose();
+                        if (supportNag != null)
+                        {
+                            supportNag.Close();
+                            supportNag.Dispose();
+                        }
                         frmLiveSupport.IsOpen = true;
                         string PhoneAdjusted = Convert.ToString(cGlobal.GetRegValue(StringDecoder.Decode(-115037 ^ -1395433), string.Empty));
                         supportNag = new frmLiveSupport(this, 0.03999999910593033f, PhoneAdjusted);
