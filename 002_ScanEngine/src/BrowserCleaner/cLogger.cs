@@ -115,7 +115,7 @@ namespace BrowserCleaner
                     // An unset file name makes a later step throw, which the catch turns into a
                     // false return.
                     string logDir = Path.GetDirectoryName(_LogFileName);
-                    if (Directory.Exists(logDir) == false)
+                    if (string.IsNullOrEmpty(logDir) == false && Directory.Exists(logDir) == false)
                     {
                         Directory.CreateDirectory(logDir);
                     }
