@@ -406,12 +406,15 @@ namespace BrowserCleaner
 					ParseDirectoryForPlugin(operaPluginsPath);
 				}
 
-				// Each stored state is passed through Convert.ToBoolean; a value that is not
-				// "True" or "False", such as the default "0", throws and the catch ends the rest
-				// of the scan.
+				// Each stored state is read as a boolean; a value that is not "True" or "False",
+				// such as the default "0" for a missing flag, counts as enabled, as in
+				// ParseFileForPlugin.
 				foreach (KeyValuePair<string, string> plugin in dTNQvseFEn)
 				{
-					ParseFileForPlugin(plugin.Key, string.Empty, false, false, Convert.ToBoolean(plugin.Value));
+					bool bEnabled;
+					if (!bool.TryParse(plugin.Value, out bEnabled))
+						bEnabled = true;
+					ParseFileForPlugin(plugin.Key, string.Empty, false, false, bEnabled);
 				}
 
 				if (SopQbOxsHx == true)
