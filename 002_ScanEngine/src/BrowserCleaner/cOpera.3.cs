@@ -119,16 +119,16 @@ namespace BrowserCleaner
                                                 // token; the token is dropped and the rest joined to
                                                 // the matching base folder, so "%APPDATA%\x.oex"
                                                 // becomes the app-data base plus "\x.oex". The
-                                                // leading separator left behind does not make
-                                                // Path.Combine ignore the base.
+                                                // leading separator left behind is trimmed so
+                                                // Path.Combine does not ignore the base.
                                                 if (sWidgetResPath.StartsWith("%LOCALAPPDATA%"))
                                                 {
-                                                    sWidgetResPath = sWidgetResPath.Replace("%LOCALAPPDATA%", string.Empty);
+                                                    sWidgetResPath = sWidgetResPath.Replace("%LOCALAPPDATA%", string.Empty).TrimStart('\\', '/');
                                                     sWidgetResPath = Path.Combine(AotQ2iZhRp, sWidgetResPath);
                                                 }
                                                 else if (sWidgetResPath.StartsWith("%APPDATA%"))
                                                 {
-                                                    sWidgetResPath = sWidgetResPath.Replace("%APPDATA%", string.Empty);
+                                                    sWidgetResPath = sWidgetResPath.Replace("%APPDATA%", string.Empty).TrimStart('\\', '/');
                                                     sWidgetResPath = Path.Combine(SPaQaorNkQ, sWidgetResPath);
                                                 }
 
@@ -410,11 +410,12 @@ namespace BrowserCleaner
                                             sRegTempFolder = Path.Combine(sRegTempFolder, sRegTmpFile);
 
                                             // If the registry export fails, no archive is made,
-                                            // but the method still returns true and objData is
-                                            // left as it was.
+                                            // the method returns false and objData is left as it
+                                            // was.
                                             if (!BackupRegistryItem(sRegTempFolder, sBrsStartUpKeyPath, string.Empty))
                                             {
-                                                break;
+                                                rk.Close();
+                                                return bRetVal;
                                             }
 
                                             cXceedZip objZipper = new cXceedZip();
