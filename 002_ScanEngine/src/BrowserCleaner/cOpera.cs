@@ -142,10 +142,14 @@ namespace BrowserCleaner
                     Match oMatches = tempRegex.Match(sPath);
 
                     // Group 2 is the text between the double quotes. A path with no quotes gives
-                    // no match, so _sExePath stays empty and no icon is loaded.
+                    // no match, so the path itself is used as the executable path.
                     if (oMatches != null && !string.IsNullOrEmpty(oMatches.Value) && oMatches.Groups.Count > 2)
                     {
                         _sExePath = oMatches.Groups[2].Value;
+                    }
+                    else
+                    {
+                        _sExePath = sPath;
                     }
 
                     // get the application icon
