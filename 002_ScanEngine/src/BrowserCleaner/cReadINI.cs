@@ -41,13 +41,14 @@ namespace BrowserCleaner
             {
                 sIniFileName = value;
 
-                // The encoding comes from StreamReader, which uses a byte order mark if there is
-                // one, or otherwise its default. For a missing file, ReadFromIni falls back to the
-                // system default encoding.
+                // The ANSI profile API returns ANSI bytes, also for a UTF-16 file, so only a file
+                // with a UTF-8 byte order mark is read as UTF-8, and any other as the system
+                // default. For a missing file, ReadFromIni falls back to the system default encoding.
                 if (File.Exists(sIniFileName))
                 {
-                    StreamReader objReader = new StreamReader(sIniFileName);
-                    oIniEncoding = objReader.CurrentEncoding;
+                    StreamReader objReader = new StreamReader(sIniFileName, System.Text.Encoding.Default, true);
+                    objReader.Peek();
+                    oIniEncoding = objReader.CurrentEncoding is UTF8Encoding ? objReader.CurrentEncoding : System.Text.Encoding.Default;
                     objReader.Close();
                     objReader.Dispose();
                     objReader = null;
