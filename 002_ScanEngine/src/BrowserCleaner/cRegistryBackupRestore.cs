@@ -23,9 +23,9 @@ namespace BrowserCleaner
             try
             {
                 string sRegFileName = Path.GetFileName(RegistryFilePath);
-                string FilePath = cWinApi.GetShFolderPath(cWinApi.CSIDL.CSIDL_WINDOWS);
+                string FilePath = Environment.GetFolderPath(Environment.SpecialFolder.System);
                 // On a 64-bit platform, Reg.exe is taken from the CSIDL_SYSTEMX86 folder;
-                // otherwise it is taken from the Windows folder.
+                // otherwise it is taken from the System folder.
                 if (cWinApi.GetPlatform().Equals(cWinApi.Platform.X64))
                 {
                     FilePath = cWinApi.GetShFolderPath(cWinApi.CSIDL.CSIDL_SYSTEMX86);
@@ -147,12 +147,12 @@ namespace BrowserCleaner
                         else
                         {
                             //if backupfile doesnt exist, create header manually
-                            sRegistryKeyForBackup = "Windows Registry Editor Version 5.00" + Environment.NewLine + Environment.NewLine + "[" + RegKey + "]";
+                            sRegistryKeyForBackup = "\uFEFF" + "Windows Registry Editor Version 5.00" + Environment.NewLine + Environment.NewLine + "[" + RegKey + "]";
                         }
 
 
-                        sRegistryKeyForBackup = sRegistryKeyForBackup + GetRegistryValueString(RegVal, oRegval, oRegValKind);
-                        byte[] newbytes = Encoding.UTF8.GetBytes(sRegistryKeyForBackup);
+                        sRegistryKeyForBackup = sRegistryKeyForBackup + Environment.NewLine + GetRegistryValueString(RegVal, oRegval, oRegValKind);
+                        byte[] newbytes = Encoding.Unicode.GetBytes(sRegistryKeyForBackup);
                         WriteToRegFile(newbytes, RegistryFilePath, false);
                         NewKey.Close();
                         NewKey = null;
@@ -202,10 +202,10 @@ namespace BrowserCleaner
                         StrRegBackup = string.Format("\"{0}\"=dword:{2:x8}", RegValueName, Environment.NewLine, RegValue);
                         break;
                     case Microsoft.Win32.RegistryValueKind.ExpandString:
-                        StrRegBackup = string.Format("\"{0}\"=hex(2):{2}", RegValueName, Environment.NewLine, RegValue);
+                        StrRegBackup = string.Format("\"{0}\"=hex(2):{2}", RegValueName, Environment.NewLine, BitConverter.ToString(Encoding.Unicode.GetBytes(RegValue.ToString() + "\0")).Replace("-", ","));
                         break;
                     case Microsoft.Win32.RegistryValueKind.MultiString:
-                        StrRegBackup = string.Format("\"{0}\"=hex(7):{2}", RegValueName, Environment.NewLine, RegValue);
+                        StrRegBackup = string.Format("\"{0}\"=hex(7):{2}", RegValueName, Environment.NewLine, BitConverter.ToString(Encoding.Unicode.GetBytes(string.Join("\0", (string[])RegValue) + "\0\0")).Replace("-", ","));
                         break;
                     case Microsoft.Win32.RegistryValueKind.String:
                         // Backslashes are doubled for .reg string syntax, so C:\a is written as

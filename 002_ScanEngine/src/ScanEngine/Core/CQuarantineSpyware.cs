@@ -1603,7 +1603,7 @@ namespace ScanEngine.Core
                 var sFilenName = string.IsNullOrEmpty(RegVal) ? "ValueBackup.reg" : "keyStringbackup.reg";
 
                 // get command line arguments
-                var w32SystemFolder = cWin32APIs.GetShFolderPath(cEnums.CSIDL.CSIDL_WINDOWS);
+                var w32SystemFolder = cWin32APIs.GetShFolderPath(cEnums.CSIDL.CSIDL_SYSTEM);
                 // On 64-bit Windows the SysWOW64 folder path is used as the location of reg.exe.
                 if (cWin32APIs.GetPlatform().Equals(cEnums.Platform.X64))
                     w32SystemFolder = cWin32APIs.GetShFolderPath(cEnums.CSIDL.CSIDL_SYSTEMX86);
@@ -1749,10 +1749,10 @@ namespace ScanEngine.Core
                         sRegKeyValue = $"\"{RegValueName}\"=dword:{RegValue}";
                         break;
                     case RegistryValueKind.ExpandString:
-                        sRegKeyValue = string.Format("\"{0}\"=hex(2):{1}", RegValueName, RegValue);
+                        sRegKeyValue = string.Format("\"{0}\"=hex(2):{1}", RegValueName, BitConverter.ToString(Encoding.Unicode.GetBytes(RegValue + "\0")).Replace("-", ","));
                         break;
                     case RegistryValueKind.MultiString:
-                        sRegKeyValue = string.Format("\"{0}\"=hex(7):{1}", RegValueName, RegValue);
+                        sRegKeyValue = string.Format("\"{0}\"=hex(7):{1}", RegValueName, BitConverter.ToString(Encoding.Unicode.GetBytes(string.Join("\0", (string[])RegValue) + "\0\0")).Replace("-", ","));
                         break;
                     case RegistryValueKind.String:
                         // Backslashes are doubled because .reg string values escape them. For
