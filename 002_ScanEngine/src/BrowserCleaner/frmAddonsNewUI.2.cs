@@ -40,10 +40,9 @@ namespace BrowserCleaner
 
 					Marshal.Copy(hResData, buffer, 0, (int)nSize);
 
-					using (MemoryStream stream = new MemoryStream(buffer))
-					{
-						image = Image.FromStream((Stream)stream);
-					}
+					// The stream stays open for the lifetime of the image, which reads from it.
+					MemoryStream stream = new MemoryStream(buffer);
+					image = Image.FromStream((Stream)stream);
 				}
 			}
 			catch (Exception ex)
@@ -103,13 +102,16 @@ namespace BrowserCleaner
 					if (this.jARP7U2Gl9 != null)
 					{
 						// An existing engine is reused with its results cleared. A new one is
-						// created here without the LoadPrerequisites, InitializeSpywareDetails and
+						// created here with the same LoadPrerequisites, InitializeSpywareDetails and
 						// InitializeFileSystemDB calls that InitializeScanner makes.
 						this.jARP7U2Gl9.ResetAllResults();
 					}
 					else
 					{
 						this.jARP7U2Gl9 = new cScanEngine();
+						this.jARP7U2Gl9.LoadPrerequisites();
+						this.jARP7U2Gl9.InitializeSpywareDetails();
+						this.jARP7U2Gl9.InitializeFileSystemDB();
 					}
 					if (this.ODsPOIcUAj.IEAddonList != null && this.ODsPOIcUAj.IEAddonList.Count > 0)
 					{

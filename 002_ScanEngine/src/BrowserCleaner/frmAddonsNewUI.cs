@@ -351,10 +351,8 @@ namespace BrowserCleaner
                     // cannot go negative here.
                     byte[] array = new byte[(int)num];
                     Marshal.Copy(source, array, 0, (int)num);
-                    using (MemoryStream memoryStream = new MemoryStream(array))
-                    {
-                        result = (Bitmap)Image.FromStream(memoryStream);
-                    }
+                    // The stream stays open for the lifetime of the image, which reads from it.
+                    result = (Bitmap)Image.FromStream(new MemoryStream(array));
                 }
             }
             catch (Exception ex)
