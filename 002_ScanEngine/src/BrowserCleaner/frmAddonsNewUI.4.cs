@@ -511,10 +511,9 @@ namespace BrowserCleaner
 							{
 								foreach (cAddonDetailOpera oDetail in oAddonLists.OperaAddonList[sKey])
 								{
-									// Here each plugin's enable flag is taken from its own current
-									// state, not from the requested direction, so the call flips
-									// each one.
-									oOpera.EnableDisableOperaPlugins(oDetail.Path, oDetail.Name, oDetail.Version, !oDetail.AddonEnabled, oDetail.PluginWithExtension, oDetail.PathWithForwardSlash, oDetail.KeyOfExtension);
+									// Here each plugin is enabled in the requested direction,
+									// whatever its own current state.
+									oOpera.EnableDisableOperaPlugins(oDetail.Path, oDetail.Name, oDetail.Version, blnEnable: true, oDetail.PluginWithExtension, oDetail.PathWithForwardSlash, oDetail.KeyOfExtension);
 								}
 							}
 							oOpera.Dispose();
@@ -673,7 +672,7 @@ namespace BrowserCleaner
 						if (nRowsAffected > 0)
 						{
 							// LAST_INSERT_ROWID reports the last row inserted on this connection,
-							// so after an UPDATE it does not give the updated row's id. The
+							// so after an UPDATE the looked-up id is kept instead. The
 							// parameters added here are not used by the query.
 							commandText = "SELECT LAST_INSERT_ROWID()";
 							oData.oSQLitecommand.CommandText = commandText;
@@ -682,8 +681,8 @@ namespace BrowserCleaner
 							oData.oSQLitecommand.Parameters.AddWithValue("@addon_type", (object)nAddonType);
 							oData.oSQLitecommand.Parameters.AddWithValue("@browser", (object)nBrowser);
 							oResult = oData.oSQLitecommand.ExecuteScalar();
-							int nLastId = -1;
-							if (oResult != null)
+							int nLastId = nDisabledId;
+							if (oResult != null && nLastId < 0)
 							{
 								nLastId = Convert.ToInt32(oResult);
 							}
