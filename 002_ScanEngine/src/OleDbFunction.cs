@@ -11,7 +11,7 @@ public class OleDbFunction
 {
     /// <summary>
     /// Every method opens and closes this one connection itself, so callers must not open it. A
-    /// call that throws between Open and Close leaves it open for the next call.
+    /// call that throws between Open and Close still closes it.
     /// </summary>
     OleDbConnection objCon = new OleDbConnection();
 
@@ -183,9 +183,15 @@ public class OleDbFunction
                     oCmd.Parameters.Add("id", System.Data.OleDb.OleDbType.Date).Value = Convert.ToDateTime(sFieldValue[i]);
             }
             objCon.Open();
-            int recordsAffected = oCmd.ExecuteNonQuery();
-            objCon.Close();
-            return (uint)recordsAffected;
+            try
+            {
+                int recordsAffected = oCmd.ExecuteNonQuery();
+                return (uint)recordsAffected;
+            }
+            finally
+            {
+                objCon.Close();
+            }
         }
         return 0;
     }
@@ -246,9 +252,15 @@ public class OleDbFunction
         if (sTableName != "")
         {
             objCon.Open();
-            int recordsAffected = oCmd.ExecuteNonQuery();
-            objCon.Close();
-            return (uint)recordsAffected;
+            try
+            {
+                int recordsAffected = oCmd.ExecuteNonQuery();
+                return (uint)recordsAffected;
+            }
+            finally
+            {
+                objCon.Close();
+            }
         }
         return 0;
     }    // Update of Every Kind of Data
@@ -263,9 +275,15 @@ public class OleDbFunction
             oCmd = objCon.CreateCommand();
             oCmd.CommandText = sQuery;
             objCon.Open();
-            int recordsAffected = oCmd.ExecuteNonQuery();
-            objCon.Close();
-            return (uint)recordsAffected;
+            try
+            {
+                int recordsAffected = oCmd.ExecuteNonQuery();
+                return (uint)recordsAffected;
+            }
+            finally
+            {
+                objCon.Close();
+            }
         }
         return 0;
 
@@ -340,22 +358,22 @@ public class OleDbFunction
         // Regex.Replace then throws ArgumentNullException.
         if (temp != "")
         {
-            valTemp = Regex.Replace(valTemp, envCurrHomeDrive, accessCurHomeDrive0.ToUpper(), RegexOptions.IgnoreCase);
+            valTemp = Regex.Replace(valTemp, Regex.Escape(envCurrHomeDrive), accessCurHomeDrive0.ToUpper(), RegexOptions.IgnoreCase);
 
-            valTemp = Regex.Replace(valTemp, envPublicDrive, accessPublicDrive1.ToUpper(), RegexOptions.IgnoreCase);
+            valTemp = Regex.Replace(valTemp, Regex.Escape(envPublicDrive), accessPublicDrive1.ToUpper(), RegexOptions.IgnoreCase);
 
             valTemp = Regex.Replace(valTemp, envsystemroot, accesssystemroot.ToUpper(), RegexOptions.IgnoreCase);
-            valTemp = Regex.Replace(valTemp, envSysDrive, accesssysdrive.ToUpper(), RegexOptions.IgnoreCase);
+            valTemp = Regex.Replace(valTemp, Regex.Escape(envSysDrive), accesssysdrive.ToUpper(), RegexOptions.IgnoreCase);
             valTemp = Regex.Replace(valTemp, envsysdrive, accesssysdrive.ToUpper(), RegexOptions.IgnoreCase);
-            valTemp = Regex.Replace(valTemp, envSystemRoot, accesssystemroot, RegexOptions.IgnoreCase);
+            valTemp = Regex.Replace(valTemp, Regex.Escape(envSystemRoot), accesssystemroot, RegexOptions.IgnoreCase);
             valTemp = Regex.Replace(valTemp, envtemp, accesstemp1, RegexOptions.IgnoreCase);
-            valTemp = Regex.Replace(valTemp, envTemp, accesstemp, RegexOptions.IgnoreCase);
+            valTemp = Regex.Replace(valTemp, Regex.Escape(envTemp), accesstemp, RegexOptions.IgnoreCase);
             valTemp = Regex.Replace(valTemp, envTempDir, accesstemp1, RegexOptions.IgnoreCase);
             valTemp = Regex.Replace(valTemp, envwindir, accesswindir, RegexOptions.IgnoreCase);
-            valTemp = Regex.Replace(valTemp, envWinDir, accesswindir.ToUpper(), RegexOptions.IgnoreCase);
+            valTemp = Regex.Replace(valTemp, Regex.Escape(envWinDir), accesswindir.ToUpper(), RegexOptions.IgnoreCase);
             valTemp = Regex.Replace(valTemp, envAppData, accesstemp, RegexOptions.IgnoreCase);
             valTemp = Regex.Replace(valTemp, envHomeDrive, accesswindir.ToUpper(), RegexOptions.IgnoreCase);
-            valTemp = Regex.Replace(valTemp, envHOMEDRIVE, accesswindir, RegexOptions.IgnoreCase);
+            valTemp = Regex.Replace(valTemp, Regex.Escape(envHOMEDRIVE), accesswindir, RegexOptions.IgnoreCase);
             valTemp = Regex.Replace(valTemp, envUserProfile, accesstemp, RegexOptions.IgnoreCase);
             valTemp = Regex.Replace(valTemp, envOSDrive, accesstemp, RegexOptions.IgnoreCase);
             valTemp = Regex.Replace(valTemp, envHomePath, accesstemp1, RegexOptions.IgnoreCase);
@@ -363,9 +381,9 @@ public class OleDbFunction
             valTemp = Regex.Replace(valTemp, envAllUsersProfile, accesstemp1, RegexOptions.IgnoreCase);
             valTemp = Regex.Replace(valTemp, envSystemDrive, accesstemp1, RegexOptions.IgnoreCase);
 
-            valTemp = Regex.Replace(valTemp, envFSService, accessFSService, RegexOptions.IgnoreCase);
-            valTemp = Regex.Replace(valTemp, envCurrDir, accesswindir, RegexOptions.IgnoreCase);
-            valTemp = Regex.Replace(valTemp, envupdatePath, accesstemp1, RegexOptions.IgnoreCase);
+            valTemp = Regex.Replace(valTemp, Regex.Escape(envFSService), accessFSService, RegexOptions.IgnoreCase);
+            valTemp = Regex.Replace(valTemp, Regex.Escape(envCurrDir), accesswindir, RegexOptions.IgnoreCase);
+            valTemp = Regex.Replace(valTemp, Regex.Escape(envupdatePath), accesstemp1, RegexOptions.IgnoreCase);
             valTemp = Regex.Replace(valTemp, envFSSERVICE, accesstemp1, RegexOptions.IgnoreCase);
             valTemp = Regex.Replace(valTemp, envSystemVarRoot, accesstemp, RegexOptions.IgnoreCase);
             valTemp = Regex.Replace(valTemp, envLocalAppData, accesstemp1, RegexOptions.IgnoreCase);
@@ -516,7 +534,7 @@ public class OleDbFunction
             valTemp = Regex.Replace(valTemp.ToLower(), accessUserProfileShadow.ToLower(), envUserProfileShadow.ToLower());
             valTemp = Regex.Replace(valTemp.ToLower(), accesstemp1.ToLower(), envtemp.ToLower());
             valTemp = Regex.Replace(valTemp.ToLower(), accessProgramData.ToLower(), envProgramData.ToUpper());
-            valTemp = Regex.Replace(valTemp, envTempDir, envtemp);
+            valTemp = Regex.Replace(valTemp, Regex.Escape(envTempDir), envtemp);
         }
         else
         {
