@@ -136,13 +136,13 @@ namespace ScanEngine.Cleaning
 			}
 			finally
 			{
-				// The list is set to null here, so a second CleanItems call on the same instance
-				// fails in DeleteFileSystemItem and ends up in the catch above.
+				// The list is replaced with an empty one here, so a second CleanItems call on the
+				// same instance starts with no remembered paths.
 				bool flag6 = this.lstDeletedItems != null;
 				if (flag6)
 				{
 					this.lstDeletedItems.Clear();
-					this.lstDeletedItems = null;
+					this.lstDeletedItems = new List<string>();
 				}
 			}
 		}
