@@ -29,11 +29,11 @@ namespace ScanEngine.Core
           if (oFileInfo.Name.ToLower().IndexOf(xPattern) == -1)
           {
             string xCookieValue = oFileInfo.Name;
-            int iDotIndex = xCookieValue.LastIndexOf(".");
-            int iBracketIndex = xCookieValue.LastIndexOf("[");
             string sCookieName = xCookieValue.Replace(".txt", string.Empty);
-            // The cookie key is taken from the name with ".txt" removed, but both indices are
-            // measured on the full file name. With both marks it is the text between the last "."
+            int iDotIndex = sCookieName.LastIndexOf(".");
+            int iBracketIndex = sCookieName.LastIndexOf("[");
+            // The cookie key is taken from the name with ".txt" removed, and both indices are
+            // measured on that name. With both marks it is the text between the last "."
             // and the last "[": "x.site[2]" gives dot 1 and bracket 6, so Substring(2, 4) is
             // "site". With only a dot it is the text after it. With only a bracket it is the text
             // up to and including the "[". With neither it is the whole name.
@@ -373,17 +373,41 @@ namespace ScanEngine.Core
       {
         // On access denied the attributes are reset and the file is scanned once more, but only if
         // they now read exactly Normal. The retry skips shortcut handling, counting and progress.
-        // Anything it throws leaves this method, because the sibling catch below does not cover
-        // it.
-        File.SetAttributes(sFile.FullName, FileAttributes.Normal);
-        if (File.GetAttributes(sFile.FullName) == FileAttributes.Normal)
+        // Anything it throws is logged, and the original attributes are put back afterwards.
+        FileAttributes eOriginalAttributes = FileAttributes.Normal;
+        bool bAttributesChanged = false;
+        try
         {
-          ulong outCrc64 = 0;
-          cFoundItems oFoundItems = new cFoundItems();
-          cEnums.eDbType oFindItemTpe;
-          cMalwareInfo<ulong> oMalwareInfo = (cMalwareInfo<ulong>) null;
-          if (this.Y7PtA6snrR(sFile.FullName, ref oFoundItems, out outCrc64, out oFindItemTpe, PathIfFileIsCompressed, out oMalwareInfo, bPerformYaraScan))
-            this.ProcessFoundItem<ulong>(oFoundItems, outCrc64, oFindItemTpe, cEnums.eScanArea.FileSystem, oMalwareInfo);
+          eOriginalAttributes = File.GetAttributes(sFile.FullName);
+          File.SetAttributes(sFile.FullName, FileAttributes.Normal);
+          bAttributesChanged = true;
+          if (File.GetAttributes(sFile.FullName) == FileAttributes.Normal)
+          {
+            ulong outCrc64 = 0;
+            cFoundItems oFoundItems = new cFoundItems();
+            cEnums.eDbType oFindItemTpe;
+            cMalwareInfo<ulong> oMalwareInfo = (cMalwareInfo<ulong>) null;
+            if (this.Y7PtA6snrR(sFile.FullName, ref oFoundItems, out outCrc64, out oFindItemTpe, PathIfFileIsCompressed, out oMalwareInfo, bPerformYaraScan))
+              this.ProcessFoundItem<ulong>(oFoundItems, outCrc64, oFindItemTpe, cEnums.eScanArea.FileSystem, oMalwareInfo);
+          }
+        }
+        catch (Exception ex)
+        {
+          this.E6WtJopk28.WriteToFile("cScanEngine.ScanFile(3) :\nError:" + ex.Message);
+        }
+        finally
+        {
+          if (bAttributesChanged)
+          {
+            try
+            {
+              File.SetAttributes(sFile.FullName, eOriginalAttributes);
+            }
+            catch (Exception ex)
+            {
+              this.E6WtJopk28.WriteToFile("cScanEngine.ScanFile(4) :\nError:" + ex.Message);
+            }
+          }
         }
       }
       catch (Exception ex)
