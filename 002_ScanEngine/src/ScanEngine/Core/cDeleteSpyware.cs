@@ -164,6 +164,9 @@ namespace ScanEngine.Core
         {
             try
             {
+                if (lsDeleteFileList == null)
+                    lsDeleteFileList = new List<String>();
+
                 int nItemsDeleted = 0;
                 foreach (KeyValuePair<T, List<cFoundItems>> item in oDictInfectedItems)
                 {
