@@ -270,7 +270,7 @@ namespace ScanEngine.Core
 						if (cLastScanLogDetails.FoundItem == 0 && cLastScanLogDetails.CurrentFixedCount == 0)
 						{
 							valueData = cResourceManager.LoadString("Top_Last_Scan_NotFoundAnyErrors_Msg");
-							text5 = string.Format("Home_Last_Scan_Msg", valueData, text);
+							text5 = string.Format(cResourceManager.LoadString("Home_Last_Scan_Msg"), valueData, text);
 						}
 						else if (cLastScanLogDetails.FoundItem > 0 && cLastScanLogDetails.CurrentFixedCount == 0)
 						{
@@ -284,12 +284,12 @@ namespace ScanEngine.Core
 							{
 								valueData = cResourceManager.LoadString("Top_Last_Scan_Found_FR_Msg").Replace("#ITEM#", cLastScanLogDetails.FoundItem.ToString());
 							}
-							text5 = string.Format("Home_Last_Scan_Msg", valueData, text);
+							text5 = string.Format(cResourceManager.LoadString("Home_Last_Scan_Msg"), valueData, text);
 						}
 						else if (cLastScanLogDetails.FoundItem == 0 && cLastScanLogDetails.CurrentFixedCount > 0)
 						{
 							valueData = cResourceManager.LoadString("Top_Last_Scan_Fixed_Msg");
-							text5 = string.Format("Home_Last_Scan_Msg", valueData, text);
+							text5 = string.Format(cResourceManager.LoadString("Home_Last_Scan_Msg"), valueData, text);
 						}
 						else if (cLastScanLogDetails.FoundItem > 0 && cLastScanLogDetails.CurrentFixedCount > 0)
 						{
@@ -301,7 +301,7 @@ namespace ScanEngine.Core
 							{
 								valueData = cResourceManager.LoadString("Top_Last_Scan_Found_FR_Msg").Replace("#ITEM#", cLastScanLogDetails.FoundItem.ToString());
 							}
-							text5 = string.Format("Home_Last_Scan_Msg", valueData, text);
+							text5 = string.Format(cResourceManager.LoadString("Home_Last_Scan_Msg"), valueData, text);
 						}
 						Registry.SetValue(string.Format("{0}\\{1}", Registry.CurrentUser.Name, cGlobal.AsoRegistryPath), "MSGOnHome", text5, RegistryValueKind.String);
 						Registry.SetValue(string.Format("{0}\\{1}", Registry.CurrentUser.Name, cGlobal.AsoRegistryPath), "MSG", valueData, RegistryValueKind.String);
