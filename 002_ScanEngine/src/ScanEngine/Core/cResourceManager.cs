@@ -137,10 +137,11 @@ namespace ScanEngine.Core
                 // dot is the language prefix, e.g. "fr.RCP.lng" gives "fr". A name with no such
                 // dot makes Substring throw.
                 path1 = path1.Substring(0, path1.IndexOf("."));
-                // The first .ini in the same folder starting with that prefix is the source of
-                // translations; if there is none, First throws and the remaining files are not
+                // The first .ini in the same folder starting with that prefix, other than the one
+                // built from this .lng and those of a longer prefix of another .lng, is the source
+                // of translations; if there is none, First throws and the remaining files are not
                 // processed.
-                cIniFile i = new cIniFile(Directory.GetFiles("./CreateLang/RCP", path1 + "*.ini").First());
+                cIniFile i = new cIniFile(FindSourceIni("./CreateLang/RCP", path, path1));
                 string[] sections = i.GetSectionNames();
                 dictnew = new Dictionary<string, string>();
                 foreach (string section in sections)
@@ -174,6 +175,14 @@ namespace ScanEngine.Core
                 }
             }
         }
+        private static string FindSourceIni(string folder, string lngPath, string prefix)
+        {
+            string[] langs = Directory.GetFiles(folder, "*.lng").Select(p => Path.GetFileNameWithoutExtension(p)).Select(n => n.IndexOf(".") >= 0 ? n.Substring(0, n.IndexOf(".")) : n).ToArray();
+            string ownIni = Path.GetFileName(lngPath).Replace(".lng", ".ini");
+            return Directory.GetFiles(folder, prefix + "*.ini").First(f =>
+                !string.Equals(Path.GetFileName(f), ownIni, StringComparison.OrdinalIgnoreCase)
+                && !langs.Any(l => l.Length > prefix.Length && Path.GetFileName(f).StartsWith(l, StringComparison.OrdinalIgnoreCase)));
+        }
         public void CreateOtherLanguageFROMADU_INI()
         {
             #region read the defaul RCP.ini
@@ -195,7 +204,7 @@ namespace ScanEngine.Core
                 Dictionary<string, string> dictnew = new Dictionary<string, string>();
                 var path1 = Path.GetFileNameWithoutExtension(path);
                 path1 = path1.Substring(0, path1.IndexOf("."));
-                cIniFile i = new cIniFile(Directory.GetFiles("./CreateLang/ADU", path1 + "*.ini").First());
+                cIniFile i = new cIniFile(FindSourceIni("./CreateLang/ADU", path, path1));
                 string[] sections = i.GetSectionNames();
                 dictnew = new Dictionary<string, string>();
                 foreach (string section in sections)
@@ -245,7 +254,7 @@ namespace ScanEngine.Core
                 Dictionary<string, string> dictnew = new Dictionary<string, string>();
                 var path1 = Path.GetFileNameWithoutExtension(path);
                 path1 = path1.Substring(0, path1.IndexOf("."));
-                cIniFile i = new cIniFile(Directory.GetFiles("./CreateLang/PB", path1 + "*.ini").First());
+                cIniFile i = new cIniFile(FindSourceIni("./CreateLang/PB", path, path1));
                 string[] sections = i.GetSectionNames();
                 dictnew = new Dictionary<string, string>();
                 foreach (string section in sections)
@@ -308,7 +317,7 @@ namespace ScanEngine.Core
                 Dictionary<string, string> dictnew = new Dictionary<string, string>();
                 var path1 = Path.GetFileNameWithoutExtension(path);
                 path1 = path1.Substring(0, path1.IndexOf("."));
-                cIniFile i = new cIniFile(Directory.GetFiles("./CreateLang/ADU", path1 + "*.ini").First());
+                cIniFile i = new cIniFile(FindSourceIni("./CreateLang/ADU", path, path1));
                 string[] sections = i.GetSectionNames();
                 dictnew = new Dictionary<string, string>();
                 foreach (string section in sections)
