@@ -206,10 +206,9 @@ namespace ScanEngine.Core
                 {
                     string sSystemDirPath = cWin32APIs.GetShFolderPath(cEnums.CSIDL.CSIDL_SYSTEM).ToLower();
 
-                    // Unlike the newer method, this check does not lowercase the entry before
-                    // comparing it with the lowercased system path, so entries in mixed case will
-                    // not match.
-                    if (CustomFilePathList[i].StartsWith(sSystemDirPath))
+                    // As in the newer method, the entry is lowercased before it is compared with
+                    // the lowercased system path, so entries in mixed case also match.
+                    if (CustomFilePathList[i].ToLower().StartsWith(sSystemDirPath))
                     {
                         FsDisableFlag = cWin32APIs.DisableWin64FsRedirection();
                     }

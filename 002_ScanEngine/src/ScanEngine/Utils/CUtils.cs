@@ -1612,11 +1612,10 @@ namespace ScanEngine.Utils
                     CustomPathList[iLooper] = CustomPathList[iLooper] + "*";
                 }
 
-                // The system folder is lower-cased but the entry is not, and StartsWith is
-                // case-sensitive. Redirection is therefore only disabled when the entry is already
-                // given in lower case.
+                // The system folder and the entry are both lower-cased, so the prefix test ignores
+                // case.
                 string sSystemPAth = cWin32APIs.GetShFolderPath(cEnums.CSIDL.CSIDL_SYSTEM).ToLower();
-                if (CustomPathList[iLooper].StartsWith(sSystemPAth))
+                if (CustomPathList[iLooper].ToLower().StartsWith(sSystemPAth))
                 {
                     bIS64BitProcess = cWin32APIs.DisableWin64FsRedirection();
                 }
@@ -1665,7 +1664,7 @@ namespace ScanEngine.Utils
             for (int iLooper = 0; iLooper < CustomPathList.Length; iLooper++)
             {
                 string sSystemPAth = cWin32APIs.GetShFolderPath(cEnums.CSIDL.CSIDL_SYSTEM).ToLower();
-                if (CustomPathList[iLooper].StartsWith(sSystemPAth))
+                if (CustomPathList[iLooper].ToLower().StartsWith(sSystemPAth))
                 {
                     bIS64BitProcess = cWin32APIs.DisableWin64FsRedirection();
                 }
@@ -1710,7 +1709,7 @@ namespace ScanEngine.Utils
                     }
 
                     string sSystemPAth = cWin32APIs.GetShFolderPath(cEnums.CSIDL.CSIDL_SYSTEM).ToLower();
-                    if (sArray[iLooper].StartsWith(sSystemPAth))
+                    if (sArray[iLooper].ToLower().StartsWith(sSystemPAth))
                     {
                         bIS64BitProcess = cWin32APIs.DisableWin64FsRedirection();
                     }
