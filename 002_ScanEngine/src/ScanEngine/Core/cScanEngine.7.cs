@@ -314,7 +314,7 @@ namespace ScanEngine.Core
                     //cannot be excluded
                     //BinSearch function returns -1
                     if (s6droN3Ede.BinarySearch(sFolderFilter.ToLower()) > -1 || Q4GraVY45d.BinarySearch(sFolderFilter.ToLower()) > -1)
-                        return;
+                        continue;
 
 
                     cFoundItems oFoundItems = new cFoundItems();
