@@ -18,8 +18,8 @@ namespace ScanEngine.Core
 {
     /// <summary>
     /// Builds the XML reports for scan logs, activation, false positives and sample submissions and
-    /// sends them to the web service. The client is shared through cGlobal.oScanManager, and the
-    /// proxy and timeout are applied again on every call.
+    /// sends them to the web service. The client is shared through cGlobal.oScanManager, except for
+    /// samples and feedback, and the proxy and timeout are applied again on every call.
     /// </summary>
     public class cServiceManager
     {
@@ -48,7 +48,7 @@ namespace ScanEngine.Core
                 cGlobal.isSendingXMLInProgress = true;
                 #region Web Service Code
 
-                // Every method here uses one shared client. The completion handler is wired only
+                // The other reports use one shared client. The completion handler is wired only
                 // when this method is the one that creates it.
                 if (cGlobal.oScanManager == null)
                 {
@@ -344,17 +344,16 @@ namespace ScanEngine.Core
 
                 #region Web Service Code
 
-                if (cGlobal.oScanManager == null)
+                ASP.AspManager.cAspManager oSampleManager = new ASP.AspManager.cAspManager();
                 {
-                    cGlobal.oScanManager = new ASP.AspManager.cAspManager();
-                    // The upload URL is set only when this method creates the client. If the
-                    // client already exists, its current Url is used.
-                    cGlobal.oScanManager.Url = "http://scanupload.example/ScanUploadWebService.asmx";
-                    cGlobal.oScanManager.SubmitSamplesCompleted += new ASP.AspManager.SubmitSamplesCompletedEventHandler(SubmitSamplesCompleted);
+                    // Samples use their own client, so the upload URL never changes the
+                    // shared client used by the other calls.
+                    oSampleManager.Url = "http://scanupload.example/ScanUploadWebService.asmx";
+                    oSampleManager.SubmitSamplesCompleted += new ASP.AspManager.SubmitSamplesCompletedEventHandler(SubmitSamplesCompleted);
                 }
 
-                cGlobal.oScanManager.Proxy = (IWebProxy)cGlobal.oScanSettings.LoadProxySettings();
-                cGlobal.oScanManager.Timeout = cGlobal.NetworkConnectivityTimeout;
+                oSampleManager.Proxy = (IWebProxy)cGlobal.oScanSettings.LoadProxySettings();
+                oSampleManager.Timeout = cGlobal.NetworkConnectivityTimeout;
 
                 String sExceptionDetails = string.Empty;
                 String sSystemSpecificInfo = oUtils.GetSystemInfo;
@@ -367,7 +366,7 @@ namespace ScanEngine.Core
                 {
                     // The sample bytes go as a separate argument. Only the descriptive XML is
                     // encoded and compressed.
-                    result = cGlobal.oScanManager.SubmitSamples(cStringCompression.Compress(sEncodedXML),
+                    result = oSampleManager.SubmitSamples(cStringCompression.Compress(sEncodedXML),
                         sRegKey, FileInBytes, sFileName, cGlobal.intDBSeq, out sErrors);
                 }
 
@@ -545,7 +544,7 @@ namespace ScanEngine.Core
                     }
                     // The XmlWriter has already been disposed by the inner using block, so all
                     // buffered output is flushed before the stream is read.
-                    sXML = System.Text.Encoding.Default.GetString(memoryStream.ToArray());
+                    sXML = System.Text.Encoding.UTF8.GetString(memoryStream.ToArray());
                 }
                 return sXML;
 
@@ -586,7 +585,7 @@ namespace ScanEngine.Core
                     // Close flushes the writer. Without it, ToArray could return an empty or
                     // partial document.
                     writer.Close();
-                    sXML = System.Text.Encoding.Default.GetString(memoryStream.ToArray());
+                    sXML = System.Text.Encoding.UTF8.GetString(memoryStream.ToArray());
                 }
                 return sXML;
 
@@ -630,7 +629,7 @@ namespace ScanEngine.Core
                     writer.WriteRaw(SerializeObjectToXML(oItem));
                     writer.WriteEndElement();
                     writer.Close();
-                    sXML = System.Text.Encoding.Default.GetString(memoryStream.ToArray());
+                    sXML = System.Text.Encoding.UTF8.GetString(memoryStream.ToArray());
                 }
                 return sXML;
 
@@ -669,7 +668,7 @@ namespace ScanEngine.Core
                     writer.WriteElementString("FilePath", HttpUtility.UrlEncode(sFileName));
                     writer.WriteEndElement();
                     writer.Close();
-                    sXML = System.Text.Encoding.Default.GetString(memoryStream.ToArray());
+                    sXML = System.Text.Encoding.UTF8.GetString(memoryStream.ToArray());
                 }
                 return sXML;
 
