@@ -270,6 +270,10 @@ namespace ScanEngine.Data
             catch (Exception oEx)
             {
                 oUtils.WriteToFile("UpdateViaDataSet():-" + oEx.Message);
+                if (oConnection.State == ConnectionState.Open)
+                {
+                    oConnection.Close();
+                }
             }
             return IsUpdateSuccess;
         }
@@ -343,7 +347,7 @@ namespace ScanEngine.Data
                         else if (byFieldType[i] == (byte)DataType.Number)
                             this.m_SqlCmd.Parameters.Add("@" + sFieldName[i], DbType.Double).Value = Convert.ToInt32(sFieldValue[i]);
                         else if (byFieldType[i] == (byte)DataType.DateTime)
-                            this.m_SqlCmd.Parameters.Add("@" + sFieldName[i], DbType.Currency).Value = Convert.ToDateTime(sFieldValue[i]);
+                            this.m_SqlCmd.Parameters.Add("@" + sFieldName[i], DbType.DateTime).Value = Convert.ToDateTime(sFieldValue[i]);
                     }
                     this.m_dAdapter = new SQLiteDataAdapter(this.m_SqlCmd);
                     this.m_dAdapter.Fill(ds);
@@ -579,7 +583,7 @@ namespace ScanEngine.Data
                             }
                         }
                         else if (sFieldType[i] == (byte)DataType.DateTime)
-                            m_SqlCmd.Parameters.Add("@" + Convert.ToString(sFieldName[i]), DbType.Currency).Value = Convert.ToDateTime(sFieldValue[i]);
+                            m_SqlCmd.Parameters.Add("@" + Convert.ToString(sFieldName[i]), DbType.DateTime).Value = Convert.ToDateTime(sFieldValue[i]);
                     }
 
                     if (m_Connection.State == ConnectionState.Open)
@@ -698,7 +702,7 @@ namespace ScanEngine.Data
                         m_SqlCmd.Parameters.Add("@" + Convert.ToString(aFieldNames[i]), DbType.Double).Value = Convert.ToInt32(aFieldValues[i]);
                 }
                 else if (aFieldTypes[i] == (byte)DataType.DateTime)
-                    m_SqlCmd.Parameters.Add("@" + aFieldNames[i], DbType.Currency).Value = Convert.ToDateTime(aFieldValues[i]);
+                    m_SqlCmd.Parameters.Add("@" + aFieldNames[i], DbType.DateTime).Value = Convert.ToDateTime(aFieldValues[i]);
             }
 
             // The where values are passed as text without conversion. Where names must differ from
@@ -710,7 +714,7 @@ namespace ScanEngine.Data
                 else if (aWhereFieldTypes[i] == (byte)DataType.Number)
                     m_SqlCmd.Parameters.Add("@" + aWhereFieldNames[i], DbType.Double).Value = aWhereFieldValues[i];
                 else if (aWhereFieldTypes[i] == (byte)DataType.DateTime)
-                    m_SqlCmd.Parameters.Add("@" + aWhereFieldNames[i], DbType.Currency).Value = aWhereFieldValues[i];
+                    m_SqlCmd.Parameters.Add("@" + aWhereFieldNames[i], DbType.DateTime).Value = aWhereFieldValues[i];
             }
 
             // The table name is checked only after the command is built. An empty name returns 0
@@ -744,7 +748,7 @@ namespace ScanEngine.Data
                 else if (aFieldTypes[i] == (byte)DataType.Number)
                     m_SqlCmd.Parameters.Add("@" + Convert.ToString(aFieldNames[i]), DbType.Double).Value = Convert.ToInt32(aFieldValues[i]);
                 else if (aFieldTypes[i] == (byte)DataType.DateTime)
-                    m_SqlCmd.Parameters.Add("@" + Convert.ToString(aFieldNames[i]), DbType.Currency).Value = Convert.ToDateTime(aFieldValues[i]);
+                    m_SqlCmd.Parameters.Add("@" + Convert.ToString(aFieldNames[i]), DbType.DateTime).Value = Convert.ToDateTime(aFieldValues[i]);
             }
 
             if (sTableName != "")
