@@ -483,15 +483,16 @@ namespace ScanEngine.RegistryUtils
                 List<cRegistryDetails> lstTempRegDetails = new List<cRegistryDetails>();
                 foreach (cRegistryDetails _regDetails in lstRegDetails)
                 {
-                    // Only entries whose RootKey text lowercases to exactly "hklm" are mirrored.
+                    // Only entries whose RootKey text matches the local machine root name,
+                    // ignoring case, are mirrored.
                     // Any other spelling of the root name does not match this comparison.
-                    if (_regDetails.RootKey.ToLower() == "hklm")
+                    if (_regDetails.RootKey.ToLower() == Registry.LocalMachine.ToString().ToLower())
                     {
                         cRegistryDetails oTempRegDetails = new cRegistryDetails();
                         oTempRegDetails.RootKey = Registry.Users.ToString();
-                        // The mirrored key is the text "S-1-5-18" followed directly by the
-                        // original subkey, with nothing inserted between them.
-                        oTempRegDetails.RegKey = "S-1-5-18" + _regDetails.RegKey;
+                        // The mirrored key is the text "S-1-5-18" followed by a backslash and
+                        // the original subkey.
+                        oTempRegDetails.RegKey = @"S-1-5-18\" + _regDetails.RegKey;
                         oTempRegDetails.RegValueName = _regDetails.RegValueName;
                         oTempRegDetails.RegDefaultValueData = _regDetails.RegDefaultValueData;
                         // Mirrored entries always get ChangeValue, even when the source entry
