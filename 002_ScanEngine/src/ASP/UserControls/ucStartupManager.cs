@@ -653,7 +653,7 @@ namespace ASP.UserControls
                             {
                                 MessageBoxEx.Show(this.Parent.Parent.Parent.Parent,ScanEngine.Core.cResourceManager.LoadString("ID_MSG_STARTUP_REMOVE_FAILED"),ScanEngine.StartupManager.cSMGlobal.GetProductNameFromDesc(), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                             }
-                            else if (eFlag == ScanEngine.StartupManager.cSMGlobal.eResult.ITEMEXISTS)
+                            else if (eFlag == ScanEngine.StartupManager.cSMGlobal.eResult.ITEMEXISTS || eFlag == ScanEngine.StartupManager.cSMGlobal.eResult.ITEMNOTEXISTS)
                             {
                                 MessageBoxEx.Show(this.Parent.Parent.Parent.Parent,ScanEngine.Core.cResourceManager.LoadString("ID_MSG_STARTUP_ITEM_NOT"), ScanEngine.StartupManager.cSMGlobal.GetProductNameFromDesc(), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                             }

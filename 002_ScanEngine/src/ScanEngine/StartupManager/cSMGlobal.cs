@@ -217,9 +217,9 @@ namespace ScanEngine.StartupManager
             }
 
             /// <summary>
-            /// Two entries are equal when Item and Command match exactly (case-sensitive) and the
-            /// other entry's RestoredPath matches this entry's SchedulePath, ignoring case. Item,
-            /// Command and both paths must be non-null, or a NullReferenceException is thrown; any
+            /// Two entries are equal when Item and Command match exactly (case-sensitive) and their
+            /// SchedulePaths match, ignoring case. Item and Command must be non-null, or a
+            /// NullReferenceException is thrown; any
             /// object that is not a STARTUP_PROGRAM, including null, returns false.
             /// </summary>
             public override bool Equals(object obj)
@@ -227,7 +227,7 @@ namespace ScanEngine.StartupManager
                 if (!(obj is STARTUP_PROGRAM))
                     return false;
 
-                return (((STARTUP_PROGRAM)obj).Item.Equals(this.Item) && ((STARTUP_PROGRAM)obj).Command.Equals(this.Command) && ((STARTUP_PROGRAM)obj).RestoredPath.ToLower().Equals(this.SchedulePath.ToLower()));
+                return (((STARTUP_PROGRAM)obj).Item.Equals(this.Item) && ((STARTUP_PROGRAM)obj).Command.Equals(this.Command) && string.Equals(((STARTUP_PROGRAM)obj).SchedulePath, this.SchedulePath, StringComparison.OrdinalIgnoreCase));
             }
 
             /// <summary>
@@ -292,10 +292,9 @@ namespace ScanEngine.StartupManager
             SUCCESS,
             ITEMEXISTS,
             /// <summary>
-            /// Has the value 2, so it equals ITEMEXISTS: a switch cannot hold both labels, and a
-            /// comparison cannot tell them apart.
+            /// Has its own value, distinct from ITEMEXISTS.
             /// </summary>
-            ITEMNOTEXISTS = 2
+            ITEMNOTEXISTS
         }
 
         /// <summary>

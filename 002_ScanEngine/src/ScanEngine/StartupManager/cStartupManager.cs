@@ -370,7 +370,7 @@ namespace ScanEngine.StartupManager
         /// Moves a Run value or a startup-folder file from SchedulePath to RestoredPath, into the
         /// backup place when bDisable, out of it otherwise. ITEMNOTEXISTS when it is not at
         /// SchedulePath or already disabled (enabled), ITEMEXISTS when RestoredPath has one of
-        /// that name (both are the same value of eResult).
+        /// that name.
         /// </summary>
         private cSMGlobal.eResult MoveItem(cSMGlobal.STARTUP_PROGRAM oProgram, bool bDisable)
         {
