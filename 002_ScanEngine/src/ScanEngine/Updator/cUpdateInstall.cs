@@ -691,8 +691,6 @@ namespace ScanEngine.Updator
                 {
                     try
                     {
-                        lstDeletion.Add(Convert.ToInt32(DatabaseUpdateFunc.ds.Tables[0].Rows[iCtr]["uiID"]));
-
                         System.Data.DataRow oDr = DatabaseCompleteFunc.ds.Tables[0].NewRow();
                         oDr[0] = DatabaseUpdateFunc.ds.Tables[0].Rows[iCtr]["uiID"];
                         oDr[1] = DatabaseUpdateFunc.ds.Tables[0].Rows[iCtr]["uiMalwareType"];
@@ -700,10 +698,12 @@ namespace ScanEngine.Updator
                         oDr[3] = DatabaseUpdateFunc.ds.Tables[0].Rows[iCtr]["sVendor"];
                         oDr[4] = DatabaseUpdateFunc.ds.Tables[0].Rows[iCtr]["uiDatabaseIndex"];
                         DatabaseCompleteFunc.ds.Tables[0].Rows.Add(oDr);
+                        lstDeletion.Add(Convert.ToInt32(DatabaseUpdateFunc.ds.Tables[0].Rows[iCtr]["uiID"]));
                     }
                     catch (Exception ex)
                     {
                         oUtils.WriteToFile("Inserting Master data: " + ex.Message);
+                        bInsert = false;
                         sFail = ex.ToString();
                     }
                 }
