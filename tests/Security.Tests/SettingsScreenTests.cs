@@ -463,6 +463,16 @@ namespace Security.Tests
                         Assert.Equal("ok", reader.ReadToEnd());
                     Assert.Equal("GET http://updates.invalid/check HTTP/1.1", proxy.RequestLine);
                 }
+                // The update's download goes through the proxy too.
+                using (var proxy = new Proxy())
+                {
+                    Settings().SetInternetSettings(true, false, "127.0.0.1", proxy.Port, false, string.Empty, string.Empty);
+                    string file = Path.Combine(Path.GetTempPath(), "security-proxy-download");
+                    File.Delete(file);
+                    var download = typeof(cUpdator).GetMethod("DownloadFileE_1", BindingFlags.Instance | BindingFlags.NonPublic);
+                    Assert.Equal(cEnums.eDownloadStatus.DownloadSucessFull, download.Invoke(new cUpdator(), new object[] { "http://updates.invalid/file", file, 0, "file", new cUpdateDetails() }));
+                    Assert.Equal("ok", File.ReadAllText(file));
+                }
             }
             finally
             {

@@ -1474,6 +1474,7 @@ namespace ScanEngine.Updator
 						stream2 = new FileStream(sDestinationPath, FileMode.Create, FileAccess.Write, FileShare.None);
 					}
 					httpWebRequest = (HttpWebRequest)WebRequest.Create(sSourceURL);
+					httpWebRequest.Proxy = cGlobal.oScanSettings.LoadProxySettings();
 					bool flag4 = num > 0L;
 					if (flag4)
 					{
@@ -1585,6 +1586,7 @@ namespace ScanEngine.Updator
 				fileStream = new FileStream(sDestinationPath, FileMode.Create, FileAccess.Write, FileShare.ReadWrite);
 			}
 			HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(sSourceURL);
+			httpWebRequest.Proxy = cGlobal.oScanSettings.LoadProxySettings();
 			httpWebRequest.AddRange((int)num2);
 			HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse();
 			Stream responseStream = httpWebResponse.GetResponseStream();
@@ -2401,6 +2403,7 @@ namespace ScanEngine.Updator
 						{
 							this.oUtils.WriteToFile("cUpdator::MergeDatabase ->" + ex.Message);
 							transaction.Rollback();
+							return;
 						}
 					}
 					sqliteDataAdapter.Update(dataSet.Tables[0]);
@@ -2487,7 +2490,7 @@ namespace ScanEngine.Updator
 							{
 								this.oUtils.WriteToFile("cUpdator::doesDatabaseContainTable -> " + ex.Message);
 								transaction.Rollback();
-								break;
+								return;
 							}
 						}
 						sqliteDataAdapter.Update(dataSet2.Tables[0]);
