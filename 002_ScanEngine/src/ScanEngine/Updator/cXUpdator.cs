@@ -1123,6 +1123,7 @@ namespace ScanEngine.Updator
                         {
                             oUtils.WriteToFile("Function InstallChanges :" + ex.Message);
                             oTrans.Rollback();
+                            return;
                         }
                     }
                     oDataAdapter.Update(dsDataTbl.Tables[0]);
@@ -1206,7 +1207,7 @@ namespace ScanEngine.Updator
                             {
                                 oUtils.WriteToFile("Function GetData :" + ex.Message);
                                 oTrans.Rollback();
-                                break;
+                                return;
                             }
                         }
                         dDataAdap.Update(dSet.Tables[0]);
