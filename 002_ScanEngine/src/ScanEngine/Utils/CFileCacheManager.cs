@@ -344,7 +344,8 @@ namespace ScanEngine.Utils {
             if (cWin32APIs.Replace(sFilePath, "%FAVORITES%\\", mFavorites, ref sFilePath, StringComparison.Ordinal) == 1) { return; }
             if (cWin32APIs.Replace(sFilePath, "%USERPROFILE%\\", mProfileFolder, ref sFilePath, StringComparison.Ordinal) == 1) { return; }
             if (cWin32APIs.Replace(sFilePath, "%HOMEPATH%\\", mProfileFolder, ref sFilePath, StringComparison.Ordinal) == 1) { return; }
-            // %TEMPLOW% is only expanded after %TMP% matched in the same path.
+            // %TEMPLOW% expands to the Low subfolder of the temp path.
+            if (cWin32APIs.Replace(sFilePath, "%TEMPLOW%\\", mTempPath + @"Low\", ref sFilePath, StringComparison.Ordinal) == 1) { return; }
             if (cWin32APIs.Replace(sFilePath, "%TMP%\\", mTempPath, ref sFilePath, StringComparison.Ordinal) == 1)
             {
                 cWin32APIs.Replace(sFilePath, "%TEMPLOW%\\", mTempPath + @"Low\", ref sFilePath, StringComparison.Ordinal);
