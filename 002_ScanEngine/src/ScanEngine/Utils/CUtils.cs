@@ -291,9 +291,8 @@ namespace ScanEngine.Utils
 
                 for (int i = 0; i < checksumHash.Length; i++)
                 {
-                    // The SHA-1 digest gives 40 lowercase hex characters. On failure the exception
-                    // text is returned rather than an empty string, so callers cannot treat a
-                    // non-empty result as a hash.
+                    // The SHA-1 digest gives 40 lowercase hex characters. On failure an empty
+                    // string is returned.
                     sb.Append(Convert.ToString(checksumHash[i], 16).PadLeft(2, '0'));
                 }
 
@@ -303,7 +302,7 @@ namespace ScanEngine.Utils
             catch (Exception Ex)
             {
                 WriteToFile(string.Format("getSha128 : Excption Raised using [{0}] {1}", sFilepath, Ex.Message));
-                return Ex.ToString();
+                return string.Empty;
             }
         }
     
@@ -479,11 +478,11 @@ namespace ScanEngine.Utils
 
                 }
 
-                // Everything from the first lowercase "win" onward is cut off. A remainder that
+                // Everything from the first "win", in any case, onward is cut off. A remainder that
                 // still contains "-" is replaced by the generic label.
                 if (cleanedupname.ToLower().IndexOf("win") != -1)
                 {
-                    cleanedupname = cleanedupname.Substring(0, cleanedupname.IndexOf("win"));
+                    cleanedupname = cleanedupname.Substring(0, cleanedupname.ToLower().IndexOf("win"));
                 }
 
                 if (cleanedupname.ToLower().IndexOf("-") != -1)
@@ -721,10 +720,10 @@ namespace ScanEngine.Utils
                     BinaryReader BinaryStream = new BinaryReader(InputFile);
                     if (SkipFirstLineIfFileExists)
                         InputFile.Position = 78;
-                    readBinaryData = new byte[InputFile.Length];
+                    readBinaryData = new byte[InputFile.Length - InputFile.Position];
                     // Files over int.MaxValue bytes overflow this cast. The read is not looped, so
                     // it depends on a single Read returning all the bytes.
-                    BinaryStream.Read(readBinaryData, 0, (int)InputFile.Length);
+                    BinaryStream.Read(readBinaryData, 0, (int)(InputFile.Length - InputFile.Position));
                     BinaryStream.Close();
                     InputFile.Close();
             }
@@ -1626,6 +1625,7 @@ namespace ScanEngine.Utils
                     {
                         // The method returns on the first entry that does not exist.
                         // CustomPathList still holds every split entry, including those after it.
+                        if (bIS64BitProcess) cWin32APIs.EnableWin64FsRedirection();
                         return false;
                     }
                 }
@@ -1634,13 +1634,14 @@ namespace ScanEngine.Utils
                 {
                     if (!File.Exists(CustomPathList[iLooper]))
                     {
+                        if (bIS64BitProcess) cWin32APIs.EnableWin64FsRedirection();
                         return false;
                     }
                 }
 
                 sSystemPAth = null;
                 // Redirection is re-enabled at the end of each iteration that reached it. An early
-                // return inside the loop skips this step.
+                // return inside the loop re-enables it before returning.
                 if (bIS64BitProcess)
                 {
                     cWin32APIs.EnableWin64FsRedirection();
@@ -1788,7 +1789,7 @@ namespace ScanEngine.Utils
 
                                 // File.Create returns an open stream, and it is closed at once so
                                 // the new empty file is not kept locked.
-                                File.Create(m_CustomFilePath).Close();
+                                File.Create(m_CustomFilePath.TrimEnd('*')).Close();
 
                                 bValidatePath = true;
                             }
@@ -2028,12 +2029,11 @@ namespace ScanEngine.Utils
                         
                     }
 
-                    // When the subkey cannot be opened it is created under the hive, but
-                    // oRegistrySubKey stays null. The following GetSubKeyNames call then throws,
-                    // the outer catch logs it, and null is returned.
+                    // When the subkey cannot be opened it is created under the hive and that new
+                    // key is read instead, so an empty dictionary is returned.
                     if (oRegistrySubKey == null)
                     {
-                        oRegistryHive.CreateSubKey(sSubKey);
+                        oRegistrySubKey = oRegistryHive.CreateSubKey(sSubKey);
                     }
                     string[] sSubKeyNames = oRegistrySubKey.GetSubKeyNames();
 
