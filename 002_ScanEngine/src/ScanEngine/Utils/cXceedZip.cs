@@ -281,11 +281,16 @@ namespace ScanEngine.Utils
 				{
 					oTempFolder = null;
 				}
-				// For a single-file source, directory is the file's parent folder. That whole
-				// folder is deleted, not just the file.
+				// For a single-file source, only that file is deleted. For a folder source, the
+				// whole folder is deleted.
 				if (m_DeleteAfterCompression)
 				{
-					if (System.IO.Directory.Exists(directory))
+					if (!bDirOnly)
+					{
+						System.IO.File.SetAttributes(sSourceFileName, System.IO.FileAttributes.Normal);
+						System.IO.File.Delete(sSourceFileName);
+					}
+					else if (System.IO.Directory.Exists(directory))
 					{
 						try
 						{
@@ -423,6 +428,7 @@ namespace ScanEngine.Utils
 					oUtils.WriteToFile(string.Format(cProtector.ValMac(450593226), zipFilename, exFI.Message));
 
 					bResult = false;
+					return bResult;
 				}
 
 
