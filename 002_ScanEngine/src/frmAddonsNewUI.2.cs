@@ -686,9 +686,9 @@ public partial class frmAddonsNewUI : Form
 						{
 							foreach (GClass4 entry in gclass26_0.method_22()[string_1])
 							{
-								// Opera theme-type enable passes the inverse of each entry's
-								// current state, toggling it rather than forcing true.
-								operaManager.method_58(entry.method_12(), entry.method_10(), entry.method_24(), !entry.method_26(), entry.method_0(), entry.method_2(), entry.method_4());
+								// Opera theme-type enable passes true for each entry, whatever
+								// its current state.
+								operaManager.method_58(entry.method_12(), entry.method_10(), entry.method_24(), true, entry.method_0(), entry.method_2(), entry.method_4());
 							}
 						}
 						operaManager.Dispose();
