@@ -122,7 +122,8 @@ namespace ScanDll
                             // Ticks make the temporary name unique, so repeated scans of one file
                             // do not collide in the extraction folder.
                             string sUnpackedFile = Path.Combine(cGlobal.ExtractionPath, Path.GetFileName(m_FileName) + "_Unpack" + DateTime.Now.Ticks);
-                            UnpackFile(m_FileName, cGlobal.ExtractionPath, Path.GetFileName(sUnpackedFile));
+                            if (!m_NoRecursion)
+                                UnpackFile(m_FileName, cGlobal.ExtractionPath, Path.GetFileName(sUnpackedFile));
                             if (File.Exists(sUnpackedFile))
                             {
                                 // The recursive call overwrites these fields, so the original
