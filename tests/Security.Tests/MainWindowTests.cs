@@ -16,7 +16,7 @@ namespace Security.Tests
     /// <summary>
     /// The main window made as Program.Main makes it, driven through the frmMain methods its page
     /// calls. Under Mono the page has no Document, so ShowScreen and ucScanner.StartScan stop at
-    /// their first call into a page (frmMain.4.cs:144, ucScanner.cs:366); what
+    /// their first call into a page (frmMain.Navigation.cs:144, ucScanner.cs:366); what
     /// follows them is what is tested here.
     /// </summary>
     [Collection("engine")]

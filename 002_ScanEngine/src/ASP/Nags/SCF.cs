@@ -60,7 +60,7 @@ namespace IfacesEnumsStructsClasses
         public const string emptyString = "";
 
         /// <summary>
-        /// NameAbbv of the Dutch language (frmMain.2.cs LoadLanguageDetails).
+        /// NameAbbv of the Dutch language (frmMain.ScannerMode.cs LoadLanguageDetails).
         /// </summary>
         public const string dutchAbbv = "NL";
 
