@@ -127,7 +127,7 @@ namespace ScanEngine
         }
 
         /// <summary>
-        /// The program is closing (ucSettings.4.cs): the updater's handlers stop pumping messages.
+        /// The program is closing (ucSettings.Update.cs): the updater's handlers stop pumping messages.
         /// </summary>
         internal static bool close;
 

@@ -9,7 +9,7 @@ namespace ASP.UserControls
 {
     /// <summary>
     /// The members of ucSettings that no other piece declares: the fields of the controls that
-    /// InitializeComponent (ucSettings.2.Designer.cs) creates, the controls and state the other
+    /// InitializeComponent (ucSettings.InitializeComponent.Designer.cs) creates, the controls and state the other
     /// pieces use that this layout has no place for, and the handlers nothing else does the work of.
     /// </summary>
     public partial class ucSettings : UserControl
