@@ -8,7 +8,7 @@ namespace BrowserCleaner
 {
     public partial class frmAddonsNewUI : Form
     {
-        // Controls that InitializeComponent (frmAddonsNewUI.9.cs) creates and that are not
+        // Controls that InitializeComponent (frmAddonsNewUI.InitializeComponent.cs) creates and that are not
         // declared in frmAddonsNewUI.cs.
         private Panel pContainer;
         private PictureBox picHomePageIcon;
