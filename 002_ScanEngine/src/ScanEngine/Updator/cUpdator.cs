@@ -379,8 +379,7 @@ namespace ScanEngine.Updator
 			{
 				string sSourceURL = Convert.ToString(ConfigurationManager.AppSettings["YaraParameter"]);
 				string PageContent = string.Empty;
-				bool flag = this.DownloadWebPage(sSourceURL, out PageContent);
-				if (flag && !string.IsNullOrEmpty(PageContent))
+				if (this.DownloadWebPage(sSourceURL, out PageContent) && !string.IsNullOrEmpty(PageContent))
 				{
 					FileStream fileStream = new FileStream(cGlobal.YaraScanPathsFilePath, FileMode.Create, FileAccess.ReadWrite, FileShare.ReadWrite);
 					StreamWriter streamWriter = new StreamWriter(fileStream);
@@ -408,8 +407,7 @@ namespace ScanEngine.Updator
 				this.LsUpdates.Clear();
 				string sSourceURL = EnumUtils.DBGeneralValueOf(oProduct);
 				string PageContent = string.Empty;
-				bool flag = this.DownloadWebPage(sSourceURL, out PageContent);
-				if (!flag)
+				if (!this.DownloadWebPage(sSourceURL, out PageContent))
 				{
 					if (this.oShowUpdateFinishedEvent != null && bRaiseEvents)
 					{
@@ -426,8 +424,7 @@ namespace ScanEngine.Updator
 					streamWriter.Close();
 					fileStream.Close();
 					string text3 = cWin32APIs.IniReadValue("MAIN", "Url", text);
-					bool flag2 = !string.IsNullOrEmpty(text3);
-					if (flag2)
+					if (!string.IsNullOrEmpty(text3))
 					{
 						cUpdateDetails cUpdateDetails = new cUpdateDetails();
 						cUpdateDetails.UpdateUrl = cWin32APIs.IniReadValue("MAIN", "Url", text);
@@ -482,8 +479,7 @@ namespace ScanEngine.Updator
 				this.GetDatabaseVersionDetails(out this.m_nUpdateVersion, out this.m_sVersionDate);
 				this.m_sUpdateUrlParams = this.oUtils.GetUpdateParamsBasic(this.m_sAppId, this.m_sProductName, this.m_nUpdateVersion);
 				string PageContent = string.Empty;
-				bool flag = this.DownloadWebPage(this.m_sUpdateUrl + this.m_sUpdateUrlParams, out PageContent);
-				if (!flag)
+				if (!this.DownloadWebPage(this.m_sUpdateUrl + this.m_sUpdateUrlParams, out PageContent))
 				{
 					if (this.oShowUpdateFinishedEvent != null && bRaiseEvents)
 					{
@@ -500,8 +496,7 @@ namespace ScanEngine.Updator
 					streamWriter.Close();
 					fileStream.Close();
 					string text3 = cWin32APIs.IniReadValue("MAIN", "Url", text);
-					bool flag2 = !string.IsNullOrEmpty(text3);
-					if (flag2)
+					if (!string.IsNullOrEmpty(text3))
 					{
 						cUpdateDetails cUpdateDetails = new cUpdateDetails();
 						cUpdateDetails.UpdateUrl = cWin32APIs.IniReadValue("MAIN", "Url", text);
@@ -597,8 +592,7 @@ namespace ScanEngine.Updator
 			{
 				if (this.LsLastUpdateCheckedStatus.Count > 0)
 				{
-					bool flag = DateTime.Now.Subtract(this.LsLastUpdateCheckedStatus[0].LastCheckTime).TotalMinutes < (double)cGlobal.IniCacheTimeoutMinutes;
-					if (flag)
+					if (DateTime.Now.Subtract(this.LsLastUpdateCheckedStatus[0].LastCheckTime).TotalMinutes < (double)cGlobal.IniCacheTimeoutMinutes)
 					{
 						sIniDetails = this.LsLastUpdateCheckedStatus[0].IniDetails;
 						result = true;
@@ -620,8 +614,7 @@ namespace ScanEngine.Updator
 		{
 			WebRequest webRequest = WebRequest.Create(uri);
 			webRequest.Proxy = cGlobal.oScanSettings.LoadProxySettings();
-			bool flag = nTimeOutInMilliSecond > 0;
-			if (flag)
+			if (nTimeOutInMilliSecond > 0)
 			{
 				webRequest.Timeout = nTimeOutInMilliSecond;
 			}
@@ -637,8 +630,7 @@ namespace ScanEngine.Updator
 			cEnums.eUpdateStatus result;
 			try
 			{
-				bool flag = this.oShowUpdateInitializedEvent != null && bRaiseEvents;
-				if (flag)
+				if (this.oShowUpdateInitializedEvent != null && bRaiseEvents)
 				{
 					this.oShowUpdateInitializedEvent(cResourceManager.LoadString("DEF_CheckForUpdate"), true);
 				}
@@ -675,11 +667,9 @@ namespace ScanEngine.Updator
 						Thread.Sleep(cGlobal.RetryWaitMilliseconds);
 					}
 				}
-				bool flag3 = !flag2;
-				if (flag3)
+				if (!flag2)
 				{
-					bool flag4 = this.oShowUpdateFinishedEvent != null && bRaiseEvents;
-					if (flag4)
+					if (this.oShowUpdateFinishedEvent != null && bRaiseEvents)
 					{
 						this.oShowUpdateFinishedEvent(cResourceManager.LoadString("strFileUpdate_CheckingForUpdateError"), true, false);
 					}
@@ -695,8 +685,7 @@ namespace ScanEngine.Updator
 					fileStream.Close();
 					string text3 = string.Empty;
 					int num = 0;
-					bool flag5 = int.TryParse(cWin32APIs.IniReadValue("MAIN", "Force_OLD_CHECK_UPDATE", text2), out num) && num == 1;
-					if (flag5)
+					if (int.TryParse(cWin32APIs.IniReadValue("MAIN", "Force_OLD_CHECK_UPDATE", text2), out num) && num == 1)
 					{
 						result = this.CheckForUpdate_old(bRaiseEvents);
 						return result;
@@ -708,8 +697,7 @@ namespace ScanEngine.Updator
 						Version version = new Version(cGlobal.GetApplicationVersion());
 						Version version2 = new Version(string.IsNullOrEmpty(text3) ? "1.0.0.1" : text3);
 						this.PhoneDetails = this.ReadPhoneSection(text2);
-						bool flag6 = version2 > version;
-						if (flag6)
+						if (version2 > version)
 						{
 							cUpdateDetails cUpdateDetails = new cUpdateDetails();
 							cUpdateDetails.UpdateUrl = cWin32APIs.IniReadValue("MAIN", "Url", text2);
@@ -722,8 +710,7 @@ namespace ScanEngine.Updator
 							cUpdateDetails.UpdateType = 2;
 							cUpdateDetails.Secquence = 1;
 							string text4 = cUpdateDetails.UpdateUrl.Substring(cUpdateDetails.UpdateUrl.LastIndexOf("/") + 1);
-							bool flag7 = !Directory.Exists(this.m_sLocalSavePath);
-							if (flag7)
+							if (!Directory.Exists(this.m_sLocalSavePath))
 							{
 								Directory.CreateDirectory(this.m_sLocalSavePath);
 							}
@@ -736,8 +723,7 @@ namespace ScanEngine.Updator
 						{
 							int num2 = 0;
 							int.TryParse(cWin32APIs.IniReadValue("Database", "Count", text2), out num2);
-							bool flag8 = num2 > 0 && Convert.ToInt32(cWin32APIs.IniReadValue("Database", "Version", text2)) > (long)((ulong)cGlobal.DATABASE_VERSION);
-							if (flag8)
+							if (num2 > 0 && Convert.ToInt32(cWin32APIs.IniReadValue("Database", "Version", text2)) > (long)((ulong)cGlobal.DATABASE_VERSION))
 							{
 								cUpdateDetails cUpdateDetails2 = this.GetDetailsFromINI("Database", text2, cEnums.eUpdateType.CompleteDatabase, 0, 1);
 								this.LsUpdates.Add(cUpdateDetails2);
@@ -746,18 +732,15 @@ namespace ScanEngine.Updator
 							{
 								int num3 = 0;
 								int.TryParse(cWin32APIs.IniReadValue("Merged", "Count", text2), out num3);
-								bool flag9 = num3 > 0;
-								if (flag9)
+								if (num3 > 0)
 								{
 									Convert.ToInt32(cWin32APIs.IniReadValue("Merged", "NewVersion", text2));
 									cUpdateDetails cUpdateDetails3 = this.GetDetailsFromINI("Merged", text2, cEnums.eUpdateType.OptionalUpdate, 0, 1);
-									bool flag10 = !this.CheckDownloadedUpdate(cUpdateDetails3);
-									if (flag10)
+									if (!this.CheckDownloadedUpdate(cUpdateDetails3))
 									{
 										try
 										{
-											bool flag11 = File.Exists(cUpdateDetails3.LocalDownloadPath);
-											if (flag11)
+											if (File.Exists(cUpdateDetails3.LocalDownloadPath))
 											{
 												File.Delete(cUpdateDetails3.LocalDownloadPath);
 											}
@@ -778,19 +761,16 @@ namespace ScanEngine.Updator
 							{
 								int num4 = 0;
 								int.TryParse(cWin32APIs.IniReadValue("YaraScanRules", "Count", text2), out num4);
-								bool flag12 = num4 > 0;
-								if (flag12)
+								if (num4 > 0)
 								{
 									int num5 = Convert.ToInt32(cWin32APIs.IniReadValue("YaraScanRules", "Version", text2));
 									cGlobal.DATABASE_YARA_VERSION = cGlobal.oGeneralSettings.YARAVersion;
-									bool flag13 = (long)num5 > (long)cGlobal.oGeneralSettings.YARAVersion || !File.Exists(cGlobal.sYaraRulesFilePath);
-									if (flag13)
+									if ((long)num5 > (long)cGlobal.oGeneralSettings.YARAVersion || !File.Exists(cGlobal.sYaraRulesFilePath))
 									{
 										cUpdateDetails cUpdateDetails4 = this.GetDetailsFromINI("YaraScanRules", text2, cEnums.eUpdateType.YaraUpdate, 0, 1);
 										try
 										{
-											bool flag14 = File.Exists(cUpdateDetails4.LocalDownloadPath);
-											if (flag14)
+											if (File.Exists(cUpdateDetails4.LocalDownloadPath))
 											{
 												File.Delete(cUpdateDetails4.LocalDownloadPath);
 											}
@@ -809,8 +789,7 @@ namespace ScanEngine.Updator
 							}
 							int num6 = 0;
 							int.TryParse(cWin32APIs.IniReadValue("Incremental", "Count", text2), out num6);
-							bool flag15 = num6 > 0;
-							if (flag15)
+							if (num6 > 0)
 							{
 								for (int j = 0; j < num6; j++)
 								{
@@ -820,30 +799,25 @@ namespace ScanEngine.Updator
 									cUpdateDetails5 = null;
 								}
 								this.LsUpdates.RemoveAll((cUpdateDetails x) => (long)x.UpdateVersion <= (long)cGlobal.DATABASE_VERSION && x.UpdateType != 4 && x.UpdateType != 5);
-								bool flag16 = this.LsUpdates.Count == 0;
-								if (flag16)
+								if (this.LsUpdates.Count == 0)
 								{
-									bool flag17 = this.oShowUpdateFinishedEvent != null && bRaiseEvents;
-									if (flag17)
+									if (this.oShowUpdateFinishedEvent != null && bRaiseEvents)
 									{
 										this.oShowUpdateFinishedEvent(cResourceManager.LoadString("strFileUpdate_UptoDateMsg"), true, true);
 									}
 									result = cEnums.eUpdateStatus.UptoDate;
 									return result;
 								}
-								bool flag18 = this.LsUpdates.Count((cUpdateDetails x) => x.UpdateType == 0) > cGlobal.MaxIncrementalUpdates;
-								if (flag18)
+								if (this.LsUpdates.Count((cUpdateDetails x) => x.UpdateType == 0) > cGlobal.MaxIncrementalUpdates)
 								{
 									int nLatestVersion = 0;
 									int nCount = 0;
 									int.TryParse(cWin32APIs.IniReadValue("Incremental", "Count", text2), out nCount);
-									bool flag19 = nCount > 0;
-									if (flag19)
+									if (nCount > 0)
 									{
 										nLatestVersion = Convert.ToInt32(cWin32APIs.IniReadValue("Incremental", "Version", text2));
 										int num7 = this.LsUpdates.FindIndex((cUpdateDetails x) => (long)x.UpdateVersion == (long)nLatestVersion);
-										bool flag20 = num7 > -1;
-										if (flag20)
+										if (num7 > -1)
 										{
 											this.LsUpdates[num7] = this.GetDetailsFromINI("Database", text2, cEnums.eUpdateType.Inc_Merged_Database, 0, 2);
 											this.LsUpdates.RemoveAll((cUpdateDetails x) => (long)x.UpdateVersion < (long)nLatestVersion && x.UpdateType == 0);
@@ -858,11 +832,9 @@ namespace ScanEngine.Updator
 							}
 							else
 							{
-								bool flag21 = this.LsUpdates.Count == 0;
-								if (flag21)
+								if (this.LsUpdates.Count == 0)
 								{
-									bool flag22 = this.oShowUpdateFinishedEvent != null && bRaiseEvents;
-									if (flag22)
+									if (this.oShowUpdateFinishedEvent != null && bRaiseEvents)
 									{
 										this.oShowUpdateFinishedEvent(cResourceManager.LoadString("strFileUpdate_UptoDateMsg"), true, true);
 									}
@@ -872,14 +844,11 @@ namespace ScanEngine.Updator
 							}
 						}
 					}
-					bool flag23 = this.LsUpdates.Count > 0;
-					if (flag23)
+					if (this.LsUpdates.Count > 0)
 					{
-						bool flag24 = this.LsUpdates[0].UpdateType == 2;
-						if (flag24)
+						if (this.LsUpdates[0].UpdateType == 2)
 						{
-							bool flag25 = this.LsUpdates[0].OpenInBrowser == 1;
-							if (flag25)
+							if (this.LsUpdates[0].OpenInBrowser == 1)
 							{
 								result = ((this.LsUpdates[0].IsMandatoryUpdate == 1) ? cEnums.eUpdateStatus.NewAppUpDateOpenBrowser_ForceUpdate : cEnums.eUpdateStatus.NewAppUpDateOpenBrowser);
 							}
@@ -916,21 +885,18 @@ namespace ScanEngine.Updator
 				cIniFile cIniFile = new cIniFile(TempPathForUpdate);
 				PhoneDetails.DefaultPhoneNo = Convert.ToString(cIniFile.IniReadValue("PHONE_SETTINGS", "DefaultPhone"));
 				List<string> PhoneListForUpdates = cIniFile.GetSectionValuesAsList("PHONE_PAIRS").Select((KeyValuePair<string, string> x) => x.Value).ToList<string>();
-				bool flag = PhoneListForUpdates.Count > 0;
-				if (flag)
+				if (PhoneListForUpdates.Count > 0)
 				{
 					PhoneDetails.PhoneListForUpdate = new Dictionary<string, string>();
 					PhoneListForUpdates.ForEach(delegate(string x)
 					{
-						bool flag2 = x.IndexOf(":") > -1;
-						if (flag2)
+						if (x.IndexOf(":") > -1)
 						{
 							string[] numberArray = x.Split(new char[]
 							{
 								':'
 							});
-							bool flag3 = !PhoneDetails.PhoneListForUpdate.ContainsKey(numberArray[0]);
-							if (flag3)
+							if (!PhoneDetails.PhoneListForUpdate.ContainsKey(numberArray[0]))
 							{
 								PhoneDetails.PhoneListForUpdate.Add(numberArray[0], numberArray[1]);
 							}
@@ -950,34 +916,29 @@ namespace ScanEngine.Updator
 			bool flag = false;
 			try
 			{
-				bool flag2 = cGlobal.oScanSettings.CurrentLangSettings.NameAbbv != "en";
-				if (flag2)
+				if (cGlobal.oScanSettings.CurrentLangSettings.NameAbbv != "en")
 				{
 					return false;
 				}
-				bool flag3 = m_PhoneDetails == null;
-				if (flag3)
+				if (m_PhoneDetails == null)
 				{
 					return false;
 				}
 				string text = string.Empty;
 				string text2 = Convert.ToString(cGlobal.GetRegistryValue("PhoneNo", string.Empty));
-				bool flag4 = string.IsNullOrEmpty(text2);
-				if (flag4)
+				if (string.IsNullOrEmpty(text2))
 				{
 					text = m_PhoneDetails.DefaultPhoneNo;
 				}
 				else
 				{
 					text = m_PhoneDetails.DefaultPhoneNo;
-					bool flag5 = m_PhoneDetails.PhoneListForUpdate != null && m_PhoneDetails.PhoneListForUpdate.Count > 0 && m_PhoneDetails.PhoneListForUpdate.ContainsKey(text2);
-					if (flag5)
+					if (m_PhoneDetails.PhoneListForUpdate != null && m_PhoneDetails.PhoneListForUpdate.Count > 0 && m_PhoneDetails.PhoneListForUpdate.ContainsKey(text2))
 					{
 						text = m_PhoneDetails.PhoneListForUpdate[text2];
 					}
 				}
-				bool flag6 = !string.IsNullOrEmpty(text) && text2 != text;
-				if (flag6)
+				if (!string.IsNullOrEmpty(text) && text2 != text)
 				{
 					flag = true;
 					cGlobal.SetRegistryValue("PhoneNo", text, RegistryValueKind.String);
@@ -1023,17 +984,14 @@ namespace ScanEngine.Updator
 			bool result = false;
 			try
 			{
-				bool flag = this.oUpdateProgressClass == null;
-				if (flag)
+				if (this.oUpdateProgressClass == null)
 				{
 					this.oUpdateProgressClass = new cProgressArgs();
 				}
 				cEnums.eCheckForUpdateType eCheckForUpdateType = (this.LsLastUpdateCheckedStatus.Count > 0) ? this.oUtils.GetUrlServerType(this.LsLastUpdateCheckedStatus[0].IniFoundFromURL) : cEnums.eCheckForUpdateType.Check_Alternate_Server_1;
-				bool flag2 = this.LsUpdates.Count > 0;
-				if (flag2)
+				if (this.LsUpdates.Count > 0)
 				{
-					bool flag3 = this.LsUpdates[0].OpenInBrowser == 1;
-					if (flag3)
+					if (this.LsUpdates[0].OpenInBrowser == 1)
 					{
 						Process.Start(this.LsUpdates[0].UpdateUrl);
 						result = true;
@@ -1045,16 +1003,14 @@ namespace ScanEngine.Updator
 						{
 							for (int j = 0; j < cGlobal.DownloadRetryCount; j++)
 							{
-								bool flag5 = this.LsUpdates.Count == 0;
-								if (flag5)
+								if (this.LsUpdates.Count == 0)
 								{
 									result = false;
 									flag4 = true;
 									break;
 								}
 								cEnums.eDownloadStatus eDownloadStatus = this.DownloadUpdates();
-								bool flag6 = this.oUpdateProgressClass == null;
-								if (flag6)
+								if (this.oUpdateProgressClass == null)
 								{
 									this.oUpdateProgressClass = new cProgressArgs();
 								}
@@ -1091,31 +1047,26 @@ namespace ScanEngine.Updator
 									break;
 								}
 								this.oUpdateProgressClass.PrintOnNewLine = true;
-								bool flag7 = !flag4;
-								if (flag7)
+								if (!flag4)
 								{
 									break;
 								}
 								this.oUtils.WriteToFile("Download failed, waiting before retry" + j);
 								Thread.Sleep(cGlobal.RetryWaitMilliseconds);
 							}
-							bool flag8 = !flag4 || result;
-							if (flag8)
+							if (!flag4 || result)
 							{
 								break;
 							}
-							bool flag9 = i < cGlobal.DownloadServerAttempts;
-							if (flag9)
+							if (i < cGlobal.DownloadServerAttempts)
 							{
 								this.oUtils.WriteToFile("New Attempt for Download :" + ((i % 2 == 0) ? cEnums.eCheckForUpdateType.Check_Primary_Server.ToString() : cEnums.eCheckForUpdateType.Check_Alternate_Server_1.ToString()));
 								try
 								{
 									eCheckForUpdateType = this.GetDownloadServer(eCheckForUpdateType);
-									bool flag10 = this.LsLastUpdateCheckedStatus.Count > 0;
-									if (flag10)
+									if (this.LsLastUpdateCheckedStatus.Count > 0)
 									{
-										bool flag11 = DateTime.Now.Subtract(this.LsLastUpdateCheckedStatus[0].LastCheckTime).TotalMinutes < (double)cGlobal.IniCacheTimeoutMinutes;
-										if (flag11)
+										if (DateTime.Now.Subtract(this.LsLastUpdateCheckedStatus[0].LastCheckTime).TotalMinutes < (double)cGlobal.IniCacheTimeoutMinutes)
 										{
 											eCheckForUpdateType = this.GetDownloadServer(this.oUtils.GetUrlServerType(this.LsLastUpdateCheckedStatus[0].IniFoundFromURL));
 										}
@@ -1131,8 +1082,7 @@ namespace ScanEngine.Updator
 						}
 					}
 				}
-				bool flag12 = this.oShowUpdateFinishedEvent != null && this._RaiseEvents;
-				if (flag12)
+				if (this.oShowUpdateFinishedEvent != null && this._RaiseEvents)
 				{
 					this.oShowUpdateFinishedEvent(this.oUpdateProgressClass.CustomMessage, this.oUpdateProgressClass.PrintOnNewLine, result);
 				}
@@ -1180,11 +1130,9 @@ namespace ScanEngine.Updator
 			cEnums.eDownloadStatus result2;
 			try
 			{
-				bool flag = this.m_bStop;
-				if (flag)
+				if (this.m_bStop)
 				{
-					bool flag2 = this.oShowUpdateFinishedEvent != null;
-					if (flag2)
+					if (this.oShowUpdateFinishedEvent != null)
 					{
 						this.oShowUpdateFinishedEvent(this.oUpdateProgressClass.CustomMessage, true, true);
 					}
@@ -1192,15 +1140,13 @@ namespace ScanEngine.Updator
 				}
 				else
 				{
-					bool flag3 = this.LsUpdates.Count == 0;
-					if (flag3)
+					if (this.LsUpdates.Count == 0)
 					{
 						result2 = cEnums.eDownloadStatus.DownloadError;
 					}
 					else
 					{
-						bool flag4 = !cWin32APIs.IsMinDiskAvalaible(Directory.GetDirectoryRoot(this.oUtils.getAppDataApplicationPath()));
-						if (flag4)
+						if (!cWin32APIs.IsMinDiskAvalaible(Directory.GetDirectoryRoot(this.oUtils.getAppDataApplicationPath())))
 						{
 							result2 = cEnums.eDownloadStatus.DownloadFailed_LowDiskSpace;
 						}
@@ -1210,11 +1156,9 @@ namespace ScanEngine.Updator
 							this.FilesRead = 0;
 							for (int i = 0; i < this.LsUpdates.Count; i++)
 							{
-								bool flag5 = this.m_bStop;
-								if (flag5)
+								if (this.m_bStop)
 								{
-									bool flag6 = this.oShowUpdateFinishedEvent != null;
-									if (flag6)
+									if (this.oShowUpdateFinishedEvent != null)
 									{
 										this.oShowUpdateFinishedEvent(this.oUpdateProgressClass.CustomMessage, true, true);
 									}
@@ -1224,22 +1168,18 @@ namespace ScanEngine.Updator
 								this.FilesRead++;
 								this.mbTransfer = (this.mbDownloaded = 0L);
 								cEnums.eDownloadStatus eDownloadStatus = cEnums.eDownloadStatus.DownloadError;
-								bool flag7 = this.LsUpdates.Count > 1 && i > 0;
-								if (flag7)
+								if (this.LsUpdates.Count > 1 && i > 0)
 								{
 									eDownloadStatus = cEnums.eDownloadStatus.PartialDownload;
 								}
 								string sSourceURL = this.LsUpdates[i].UpdateUrl;
 								int downloaded_file_size = 0;
-								bool flag8 = !this.CheckDownloadedUpdate(this.LsUpdates[i]);
-								if (flag8)
+								if (!this.CheckDownloadedUpdate(this.LsUpdates[i]))
 								{
-									bool flag9 = this.LsUpdates[i].UpdateType == 1;
-									if (flag9)
+									if (this.LsUpdates[i].UpdateType == 1)
 									{
 										string directoryName = Path.GetDirectoryName(this.LsUpdates[i].LocalDownloadPath);
-										bool flag10 = !string.IsNullOrEmpty(directoryName);
-										if (flag10)
+										if (!string.IsNullOrEmpty(directoryName))
 										{
 											Directory.GetFiles(directoryName, "*.tmp").ToList<string>().ForEach(delegate(string file)
 											{
@@ -1258,12 +1198,10 @@ namespace ScanEngine.Updator
 									}
 									this.OnProgress(string.Format(cResourceManager.LoadString("strListViewUpdate_ProgressMessage"), this.FilesRead, this.LsUpdates.Count), this.LsUpdates[0].UpdateName, 100, 2, true);
 									eDownloadStatus = this.DownloadFileE_1(sSourceURL, this.LsUpdates[i].LocalDownloadPath, ref downloaded_file_size, this.LsUpdates[i].UpdateName, this.LsUpdates[i]);
-									bool flag11 = eDownloadStatus == cEnums.eDownloadStatus.DownloadSucessFull;
-									if (flag11)
+									if (eDownloadStatus == cEnums.eDownloadStatus.DownloadSucessFull)
 									{
 										cUpdateDetails cUpdateDetails = this.LsUpdates[i];
-										bool flag12 = !this.CheckDownloadedUpdate(cUpdateDetails);
-										if (flag12)
+										if (!this.CheckDownloadedUpdate(cUpdateDetails))
 										{
 											File.Delete(cUpdateDetails.LocalDownloadPath);
 											this.oUtils.WriteToFile("Deleting file for downloading again " + cUpdateDetails.UpdateName);
@@ -1278,21 +1216,18 @@ namespace ScanEngine.Updator
 									eDownloadStatus = cEnums.eDownloadStatus.DownloadSucessFull;
 								}
 								this.OnTotalProgress(string.Format(cResourceManager.LoadString("strListViewUpdate_ProgressMessage"), this.FilesRead, this.LsUpdates.Count), this.LsUpdates[i].UpdateName, this.LsUpdates.Count, this.FilesRead, true);
-								bool flag13 = eDownloadStatus.Equals(cEnums.eDownloadStatus.DownloadSucessFull);
-								if (!flag13)
+								if (!eDownloadStatus.Equals(cEnums.eDownloadStatus.DownloadSucessFull))
 								{
 									result2 = eDownloadStatus;
 									return result2;
 								}
-								bool flag14 = this.LsUpdates[i].UpdateType == 3;
-								if (flag14)
+								if (this.LsUpdates[i].UpdateType == 3)
 								{
 									this.LsUpdates[i].DownloadedSize = this.LsUpdates[i].TotalSize;
 								}
 								else
 								{
-									bool flag15 = this.CheckDownloadedUpdate(this.LsUpdates[i]);
-									if (!flag15)
+									if (!this.CheckDownloadedUpdate(this.LsUpdates[i]))
 									{
 										result = cEnums.eDownloadStatus.PartialDownload;
 										break;
@@ -1300,8 +1235,7 @@ namespace ScanEngine.Updator
 									this.LsUpdates[i].DownloadedSize = downloaded_file_size;
 								}
 							}
-							bool flag16 = !this.InstallUpdates();
-							if (flag16)
+							if (!this.InstallUpdates())
 							{
 								result2 = cEnums.eDownloadStatus.InstallError;
 							}
@@ -1326,11 +1260,9 @@ namespace ScanEngine.Updator
 			bool result = false;
 			try
 			{
-				bool flag = File.Exists(oCurrentUpdateFile.LocalDownloadPath);
-				if (flag)
+				if (File.Exists(oCurrentUpdateFile.LocalDownloadPath))
 				{
-					bool flag2 = this.oUtils.getSha128(oCurrentUpdateFile.LocalDownloadPath).ToLower() == oCurrentUpdateFile.UpdateSha1.ToLower();
-					if (flag2)
+					if (this.oUtils.getSha128(oCurrentUpdateFile.LocalDownloadPath).ToLower() == oCurrentUpdateFile.UpdateSha1.ToLower())
 					{
 						result = true;
 					}
@@ -1379,19 +1311,16 @@ namespace ScanEngine.Updator
 							{
 								Thread.Sleep(200);
 							}
-							bool flag2 = this.m_bStop;
-							if (flag2)
+							if (this.m_bStop)
 							{
 								result = cEnums.eDownloadStatus.DownloadAborted;
 								return result;
 							}
-							bool flag3 = num2 > 0.0;
-							if (flag3)
+							if (num2 > 0.0)
 							{
 								num3 = Math.Round((double)downloaded_file_size * (100.0 / (double)contentLength), 1);
 							}
-							bool flag4 = this.oShowUpdateProgress != null;
-							if (flag4)
+							if (this.oShowUpdateProgress != null)
 							{
 								this.LogEntry(string.Format(cResourceManager.LoadString((oCurrentUpdateFile.UpdateType == 2) ? "strAppUpdate_ProgressMessage" : "strListViewUpdate_ProgressBarMessage"), Math.Round(num2 / 1024.0, 1), Math.Round((double)contentLength / 1024.0, 1), num3), sSourceURL, Convert.ToInt32(Math.Round((double)contentLength / 1024.0, 1)), Convert.ToInt32(Math.Round(num2 / 1024.0, 1)), false);
 							}
@@ -1399,8 +1328,7 @@ namespace ScanEngine.Updator
 							num2 += (double)num;
 							downloaded_file_size += num;
 						}
-						bool flag5 = this.oShowUpdateProgress != null;
-						if (flag5)
+						if (this.oShowUpdateProgress != null)
 						{
 							num3 = Math.Round((double)downloaded_file_size * (100.0 / (double)contentLength), 1);
 							this.LogEntry(string.Format(cResourceManager.LoadString("strListViewUpdate_ProgressBarMessage"), Math.Round(num2 / 1024.0, 1), Math.Round((double)contentLength / 1024.0, 1), num3), sSourceURL, Convert.ToInt32(Math.Round((double)contentLength / 1024.0, 1)), Convert.ToInt32(Math.Round(num2 / 1024.0, 1)), false);
@@ -1414,18 +1342,15 @@ namespace ScanEngine.Updator
 					}
 					finally
 					{
-						bool flag6 = responseNoCache != null;
-						if (flag6)
+						if (responseNoCache != null)
 						{
 							responseNoCache.Close();
 						}
-						bool flag7 = stream != null;
-						if (flag7)
+						if (stream != null)
 						{
 							stream.Close();
 						}
-						bool flag8 = stream2 != null;
-						if (flag8)
+						if (stream2 != null)
 						{
 							stream2.Close();
 						}
@@ -1458,14 +1383,12 @@ namespace ScanEngine.Updator
 				try
 				{
 					long num = 0L;
-					bool flag2 = File.Exists(sDestinationPath);
-					if (flag2)
+					if (File.Exists(sDestinationPath))
 					{
 						FileInfo fileInfo = new FileInfo(sDestinationPath);
 						num = fileInfo.Length;
 					}
-					bool flag3 = num > 0L;
-					if (flag3)
+					if (num > 0L)
 					{
 						stream2 = new FileStream(sDestinationPath, FileMode.Append, FileAccess.Write, FileShare.ReadWrite);
 					}
@@ -1475,8 +1398,7 @@ namespace ScanEngine.Updator
 					}
 					httpWebRequest = (HttpWebRequest)WebRequest.Create(sSourceURL);
 					httpWebRequest.Proxy = cGlobal.oScanSettings.LoadProxySettings();
-					bool flag4 = num > 0L;
-					if (flag4)
+					if (num > 0L)
 					{
 						httpWebRequest.AddRange((int)num);
 					}
@@ -1493,19 +1415,16 @@ namespace ScanEngine.Updator
 						{
 							Thread.Sleep(200);
 						}
-						bool flag5 = this.m_bStop;
-						if (flag5)
+						if (this.m_bStop)
 						{
 							result = cEnums.eDownloadStatus.DownloadAborted;
 							return result;
 						}
-						bool flag6 = num3 > 0.0;
-						if (flag6)
+						if (num3 > 0.0)
 						{
 							num4 = Math.Round((double)downloaded_file_size * (100.0 / (double)contentLength), 1);
 						}
-						bool flag7 = this.oShowUpdateProgress != null;
-						if (flag7)
+						if (this.oShowUpdateProgress != null)
 						{
 							this.LogEntry(string.Format(cResourceManager.LoadString((oCurrentUpdateFile.UpdateType == 2) ? "strAppUpdate_ProgressMessage" : "strListViewUpdate_ProgressBarMessage"), Math.Round(num3 / 1024.0, 1), Math.Round((double)contentLength / 1024.0, 1), num4), sSourceURL, Convert.ToInt32(Math.Round((double)contentLength / 1024.0, 1)), Convert.ToInt32(Math.Round(num3 / 1024.0, 1)), false);
 						}
@@ -1513,8 +1432,7 @@ namespace ScanEngine.Updator
 						num3 += (double)num2;
 						downloaded_file_size += num2;
 					}
-					bool flag8 = this.oShowUpdateProgress != null;
-					if (flag8)
+					if (this.oShowUpdateProgress != null)
 					{
 						num4 = Math.Round((double)downloaded_file_size * (100.0 / (double)contentLength), 1);
 						this.LogEntry(string.Format(cResourceManager.LoadString("strListViewUpdate_ProgressBarMessage"), Math.Round(num3 / 1024.0, 1), Math.Round((double)contentLength / 1024.0, 1), num4), sSourceURL, Convert.ToInt32(Math.Round((double)contentLength / 1024.0, 1)), Convert.ToInt32(Math.Round(num3 / 1024.0, 1)), false);
@@ -1522,8 +1440,7 @@ namespace ScanEngine.Updator
 				}
 				catch (WebException ex)
 				{
-					bool flag9 = ex.Status == WebExceptionStatus.ProtocolError;
-					if (flag9)
+					if (ex.Status == WebExceptionStatus.ProtocolError)
 					{
 						bProtocolError = true;
 					}
@@ -1539,23 +1456,19 @@ namespace ScanEngine.Updator
 				}
 				finally
 				{
-					bool flag10 = httpWebResponse != null;
-					if (flag10)
+					if (httpWebResponse != null)
 					{
 						httpWebResponse.Close();
 					}
-					bool flag11 = stream != null;
-					if (flag11)
+					if (stream != null)
 					{
 						stream.Close();
 					}
-					bool flag12 = stream2 != null;
-					if (flag12)
+					if (stream2 != null)
 					{
 						stream2.Close();
 					}
-					bool flag13 = bProtocolError && File.Exists(sDestinationPath);
-					if (flag13)
+					if (bProtocolError && File.Exists(sDestinationPath))
 					{
 						File.Delete(sDestinationPath);
 					}
@@ -1569,15 +1482,13 @@ namespace ScanEngine.Updator
 		{
 			int num = 1024000;
 			long num2 = 0L;
-			bool flag = File.Exists(sDestinationPath);
-			if (flag)
+			if (File.Exists(sDestinationPath))
 			{
 				FileInfo fileInfo = new FileInfo(sDestinationPath);
 				num2 = fileInfo.Length;
 			}
 			FileStream fileStream;
-			bool flag2 = num2 > 0L;
-			if (flag2)
+			if (num2 > 0L)
 			{
 				fileStream = new FileStream(sDestinationPath, FileMode.Append, FileAccess.Write, FileShare.ReadWrite);
 			}
@@ -1630,11 +1541,9 @@ namespace ScanEngine.Updator
 				while (enumerator.MoveNext())
 				{
 					cUpdateDetails cUpdateDetails = enumerator.Current;
-					bool flag3 = cUpdateDetails.UpdateType == 3;
-					if (flag3)
+					if (cUpdateDetails.UpdateType == 3)
 					{
-						bool flag4 = cUpdateDetails.TotalSize != cUpdateDetails.DownloadedSize;
-						if (flag4)
+						if (cUpdateDetails.TotalSize != cUpdateDetails.DownloadedSize)
 						{
 							this.oUtils.WriteToFile("Main File Not downloaded Fully" + cUpdateDetails.UpdateName);
 							break;
@@ -1642,23 +1551,19 @@ namespace ScanEngine.Updator
 					}
 					else
 					{
-						bool flag5 = !this.CheckDownloadedUpdate(cUpdateDetails);
-						if (flag5)
+						if (!this.CheckDownloadedUpdate(cUpdateDetails))
 						{
 							this.oUtils.WriteToFile("Main File Not downloaded Fully" + cUpdateDetails.UpdateName);
 							break;
 						}
 					}
-					bool flag6 = this.oShowUpdateInstallEvent != null && this._RaiseEvents;
-					if (flag6)
+					if (this.oShowUpdateInstallEvent != null && this._RaiseEvents)
 					{
 						this.oShowUpdateInstallEvent(cResourceManager.LoadString("strFileUpdate_InstallingMsg"), true);
 					}
-					bool flag7 = cUpdateDetails.UpdateType == 2 || cUpdateDetails.UpdateType == 3;
-					if (flag7)
+					if (cUpdateDetails.UpdateType == 2 || cUpdateDetails.UpdateType == 3)
 					{
-						bool flag8 = cUpdateDetails.UpdateType == 2;
-						if (flag8)
+						if (cUpdateDetails.UpdateType == 2)
 						{
 							Thread thread = new Thread(new ParameterizedThreadStart(this.InstallApplicationUpdate));
 							thread.Start(cUpdateDetails);
@@ -1671,8 +1576,7 @@ namespace ScanEngine.Updator
 						result = true;
 						return result;
 					}
-					bool flag9 = cUpdateDetails.UpdateType == 1;
-					if (flag9)
+					if (cUpdateDetails.UpdateType == 1)
 					{
 						flag2 = this.InstallCompleteDatabase(cUpdateDetails);
 					}
@@ -1692,8 +1596,7 @@ namespace ScanEngine.Updator
 						{
 							File.Delete(Path.Combine(text, text2));
 						}
-						bool flag10 = !this.oUnRar.ExtractArchive(cUpdateDetails.LocalDownloadPath, text, this.strTempVariable);
-						if (flag10)
+						if (!this.oUnRar.ExtractArchive(cUpdateDetails.LocalDownloadPath, text, this.strTempVariable))
 						{
 							flag2 = false;
 							result = false;
@@ -1701,8 +1604,7 @@ namespace ScanEngine.Updator
 						}
 						string text3 = string.Empty;
 						this.oUpdateInstall.InitialzeConnection(Path.Combine(text, text2), Path.Combine(cGlobal.ApplicationDataPath, EnumUtils.DBFileNameValueOf(cEnums.eDbType.Spyware)));
-						bool flag11 = !flag;
-						if (flag11)
+						if (!flag)
 						{
 							this.oUpdateInstall.LoadSafeTableDataString(cEnums.eDbType.SafeCookies, ref this.cookiesSafe);
 							this.oUpdateInstall.LoadSafeTableDataString(cEnums.eDbType.SafeReg, ref this.regSafe);
@@ -1735,16 +1637,14 @@ namespace ScanEngine.Updator
 						this.oUpdateInstall.InsertCRCIncUpdateSafe(cEnums.eDbType.SafeSetupSign, out text3, ref this.setupSignSafe);
 						this.oUpdateInstall.InsertStringIncUpdateSafe(cEnums.eDbType.SafeStrSetupSign, out text3, ref this.strsetupSafe);
 						this.oUpdateInstall.InsertDatabaseDetail(out text3);
-						bool flag12 = Directory.Exists(text);
-						if (flag12)
+						if (Directory.Exists(text))
 						{
 							Directory.Delete(text, true);
 						}
 						flag2 = true;
 					}
 				}
-				bool flag13 = this.LsUpdates.Count((cUpdateDetails x) => x.UpdateType == 0) > 0;
-				if (flag13)
+				if (this.LsUpdates.Count((cUpdateDetails x) => x.UpdateType == 0) > 0)
 				{
 					this.oUpdateInstall.CommitDataInMainDbCrc(cEnums.eDbType.Md5, ref this.md5s);
 					this.oUpdateInstall.CommitDataInMainDbCrc(cEnums.eDbType.Folders, ref this.folders);
@@ -1766,8 +1666,7 @@ namespace ScanEngine.Updator
 					this.oUpdateInstall.CommitDataInMainDbString(cEnums.eDbType.SafeStrSetupSign, ref this.strsetupSafe);
 				}
 				this.buildIndex();
-				bool flag14 = flag2;
-				if (flag14)
+				if (flag2)
 				{
 					this.GetDatabaseVersionDetails(out this.m_nUpdateVersion, out this.m_sVersionDate);
 					cGlobal.DATABASE_VERSION = this.m_nUpdateVersion;
@@ -1848,14 +1747,12 @@ namespace ScanEngine.Updator
 				Process process = new Process();
 				process.StartInfo.FileName = text;
 				process.StartInfo.Arguments = text2;
-				bool flag2 = Environment.OSVersion.Version.Major > 5;
-				if (flag2)
+				if (Environment.OSVersion.Version.Major > 5)
 				{
 					process.StartInfo.Verb = "runas";
 				}
 				process.Start();
-				bool flag3 = flag;
-				if (flag3)
+				if (flag)
 				{
 					process.WaitForExit();
 					process.Dispose();
@@ -1880,14 +1777,12 @@ namespace ScanEngine.Updator
 				Process process = new Process();
 				process.StartInfo.FileName = text;
 				process.StartInfo.Arguments = text2;
-				bool flag3 = Environment.OSVersion.Version.Major > 5;
-				if (flag3)
+				if (Environment.OSVersion.Version.Major > 5)
 				{
 					process.StartInfo.Verb = "runas";
 				}
 				process.Start();
-				bool flag4 = flag2;
-				if (flag4)
+				if (flag2)
 				{
 					process.WaitForExit();
 					process.Dispose();
@@ -1906,15 +1801,13 @@ namespace ScanEngine.Updator
 			{
 				string localDownloadPath = oCompleteDbDetails.LocalDownloadPath;
 				string databasePath = this.oUtils.GetDatabasePath();
-				bool flag = File.Exists(localDownloadPath);
-				if (!flag)
+				if (!File.Exists(localDownloadPath))
 				{
 					result = true;
 				}
 				else
 				{
-					bool flag2 = !this.oUnRar.ExtractArchive(localDownloadPath, databasePath, this.strTempVariable);
-					if (flag2)
+					if (!this.oUnRar.ExtractArchive(localDownloadPath, databasePath, this.strTempVariable))
 					{
 						result = false;
 					}
@@ -1931,12 +1824,10 @@ namespace ScanEngine.Updator
 							string fileName = files2[j];
 							try
 							{
-								bool flag3 = !Path.GetFileNameWithoutExtension(fileName).StartsWith(EnumUtils.DBFileNameValueOf(cEnums.eDbType.PortScanner));
-								if (flag3)
+								if (!Path.GetFileNameWithoutExtension(fileName).StartsWith(EnumUtils.DBFileNameValueOf(cEnums.eDbType.PortScanner)))
 								{
 									string text = Path.Combine(databasePath, EnumUtils.DBFileNameValueOf(cEnums.eDbType.Spyware));
-									bool flag4 = File.Exists(text);
-									if (flag4)
+									if (File.Exists(text))
 									{
 										File.Delete(text);
 									}
@@ -1965,15 +1856,12 @@ namespace ScanEngine.Updator
 			bool result = false;
 			try
 			{
-				bool flag = oCompleteDbDetails.UpdateVersion > (long)cGlobal.oGeneralSettings.YARAVersion || !File.Exists(cGlobal.sYaraRulesFilePath);
-				if (flag)
+				if (oCompleteDbDetails.UpdateVersion > (long)cGlobal.oGeneralSettings.YARAVersion || !File.Exists(cGlobal.sYaraRulesFilePath))
 				{
-					bool flag2 = File.Exists(oCompleteDbDetails.LocalDownloadPath);
-					if (flag2)
+					if (File.Exists(oCompleteDbDetails.LocalDownloadPath))
 					{
 						string text = this.oUtils.getCommonAppDataApplicationPath() + "\\YaraRules\\";
-						bool flag3 = !Directory.Exists(text);
-						if (flag3)
+						if (!Directory.Exists(text))
 						{
 							Directory.CreateDirectory(text);
 						}
@@ -1999,13 +1887,11 @@ namespace ScanEngine.Updator
 				string localDownloadPath = oCompleteDbDetails.LocalDownloadPath;
 				string text = localDownloadPath.Substring(0, localDownloadPath.LastIndexOf("\\"));
 				string text2 = Path.GetFileNameWithoutExtension(oCompleteDbDetails.UpdateName) + ".zip";
-				bool flag = File.Exists(Path.Combine(text, text2));
-				if (flag)
+				if (File.Exists(Path.Combine(text, text2)))
 				{
 					File.Delete(Path.Combine(text, text2));
 				}
-				bool flag2 = !this.oUnRar.ExtractArchive(localDownloadPath, text, this.strTempVariable);
-				if (flag2)
+				if (!this.oUnRar.ExtractArchive(localDownloadPath, text, this.strTempVariable))
 				{
 					result = false;
 				}
@@ -2014,15 +1900,13 @@ namespace ScanEngine.Updator
 					string empty = string.Empty;
 					this.oUpdateInstall.InitialzeConnection(Path.Combine(text, text2), Path.Combine(cGlobal.ApplicationDataPath, EnumUtils.DBFileNameValueOf(cEnums.eDbType.Spyware)));
 					this.oUpdateInstall.CreateTableInCompDB<string>(cEnums.eDbType.FilePathFIX);
-					bool flag3 = this.fixlist != null;
-					if (flag3)
+					if (this.fixlist != null)
 					{
 						this.fixlist.Clear();
 					}
 					this.oUpdateInstall.InsertStringIncUpdate(cEnums.eDbType.FilePathFIX, out empty, ref this.fixlist, ref this.oldfixlist);
 					this.oUpdateInstall.CommitDataInMainDbString(cEnums.eDbType.FilePathFIX, ref this.fixlist);
-					bool flag4 = Directory.Exists(text);
-					if (flag4)
+					if (Directory.Exists(text))
 					{
 						Directory.Delete(text, true);
 					}
@@ -2045,16 +1929,14 @@ namespace ScanEngine.Updator
 			bool result = false;
 			try
 			{
-				bool flag = oIncTable.Count <= 0 && oMergedTable.Count <= 0;
-				if (flag)
+				if (oIncTable.Count <= 0 && oMergedTable.Count <= 0)
 				{
 					result = true;
 				}
 				else
 				{
 					ICollection<T> collection = null;
-					bool flag2 = cGlobal.LoadConfiguration.Equals(cEnums.eLoadConfiguration.BEST_APPLICATION_PERFORMANCE);
-					if (flag2)
+					if (cGlobal.LoadConfiguration.Equals(cEnums.eLoadConfiguration.BEST_APPLICATION_PERFORMANCE))
 					{
 						collection = new HashSet<T>();
 					}
@@ -2062,14 +1944,11 @@ namespace ScanEngine.Updator
 					{
 						collection = new List<T>();
 					}
-					bool flag3 = this.oSerializer.DeserializeData<T>(ref collection, nDatabaseType, false);
-					if (flag3)
+					if (this.oSerializer.DeserializeData<T>(ref collection, nDatabaseType, false))
 					{
-						bool flag4 = oIncTable.Count > 0;
-						if (flag4)
+						if (oIncTable.Count > 0)
 						{
-							bool flag5 = cGlobal.LoadConfiguration.Equals(cEnums.eLoadConfiguration.BEST_APPLICATION_PERFORMANCE);
-							if (flag5)
+							if (cGlobal.LoadConfiguration.Equals(cEnums.eLoadConfiguration.BEST_APPLICATION_PERFORMANCE))
 							{
 								((HashSet<T>)collection).ExceptWith(oIncTable);
 							}
@@ -2080,19 +1959,16 @@ namespace ScanEngine.Updator
 								foreach (T t in (oIncTable as List<T>))
 								{
 									int num = list.BinarySearch(t);
-									bool flag6 = num > -1;
-									if (flag6)
+									if (num > -1)
 									{
 										list.RemoveAt(num);
 									}
 								}
 							}
 						}
-						bool flag7 = oMergedTable.Count > 0;
-						if (flag7)
+						if (oMergedTable.Count > 0)
 						{
-							bool flag8 = cGlobal.LoadConfiguration.Equals(cEnums.eLoadConfiguration.BEST_APPLICATION_PERFORMANCE);
-							if (flag8)
+							if (cGlobal.LoadConfiguration.Equals(cEnums.eLoadConfiguration.BEST_APPLICATION_PERFORMANCE))
 							{
 								((HashSet<T>)collection).UnionWith(oMergedTable);
 							}
@@ -2124,8 +2000,7 @@ namespace ScanEngine.Updator
 			Dictionary<T, object> dictionary = new Dictionary<T, object>();
 			foreach (T t in list)
 			{
-				bool flag = !dictionary.ContainsKey(t);
-				if (flag)
+				if (!dictionary.ContainsKey(t))
 				{
 					list2.Add(t);
 					dictionary.Add(t, null);
@@ -2141,11 +2016,9 @@ namespace ScanEngine.Updator
 
 		internal void LogEntry(string sLogEntry, string strScanItem, int nMaxProgress, int nprogress, bool printOnNewLine)
 		{
-			bool flag = this.oShowUpdateProgress != null && this._RaiseEvents;
-			if (flag)
+			if (this.oShowUpdateProgress != null && this._RaiseEvents)
 			{
-				bool flag2 = this.oUpdateProgressClass == null;
-				if (flag2)
+				if (this.oUpdateProgressClass == null)
 				{
 					this.oUpdateProgressClass = new cProgressArgs();
 				}
@@ -2161,11 +2034,9 @@ namespace ScanEngine.Updator
 
 		internal void OnProgress(string sLogEntry, string strScanItem, int nMaxProgress, int nprogress, bool printOnNewLine)
 		{
-			bool flag = this.oShowUpdateTotalInitializedEvent != null && this._RaiseEvents;
-			if (flag)
+			if (this.oShowUpdateTotalInitializedEvent != null && this._RaiseEvents)
 			{
-				bool flag2 = this.oUpdateProgressClass == null;
-				if (flag2)
+				if (this.oUpdateProgressClass == null)
 				{
 					this.oUpdateProgressClass = new cProgressArgs();
 				}
@@ -2181,11 +2052,9 @@ namespace ScanEngine.Updator
 
 		internal void OnTotalProgress(string sLogEntry, string strScanItem, int nMaxProgress, int nprogress, bool printOnNewLine)
 		{
-			bool flag = this.oShowUpdateTotalProgress != null && this._RaiseEvents;
-			if (flag)
+			if (this.oShowUpdateTotalProgress != null && this._RaiseEvents)
 			{
-				bool flag2 = this.oUpdateProgressClass == null;
-				if (flag2)
+				if (this.oUpdateProgressClass == null)
 				{
 					this.oUpdateProgressClass = new cProgressArgs();
 				}
@@ -2204,11 +2073,9 @@ namespace ScanEngine.Updator
 			bool result = true;
 			try
 			{
-				bool flag = !cWin32APIs.IsMinDiskAvalaible(200UL);
-				if (flag)
+				if (!cWin32APIs.IsMinDiskAvalaible(200UL))
 				{
-					bool flag2 = this.oShowUpdateFinishedEvent != null;
-					if (flag2)
+					if (this.oShowUpdateFinishedEvent != null)
 					{
 						this.oShowUpdateFinishedEvent(cResourceManager.LoadString("DEF_UPDATEDB_NOT_ENOUGH_SPACE_Message"), true, false);
 					}
@@ -2217,8 +2084,7 @@ namespace ScanEngine.Updator
 				else
 				{
 					DirectoryInfo directoryInfo = new DirectoryInfo(cGlobal.ApplicationDataPath);
-					bool flag3 = directoryInfo.GetFiles("*.old").Length > 0;
-					if (flag3)
+					if (directoryInfo.GetFiles("*.old").Length > 0)
 					{
 						FileInfo[] files = directoryInfo.GetFiles("*.old");
 						for (int i = 0; i < files.Length; i++)
@@ -2233,8 +2099,7 @@ namespace ScanEngine.Updator
 							}
 						}
 					}
-					bool flag4 = this.oShowUpdateInstallEvent != null;
-					if (flag4)
+					if (this.oShowUpdateInstallEvent != null)
 					{
 						this.oShowUpdateInstallEvent(string.Format(cResourceManager.LoadString("strFileUpdate_RebuildMsg_Cookies"), new object[0]), false);
 					}
@@ -2248,98 +2113,79 @@ namespace ScanEngine.Updator
 					this.oSerializer.SerializeDataFromDB<ulong>(cEnums.eDbType.SetupSign, ref this.setupSignSafe);
 					this.oSerializer.SerializeDataFromDB<string>(cEnums.eDbType.StrSetupSign, ref this.strsetupSafe);
 					this.oSerializer.SerializeDataFromDB<string>(cEnums.eDbType.FilePathFIX, ref this.oldfixlist);
-					bool flag5 = this.oShowUpdateInstallEvent != null;
-					if (flag5)
+					if (this.oShowUpdateInstallEvent != null)
 					{
 						this.oShowUpdateInstallEvent(string.Format(cResourceManager.LoadString("strFileUpdate_RebuildMsg_Success"), new object[0]), false);
 					}
-					bool flag6 = this.cookies != null;
-					if (flag6)
+					if (this.cookies != null)
 					{
 						this.cookies.Clear();
 					}
-					bool flag7 = this.fileSignatures != null;
-					if (flag7)
+					if (this.fileSignatures != null)
 					{
 						this.fileSignatures.Clear();
 					}
-					bool flag8 = this.folders != null;
-					if (flag8)
+					if (this.folders != null)
 					{
 						this.folders.Clear();
 					}
-					bool flag9 = this.registries != null;
-					if (flag9)
+					if (this.registries != null)
 					{
 						this.registries.Clear();
 					}
-					bool flag10 = this.filePathsScan != null;
-					if (flag10)
+					if (this.filePathsScan != null)
 					{
 						this.filePathsScan.Clear();
 					}
-					bool flag11 = this.md5s != null;
-					if (flag11)
+					if (this.md5s != null)
 					{
 						this.md5s.Clear();
 					}
-					bool flag12 = this.digSigns != null;
-					if (flag12)
+					if (this.digSigns != null)
 					{
 						this.digSigns.Clear();
 					}
-					bool flag13 = this.setupSigns != null;
-					if (flag13)
+					if (this.setupSigns != null)
 					{
 						this.setupSigns.Clear();
 					}
-					bool flag14 = this.strsetups != null;
-					if (flag14)
+					if (this.strsetups != null)
 					{
 						this.strsetups.Clear();
 					}
-					bool flag15 = this.cookiesSafe != null;
-					if (flag15)
+					if (this.cookiesSafe != null)
 					{
 						this.cookiesSafe.Clear();
 					}
-					bool flag16 = this.tkSafePaths != null;
-					if (flag16)
+					if (this.tkSafePaths != null)
 					{
 						this.tkSafePaths.Clear();
 					}
-					bool flag17 = this.folderSafe != null;
-					if (flag17)
+					if (this.folderSafe != null)
 					{
 						this.folderSafe.Clear();
 					}
-					bool flag18 = this.regSafe != null;
-					if (flag18)
+					if (this.regSafe != null)
 					{
 						this.regSafe.Clear();
 					}
-					bool flag19 = this.md5sSafe != null;
-					if (flag19)
+					if (this.md5sSafe != null)
 					{
 						this.md5sSafe.Clear();
 					}
-					bool flag20 = this.tkScanPaths != null;
-					if (flag20)
+					if (this.tkScanPaths != null)
 					{
 						this.tkScanPaths.Clear();
 					}
-					bool flag21 = this.digSignSafe != null;
-					if (flag21)
+					if (this.digSignSafe != null)
 					{
 						this.digSignSafe.Clear();
 					}
-					bool flag22 = this.setupSignSafe != null;
-					if (flag22)
+					if (this.setupSignSafe != null)
 					{
 						this.setupSignSafe.Clear();
 					}
-					bool flag23 = this.strsetupSafe != null;
-					if (flag23)
+					if (this.strsetupSafe != null)
 					{
 						this.strsetupSafe.Clear();
 					}
@@ -2436,8 +2282,7 @@ namespace ScanEngine.Updator
 			cSQliteFunction cSQliteFunction = new cSQliteFunction();
 			cSQliteFunction.CreateConnection(srcDBPath, srcDBName, false, false);
 			DataSet dataSet = cSQliteFunction.SelectData(sqlCommandString);
-			bool flag2 = dataSet.Tables[0].Rows.Count > 0;
-			if (flag2)
+			if (dataSet.Tables[0].Rows.Count > 0)
 			{
 				SQLiteConnection sqliteConnection = new SQLiteConnection(cSQliteFunction.CreateConnectionString(EnumUtils.DBFileNameValueOf(nDatabaseType), false, false));
 				sqliteConnection.Open();
@@ -2451,11 +2296,9 @@ namespace ScanEngine.Updator
 						SQLiteCommandBuilder sqliteCommandBuilder = new SQLiteCommandBuilder(sqliteDataAdapter);
 						dataSet2 = new DataSet();
 						sqliteDataAdapter.Fill(dataSet2);
-						bool flag3 = loadCollection == null;
-						if (flag3)
+						if (loadCollection == null)
 						{
-							bool flag4 = cGlobal.LoadConfiguration.Equals(cEnums.eLoadConfiguration.BEST_APPLICATION_PERFORMANCE);
-							if (flag4)
+							if (cGlobal.LoadConfiguration.Equals(cEnums.eLoadConfiguration.BEST_APPLICATION_PERFORMANCE))
 							{
 								loadCollection = new HashSet<T>();
 							}
@@ -2472,11 +2315,9 @@ namespace ScanEngine.Updator
 								dataRow[0] = dataSet.Tables[0].Rows[i][0];
 								dataRow[1] = dataSet.Tables[0].Rows[i][1];
 								dataSet2.Tables[0].Rows.Add(dataRow);
-								bool flag5 = flag;
-								if (flag5)
+								if (flag)
 								{
-									bool flag6 = typeof(T) != typeof(ulong);
-									if (flag6)
+									if (typeof(T) != typeof(ulong))
 									{
 										loadCollection.Add((T)((object)Convert.ChangeType(this.oUtils.EncryptString(dataSet.Tables[0].Rows[i][1].ToString()), typeof(T))));
 									}
@@ -2551,13 +2392,11 @@ namespace ScanEngine.Updator
 				bool hasRows = sqliteDataReader.HasRows;
 				if (hasRows)
 				{
-					bool flag2 = flag;
-					if (flag2)
+					if (flag)
 					{
 						while (sqliteDataReader.Read())
 						{
-							bool flag3 = typeof(T) != typeof(ulong);
-							if (flag3)
+							if (typeof(T) != typeof(ulong))
 							{
 								loadCollection.Add((T)((object)Convert.ChangeType(this.oUtils.EncryptString(sqliteDataReader.GetString(0)), typeof(T))));
 							}
@@ -2595,8 +2434,7 @@ namespace ScanEngine.Updator
 				string text = Path.Combine(this.oUtils.getAppDataApplicationPath(), "temp_update.ini");
 				int num = 0;
 				int.TryParse(cWin32APIs.IniReadValue("AdditionalUpdates", "Count", text), out num);
-				bool flag = num > 0;
-				if (flag)
+				if (num > 0)
 				{
 					Convert.ToInt32(cWin32APIs.IniReadValue("AdditionalUpdates", "Version1", text));
 					cUpdateDetails cUpdateDetails = this.GetDetailsFromINI("AdditionalUpdates", text, cEnums.eUpdateType.OptionalUpdate, 0, 1);
