@@ -17,8 +17,7 @@ namespace ScanEngine.Core
 		public bool CheckCompatibilty()
 		{
 			bool result = true;
-			bool flag = !File.Exists(cGlobal.Aoept75FPM());
-			if (flag)
+			if (!File.Exists(cGlobal.Aoept75FPM()))
 			{
 				result = false;
 			}
@@ -50,11 +49,9 @@ namespace ScanEngine.Core
 				for (int i = 0; i < array.Length; i++)
 				{
 					RegistryKey registryKey = Registry.LocalMachine.OpenSubKey(string.Format(EMTsF2yiTkU(774385564 ^ 775833370), array[i]), true);
-					bool flag = registryKey != null;
-					if (flag)
+					if (registryKey != null)
 					{
-						bool flag2 = !Convert.ToString(registryKey.GetValue(string.Empty, string.Empty)).ToLower().Contains(cGlobal.Aoept75FPM().ToLower());
-						if (flag2)
+						if (!Convert.ToString(registryKey.GetValue(string.Empty, string.Empty)).ToLower().Contains(cGlobal.Aoept75FPM().ToLower()))
 						{
 							result = false;
 							registryKey.Close();
@@ -78,8 +75,7 @@ namespace ScanEngine.Core
 		public void AddUnknownFileExtEntry()
 		{
 			string[] array = null;
-			bool flag = this.oUtils.IsWindows8OrAbove();
-			if (flag)
+			if (this.oUtils.IsWindows8OrAbove())
 			{
 				array = new string[]
 				{
@@ -97,8 +93,7 @@ namespace ScanEngine.Core
 			}
 			try
 			{
-				bool flag2 = !File.Exists(cGlobal.Aoept75FPM());
-				if (!flag2)
+				if (File.Exists(cGlobal.Aoept75FPM()))
 				{
 					for (int i = 0; i < array.Length; i++)
 					{
@@ -110,8 +105,7 @@ namespace ScanEngine.Core
 							if (flag3)
 							{
 								RegistryKey registryKey = Registry.LocalMachine.CreateSubKey(string.Format(EMTsF2yiTkU(267519511 >> 4 ^ 15288637), array[i]));
-								bool flag4 = registryKey != null;
-								if (flag4)
+								if (registryKey != null)
 								{
 									registryKey.SetValue(EMTsF2yiTkU(1982643503 ^ 1983566987), EMTsF2yiTkU(unchecked(934471034 + 1307833309) ^ -2052018017));
 									bool flag5 = array[i] == EMTsF2yiTkU(-1462990784 ^ -1462050764);
@@ -128,8 +122,7 @@ namespace ScanEngine.Core
 							this.oUtils.WriteToFile(string.Format(EMTsF2yiTkU(514275997 ^ 514936981), this, ex.Message));
 						}
 						RegistryKey registryKey2 = Registry.LocalMachine.OpenSubKey(string.Format(EMTsF2yiTkU(109831030 ^ 110988272), array[i]), true);
-						bool flag6 = registryKey2 != null;
-						if (flag6)
+						if (registryKey2 != null)
 						{
 							// The current default value is saved under a product-specific name
 							// only once, so running this again does not overwrite the backup with
@@ -138,8 +131,7 @@ namespace ScanEngine.Core
 							if (flag7)
 							{
 								string text = Convert.ToString(registryKey2.GetValue(string.Empty));
-								bool flag8 = string.IsNullOrEmpty(text);
-								if (flag8)
+								if (string.IsNullOrEmpty(text))
 								{
 									// With no previous handler, a command built from system-folder
 									// paths becomes the backup instead.
@@ -176,8 +168,7 @@ namespace ScanEngine.Core
 		public void RemoveUnknownFileExtEntry()
 		{
 			string[] array = null;
-			bool flag = this.oUtils.IsWindows8OrAbove();
-			if (flag)
+			if (this.oUtils.IsWindows8OrAbove())
 			{
 				array = new string[]
 				{
@@ -198,8 +189,7 @@ namespace ScanEngine.Core
 				for (int i = 0; i < array.Length; i++)
 				{
 					RegistryKey registryKey = Registry.LocalMachine.OpenSubKey(string.Format(EMTsF2yiTkU(94925626 ^ 96345020), array[i]), true);
-					bool flag2 = registryKey != null;
-					if (flag2)
+					if (registryKey != null)
 					{
 						bool flag3 = registryKey.GetValue(cGlobal.GetProductNameFromDesc() + EMTsF2yiTkU(unchecked(1817516439 - -141108119) ^ 1957189494)) != null;
 						if (flag3)
