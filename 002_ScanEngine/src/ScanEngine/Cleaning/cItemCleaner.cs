@@ -48,13 +48,11 @@ namespace ScanEngine.Cleaning
 
 		public void ReportProgress(string sMessage, bool bNewLine, string sScanItem, int iProgress, int iMaxCount)
 		{
-			bool flag = this.ProgressArgs == null;
-			if (flag)
+			if (this.ProgressArgs == null)
 			{
 				this.ProgressArgs = new cProgressArgs();
 			}
-			bool flag2 = this.ProgressChanged != null;
-			if (flag2)
+			if (this.ProgressChanged != null)
 			{
 				this.ProgressArgs.CustomMessage = sMessage;
 				this.ProgressArgs.PrintOnNewLine = bNewLine;
@@ -81,8 +79,7 @@ namespace ScanEngine.Cleaning
 					{
 						Thread.Sleep(200);
 					}
-					bool flag = this.bCancel;
-					if (flag)
+					if (this.bCancel)
 					{
 						return;
 					}
@@ -91,16 +88,14 @@ namespace ScanEngine.Cleaning
 						// num counts every item, including skipped ones, so progress reaches
 						// iTotal only when iTotal equals the total item count across all lists.
 						num++;
-						bool flag2 = cFoundItems.FoundArea.Equals(cEnums.eScanArea.Cookies) || cFoundItems.FoundArea.Equals(cEnums.eScanArea.FileSystem);
-						if (flag2)
+						if (cFoundItems.FoundArea.Equals(cEnums.eScanArea.Cookies) || cFoundItems.FoundArea.Equals(cEnums.eScanArea.FileSystem))
 						{
 							this.ReportProgress(string.Format(EMTsF2yiTkU(-78648214 ^ -78017742), cFoundItems.Value_1, num, iTotal), false, cFoundItems.Value_1, num, iTotal);
 							this.DeleteFileSystemItem(cFoundItems.Value_1);
 						}
 						else
 						{
-							bool flag3 = cFoundItems.FoundArea == cEnums.eScanArea.Memory;
-							if (flag3)
+							if (cFoundItems.FoundArea == cEnums.eScanArea.Memory)
 							{
 								this.ReportProgress(string.Format(cResourceManager.LoadString(EMTsF2yiTkU(-148784724 ^ -147333582)), cFoundItems.Value_1, num, iTotal), false, cFoundItems.Value_1, num, iTotal);
 								// The process is ended before its file is deleted, since a running
@@ -110,8 +105,7 @@ namespace ScanEngine.Cleaning
 							}
 							else
 							{
-								bool flag4 = cFoundItems.FoundArea.Equals(cEnums.eScanArea.Registry) || cFoundItems.FoundArea.Equals(cEnums.eScanArea.RegistryValueData);
-								if (!flag4)
+								if (!(cFoundItems.FoundArea.Equals(cEnums.eScanArea.Registry) || cFoundItems.FoundArea.Equals(cEnums.eScanArea.RegistryValueData)))
 								{
 									// Items from any other scan area are counted but left
 									// untouched.
@@ -123,8 +117,7 @@ namespace ScanEngine.Cleaning
 						}
 					}
 				}
-				bool flag5 = this.CleanFinished != null;
-				if (flag5)
+				if (this.CleanFinished != null)
 				{
 					this.CleanFinished(true);
 				}
@@ -138,8 +131,7 @@ namespace ScanEngine.Cleaning
 			{
 				// The list is replaced with an empty one here, so a second CleanItems call on the
 				// same instance starts with no remembered paths.
-				bool flag6 = this.lstDeletedItems != null;
-				if (flag6)
+				if (this.lstDeletedItems != null)
 				{
 					this.lstDeletedItems.Clear();
 					this.lstDeletedItems = new List<string>();
@@ -153,8 +145,7 @@ namespace ScanEngine.Cleaning
 		/// </summary>
 		internal void DeleteFileSystemItem(string sPath)
 		{
-			bool flag = !this.lstDeletedItems.Contains(sPath);
-			if (flag)
+			if (!this.lstDeletedItems.Contains(sPath))
 			{
 				this.lstDeletedItems.Add(sPath);
 				this.oUtils.DeleteFileSystemItem(sPath);
@@ -174,11 +165,9 @@ namespace ScanEngine.Cleaning
 				{
 					string text = Convert.ToString(oItem.Value_3);
 					RegistryKey registryHive = this.oUtils.GetRegistryHive(oItem.Value_1);
-					bool flag = string.IsNullOrEmpty(text);
-					if (flag)
+					if (string.IsNullOrEmpty(text))
 					{
-						bool flag2 = registryHive != null && registryHive.OpenSubKey(oItem.Value_2) != null;
-						if (flag2)
+						if (registryHive != null && registryHive.OpenSubKey(oItem.Value_2) != null)
 						{
 							registryHive.DeleteSubKeyTree(oItem.Value_2);
 							registryHive.Close();
@@ -188,8 +177,7 @@ namespace ScanEngine.Cleaning
 					{
 						// The key is reopened writable because DeleteValue needs write access.
 						registryHive = this.oUtils.GetRegistryHive(oItem.Value_1).OpenSubKey(oItem.Value_2, true);
-						bool flag3 = registryHive != null && registryHive.GetValue(text) != null;
-						if (flag3)
+						if (registryHive != null && registryHive.GetValue(text) != null)
 						{
 							registryHive.DeleteValue(text);
 							registryHive.Close();
