@@ -583,8 +583,7 @@ namespace BrowserCleaner
                 {
                     cGlobal.oScanSettings.SetShieldSettings(ScanEngine.Core.cEnums.eShieldType.IEHomePageMonitor, false);
                 }
-                bool flag4 = this.Save(bwoer);
-                if (flag4)
+                if (this.Save(bwoer))
                 {
                     string str2 = string.Empty;
                     // When no browser was running, no restart is needed and a plain success
