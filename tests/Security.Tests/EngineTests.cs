@@ -178,5 +178,14 @@ namespace Security.Tests
 
             Assert.Equal(new[] { reported }, files.Select(f => f.Value.Value_1));
         }
+
+        [Fact]
+        public void QuarantineWritesRegistryValuesInRegFileSyntax()
+        {
+            var quarantine = new cQuarantineSpyware();
+
+            Assert.Equal("\"v\"=hex:01,AB", quarantine.GetRegistryValueString("v", new byte[] { 0x01, 0xAB }, RegistryValueKind.Binary));
+            Assert.Equal("\"v\"=hex(2):41,00,00,00", quarantine.GetRegistryValueString("v", "A", RegistryValueKind.ExpandString));
+        }
     }
 }

@@ -1742,7 +1742,7 @@ namespace ScanEngine.Core
                         // Binary data is written as comma-separated hex bytes. For example,
                         // {0x01,0xAB} becomes "01,AB".
                         sRegKeyValue = string.Format("\"{0}\"={1}:{2}", RegValueName,
-                            "cQv95wtkT1",
+                            "hex",
                             BitConverter.ToString((byte[]) RegValue).Replace("-", ","));
                         break;
                     case RegistryValueKind.DWord:
