@@ -58,7 +58,7 @@ namespace ScanEngine.Core
                 if (this.PdiYJW4Jgx != null)
                   this.PdiYJW4Jgx(this._iCookiesInfectionCount, ref oCFoundItems, xKey);
               }
-              oCFoundItems = (cFoundItems) null;
+              oCFoundItems = null;
             }
             ++this.i8WtW5BMvt;
             ++this.iMIYlmtOG6.Progress;
@@ -66,8 +66,8 @@ namespace ScanEngine.Core
             // re-reads the directory.
             if (this.iMIYlmtOG6.Progress % 2 == 0)
               this.ExposeDelegateProperties(oFileInfo.FullName, false, oFileInfo.FullName, cEnums.eScanArea.Cookies, oDir.GetFiles().Length);
-            xCookieValue = (string) null;
-            sCookieName = (string) null;
+            xCookieValue = null;
+            sCookieName = null;
             iBracketIndex = iDotIndex = 0;
           }
         }
@@ -75,7 +75,7 @@ namespace ScanEngine.Core
         // subfolder does not stop its siblings.
         foreach (DirectoryInfo oSubDir in oDir.GetDirectories())
           this.ScanCookiesFolder(oSubDir, xPattern);
-        oDir = (DirectoryInfo) null;
+        oDir = null;
       }
       catch (Exception ex)
       {
@@ -112,7 +112,7 @@ namespace ScanEngine.Core
     {
       bool bAdded = false;
       oFoundItems.FoundArea = eFoundArea;
-      cFoundItems oAlreadyAddedItem = (cFoundItems) null;
+      cFoundItems oAlreadyAddedItem = null;
       if (oFoundItems.FoundType != cEnums.eDbType.YARARuleSet)
       {
         // A SpywareId above zero takes precedence over the database entry, so oMalwareInfo must be
@@ -134,24 +134,24 @@ namespace ScanEngine.Core
       // is never recorded. In that case the covering folder item is returned.
       if (!this.CheckDuplicateFileInFolderResults(oFoundItems, outCrc64, oFindItemTpe, out oAlreadyAddedItem))
         return oAlreadyAddedItem;
-      if (oFindItemTpe.Equals((object) cEnums.eDbType.Md5))
-        bAdded = this.AddFoundItemsInGenericArray<ulong>(ref this.idIt5g5gqO, (object) outCrc64, oFoundItems);
-      else if (oFindItemTpe.Equals((object) cEnums.eDbType.FilePaths))
-        bAdded = this.AddFoundItemsInGenericArray<ulong>(ref this.VSGtEOBfmU, (object) outCrc64, oFoundItems);
-      else if (oFindItemTpe.Equals((object) cEnums.eDbType.FileSignature))
-        bAdded = this.AddFoundItemsInGenericArray<ulong>(ref this.SL7t9soeWi, (object) outCrc64, oFoundItems);
-      else if (oFindItemTpe.Equals((object) cEnums.eDbType.Folders))
+      if (oFindItemTpe.Equals(cEnums.eDbType.Md5))
+        bAdded = this.AddFoundItemsInGenericArray<ulong>(ref this.idIt5g5gqO, outCrc64, oFoundItems);
+      else if (oFindItemTpe.Equals(cEnums.eDbType.FilePaths))
+        bAdded = this.AddFoundItemsInGenericArray<ulong>(ref this.VSGtEOBfmU, outCrc64, oFoundItems);
+      else if (oFindItemTpe.Equals(cEnums.eDbType.FileSignature))
+        bAdded = this.AddFoundItemsInGenericArray<ulong>(ref this.SL7t9soeWi, outCrc64, oFoundItems);
+      else if (oFindItemTpe.Equals(cEnums.eDbType.Folders))
       {
         // A newly recorded folder then strips every file already recorded beneath it from the
         // three file result sets.
-        bAdded = this.AddFoundItemsInGenericArray<ulong>(ref this.Is5tQnNvjY, (object) outCrc64, oFoundItems);
+        bAdded = this.AddFoundItemsInGenericArray<ulong>(ref this.Is5tQnNvjY, outCrc64, oFoundItems);
         if (bAdded)
           bAdded = this.RemoveDuplicateFile_While_FolderResults(oFoundItems, outCrc64);
       }
       // This is a separate "if", not part of the chain above. YARA hits share the Md5 result set,
       // keyed by outCrc64.
-      if (oFindItemTpe.Equals((object) cEnums.eDbType.YARARuleSet))
-        bAdded = this.AddFoundItemsInGenericArray<ulong>(ref this.idIt5g5gqO, (object) outCrc64, oFoundItems);
+      if (oFindItemTpe.Equals(cEnums.eDbType.YARARuleSet))
+        bAdded = this.AddFoundItemsInGenericArray<ulong>(ref this.idIt5g5gqO, outCrc64, oFoundItems);
       if (bAdded)
       {
         ++this.t3qtRPaZvw;
@@ -203,7 +203,7 @@ namespace ScanEngine.Core
       out cFoundItems oAlreadyAddedItem)
     {
       bool flag = true;
-      oAlreadyAddedItem = (cFoundItems) null;
+      oAlreadyAddedItem = null;
       try
       {
         // Only file-based types are tested against folder results. Folders and YARA hits always
@@ -253,7 +253,7 @@ namespace ScanEngine.Core
         }
         catch (Exception ex)
         {
-          this.E6WtJopk28.WriteToFile(string.Format("cScanEngine.ScanFile(2) :\nError In:{0}\nError:{1}\nFileName:{2}", (object) this, (object) ex.Message, (object) sFile));
+          this.E6WtJopk28.WriteToFile(string.Format("cScanEngine.ScanFile(2) :\nError In:{0}\nError:{1}\nFileName:{2}", this, ex.Message, sFile));
           return;
         }
         // When TxKrAVPbsG is set, names must match it. Names matching gSfruAXMlJ are always
@@ -306,7 +306,7 @@ namespace ScanEngine.Core
               cMalwareInfo<ulong> oMalwareInfo2 = (cMalwareInfo<ulong>) null;
               if (this.Y7PtA6snrR(TargetFileFromShortcut, ref oTargetFoundItems, out CrcOut1, out oDbType1, PathIfFileIsCompressed, out oMalwareInfo2, bPerformYaraScan))
               {
-                cFoundItems oAlreadyAddedItem = (cFoundItems) null;
+                cFoundItems oAlreadyAddedItem = null;
                 oAlreadyAddedItem = this.ProcessFoundItem<ulong>(oTargetFoundItems, CrcOut1, oDbType1, cEnums.eScanArea.FileSystem, oMalwareInfo2);
                 // The target lies inside a detected folder, so the shortcut is recorded with that
                 // folder item's details. Its key is recomputed from the shortcut per type; a
@@ -367,7 +367,7 @@ namespace ScanEngine.Core
         }
         if (this.i8WtW5BMvt % 500 == 0)
           GC.Collect();
-        oFoundItems = (cFoundItems) null;
+        oFoundItems = null;
       }
       catch (UnauthorizedAccessException)
       {
@@ -418,7 +418,7 @@ namespace ScanEngine.Core
 
     private object CreateYARARulesCache()
     {
-      object obj = (object) null;
+      object obj = null;
       try
       {
         Compiler compiler = new Compiler();
@@ -432,7 +432,7 @@ namespace ScanEngine.Core
         // Every file in the folder joins one rule set; any exception leaves the cache null.
         foreach (string sRuleFile in strArray)
           compiler.AddRuleFile(sRuleFile);
-        obj = (object) compiler.GetRules();
+        obj = compiler.GetRules();
       }
       catch (Exception ex)
       {
@@ -473,9 +473,9 @@ namespace ScanEngine.Core
           ICryptoTransform decryptor = aes.CreateDecryptor(aes.Key, aes.IV);
           using (MemoryStream memoryStream = new MemoryStream(buffer))
           {
-            using (CryptoStream cryptoStream = new CryptoStream((Stream) memoryStream, decryptor, CryptoStreamMode.Read))
+            using (CryptoStream cryptoStream = new CryptoStream(memoryStream, decryptor, CryptoStreamMode.Read))
             {
-              using (StreamReader streamReader = new StreamReader((Stream) cryptoStream))
+              using (StreamReader streamReader = new StreamReader(cryptoStream))
                 return streamReader.ReadToEnd();
             }
           }
@@ -490,7 +490,7 @@ namespace ScanEngine.Core
 
     private object CreateYARARulesCache_NEW()
     {
-      object obj = (object) null;
+      object obj = null;
       try
       {
         Compiler compiler = new Compiler();
@@ -502,7 +502,7 @@ namespace ScanEngine.Core
           // empty rule string.
           string xInput = Encoding.UTF8.GetString(yaraBlobData, 0, yaraBlobData.Length);
           compiler.AddRuleString(this.DecryptString(xInput));
-          obj = (object) compiler.GetRules();
+          obj = compiler.GetRules();
         }
       }
       catch (Exception ex)
@@ -520,7 +520,7 @@ namespace ScanEngine.Core
         if (File.Exists(cGlobal.sYaraRulesFilePath))
         {
           FileStream input = new FileStream(cGlobal.sYaraRulesFilePath, FileMode.Open, FileAccess.Read);
-          BinaryReader binaryReader = new BinaryReader((Stream) input);
+          BinaryReader binaryReader = new BinaryReader(input);
           // The length is cast to int, so files of 2 GB or more cannot be read whole.
           byte[] numArray = binaryReader.ReadBytes((int) input.Length);
           binaryReader.Close();
@@ -543,7 +543,7 @@ namespace ScanEngine.Core
         // are compiled once.
         if (!cGlobal.bIsWindows7SP1OrAbove)
           return;
-        this.RTgrq1VETA = (object) new YaraContext();
+        this.RTgrq1VETA = new YaraContext();
         if (this.UtbrIxfIQY == null)
           this.UtbrIxfIQY = this.CreateYARARulesCache_NEW();
       }
@@ -659,8 +659,8 @@ namespace ScanEngine.Core
               }
               flag = false;
             }
-            directoryInfo1 = (DirectoryInfo) null;
-            directoryInfo2 = (DirectoryInfo) null;
+            directoryInfo1 = null;
+            directoryInfo2 = null;
           }
         }
         if (!flag && !string.IsNullOrEmpty(sPath) && cGlobal.sLstYaraScanPaths_Recursive != null && cGlobal.sLstYaraScanPaths_Recursive.Count > 0)
@@ -672,8 +672,8 @@ namespace ScanEngine.Core
             DirectoryInfo directoryInfo2 = new DirectoryInfo(sPath);
             if (directoryInfo1 != null && directoryInfo2 != null && directoryInfo2.FullName.StartsWith(directoryInfo1.FullName))
               return true;
-            directoryInfo1 = (DirectoryInfo) null;
-            directoryInfo2 = (DirectoryInfo) null;
+            directoryInfo1 = null;
+            directoryInfo2 = null;
           }
         }
       }
