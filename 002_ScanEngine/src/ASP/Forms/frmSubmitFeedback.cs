@@ -214,7 +214,7 @@ namespace ASP.Forms
                         this.PlayScanningAvi(this.pboxScanningAvi.Handle);
                         // Worker argument order is {email, description};
                         // bwReportFalsePositive_DoWork reads it by index.
-                        this.bwReportFalsePositive.RunWorkerAsync((object)new string[2]
+                        this.bwReportFalsePositive.RunWorkerAsync(new string[2]
                         {
               str,
               this.txtDesc.Text.Trim()
@@ -253,7 +253,7 @@ namespace ASP.Forms
                         this.PlayScanningAvi(this.pboxScanningAvi.Handle);
                         // Worker argument order is {path, email, description};
                         // bwSubmitSamples_DoWork reads it by index.
-                        this.bwSubmitSamples.RunWorkerAsync((object)new string[3]
+                        this.bwSubmitSamples.RunWorkerAsync(new string[3]
                         {
               text,
               str,
@@ -295,7 +295,7 @@ namespace ASP.Forms
                 string fileName = System.IO.Path.GetFileName(sFileName);
                 // The server's out message is discarded; only the boolean result reaches the
                 // completed handler.
-                e.Result = (object)this.oSM.SubmitSamplesOnServer(sContent, fileName, strArray[1], strArray[2], out empty);
+                e.Result = this.oSM.SubmitSamplesOnServer(sContent, fileName, strArray[1], strArray[2], out empty);
                 this.oSM = (cServiceManager)null;
             }
             catch (Exception ex)
@@ -351,7 +351,7 @@ namespace ASP.Forms
                 string empty = string.Empty;
                 // oItems is the item given to the constructor. The e-mail and description come
                 // from the worker argument.
-                e.Result = (object)this.oSM.ReportFalsePositives(this.oItems, strArray[0], strArray[1], out empty);
+                e.Result = this.oSM.ReportFalsePositives(this.oItems, strArray[0], strArray[1], out empty);
             }
             catch (Exception ex)
             {
@@ -587,8 +587,8 @@ namespace ASP.Forms
             this.pAreaTop.TabStop = false;
             this.pAreaL1.BackColor = Color.Transparent;
             this.pAreaL1.BackgroundImage = (System.Drawing.Image)Resources.top_middle;
-            this.pAreaL1.Controls.Add((Control)this.pIcon);
-            this.pAreaL1.Controls.Add((Control)this.btnClose);
+            this.pAreaL1.Controls.Add(this.pIcon);
+            this.pAreaL1.Controls.Add(this.btnClose);
             this.pAreaL1.Location = new Point(6, 0);
             this.pAreaL1.Name = tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(-1526483858 ^ -1525193640);
             this.pAreaL1.Size = new Size(606, 28);
@@ -631,8 +631,8 @@ namespace ASP.Forms
             this.btnClose.Click += new EventHandler(this.btnClose_Click);
             this.bwSubmitSamples.DoWork += new DoWorkEventHandler(this.bwSubmitSamples_DoWork);
             this.bwSubmitSamples.RunWorkerCompleted += new RunWorkerCompletedEventHandler(this.bwSubmitSamples_RunWorkerCompleted);
-            this.pAreaProgress.Controls.Add((Control)this.pboxScanningAvi);
-            this.pAreaProgress.Controls.Add((Control)this.lblSubmitting);
+            this.pAreaProgress.Controls.Add(this.pboxScanningAvi);
+            this.pAreaProgress.Controls.Add(this.lblSubmitting);
             this.pAreaProgress.Location = new Point(19, 365);
             this.pAreaProgress.Name = tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(-148784724 ^ -147576174);
             this.pAreaProgress.Size = new Size(355, 48);
@@ -671,14 +671,14 @@ namespace ASP.Forms
             this.BGpanel.BackColor = Color.WhiteSmoke;
             this.BGpanel.BorderColor = Color.DarkGray;
             this.BGpanel.BorderStyle = BorderStyle.FixedSingle;
-            this.BGpanel.Controls.Add((Control)this.btnBrowse);
-            this.BGpanel.Controls.Add((Control)this.txtDesc);
-            this.BGpanel.Controls.Add((Control)this.txtSample);
-            this.BGpanel.Controls.Add((Control)this.txtSubject);
-            this.BGpanel.Controls.Add((Control)this.lblSubmit);
-            this.BGpanel.Controls.Add((Control)this.lblDesc);
-            this.BGpanel.Controls.Add((Control)this.lblSubject);
-            this.BGpanel.Controls.Add((Control)this.lblTitleDesc);
+            this.BGpanel.Controls.Add(this.btnBrowse);
+            this.BGpanel.Controls.Add(this.txtDesc);
+            this.BGpanel.Controls.Add(this.txtSample);
+            this.BGpanel.Controls.Add(this.txtSubject);
+            this.BGpanel.Controls.Add(this.lblSubmit);
+            this.BGpanel.Controls.Add(this.lblDesc);
+            this.BGpanel.Controls.Add(this.lblSubject);
+            this.BGpanel.Controls.Add(this.lblTitleDesc);
             this.BGpanel.Curvature = 1;
             this.BGpanel.Location = new Point(25, 91);
             this.BGpanel.Name = tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(~-1188064758 ^ 1187379307);
@@ -747,19 +747,19 @@ namespace ASP.Forms
             this.AutoScaleMode = AutoScaleMode.Font;
             this.BackColor = Color.White;
             this.ClientSize = new Size(618, 427);
-            this.Controls.Add((Control)this.pAreaProgress);
-            this.Controls.Add((Control)this.lblTitle);
-            this.Controls.Add((Control)this.pAreaTop);
-            this.Controls.Add((Control)this.pAreaRT);
-            this.Controls.Add((Control)this.pAreaLT);
-            this.Controls.Add((Control)this.pAreaR_0);
-            this.Controls.Add((Control)this.pAreaL_0);
-            this.Controls.Add((Control)this.pCorner_RT_0);
-            this.Controls.Add((Control)this.pCorner_LT_0);
-            this.Controls.Add((Control)this.lblSample);
-            this.Controls.Add((Control)this.btnSubmit);
-            this.Controls.Add((Control)this.BGpanel);
-            this.Controls.Add((Control)this.pAreaL1);
+            this.Controls.Add(this.pAreaProgress);
+            this.Controls.Add(this.lblTitle);
+            this.Controls.Add(this.pAreaTop);
+            this.Controls.Add(this.pAreaRT);
+            this.Controls.Add(this.pAreaLT);
+            this.Controls.Add(this.pAreaR_0);
+            this.Controls.Add(this.pAreaL_0);
+            this.Controls.Add(this.pCorner_RT_0);
+            this.Controls.Add(this.pCorner_LT_0);
+            this.Controls.Add(this.lblSample);
+            this.Controls.Add(this.btnSubmit);
+            this.Controls.Add(this.BGpanel);
+            this.Controls.Add(this.pAreaL1);
             this.Font = new Font(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(unchecked(-1442760589 + 1476043599) ^ 32484876), 12f, FontStyle.Regular, GraphicsUnit.Pixel);
             this.FormBorderStyle = FormBorderStyle.None;
             this.Name = tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(-1668700995 ^ -1667484887);
