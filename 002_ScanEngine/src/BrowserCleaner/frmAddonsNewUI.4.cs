@@ -633,9 +633,9 @@ namespace BrowserCleaner
 				// UPDATE is used.
 				commandText = "SELECT IFNULL(IE_Firefox_detail_id, Opera_GoogleChrome_detail_id) FROM disabled_addon_list WHERE addon_name = @addon_name and type = @addon_type and browser = @browser LIMIT 1";
 				oData.oSQLitecommand.CommandText = commandText;
-				oData.oSQLitecommand.Parameters.AddWithValue("@addon_name", (object)sName);
-				oData.oSQLitecommand.Parameters.AddWithValue("@addon_type", (object)nAddonType);
-				oData.oSQLitecommand.Parameters.AddWithValue("@browser", (object)nBrowser);
+				oData.oSQLitecommand.Parameters.AddWithValue("@addon_name", sName);
+				oData.oSQLitecommand.Parameters.AddWithValue("@addon_type", nAddonType);
+				oData.oSQLitecommand.Parameters.AddWithValue("@browser", nBrowser);
 				object oResult = oData.oSQLitecommand.ExecuteScalar();
 				int nDisabledId = -1;
 				if (oResult != null)
@@ -655,11 +655,11 @@ namespace BrowserCleaner
 					// The parameters from the lookup are cleared because their names (@addon_type)
 					// differ from those used by the write (@type).
 					oData.oSQLitecommand.Parameters.Clear();
-					oData.oSQLitecommand.Parameters.AddWithValue("@addon_name", (object)sName);
-					oData.oSQLitecommand.Parameters.AddWithValue("@type", (object)nAddonType);
-					oData.oSQLitecommand.Parameters.AddWithValue("@browser", (object)nBrowser);
-					oData.oSQLitecommand.Parameters.AddWithValue("@publisher", (object)sPublisher);
-					oData.oSQLitecommand.Parameters.AddWithValue("@id", (object)nDisabledId);
+					oData.oSQLitecommand.Parameters.AddWithValue("@addon_name", sName);
+					oData.oSQLitecommand.Parameters.AddWithValue("@type", nAddonType);
+					oData.oSQLitecommand.Parameters.AddWithValue("@browser", nBrowser);
+					oData.oSQLitecommand.Parameters.AddWithValue("@publisher", sPublisher);
+					oData.oSQLitecommand.Parameters.AddWithValue("@id", nDisabledId);
 					oData.oSQLitecommand.CommandText = commandText;
 					oResult = oData.oSQLitecommand.ExecuteNonQuery();
 					if (oResult != null)
@@ -677,9 +677,9 @@ namespace BrowserCleaner
 							commandText = "SELECT LAST_INSERT_ROWID()";
 							oData.oSQLitecommand.CommandText = commandText;
 							oData.oSQLitecommand.Parameters.Clear();
-							oData.oSQLitecommand.Parameters.AddWithValue("@addon_name", (object)sName);
-							oData.oSQLitecommand.Parameters.AddWithValue("@addon_type", (object)nAddonType);
-							oData.oSQLitecommand.Parameters.AddWithValue("@browser", (object)nBrowser);
+							oData.oSQLitecommand.Parameters.AddWithValue("@addon_name", sName);
+							oData.oSQLitecommand.Parameters.AddWithValue("@addon_type", nAddonType);
+							oData.oSQLitecommand.Parameters.AddWithValue("@browser", nBrowser);
 							oResult = oData.oSQLitecommand.ExecuteScalar();
 							int nLastId = nDisabledId;
 							if (oResult != null && nLastId < 0)
@@ -694,7 +694,7 @@ namespace BrowserCleaner
 								oData.oSQLitecommand.CommandText = commandText;
 								// The @name, @type and @browser parameters are still present from
 								// the previous statement and are ignored by this query.
-								oData.oSQLitecommand.Parameters.AddWithValue("@id", (object)nLastId);
+								oData.oSQLitecommand.Parameters.AddWithValue("@id", nLastId);
 								oResult = oData.oSQLitecommand.ExecuteScalar();
 								nDisabledId = -1;
 								if (oResult != null)
@@ -711,12 +711,12 @@ namespace BrowserCleaner
 								}
 								oData.oSQLitecommand.Parameters.Clear();
 								oData.oSQLitecommand.Parameters.AddWithValue("@id", nLastId);
-								oData.oSQLitecommand.Parameters.AddWithValue("@zipped_code", (object)pData);
-								oData.oSQLitecommand.Parameters.AddWithValue("@backup_filename", (object)sBackupFileName);
-								oData.oSQLitecommand.Parameters.AddWithValue("@addon_path", (object)oldPath);
+								oData.oSQLitecommand.Parameters.AddWithValue("@zipped_code", pData);
+								oData.oSQLitecommand.Parameters.AddWithValue("@backup_filename", sBackupFileName);
+								oData.oSQLitecommand.Parameters.AddWithValue("@addon_path", oldPath);
 								// sFullFileName is never assigned in this method, so
 								// addon_folder_delete is always stored as an empty string.
-								oData.oSQLitecommand.Parameters.AddWithValue("@addon_folder_delete", (object)sFullFileName);
+								oData.oSQLitecommand.Parameters.AddWithValue("@addon_folder_delete", sFullFileName);
 								oData.oSQLitecommand.CommandText = commandText;
 								oResult = oData.oSQLitecommand.ExecuteNonQuery();
 							}
@@ -729,12 +729,12 @@ namespace BrowserCleaner
 					// nDisabledId at -1, both deletes match nothing.
 					commandText = "DELETE FROM disabled_addon_detail WHERE id = @id";
 					oData.oSQLitecommand.Parameters.Clear();
-					oData.oSQLitecommand.Parameters.AddWithValue("@id", (object)nDisabledId);
+					oData.oSQLitecommand.Parameters.AddWithValue("@id", nDisabledId);
 					oData.oSQLitecommand.CommandText = commandText;
 					oData.oSQLitecommand.ExecuteNonQuery();
 					commandText = "DELETE FROM disabled_addon_list WHERE id = @id";
 					oData.oSQLitecommand.Parameters.Clear();
-					oData.oSQLitecommand.Parameters.AddWithValue("@id", (object)nDisabledId);
+					oData.oSQLitecommand.Parameters.AddWithValue("@id", nDisabledId);
 					oData.oSQLitecommand.CommandText = commandText;
 					oData.oSQLitecommand.ExecuteNonQuery();
 				}
