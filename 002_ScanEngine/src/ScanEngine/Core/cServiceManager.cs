@@ -57,7 +57,7 @@ namespace ScanEngine.Core
                 }
                 // The proxy and timeout are reloaded on each call, so a settings change takes
                 // effect on the next send without rebuilding the client.
-                cGlobal.oScanManager.Proxy = (IWebProxy)cGlobal.oScanSettings.LoadProxySettings();
+                cGlobal.oScanManager.Proxy = cGlobal.oScanSettings.LoadProxySettings();
                 cGlobal.oScanManager.Timeout = cGlobal.NetworkConnectivityTimeout;
                 String sErrorsToSend = string.Empty;
 
@@ -213,7 +213,7 @@ namespace ScanEngine.Core
                     cGlobal.oScanManager = new ASP.AspManager.cAspManager();
                     cGlobal.oScanManager.GetActivationDetailsCompleted += new ASP.AspManager.GetActivationDetailsCompletedEventHandler(GetActivationDetailsCompleted);
                 }
-                cGlobal.oScanManager.Proxy = (IWebProxy)cGlobal.oScanSettings.LoadProxySettings();
+                cGlobal.oScanManager.Proxy = cGlobal.oScanSettings.LoadProxySettings();
                 cGlobal.oScanManager.Timeout = cGlobal.NetworkConnectivityTimeout;
 
                 String sErrorsToSend = string.Empty;
@@ -278,7 +278,7 @@ namespace ScanEngine.Core
                     cGlobal.oScanManager = new ASP.AspManager.cAspManager();
                     cGlobal.oScanManager.ReportFalsePostiveCompleted += new ASP.AspManager.ReportFalsePostiveCompletedEventHandler(ReportFalsePostiveCompleted);
                 }
-                cGlobal.oScanManager.Proxy = (IWebProxy)cGlobal.oScanSettings.LoadProxySettings();
+                cGlobal.oScanManager.Proxy = cGlobal.oScanSettings.LoadProxySettings();
                 cGlobal.oScanManager.Timeout = cGlobal.NetworkConnectivityTimeout;
 
                 String sErrorstoSend = string.Empty;
@@ -352,7 +352,7 @@ namespace ScanEngine.Core
                     oSampleManager.SubmitSamplesCompleted += new ASP.AspManager.SubmitSamplesCompletedEventHandler(SubmitSamplesCompleted);
                 }
 
-                oSampleManager.Proxy = (IWebProxy)cGlobal.oScanSettings.LoadProxySettings();
+                oSampleManager.Proxy = cGlobal.oScanSettings.LoadProxySettings();
                 oSampleManager.Timeout = cGlobal.NetworkConnectivityTimeout;
 
                 String sExceptionDetails = string.Empty;
@@ -412,7 +412,7 @@ namespace ScanEngine.Core
                     cGlobal.oScanManager.GetLogAV_SLCompleted += new ASP.AspManager.GetLogAV_SLCompletedEventHandler(GetLogAV_SLCompleted);
                 }
 
-                cGlobal.oScanManager.Proxy = (IWebProxy)cGlobal.oScanSettings.LoadProxySettings();
+                cGlobal.oScanManager.Proxy = cGlobal.oScanSettings.LoadProxySettings();
                 cGlobal.oScanManager.Timeout = cGlobal.NetworkConnectivityTimeout;
 
                 String sErrortoSend = string.Empty;
@@ -752,7 +752,7 @@ namespace ScanEngine.Core
             try
             {
                 ASP.AspManager.cAspManager oFeedbackManager = new ASP.AspManager.cAspManager();
-                oFeedbackManager.Proxy = (IWebProxy)cGlobal.oScanSettings.LoadProxySettings();
+                oFeedbackManager.Proxy = cGlobal.oScanSettings.LoadProxySettings();
                 oFeedbackManager.Timeout = cGlobal.NetworkConnectivityTimeout;
                 result = oFeedbackManager.SendFeedback(cStringCompression.Compress(UncompressedXML), cGlobal.cRegDetails.Key, out sErrors);
             }
