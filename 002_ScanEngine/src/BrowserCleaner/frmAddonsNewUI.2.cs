@@ -42,7 +42,7 @@ namespace BrowserCleaner
 
 					// The stream stays open for the lifetime of the image, which reads from it.
 					MemoryStream stream = new MemoryStream(buffer);
-					image = Image.FromStream((Stream)stream);
+					image = Image.FromStream(stream);
 				}
 			}
 			catch (Exception ex)
