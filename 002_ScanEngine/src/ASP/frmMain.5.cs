@@ -169,7 +169,7 @@ namespace ASP
                         System.Diagnostics.Process.Start(cGlobal.dSecurityEliminatorDir1(cGlobal.dAppDir(), true));
                         break;
                     case cEnums.eOpenHelpMenuItem.RegistrationDialog:
-                        Form frmOwner = (Form)this;
+                        Form frmOwner = this;
                         frmRegisterNag oRegNag = new frmRegisterNag(ref frmOwner);
                         Progress_Show(oRegNag, true);
                         Progress_Close();
