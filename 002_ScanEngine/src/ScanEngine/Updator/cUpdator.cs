@@ -503,7 +503,7 @@ namespace ScanEngine.Updator
 						cUpdateDetails.TotalSize = Convert.ToInt32(cWin32APIs.IniReadValue("MAIN", "Size", text));
 						cUpdateDetails.UpdateSha1 = Convert.ToString(cWin32APIs.IniReadValue("MAIN", "Sha1", text));
 						cUpdateDetails.OpenInBrowser = Convert.ToInt32(cWin32APIs.IniReadValue("MAIN", "Browser", text));
-						cUpdateDetails.UpdateType = 2;
+						cUpdateDetails.UpdateType = (int)cEnums.eUpdateType.Application;
 						cUpdateDetails.Secquence = 1;
 						string text4 = cUpdateDetails.UpdateUrl.Substring(cUpdateDetails.UpdateUrl.LastIndexOf("/") + 1);
 						if (!Directory.Exists(this.m_sLocalSavePath))
@@ -554,7 +554,7 @@ namespace ScanEngine.Updator
 					}
 					if (this.LsUpdates.Count > 0)
 					{
-						if (this.LsUpdates[0].UpdateType == 2)
+						if (this.LsUpdates[0].UpdateType == (int)cEnums.eUpdateType.Application)
 						{
 							if (this.LsUpdates[0].OpenInBrowser == 1)
 							{
@@ -707,7 +707,7 @@ namespace ScanEngine.Updator
 							int isMandatoryUpdate = 0;
 							int.TryParse(cWin32APIs.IniReadValue("MAIN", "ForceUpdate", text2), out isMandatoryUpdate);
 							cUpdateDetails.IsMandatoryUpdate = isMandatoryUpdate;
-							cUpdateDetails.UpdateType = 2;
+							cUpdateDetails.UpdateType = (int)cEnums.eUpdateType.Application;
 							cUpdateDetails.Secquence = 1;
 							string text4 = cUpdateDetails.UpdateUrl.Substring(cUpdateDetails.UpdateUrl.LastIndexOf("/") + 1);
 							if (!Directory.Exists(this.m_sLocalSavePath))
@@ -798,7 +798,7 @@ namespace ScanEngine.Updator
 									this.LsUpdates.Add(cUpdateDetails5);
 									cUpdateDetails5 = null;
 								}
-								this.LsUpdates.RemoveAll((cUpdateDetails x) => (long)x.UpdateVersion <= (long)cGlobal.DATABASE_VERSION && x.UpdateType != 4 && x.UpdateType != 5);
+								this.LsUpdates.RemoveAll((cUpdateDetails x) => (long)x.UpdateVersion <= (long)cGlobal.DATABASE_VERSION && x.UpdateType != (int)cEnums.eUpdateType.OptionalUpdate && x.UpdateType != (int)cEnums.eUpdateType.YaraUpdate);
 								if (this.LsUpdates.Count == 0)
 								{
 									if (this.oShowUpdateFinishedEvent != null && bRaiseEvents)
@@ -808,7 +808,7 @@ namespace ScanEngine.Updator
 									result = cEnums.eUpdateStatus.UptoDate;
 									return result;
 								}
-								if (this.LsUpdates.Count((cUpdateDetails x) => x.UpdateType == 0) > cGlobal.MaxIncrementalUpdates)
+								if (this.LsUpdates.Count((cUpdateDetails x) => x.UpdateType == (int)cEnums.eUpdateType.Inc_Merged_Database) > cGlobal.MaxIncrementalUpdates)
 								{
 									int nLatestVersion = 0;
 									int nCount = 0;
@@ -820,11 +820,11 @@ namespace ScanEngine.Updator
 										if (num7 > -1)
 										{
 											this.LsUpdates[num7] = this.GetDetailsFromINI("Database", text2, cEnums.eUpdateType.Inc_Merged_Database, 0, 2);
-											this.LsUpdates.RemoveAll((cUpdateDetails x) => (long)x.UpdateVersion < (long)nLatestVersion && x.UpdateType == 0);
+											this.LsUpdates.RemoveAll((cUpdateDetails x) => (long)x.UpdateVersion < (long)nLatestVersion && x.UpdateType == (int)cEnums.eUpdateType.Inc_Merged_Database);
 										}
 										else
 										{
-											this.LsUpdates.RemoveAll((cUpdateDetails x) => (long)x.UpdateVersion < (long)nLatestVersion && x.UpdateType == 0);
+											this.LsUpdates.RemoveAll((cUpdateDetails x) => (long)x.UpdateVersion < (long)nLatestVersion && x.UpdateType == (int)cEnums.eUpdateType.Inc_Merged_Database);
 											this.LsUpdates.Add(this.GetDetailsFromINI("Incremental", text2, cEnums.eUpdateType.Inc_Merged_Database, 0, this.LsUpdates.Count + 1));
 										}
 									}
@@ -846,7 +846,7 @@ namespace ScanEngine.Updator
 					}
 					if (this.LsUpdates.Count > 0)
 					{
-						if (this.LsUpdates[0].UpdateType == 2)
+						if (this.LsUpdates[0].UpdateType == (int)cEnums.eUpdateType.Application)
 						{
 							if (this.LsUpdates[0].OpenInBrowser == 1)
 							{
@@ -1176,7 +1176,7 @@ namespace ScanEngine.Updator
 								int downloaded_file_size = 0;
 								if (!this.CheckDownloadedUpdate(this.LsUpdates[i]))
 								{
-									if (this.LsUpdates[i].UpdateType == 1)
+									if (this.LsUpdates[i].UpdateType == (int)cEnums.eUpdateType.CompleteDatabase)
 									{
 										string directoryName = Path.GetDirectoryName(this.LsUpdates[i].LocalDownloadPath);
 										if (!string.IsNullOrEmpty(directoryName))
@@ -1322,7 +1322,7 @@ namespace ScanEngine.Updator
 							}
 							if (this.oShowUpdateProgress != null)
 							{
-								this.LogEntry(string.Format(cResourceManager.LoadString((oCurrentUpdateFile.UpdateType == 2) ? "strAppUpdate_ProgressMessage" : "strListViewUpdate_ProgressBarMessage"), Math.Round(num2 / 1024.0, 1), Math.Round((double)contentLength / 1024.0, 1), num3), sSourceURL, Convert.ToInt32(Math.Round((double)contentLength / 1024.0, 1)), Convert.ToInt32(Math.Round(num2 / 1024.0, 1)), false);
+								this.LogEntry(string.Format(cResourceManager.LoadString((oCurrentUpdateFile.UpdateType == (int)cEnums.eUpdateType.Application) ? "strAppUpdate_ProgressMessage" : "strListViewUpdate_ProgressBarMessage"), Math.Round(num2 / 1024.0, 1), Math.Round((double)contentLength / 1024.0, 1), num3), sSourceURL, Convert.ToInt32(Math.Round((double)contentLength / 1024.0, 1)), Convert.ToInt32(Math.Round(num2 / 1024.0, 1)), false);
 							}
 							stream2.Write(buffer, 0, num);
 							num2 += (double)num;
@@ -1426,7 +1426,7 @@ namespace ScanEngine.Updator
 						}
 						if (this.oShowUpdateProgress != null)
 						{
-							this.LogEntry(string.Format(cResourceManager.LoadString((oCurrentUpdateFile.UpdateType == 2) ? "strAppUpdate_ProgressMessage" : "strListViewUpdate_ProgressBarMessage"), Math.Round(num3 / 1024.0, 1), Math.Round((double)contentLength / 1024.0, 1), num4), sSourceURL, Convert.ToInt32(Math.Round((double)contentLength / 1024.0, 1)), Convert.ToInt32(Math.Round(num3 / 1024.0, 1)), false);
+							this.LogEntry(string.Format(cResourceManager.LoadString((oCurrentUpdateFile.UpdateType == (int)cEnums.eUpdateType.Application) ? "strAppUpdate_ProgressMessage" : "strListViewUpdate_ProgressBarMessage"), Math.Round(num3 / 1024.0, 1), Math.Round((double)contentLength / 1024.0, 1), num4), sSourceURL, Convert.ToInt32(Math.Round((double)contentLength / 1024.0, 1)), Convert.ToInt32(Math.Round(num3 / 1024.0, 1)), false);
 						}
 						stream2.Write(buffer, 0, num2);
 						num3 += (double)num2;
@@ -1561,9 +1561,9 @@ namespace ScanEngine.Updator
 					{
 						this.oShowUpdateInstallEvent(cResourceManager.LoadString("strFileUpdate_InstallingMsg"), true);
 					}
-					if (cUpdateDetails.UpdateType == 2 || cUpdateDetails.UpdateType == 3)
+					if (cUpdateDetails.UpdateType == (int)cEnums.eUpdateType.Application || cUpdateDetails.UpdateType == 3)
 					{
-						if (cUpdateDetails.UpdateType == 2)
+						if (cUpdateDetails.UpdateType == (int)cEnums.eUpdateType.Application)
 						{
 							Thread thread = new Thread(new ParameterizedThreadStart(this.InstallApplicationUpdate));
 							thread.Start(cUpdateDetails);
@@ -1576,15 +1576,15 @@ namespace ScanEngine.Updator
 						result = true;
 						return result;
 					}
-					if (cUpdateDetails.UpdateType == 1)
+					if (cUpdateDetails.UpdateType == (int)cEnums.eUpdateType.CompleteDatabase)
 					{
 						flag2 = this.InstallCompleteDatabase(cUpdateDetails);
 					}
-					else if (cUpdateDetails.UpdateType == 4)
+					else if (cUpdateDetails.UpdateType == (int)cEnums.eUpdateType.OptionalUpdate)
 					{
 						flag2 = this.UpdateFixPathDB(cUpdateDetails);
 					}
-					else if (cUpdateDetails.UpdateType == 5)
+					else if (cUpdateDetails.UpdateType == (int)cEnums.eUpdateType.YaraUpdate)
 					{
 						flag2 = this.UpdateYaraScanRules(cUpdateDetails);
 					}
@@ -1644,7 +1644,7 @@ namespace ScanEngine.Updator
 						flag2 = true;
 					}
 				}
-				if (this.LsUpdates.Count((cUpdateDetails x) => x.UpdateType == 0) > 0)
+				if (this.LsUpdates.Count((cUpdateDetails x) => x.UpdateType == (int)cEnums.eUpdateType.Inc_Merged_Database) > 0)
 				{
 					this.oUpdateInstall.CommitDataInMainDbCrc(cEnums.eDbType.Md5, ref this.md5s);
 					this.oUpdateInstall.CommitDataInMainDbCrc(cEnums.eDbType.Folders, ref this.folders);
