@@ -259,7 +259,7 @@ namespace BrowserCleaner
                         enumAddonType type = (enumAddonType) Convert.ToInt32(e.Node.Name);
                         // Browser id 5 with the plugin type adds a bold plugin-status note after
                         // the counter.
-                        if ((Convert.ToInt32(e.Node.Parent.Name) == 5) && (type == enumAddonType.AddonTypePlugin))
+                        if ((Convert.ToInt32(e.Node.Parent.Name) == (int) enumBrowser.Safari) && (type == enumAddonType.AddonTypePlugin))
                         {
                             font3 = new Font(font, FontStyle.Bold);
                             SizeF ef3 = e.Graphics.MeasureString(cResourceManager.LoadString("STR_PLUGINSTATUS"), font3);

@@ -37,7 +37,7 @@ namespace BrowserCleaner
                 string enumDescription = cBrowserCleanerGlobal.GetEnumDescription(enumBrowser.InternetExplorer);
                 // Each browser root is named after its number: 1 Internet Explorer, 2 Firefox, 3
                 // Chrome, 4 Opera, 5 Safari.
-                node.Name = Convert.ToString((int) 1);
+                node.Name = Convert.ToString((int) enumBrowser.InternetExplorer);
                 // Only the default browser's label gets the extra text. The other four keep the
                 // plain enum description.
                 if (this.saEPcjEtOP == enumBrowser.InternetExplorer)
@@ -60,7 +60,7 @@ namespace BrowserCleaner
                 };
                 node2.Tag = properties2;
                 node2.SelectedImageKey = node2.ImageKey = Session.Instance["bff37c11-8553-41e3-a6b6-0fea6ef13b30"];
-                node2.Name = Convert.ToString((int) 2);
+                node2.Name = Convert.ToString((int) enumBrowser.Firefox);
                 TreeNode node3 = new TreeNode();
                 enumDescription = cBrowserCleanerGlobal.GetEnumDescription(enumBrowser.GoogleChrome);
                 if (this.saEPcjEtOP == enumBrowser.GoogleChrome)
@@ -71,7 +71,7 @@ namespace BrowserCleaner
                     DisplayName = enumDescription
                 };
                 node3.Tag = properties3;
-                node3.Name = Convert.ToString((int) 3);
+                node3.Name = Convert.ToString((int) enumBrowser.GoogleChrome);
                 node3.SelectedImageKey = node3.ImageKey = Session.Instance["f9ae1469-0742-4f44-a530-035795bd02e9"];
                 TreeNode node4 = new TreeNode();
                 enumDescription = cBrowserCleanerGlobal.GetEnumDescription(enumBrowser.Opera);
@@ -83,7 +83,7 @@ namespace BrowserCleaner
                     DisplayName = enumDescription
                 };
                 node4.Tag = properties4;
-                node4.Name = Convert.ToString((int) 4);
+                node4.Name = Convert.ToString((int) enumBrowser.Opera);
                 node4.SelectedImageKey = node4.ImageKey = Session.Instance["0416235d-29b9-42e9-886d-fed93bf9bc2d"];
                 TreeNode node5 = new TreeNode();
                 enumDescription = cBrowserCleanerGlobal.GetEnumDescription(enumBrowser.Safari);
@@ -95,7 +95,7 @@ namespace BrowserCleaner
                     DisplayName = enumDescription
                 };
                 node5.Tag = properties5;
-                node5.Name = Convert.ToString((int) 5);
+                node5.Name = Convert.ToString((int) enumBrowser.Safari);
                 node5.SelectedImageKey = node5.ImageKey = Session.Instance["f32c2383-96c6-427a-9e07-0f4f8b7d4e1f"];
                 // This counter starts at zero and is passed by ref through all five AddItemToList
                 // calls, so it ends as the total across every browser. Its final value decides the
