@@ -127,7 +127,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                cD9XFOHjNp.WriteToFile($"{this}, {ex.Message}");
+                oUtilities.WriteToFile($"{this}, {ex.Message}");
             }
         }
 
@@ -178,7 +178,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                cD9XFOHjNp.WriteToFile($"{this}, {ex.Message}");
+                oUtilities.WriteToFile($"{this}, {ex.Message}");
             }
         }
 
@@ -205,7 +205,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                cD9XFOHjNp.WriteToFile($"{this}, {ex.Message}");
+                oUtilities.WriteToFile($"{this}, {ex.Message}");
             }
         }
 
@@ -247,7 +247,7 @@ namespace ASP
                     Threats.Clear();
                     Threats = null;
 
-                    if (cGlobal.CanWeShowGoodNesOnTheToaster() && cD9XFOHjNp.DoesASOExists())
+                    if (cGlobal.CanWeShowGoodNesOnTheToaster() && oUtilities.DoesASOExists())
                     {
                         // The field still holds the previous tick's result here, because the
                         // caller assigns it only after this method returns. The value is written
@@ -258,7 +258,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                cD9XFOHjNp.WriteToFile($"{this}, {ex.Message}");
+                oUtilities.WriteToFile($"{this}, {ex.Message}");
             }
 
             return bRetVal;
@@ -299,7 +299,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                cD9XFOHjNp.WriteToFile($"{this}, {ex.Message}");
+                oUtilities.WriteToFile($"{this}, {ex.Message}");
             }
         }
 
@@ -319,7 +319,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                cD9XFOHjNp.WriteToFile($"{this}, {ex.Message}");
+                oUtilities.WriteToFile($"{this}, {ex.Message}");
             }
         }
 

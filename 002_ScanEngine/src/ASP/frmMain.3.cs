@@ -53,7 +53,7 @@ namespace ASP
             }
             catch (Exception Ex)
             {
-                cD9XFOHjNp.WriteToFile(String.Format(EncodedStrings.Get(1799332851 ^ 1797995217), this, Ex.Message));
+                oUtilities.WriteToFile(String.Format(EncodedStrings.Get(1799332851 ^ 1797995217), this, Ex.Message));
             }
         }
 
@@ -146,7 +146,7 @@ namespace ASP
             }
             catch (Exception Ex)
             {
-                cD9XFOHjNp.WriteToFile(String.Format(EncodedStrings.Get(1307930628 ^ 1306651526), this, Ex.Message));
+                oUtilities.WriteToFile(String.Format(EncodedStrings.Get(1307930628 ^ 1306651526), this, Ex.Message));
             }
             return lstTexts.ToArray();
         }
@@ -226,7 +226,7 @@ namespace ASP
             }
             catch (Exception Ex)
             {
-                cD9XFOHjNp.WriteToFile(String.Format(EncodedStrings.Get(849421260 >> 5 ^ 25269322), this, Ex.Message));
+                oUtilities.WriteToFile(String.Format(EncodedStrings.Get(849421260 >> 5 ^ 25269322), this, Ex.Message));
             }
         }
 
@@ -242,7 +242,7 @@ namespace ASP
             }
             catch (Exception Ex)
             {
-                cD9XFOHjNp.WriteToFile(String.Format(EncodedStrings.Get(unchecked(193613577 - 880748496) ^ -685786489), this, Ex.Message));
+                oUtilities.WriteToFile(String.Format(EncodedStrings.Get(unchecked(193613577 - 880748496) ^ -685786489), this, Ex.Message));
             }
         }
 
@@ -250,7 +250,7 @@ namespace ASP
         {
             try
             {
-                cD9XFOHjNp.ClearTempDir();
+                oUtilities.ClearTempDir();
                 ScanEngine.Core.AutoResponse.RefreshTaskbarNotificationArea();
 
                 // During upgrade, factory reset or install, the browser setup and command-line
@@ -322,7 +322,7 @@ namespace ASP
                 }
                 catch (Exception Ex)
                 {
-                    cD9XFOHjNp.WriteToFile(String.Format(EncodedStrings.Get(~850387443 ^ -851148752), this, Ex.Message));
+                    oUtilities.WriteToFile(String.Format(EncodedStrings.Get(~850387443 ^ -851148752), this, Ex.Message));
                 }
 
                 if (COMMAND_LINE_PARAM.Contains(EncodedStrings.Get(1832777025 ^ 1831435875)))
@@ -339,7 +339,7 @@ namespace ASP
                         if (!string.IsNullOrEmpty(strCodeWord))
                         {
                             string Rslt = ScanEngine.Core.APIControllerNew.RegisterApplicationUsingKey(strCodeWord);
-                            cD9XFOHjNp.WriteToFile(EncodedStrings.Get(94925626 ^ 96267670) + EncodedStrings.Get(-1013694810 ^ -1014980166) + Rslt);
+                            oUtilities.WriteToFile(EncodedStrings.Get(94925626 ^ 96267670) + EncodedStrings.Get(-1013694810 ^ -1014980166) + Rslt);
                             // Compares against the enum member's name, so the comparison depends
                             // on RegisterApplicationUsingKey returning that exact text.
                             if (Rslt == Convert.ToString(ScanEngine.Core.LICENSE_STATUS.ACTIVE))
@@ -351,7 +351,7 @@ namespace ASP
                         }
                     }
 
-                    if (!cD9XFOHjNp.IsTaskExists(ScanEngine.cGlobal.SR_IPM_SCHEDULE_NAME_NEW))
+                    if (!oUtilities.IsTaskExists(ScanEngine.cGlobal.SR_IPM_SCHEDULE_NAME_NEW))
                     {
                         oSettingsUI.CreateOrUpdateIPMSchedular(UserControls.ucSettings.eIPMScheduleStatus.Create);
                     }
@@ -368,7 +368,7 @@ namespace ASP
                     ScanEngine.cGlobal.WriteRegistryValue(EncodedStrings.Get(unchecked(1521556212 + 1266820562) ^ -1507336320), 0, Microsoft.Win32.RegistryValueKind.DWord);
                 }
 
-                if ((ScanEngine.cGlobal.cRegDetails.IsRegistered == true && ScanEngine.cGlobal.cRegDetails.IsExpired == false) && cD9XFOHjNp.IsTaskExists(ScanEngine.cGlobal.SR_IPM_SCHEDULE_NAME_NEW))
+                if ((ScanEngine.cGlobal.cRegDetails.IsRegistered == true && ScanEngine.cGlobal.cRegDetails.IsExpired == false) && oUtilities.IsTaskExists(ScanEngine.cGlobal.SR_IPM_SCHEDULE_NAME_NEW))
                 {
                     // Deleting and then creating the schedule rebuilds an existing task for active
                     // licences. The order matters, because creating first would find the task
@@ -568,7 +568,7 @@ namespace ASP
                 }
 
                 EABXbLVJZT.Enabled = ScanEngine.cGlobal.oScanSettings.AutoUpdate;
-                if (cD9XFOHjNp.IsTaskExists(ScanEngine.cGlobal.SR_IPM_SCHEDULE_NAME_NEW))
+                if (oUtilities.IsTaskExists(ScanEngine.cGlobal.SR_IPM_SCHEDULE_NAME_NEW))
                 {
                     // Runs on a separate thread so the UI thread is not blocked. The thread is
                     // foreground by default and can keep the process alive until it ends.
@@ -578,7 +578,7 @@ namespace ASP
             }
             catch (Exception Ex)
             {
-                cD9XFOHjNp.WriteToFile(String.Format(EncodedStrings.Get(-1020427814 ^ -1019666034), this, Ex.Message));
+                oUtilities.WriteToFile(String.Format(EncodedStrings.Get(-1020427814 ^ -1019666034), this, Ex.Message));
             }
         }
 
@@ -589,7 +589,7 @@ namespace ASP
                 // The UID is generated before the file is read, so the value read back can replace
                 // it.
                 oSettingsUI.CreateOrUpdateIPMSchedular(UserControls.ucSettings.eIPMScheduleStatus.Generate_UID);
-                string strAppDataPath = System.IO.Path.Combine(cD9XFOHjNp.getAppDataApplicationPath(), EncodedStrings.Get(1955968834 ^ 1954617306));
+                string strAppDataPath = System.IO.Path.Combine(oUtilities.getAppDataApplicationPath(), EncodedStrings.Get(1955968834 ^ 1954617306));
                 if (System.IO.File.Exists(strAppDataPath))
                 {
                     string strUserID = System.IO.File.ReadAllText(strAppDataPath);
@@ -604,7 +604,7 @@ namespace ASP
             }
             catch (Exception Ex)
             {
-                cD9XFOHjNp.WriteToFile(String.Format(EncodedStrings.Get(unchecked(-208356474 - -524834382) ^ 315208034), this, Ex.Message));
+                oUtilities.WriteToFile(String.Format(EncodedStrings.Get(unchecked(-208356474 - -524834382) ^ 315208034), this, Ex.Message));
             }
         }
 
@@ -618,7 +618,7 @@ namespace ASP
             }
             catch (Exception Ex)
             {
-                cD9XFOHjNp.WriteToFile(String.Format(EncodedStrings.Get(-1401531672 ^ -1402801476), this, Ex.Message));
+                oUtilities.WriteToFile(String.Format(EncodedStrings.Get(-1401531672 ^ -1402801476), this, Ex.Message));
             }
         }
 

@@ -45,7 +45,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                cD9XFOHjNp.WriteToFile(string.Format(EMTsF2yiTkU(-517223435 ^ -515937609), this, ex.Message));
+                oUtilities.WriteToFile(string.Format(EMTsF2yiTkU(-517223435 ^ -515937609), this, ex.Message));
             }
         }
 
@@ -63,7 +63,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                cD9XFOHjNp.WriteToFile(string.Format(EMTsF2yiTkU(-1180999015 ^ -1181760743), this, ex.Message));
+                oUtilities.WriteToFile(string.Format(EMTsF2yiTkU(-1180999015 ^ -1181760743), this, ex.Message));
             }
 
             return ret_val;
@@ -123,7 +123,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                cD9XFOHjNp.WriteToFile(string.Format(EMTsF2yiTkU(1579566067 ^ 1580393019), this, ex.Message));
+                oUtilities.WriteToFile(string.Format(EMTsF2yiTkU(1579566067 ^ 1580393019), this, ex.Message));
             }
         }
 
@@ -223,7 +223,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                cD9XFOHjNp.WriteToFile(string.Format(EMTsF2yiTkU(-78648214 ^ -77902248), this, sTableIdToShow, ex.Message));
+                oUtilities.WriteToFile(string.Format(EMTsF2yiTkU(-78648214 ^ -77902248), this, sTableIdToShow, ex.Message));
             }
         }
 
@@ -325,7 +325,7 @@ namespace ASP
                         }
                         catch (Exception ex)
                         {
-                            cD9XFOHjNp.WriteToFile(string.Format(EMTsF2yiTkU(1799332851 ^ 1797980497), this.Name, ex.Message));
+                            oUtilities.WriteToFile(string.Format(EMTsF2yiTkU(1799332851 ^ 1797980497), this.Name, ex.Message));
                         }
 
                         // Disable other controls
@@ -348,13 +348,13 @@ namespace ASP
                     }
                     catch (Exception ex)
                     {
-                        cD9XFOHjNp.WriteToFile(string.Format(EMTsF2yiTkU(~-1444363799 ^ 1443077406), this.Name, ex.Message));
+                        oUtilities.WriteToFile(string.Format(EMTsF2yiTkU(~-1444363799 ^ 1443077406), this.Name, ex.Message));
                     }
                 }
             }
             catch (Exception ex)
             {
-                cD9XFOHjNp.WriteToFile(string.Format(EMTsF2yiTkU(unchecked(-1313565168 - 1223430970) ^ 1759256980), this.Name, ex.Message));
+                oUtilities.WriteToFile(string.Format(EMTsF2yiTkU(unchecked(-1313565168 - 1223430970) ^ 1759256980), this.Name, ex.Message));
             }
         }
 
@@ -389,7 +389,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                cD9XFOHjNp.WriteToFile(string.Format(EMTsF2yiTkU(unchecked(-(-1076274193)) ^ 1077020551), m.Msg.ToString(), ex.Message));
+                oUtilities.WriteToFile(string.Format(EMTsF2yiTkU(unchecked(-(-1076274193)) ^ 1077020551), m.Msg.ToString(), ex.Message));
             }
 
             // Every message except the first-instance signal reaches the default handler here,
@@ -435,7 +435,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                cD9XFOHjNp.WriteToFile(string.Format(EMTsF2yiTkU(1757083132 ^ 1756255802), this.Name, ex.Message));
+                oUtilities.WriteToFile(string.Format(EMTsF2yiTkU(1757083132 ^ 1756255802), this.Name, ex.Message));
             }
         }
 
@@ -582,7 +582,7 @@ namespace ASP
                         cGlobal.fkiMXteSeZ = false;
                         cGlobal.g4qMjSg8W4 = false;
 
-                        cD9XFOHjNp.WriteToFile(EMTsF2yiTkU(unchecked(-(-1955968834)) ^ 1954616094) + sParams[0]);
+                        oUtilities.WriteToFile(EMTsF2yiTkU(unchecked(-(-1955968834)) ^ 1954616094) + sParams[0]);
 
                         if (IsControlAtFront(oResultScreenUI) == false)
                         {
@@ -605,7 +605,7 @@ namespace ASP
                         cGlobal.fkiMXteSeZ = false;
                         cGlobal.g4qMjSg8W4 = false;
 
-                        cD9XFOHjNp.WriteToFile(EMTsF2yiTkU(1832777025 ^ 1831424285) + sParams[0]);
+                        oUtilities.WriteToFile(EMTsF2yiTkU(1832777025 ^ 1831424285) + sParams[0]);
 
                         if (IsControlAtFront(oResultScreenUI) == false)
                         {
@@ -664,8 +664,8 @@ namespace ASP
                     }
                     else if (sParams.Length != 0 && sParams[0].ToLower() == EMTsF2yiTkU(-1213699818 ^ 619875790 ^ -1823588264)) //act: start real time shield
                     {
-                        cD9XFOHjNp.WriteToFile(sParams[0]);
-                        cD9XFOHjNp.WriteToFile(sParams[0] + EMTsF2yiTkU(-549374222 ^ -548040088));
+                        oUtilities.WriteToFile(sParams[0]);
+                        oUtilities.WriteToFile(sParams[0] + EMTsF2yiTkU(-549374222 ^ -548040088));
 
                         // The shield is started only for a registered licence that has not
                         // expired; for any other licence the request is only written to the log.
@@ -676,8 +676,8 @@ namespace ASP
                     }
                     else if (sParams.Length != 0 && sParams[0].ToLower() == EMTsF2yiTkU(unchecked(-227359562 + 1772410280) ^ 1543716604)) //act: start start web shield
                     {
-                        cD9XFOHjNp.WriteToFile(sParams[0]);
-                        cD9XFOHjNp.WriteToFile(sParams[0] + EMTsF2yiTkU(unchecked(-208356474 - -524834382) ^ 315209038));
+                        oUtilities.WriteToFile(sParams[0]);
+                        oUtilities.WriteToFile(sParams[0] + EMTsF2yiTkU(unchecked(-208356474 - -524834382) ^ 315209038));
 
                         if (cGlobal.cRegDetails.IsRegistered == true && cGlobal.cRegDetails.IsExpired == false)
                         {
@@ -692,7 +692,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                cD9XFOHjNp.WriteToFile(string.Format(EMTsF2yiTkU(-1908265897 >> 2 ^ -477876309), this, ex.Message));
+                oUtilities.WriteToFile(string.Format(EMTsF2yiTkU(-1908265897 >> 2 ^ -477876309), this, ex.Message));
             }
             finally
             {
@@ -734,7 +734,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                cD9XFOHjNp.WriteToFile(string.Format(EMTsF2yiTkU(-1020427814 ^ -1019665170), this, ex.Message));
+                oUtilities.WriteToFile(string.Format(EMTsF2yiTkU(-1020427814 ^ -1019665170), this, ex.Message));
             }
 
             return false;
@@ -783,7 +783,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                cD9XFOHjNp.WriteToFile(string.Format(EMTsF2yiTkU(unchecked(934471034 + 1307833309) ^ -2051900201), this.Name, ex.Message));
+                oUtilities.WriteToFile(string.Format(EMTsF2yiTkU(unchecked(934471034 + 1307833309) ^ -2051900201), this.Name, ex.Message));
             }
         }
 

@@ -39,7 +39,7 @@ namespace ASP
                 {
                     Progress_Show(cResourceManager.LoadString("IDS_SIMILAR_Searching"));
                 }
-                cD9XFOHjNp.WriteToFile(string.Format("Log Path={0}, File Exists={1}", oLastScan.LogPath, File.Exists(oLastScan.LogPath)));
+                oUtilities.WriteToFile(string.Format("Log Path={0}, File Exists={1}", oLastScan.LogPath, File.Exists(oLastScan.LogPath)));
                 // An empty log path leaves bLastScan false, so the scanner opens with default
                 // settings instead of results.
                 if (!String.IsNullOrEmpty(oLastScan.LogPath) && i != -1)
@@ -113,7 +113,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                cD9XFOHjNp.WriteToFile(string.Format("{0}. Error Perfrom LoadLastScanResults. Msg={1}", this.Name, ex.Message));
+                oUtilities.WriteToFile(string.Format("{0}. Error Perfrom LoadLastScanResults. Msg={1}", this.Name, ex.Message));
             }
             finally
             {
@@ -151,7 +151,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                cD9XFOHjNp.WriteToFile(string.Format("{0}. Error Showing HelpMenu. Msg={1}", this.Name, ex.Message));
+                oUtilities.WriteToFile(string.Format("{0}. Error Showing HelpMenu. Msg={1}", this.Name, ex.Message));
             }
         }
 
@@ -219,7 +219,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                cD9XFOHjNp.WriteToFile(string.Format("{0}. Error Recieving Event from Form. Msg={1}", this.Name, ex.Message));
+                oUtilities.WriteToFile(string.Format("{0}. Error Recieving Event from Form. Msg={1}", this.Name, ex.Message));
             }
         }
 
@@ -229,7 +229,7 @@ namespace ASP
             {
                 // The full bundle offer needs neither the registry cleaner nor ASO installed, and
                 // the offer flag must be on.
-                if (!cGlobal.oScanSettings.IsRegistryCleanerInstalled() && !cD9XFOHjNp.DoesASOExists() && cGlobal.bDisplayBundleOffer)
+                if (!cGlobal.oScanSettings.IsRegistryCleanerInstalled() && !oUtilities.DoesASOExists() && cGlobal.bDisplayBundleOffer)
                 {
                     cEnums.PBInstalledState oState = cEnums.PBInstalledState.NotInstalled;
                     cEnums.PBInstalledState oStateADU = cEnums.PBInstalledState.NotInstalled;
@@ -245,14 +245,14 @@ namespace ASP
                         this.webMainWindow.UIThread(() => this.webMainWindow.Navigate(path.urlInstallPowerBundle));
                     }
                 }
-                else if (!cD9XFOHjNp.DoesASOExists() && cGlobal.bDisplayASOBundleOffer && cD9XFOHjNp.ShowASOOffer())
+                else if (!oUtilities.DoesASOExists() && cGlobal.bDisplayASOBundleOffer && oUtilities.ShowASOOffer())
                 {
                     this.webMainWindow.UIThread(() => this.webMainWindow.Navigate(path.urlInstallPowerBundle));//Force To Show ASO Bundle Offer.
                 }
             }
             catch (Exception ex)
             {
-                cD9XFOHjNp.WriteToFile(string.Format("{0}. Error Show Power Bundle Tab. Msg={1}", this.Name, ex.Message));
+                oUtilities.WriteToFile(string.Format("{0}. Error Show Power Bundle Tab. Msg={1}", this.Name, ex.Message));
             }
         }
 
@@ -308,7 +308,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                cD9XFOHjNp.WriteToFile(string.Format("{0}. Error Restarting Application. Msg={1}", this.Name, ex.Message));
+                oUtilities.WriteToFile(string.Format("{0}. Error Restarting Application. Msg={1}", this.Name, ex.Message));
             }
         }
 
@@ -323,7 +323,7 @@ namespace ASP
         {
             try
             {
-                cD9XFOHjNp.WriteToFile(string.Format("{0}. Scan Started. Previous Scan, Log Name={1}", this.Name, m_CurrentLogName));
+                oUtilities.WriteToFile(string.Format("{0}. Scan Started. Previous Scan, Log Name={1}", this.Name, m_CurrentLogName));
                 bLogExists = false;
                 m_CurrentLogName = string.Empty;
 
@@ -347,7 +347,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                cD9XFOHjNp.WriteToFile(string.Format("{0}. Error Operation @ ProcessHomeClient_oCleanStatus. Msg={1}", this.Name, ex.Message));
+                oUtilities.WriteToFile(string.Format("{0}. Error Operation @ ProcessHomeClient_oCleanStatus. Msg={1}", this.Name, ex.Message));
             }
         }
 
@@ -369,7 +369,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                cD9XFOHjNp.WriteToFile(string.Format("{0}. Error HomeClient_oReportDetection. Msg={1}", this.Name, ex.Message));
+                oUtilities.WriteToFile(string.Format("{0}. Error HomeClient_oReportDetection. Msg={1}", this.Name, ex.Message));
             }
         }
 
@@ -417,7 +417,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                cD9XFOHjNp.WriteToFile(string.Format("{0}. Error HomeClient_oReportFileDetection. Msg={1}", this.Name, ex.Message));
+                oUtilities.WriteToFile(string.Format("{0}. Error HomeClient_oReportFileDetection. Msg={1}", this.Name, ex.Message));
             }
         }
 
@@ -461,7 +461,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                cD9XFOHjNp.WriteToFile(string.Format("{0}. Error HomeClient_oReportMemoryDetection. Msg={1}", this.Name, ex.Message));
+                oUtilities.WriteToFile(string.Format("{0}. Error HomeClient_oReportMemoryDetection. Msg={1}", this.Name, ex.Message));
             }
         }
 
@@ -487,7 +487,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                cD9XFOHjNp.WriteToFile(string.Format("{0}. Error HomeClient_oReportRegDetection. Msg={1}", this.Name, ex.Message));
+                oUtilities.WriteToFile(string.Format("{0}. Error HomeClient_oReportRegDetection. Msg={1}", this.Name, ex.Message));
             }
         }
 
@@ -507,7 +507,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                cD9XFOHjNp.WriteToFile(string.Format("{0}. Error HomeClient_oReportRegistrySettings. Msg={1}", this.Name, ex.Message));
+                oUtilities.WriteToFile(string.Format("{0}. Error HomeClient_oReportRegistrySettings. Msg={1}", this.Name, ex.Message));
             }
         }
 
@@ -527,7 +527,7 @@ namespace ASP
         {
             try
             {
-                if (MessageBoxEx.Show(sQuestion, cD9XFOHjNp.GetProductName(), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+                if (MessageBoxEx.Show(sQuestion, oUtilities.GetProductName(), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                     return true;
                 else
                     return false;

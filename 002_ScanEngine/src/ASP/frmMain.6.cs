@@ -59,7 +59,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                this.cD9XFOHjNp.WriteToFile(string.Format("{0}:SetAllCounts() - Exception=> {1}", this.Name, ex.Message));
+                this.oUtilities.WriteToFile(string.Format("{0}:SetAllCounts() - Exception=> {1}", this.Name, ex.Message));
             }
         }
 
@@ -114,7 +114,7 @@ namespace ASP
                 }
                 catch (Exception ex)
                 {
-                    this.cD9XFOHjNp.WriteToFile(string.Format("{0}:UpdateReport() - RPC Update Exception=> {1}", this.Name, ex.Message));
+                    this.oUtilities.WriteToFile(string.Format("{0}:UpdateReport() - RPC Update Exception=> {1}", this.Name, ex.Message));
                 }
 
                 this.UpdateUI(currentArgScanType, true);
@@ -166,7 +166,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                this.cD9XFOHjNp.WriteToFile(string.Format("{0}:ScanCompleted_UpdateReport() - Updating Final Report=> {1}", this.Name, ex.Message));
+                this.oUtilities.WriteToFile(string.Format("{0}:ScanCompleted_UpdateReport() - Updating Final Report=> {1}", this.Name, ex.Message));
             }
         }
 
@@ -199,7 +199,7 @@ namespace ASP
                         }
                         catch (Exception ex)
                         {
-                            this.cD9XFOHjNp.WriteToFile("Startup_AddonManager.cs=>" + ex.Message);
+                            this.oUtilities.WriteToFile("Startup_AddonManager.cs=>" + ex.Message);
                         }
                     }
 
@@ -227,7 +227,7 @@ namespace ASP
                         // the user log folder.
                         if (!filePath.Contains(":"))
                         {
-                            filePath = Path.Combine(this.cD9XFOHjNp.getUserAppDataLogPath(), xmlfilename);
+                            filePath = Path.Combine(this.oUtilities.getUserAppDataLogPath(), xmlfilename);
                         }
 
                         // ".xml" is appended only when the path has no extension, so a name that
@@ -246,7 +246,7 @@ namespace ASP
                     }
                     catch (Exception ex)
                     {
-                        this.cD9XFOHjNp.WriteToFile(string.Format("{0}:bgwLogSender_DoWork() - Log file cannot be deleted=> {1}", this.Name, ex.Message));
+                        this.oUtilities.WriteToFile(string.Format("{0}:bgwLogSender_DoWork() - Log file cannot be deleted=> {1}", this.Name, ex.Message));
                     }
                 }
 
@@ -265,20 +265,20 @@ namespace ASP
                     }
                     else
                     {
-                        this.cD9XFOHjNp.WriteToFile(string.Format("{0}:bgwLogSender_DoWork() - MBAM Details was NULL.", this.Name));
+                        this.oUtilities.WriteToFile(string.Format("{0}:bgwLogSender_DoWork() - MBAM Details was NULL.", this.Name));
                     }
                 }
                 else
                 {
                     // This is also logged when auto-send is on but the run is not automatic, and
                     // when findings were uploaded but the run is not automatic.
-                    this.cD9XFOHjNp.WriteToFile(string.Format("{0}:bgwLogSender_DoWork() - No Logs was taken to send.", this.Name));
+                    this.oUtilities.WriteToFile(string.Format("{0}:bgwLogSender_DoWork() - No Logs was taken to send.", this.Name));
                 }
                 logitemlst = null;
             }
             catch (Exception ex)
             {
-                this.cD9XFOHjNp.WriteToFile(string.Format("{0}:bgwLogSender_DoWork() - Exception: {1}", this.Name, ex.Message));
+                this.oUtilities.WriteToFile(string.Format("{0}:bgwLogSender_DoWork() - Exception: {1}", this.Name, ex.Message));
             }
         }
 

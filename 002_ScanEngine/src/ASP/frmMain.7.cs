@@ -87,7 +87,7 @@ namespace ASP
                         }
                         catch (Exception ex)
                         {
-                            this.cD9XFOHjNp.WriteToFile(string.Format("{0}::CompareCurrentLogWithOldLogs::{1}", base.Name, ex.Message));
+                            this.oUtilities.WriteToFile(string.Format("{0}::CompareCurrentLogWithOldLogs::{1}", base.Name, ex.Message));
                         }
                     }
                 }
@@ -135,7 +135,7 @@ namespace ASP
             }
             catch (Exception ex2)
             {
-                this.cD9XFOHjNp.WriteToFile(string.Format("{0}::CompareCurrentLogWithOldLogs::{1}", base.Name, ex2.Message));
+                this.oUtilities.WriteToFile(string.Format("{0}::CompareCurrentLogWithOldLogs::{1}", base.Name, ex2.Message));
             }
             return dictionary;
         }
@@ -233,7 +233,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                this.cD9XFOHjNp.WriteToFile(string.Format("{0}::ReportProgressEvent::{1}", base.Name, ex.Message));
+                this.oUtilities.WriteToFile(string.Format("{0}::ReportProgressEvent::{1}", base.Name, ex.Message));
             }
         }
 
@@ -261,7 +261,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                this.cD9XFOHjNp.WriteToFile(string.Format("{0}::oCleanerUI_ReportCreateAllStatusEvent::{1}", base.Name, ex.Message));
+                this.oUtilities.WriteToFile(string.Format("{0}::oCleanerUI_ReportCreateAllStatusEvent::{1}", base.Name, ex.Message));
             }
         }
 
@@ -312,7 +312,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                this.cD9XFOHjNp.WriteToFile(string.Format("{0}::Progress_Show::{1}", base.Name, ex.Message));
+                this.oUtilities.WriteToFile(string.Format("{0}::Progress_Show::{1}", base.Name, ex.Message));
             }
         }
 
@@ -356,7 +356,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                this.cD9XFOHjNp.WriteToFile(string.Format("{0}::PanelDrag_OnMouseDown::{1}", base.Name, ex.Message));
+                this.oUtilities.WriteToFile(string.Format("{0}::PanelDrag_OnMouseDown::{1}", base.Name, ex.Message));
             }
         }
 
@@ -387,7 +387,7 @@ namespace ASP
             }
             catch(Exception ex)
             {
-                this.cD9XFOHjNp.WriteToFile(string.Format("{0}::PanelDrag_OnMouseMove::{1}", base.Name, ex.Message));
+                this.oUtilities.WriteToFile(string.Format("{0}::PanelDrag_OnMouseMove::{1}", base.Name, ex.Message));
             }
         }
 
@@ -403,7 +403,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                this.cD9XFOHjNp.WriteToFile(string.Format("{0}::tmrLiveHelp_Tick::{1}", base.Name, ex.Message));
+                this.oUtilities.WriteToFile(string.Format("{0}::tmrLiveHelp_Tick::{1}", base.Name, ex.Message));
             }
         }
 
@@ -465,7 +465,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                this.cD9XFOHjNp.WriteToFile(string.Format("{0}::StartTrayAnimation::{1}", base.Name, ex.Message));
+                this.oUtilities.WriteToFile(string.Format("{0}::StartTrayAnimation::{1}", base.Name, ex.Message));
             }
         }
 
@@ -480,7 +480,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                this.cD9XFOHjNp.WriteToFile(string.Format("{0}::StopTrayAnimation::{1}", base.Name, ex.Message));
+                this.oUtilities.WriteToFile(string.Format("{0}::StopTrayAnimation::{1}", base.Name, ex.Message));
             }
         }
 
@@ -564,7 +564,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                this.cD9XFOHjNp.WriteToFile(string.Format("{0}::frmMain_FormClosing::{1}", base.Name, ex.Message));
+                this.oUtilities.WriteToFile(string.Format("{0}::frmMain_FormClosing::{1}", base.Name, ex.Message));
             }
         }
 
@@ -605,7 +605,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                this.cD9XFOHjNp.WriteToFile(string.Format("{0}::MinimizeAppToTray::{1}", base.Name, ex.Message));
+                this.oUtilities.WriteToFile(string.Format("{0}::MinimizeAppToTray::{1}", base.Name, ex.Message));
             }
         }
 
@@ -680,7 +680,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                this.cD9XFOHjNp.WriteToFile(string.Format("{0}::ShowWindow::{1}", base.Name, ex.Message));
+                this.oUtilities.WriteToFile(string.Format("{0}::ShowWindow::{1}", base.Name, ex.Message));
             }
         }
 
@@ -712,7 +712,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                this.cD9XFOHjNp.WriteToFile(string.Format("{0}::ShowNotifyIcon::{1}", base.Name, ex.Message));
+                this.oUtilities.WriteToFile(string.Format("{0}::ShowNotifyIcon::{1}", base.Name, ex.Message));
             }
         }
 
@@ -777,7 +777,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                this.cD9XFOHjNp.WriteToFile(string.Format("{0}::DoWorker::{1}", base.Name, ex.Message));
+                this.oUtilities.WriteToFile(string.Format("{0}::DoWorker::{1}", base.Name, ex.Message));
             }
         }
     }

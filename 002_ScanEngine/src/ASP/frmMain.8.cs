@@ -55,7 +55,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                cD9XFOHjNp.WriteToFile(string.Format("{0}::ParseCommandLine::{1}", this.Name, ex.Message));
+                oUtilities.WriteToFile(string.Format("{0}::ParseCommandLine::{1}", this.Name, ex.Message));
             }
         }
 
@@ -88,7 +88,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                cD9XFOHjNp.WriteToFile(string.Format("{0}::LoadUserSettings::{1}", this.Name, ex.Message));
+                oUtilities.WriteToFile(string.Format("{0}::LoadUserSettings::{1}", this.Name, ex.Message));
             }
         }
 
@@ -108,7 +108,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                cD9XFOHjNp.WriteToFile(string.Format("{0}::UpdateLanguageResources::{1}", this.Name, ex.Message));
+                oUtilities.WriteToFile(string.Format("{0}::UpdateLanguageResources::{1}", this.Name, ex.Message));
             }
         }
 
@@ -139,7 +139,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                cD9XFOHjNp.WriteToFile(string.Format("{0}::LanguageMenuItem_Click::{1}", this.Name, ex.Message));
+                oUtilities.WriteToFile(string.Format("{0}::LanguageMenuItem_Click::{1}", this.Name, ex.Message));
             }
         }
 
@@ -157,7 +157,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                cD9XFOHjNp.WriteToFile(string.Format("{0}::initializeContextMenu::{1}", this.Name, ex.Message));
+                oUtilities.WriteToFile(string.Format("{0}::initializeContextMenu::{1}", this.Name, ex.Message));
             }
         }
 
@@ -177,7 +177,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                cD9XFOHjNp.WriteToFile(string.Format("{0}::loadURL::{1}", this.Name, ex.Message));
+                oUtilities.WriteToFile(string.Format("{0}::loadURL::{1}", this.Name, ex.Message));
             }
         }
 
@@ -202,7 +202,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                cD9XFOHjNp.WriteToFile(string.Format("{0}::SetIPMStartUpURL::{1}", this.Name, ex.Message));
+                oUtilities.WriteToFile(string.Format("{0}::SetIPMStartUpURL::{1}", this.Name, ex.Message));
             }
         }
 
@@ -246,7 +246,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                cD9XFOHjNp.WriteToFile(string.Format("{0}::checkNetTimerEvent::{1}", this.Name, ex.Message));
+                oUtilities.WriteToFile(string.Format("{0}::checkNetTimerEvent::{1}", this.Name, ex.Message));
             }
         }
 
@@ -296,7 +296,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                cD9XFOHjNp.WriteToFile(string.Format("{0}::ShowUpdaterUI::{1}", this.Name, ex.Message));
+                oUtilities.WriteToFile(string.Format("{0}::ShowUpdaterUI::{1}", this.Name, ex.Message));
             }
             finally
             {
@@ -320,7 +320,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                cD9XFOHjNp.WriteToFile(string.Format("{0}::backgroundWorkerCleanExp_DoWork::{1}", this.Name, ex.Message));
+                oUtilities.WriteToFile(string.Format("{0}::backgroundWorkerCleanExp_DoWork::{1}", this.Name, ex.Message));
             }
         }
 
@@ -446,7 +446,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                cD9XFOHjNp.WriteToFile(string.Format("{0}::ShowScanReport::{1}", this.Name, ex.Message));
+                oUtilities.WriteToFile(string.Format("{0}::ShowScanReport::{1}", this.Name, ex.Message));
             }
         }
 
@@ -475,7 +475,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                cD9XFOHjNp.WriteToFile(string.Format("{0}::RequestUninstall::{1}", this.Name, ex.Message));
+                oUtilities.WriteToFile(string.Format("{0}::RequestUninstall::{1}", this.Name, ex.Message));
             }
         }
 
@@ -544,7 +544,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                cD9XFOHjNp.WriteToFile(string.Format("{0}::CheckMinimumDiskSpace::{1}", this.Name, ex.Message));
+                oUtilities.WriteToFile(string.Format("{0}::CheckMinimumDiskSpace::{1}", this.Name, ex.Message));
             }
             return true;
         }
@@ -599,7 +599,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                cD9XFOHjNp.WriteToFile(string.Format("{0}::CheckForExistingParentPath::{1}", this.Name, ex.Message));
+                oUtilities.WriteToFile(string.Format("{0}::CheckForExistingParentPath::{1}", this.Name, ex.Message));
             }
             return false;
         }

@@ -41,7 +41,7 @@ namespace ASP
 
         private cResourceManager oResourceManager;
 
-        private CUtils cD9XFOHjNp;
+        private CUtils oUtilities;
         public frmShowTransDialog oShowProgressTrans;
         private cSQliteFunction oSQliteFunctions;
         public cSerializer oSerializer;
@@ -167,7 +167,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                cD9XFOHjNp.WriteToFile(string.Format(StringDecoder.Decode(321202048 ^ 322022736), this, ex.Message));
+                oUtilities.WriteToFile(string.Format(StringDecoder.Decode(321202048 ^ 322022736), this, ex.Message));
             }
         }
 
@@ -203,7 +203,7 @@ namespace ASP
 
         public frmMain()
         {
-            cD9XFOHjNp = new CUtils();
+            oUtilities = new CUtils();
             oSQliteFunctions = new cSQliteFunction();
             #region Initialize forms
             oShowProgressTrans = new frmShowTransDialog();
@@ -465,7 +465,7 @@ namespace ASP
             }
             catch (Exception exp)
             {
-                cD9XFOHjNp.WriteToFile(string.Format(StringDecoder.Decode(-687134919 ^ -685789719), this, exp.Message));
+                oUtilities.WriteToFile(string.Format(StringDecoder.Decode(-687134919 ^ -685789719), this, exp.Message));
             }
             #endregion
         }
@@ -516,7 +516,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                cD9XFOHjNp.WriteToFile(string.Format(StringDecoder.Decode(-1280724119 ^ -1279444821), this, ex.Message));
+                oUtilities.WriteToFile(string.Format(StringDecoder.Decode(-1280724119 ^ -1279444821), this, ex.Message));
             }
         }
 
@@ -537,7 +537,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                cD9XFOHjNp.WriteToFile(string.Format(StringDecoder.Decode(unchecked(-1747081524 - 478245951) ^ 2068364959), this, ex.Message));
+                oUtilities.WriteToFile(string.Format(StringDecoder.Decode(unchecked(-1747081524 - 478245951) ^ 2068364959), this, ex.Message));
             }
         }
 
@@ -571,7 +571,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                cD9XFOHjNp.WriteToFile(string.Format(StringDecoder.Decode(~1849423229 ^ -1848604938), this, ex.Message));
+                oUtilities.WriteToFile(string.Format(StringDecoder.Decode(~1849423229 ^ -1848604938), this, ex.Message));
 
             }
         }
@@ -620,7 +620,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                cD9XFOHjNp.WriteToFile(string.Format(StringDecoder.Decode(-941119366 ^ -940366680), this, ex.Message));
+                oUtilities.WriteToFile(string.Format(StringDecoder.Decode(-941119366 ^ -940366680), this, ex.Message));
             }
         }
 
@@ -652,7 +652,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                cD9XFOHjNp.WriteToFile(string.Format(StringDecoder.Decode(-1604504848 ^ -1605779528), this, ex.Message));
+                oUtilities.WriteToFile(string.Format(StringDecoder.Decode(-1604504848 ^ -1605779528), this, ex.Message));
             }
         }
         /// <summary>
@@ -677,12 +677,12 @@ namespace ASP
                 }
                 else if (bResult < 0)
                 {
-                    cD9XFOHjNp.WriteToFile(string.Format(StringDecoder.Decode(2038901960 << 4 ^ -1738129034), this, bResult));
+                    oUtilities.WriteToFile(string.Format(StringDecoder.Decode(2038901960 << 4 ^ -1738129034), this, bResult));
                 }
             }
             catch (Exception exp)
             {
-                cD9XFOHjNp.WriteToFile(string.Format(StringDecoder.Decode(-419682219 << 5 ^ -544111390), this, exp.Message));
+                oUtilities.WriteToFile(string.Format(StringDecoder.Decode(-419682219 << 5 ^ -544111390), this, exp.Message));
             }
         }
 
@@ -699,7 +699,7 @@ namespace ASP
             }
             catch (Exception exp)
             {
-                cD9XFOHjNp.WriteToFile(string.Format(StringDecoder.Decode(-1430891025 ^ -1432167575), this, exp.Message));
+                oUtilities.WriteToFile(string.Format(StringDecoder.Decode(-1430891025 ^ -1432167575), this, exp.Message));
             }
         }
     }

@@ -80,7 +80,7 @@ namespace ASP
             }
             catch (Exception exception)
             {
-                this.cD9XFOHjNp.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(965088257 ^ 965918517), this.Name, exception.Message));
+                this.oUtilities.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(965088257 ^ 965918517), this.Name, exception.Message));
             }
         }
 
@@ -115,7 +115,7 @@ namespace ASP
             }
             catch (Exception exception)
             {
-                this.cD9XFOHjNp.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(972860915 ^ 971507315), this.Name, exception.Message));
+                this.oUtilities.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(972860915 ^ 971507315), this.Name, exception.Message));
             }
         }
 
@@ -129,7 +129,7 @@ namespace ASP
             }
             catch (Exception exception)
             {
-                this.cD9XFOHjNp.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(627601655 ^ 628939639), this.Name, exception.Message));
+                this.oUtilities.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(627601655 ^ 628939639), this.Name, exception.Message));
             }
         }
 
@@ -150,7 +150,7 @@ namespace ASP
             }
             catch (Exception exception)
             {
-                this.cD9XFOHjNp.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(-845423360 ^ -846235966), this.Name, exception.Message));
+                this.oUtilities.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(-845423360 ^ -846235966), this.Name, exception.Message));
             }
         }
 
@@ -168,7 +168,7 @@ namespace ASP
             }
             catch (Exception exception)
             {
-                this.cD9XFOHjNp.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(-1720622389 ^ -1721381183), this.Name, exception.Message));
+                this.oUtilities.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(-1720622389 ^ -1721381183), this.Name, exception.Message));
             }
         }
 
@@ -222,7 +222,7 @@ namespace ASP
             }
             catch (Exception exception)
             {
-                this.cD9XFOHjNp.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(1424673965 ^ 1425957117), this.Name, exception.Message));
+                this.oUtilities.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(1424673965 ^ 1425957117), this.Name, exception.Message));
             }
         }
 
@@ -241,7 +241,7 @@ namespace ASP
             }
             catch (Exception exception)
             {
-                this.cD9XFOHjNp.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(-845423360 ^ -846237266), this.Name, exception.Message));
+                this.oUtilities.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(-845423360 ^ -846237266), this.Name, exception.Message));
             }
         }
 
@@ -285,7 +285,7 @@ namespace ASP
             }
             catch (Exception exception)
             {
-                this.cD9XFOHjNp.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(-419682219 << 5 ^ -544102492), this.Name, exception.Message));
+                this.oUtilities.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(-419682219 << 5 ^ -544102492), this.Name, exception.Message));
             }
         }
         
@@ -312,8 +312,8 @@ namespace ASP
                 this.UIThread(new Action(shutdownPrompt.gwNf0JFnj5));
                 if (shutdownPrompt.xeSfZZmVDN == DialogResult.Yes)
                 {
-                    this.cD9XFOHjNp.WriteToFile(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(94925626 ^ 96263838));
-                    this.cD9XFOHjNp.SystemShutDown(6);
+                    this.oUtilities.WriteToFile(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(94925626 ^ 96263838));
+                    this.oUtilities.SystemShutDown(6);
                 }
                 else
                 {
@@ -328,8 +328,8 @@ namespace ASP
                 this.UIThread(new Action(restartPrompt.Ot1fV6A3bJ));
                 if (restartPrompt.rrEf7U9in5 == DialogResult.Yes)
                 {
-                    this.cD9XFOHjNp.WriteToFile(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(901384715 ^ 900638659));
-                    this.cD9XFOHjNp.SystemShutDown(4);
+                    this.oUtilities.WriteToFile(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(901384715 ^ 900638659));
+                    this.oUtilities.SystemShutDown(4);
                 }
                 else
                 {
