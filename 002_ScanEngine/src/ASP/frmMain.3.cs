@@ -48,7 +48,7 @@ namespace ASP
                 if ((ScanEngine.cGlobal.IsOperationInProgress() == false) && (minimizedToTray == true))
                 {
                     ScanEngine.cGlobal.m_IsErrorInProgress = true;
-                    yRAXnjdARS.RunWorkerAsync(false);
+                    bgwUpdate.RunWorkerAsync(false);
                 }
             }
             catch (Exception Ex)
@@ -417,7 +417,7 @@ namespace ASP
                             {
                                 // The array { true, true } is passed to the worker. The scan
                                 // itself is left to that worker rather than started directly here.
-                                yRAXnjdARS.RunWorkerAsync(new object[] { true, true });
+                                bgwUpdate.RunWorkerAsync(new object[] { true, true });
                             }
                             else
                             {
@@ -439,7 +439,7 @@ namespace ASP
 
                             if (ScanEngine.cGlobal.oScanSettings.AutoUpdate)
                             {
-                                yRAXnjdARS.RunWorkerAsync(new object[] { true, true });
+                                bgwUpdate.RunWorkerAsync(new object[] { true, true });
                             }
                             else
                             {
@@ -454,7 +454,7 @@ namespace ASP
 
                             if (ScanEngine.cGlobal.oScanSettings.AutoUpdate)
                             {
-                                yRAXnjdARS.RunWorkerAsync(new object[] { true, true });
+                                bgwUpdate.RunWorkerAsync(new object[] { true, true });
                             }
                             else
                             {
@@ -470,7 +470,7 @@ namespace ASP
 
                             if (ScanEngine.cGlobal.oScanSettings.AutoUpdate)
                             {
-                                yRAXnjdARS.RunWorkerAsync(new object[] { true, true });
+                                bgwUpdate.RunWorkerAsync(new object[] { true, true });
                             }
                             else
                             {
@@ -518,11 +518,11 @@ namespace ASP
                                 // starts.
                                 if (ScanEngine.cGlobal.oScanSettings.AutoUpdate && ScanEngine.cGlobal.oScanSettings.AutoScan)
                                 {
-                                    yRAXnjdARS.RunWorkerAsync(new object[] { true, ScanEngine.cGlobal.oScanSettings.AutoScan });
+                                    bgwUpdate.RunWorkerAsync(new object[] { true, ScanEngine.cGlobal.oScanSettings.AutoScan });
                                 }
                                 else if (ScanEngine.cGlobal.oScanSettings.AutoUpdate)
                                 {
-                                    uKOX7d6Lg2.RunWorkerAsync();
+                                    bgwLiveUpdate.RunWorkerAsync();
                                 }
                                 else if (ScanEngine.cGlobal.oScanSettings.AutoScan)
                                 {
@@ -546,7 +546,7 @@ namespace ASP
                     ShowWindow();
                     if (ScanEngine.cGlobal.oScanSettings.AutoUpdate)
                     {
-                        uKOX7d6Lg2.RunWorkerAsync();
+                        bgwLiveUpdate.RunWorkerAsync();
                     }
                     else if (ScanEngine.cGlobal.oScanSettings.AutoScan)
                     {

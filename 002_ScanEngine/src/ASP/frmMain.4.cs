@@ -277,7 +277,7 @@ namespace ASP
                             if (cGlobal.w9pMDjk4aE == true)
                             {
                                 cGlobal.oCustomScanOptions.ScanType = cEnums.eScanType.QuickScan;
-                                yRAXnjdARS.RunWorkerAsync(new object[] { true, true });
+                                bgwUpdate.RunWorkerAsync(new object[] { true, true });
                                 return;
                             }
                             else
@@ -285,7 +285,7 @@ namespace ASP
                                 if (MessageBoxEx.Show(this, cResourceManager.LoadString(EMTsF2yiTkU(193613577-880748496 ^ -685800127)), cGlobal.GetProductNameFromDesc(), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                                 {
                                     cGlobal.oCustomScanOptions.ScanType = cEnums.eScanType.QuickScan;
-                                    yRAXnjdARS.RunWorkerAsync(new object[] { true, true });
+                                    bgwUpdate.RunWorkerAsync(new object[] { true, true });
                                 }
                                 return;
                             }

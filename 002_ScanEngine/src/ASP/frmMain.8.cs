@@ -239,9 +239,9 @@ namespace ASP
                     return;
                 }
                 m_NetDisconnected.Stop();
-                if (cGlobal.oScanSettings.AutoUpdate && !cGlobal.IsOperationInProgress() && !uKOX7d6Lg2.IsBusy)
+                if (cGlobal.oScanSettings.AutoUpdate && !cGlobal.IsOperationInProgress() && !bgwLiveUpdate.IsBusy)
                 {
-                    uKOX7d6Lg2.RunWorkerAsync();
+                    bgwLiveUpdate.RunWorkerAsync();
                 }
             }
             catch (Exception ex)
@@ -264,7 +264,7 @@ namespace ASP
         #region Workers
 
         /// <summary>
-        /// The silent automatic update (uKOX7d6Lg2).
+        /// The silent automatic update (bgwLiveUpdate).
         /// </summary>
         private void LiveUpdateWorker_DoWork(object sender, DoWorkEventArgs e)
         {
@@ -554,7 +554,7 @@ namespace ASP
         /// </summary>
         public bool CheckForUpdaterRunning()
         {
-            return cGlobal.bIsUpdateRunning || yRAXnjdARS.IsBusy || uKOX7d6Lg2.IsBusy || bgwrkCheckForUpdates.IsBusy;
+            return cGlobal.bIsUpdateRunning || bgwUpdate.IsBusy || bgwLiveUpdate.IsBusy || bgwrkCheckForUpdates.IsBusy;
         }
 
         /// <summary>

@@ -40,8 +40,8 @@ namespace ASP
             this.contextMenuScan = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.contextMenuResult = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.bgwInitialize = new System.ComponentModel.BackgroundWorker();
-            this.yRAXnjdARS = new System.ComponentModel.BackgroundWorker();
-            this.uKOX7d6Lg2 = new System.ComponentModel.BackgroundWorker();
+            this.bgwUpdate = new System.ComponentModel.BackgroundWorker();
+            this.bgwLiveUpdate = new System.ComponentModel.BackgroundWorker();
             this.bgwrkCheckForUpdates = new System.ComponentModel.BackgroundWorker();
             this.oDSXMYZkok = new System.ComponentModel.BackgroundWorker();
             this.TiYX0KGKFY = new System.ComponentModel.BackgroundWorker();
@@ -128,13 +128,13 @@ namespace ASP
             this.contextMenuResult.Name = "contextMenuResult";
             //
             // Update workers: the argument is a bool or an object[] of two bools (BgWorker_DoWork).
-            // uKOX7d6Lg2 is the silent automatic update.
+            // bgwLiveUpdate is the silent automatic update.
             //
-            this.yRAXnjdARS.WorkerSupportsCancellation = true;
-            this.yRAXnjdARS.DoWork += new System.ComponentModel.DoWorkEventHandler(this.BgWorker_DoWork);
+            this.bgwUpdate.WorkerSupportsCancellation = true;
+            this.bgwUpdate.DoWork += new System.ComponentModel.DoWorkEventHandler(this.BgWorker_DoWork);
             this.bgwrkCheckForUpdates.WorkerSupportsCancellation = true;
             this.bgwrkCheckForUpdates.DoWork += new System.ComponentModel.DoWorkEventHandler(this.BgWorker_DoWork);
-            this.uKOX7d6Lg2.DoWork += new System.ComponentModel.DoWorkEventHandler(this.LiveUpdateWorker_DoWork);
+            this.bgwLiveUpdate.DoWork += new System.ComponentModel.DoWorkEventHandler(this.LiveUpdateWorker_DoWork);
             //
             // The scan, then the results of it (TiYX0KGKFY).
             //

@@ -97,7 +97,7 @@ namespace ASP
         private System.ComponentModel.BackgroundWorker bgwInitialize;
         private TransparentLabel lblTitle;
         private TransparentLabel lblVersion;
-        private System.ComponentModel.BackgroundWorker yRAXnjdARS;
+        private System.ComponentModel.BackgroundWorker bgwUpdate;
         private System.ComponentModel.BackgroundWorker oDSXMYZkok;
         private System.ComponentModel.BackgroundWorker bgwQuarantine;
         private System.ComponentModel.BackgroundWorker bgwRestore;
@@ -105,7 +105,7 @@ namespace ASP
         private System.Windows.Forms.ContextMenuStrip contextMenuResult;
         private System.ComponentModel.BackgroundWorker bgwScheduler;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator1;
-        private System.ComponentModel.BackgroundWorker uKOX7d6Lg2;
+        private System.ComponentModel.BackgroundWorker bgwLiveUpdate;
         private System.ComponentModel.BackgroundWorker bgwStartupItems;
         private System.ComponentModel.BackgroundWorker h8KXvFSaG8;
         #endregion
