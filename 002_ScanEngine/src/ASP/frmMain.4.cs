@@ -553,7 +553,7 @@ namespace ASP
                         {
                             if (cGlobal.g4qMjSg8W4 == true)
                             {
-                                htlX2OsdFf.Enabled = true;
+                                tmrCheckIfProcessIsRunning.Enabled = true;
                                 Yq7D0msP6B();
                             }
 

@@ -369,20 +369,20 @@ namespace ASP
                 {
                     return;
                 }
-                if(this.aiKXxSMGUK == null)
+                if(this.tmrLiveHelp == null)
                 {
-                    this.aiKXxSMGUK = new System.Timers.Timer();
-                    this.aiKXxSMGUK.Interval = 1000.0;
-                    this.aiKXxSMGUK.Elapsed += new ElapsedEventHandler(this.TimerElapsed);
+                    this.tmrLiveHelp = new System.Timers.Timer();
+                    this.tmrLiveHelp.Interval = 1000.0;
+                    this.tmrLiveHelp.Elapsed += new ElapsedEventHandler(this.TimerElapsed);
                 }
                 // The nag appears right of x = 480 only while the timer is stopped, so at most
                 // once a second. TimerElapsed just stops the timer again, and a mouse-down left of
                 // 480 hides the nag.
-                if(cGlobal.xGaMd8s3wd && e.X > 480 && !this.aiKXxSMGUK.Enabled)
+                if(cGlobal.xGaMd8s3wd && e.X > 480 && !this.tmrLiveHelp.Enabled)
                 {
                     this.ShowLiveSupportNag();
-                    this.aiKXxSMGUK.Start();
-                    this.aiKXxSMGUK.Enabled = true;
+                    this.tmrLiveHelp.Start();
+                    this.tmrLiveHelp.Enabled = true;
                 }
             }
             catch(Exception ex)
@@ -395,10 +395,10 @@ namespace ASP
         {
             try
             {
-                if (this.aiKXxSMGUK != null)
+                if (this.tmrLiveHelp != null)
                 {
-                    this.aiKXxSMGUK.Stop();
-                    this.aiKXxSMGUK.Enabled = false;
+                    this.tmrLiveHelp.Stop();
+                    this.tmrLiveHelp.Enabled = false;
                 }
             }
             catch (Exception ex)
@@ -414,9 +414,9 @@ namespace ASP
         public void InitializeTrayAnimation()
         {
             this.ri6X8GoR5i.Icon = new Icon(Resources.ASP, new Size(16, 16));
-            this.zWdXU8KMFJ = 1;
-            this.y7XXq6v7Xs.Interval = 300.0;
-            this.y7XXq6v7Xs.Elapsed += new ElapsedEventHandler(this.oTimer_Elapsed);
+            this.iTrayAnimationFrame = 1;
+            this.tmrTrayAnimation.Interval = 300.0;
+            this.tmrTrayAnimation.Elapsed += new ElapsedEventHandler(this.oTimer_Elapsed);
         }
 
         /// <summary>
@@ -425,20 +425,20 @@ namespace ASP
         /// </summary>
         private void oTimer_Elapsed(object sender, ElapsedEventArgs e)
         {
-            if (this.zWdXU8KMFJ == 1)
+            if (this.iTrayAnimationFrame == 1)
             {
                 this.ri6X8GoR5i.Icon = Resources._2;
-                this.zWdXU8KMFJ = 2;
+                this.iTrayAnimationFrame = 2;
                 return;
             }
-            if (this.zWdXU8KMFJ == 2)
+            if (this.iTrayAnimationFrame == 2)
             {
                 this.ri6X8GoR5i.Icon = Resources._3;
-                this.zWdXU8KMFJ = 3;
+                this.iTrayAnimationFrame = 3;
                 return;
             }
             this.ri6X8GoR5i.Icon = Resources._1;
-            this.zWdXU8KMFJ = 1;
+            this.iTrayAnimationFrame = 1;
         }
 
         public void StartTrayAnimation()
@@ -457,10 +457,10 @@ namespace ASP
                     }
                     this.ShowNotifyIcon(3, cGlobal.GetProductNameFromDesc(), text, ToolTipIcon.Info);
                     // Resetting the counter makes the first tick show frame _2.
-                    this.zWdXU8KMFJ = 1;
+                    this.iTrayAnimationFrame = 1;
                     this.ri6X8GoR5i.Text = text;
                     this.ri6X8GoR5i.Visible = true;
-                    this.y7XXq6v7Xs.Enabled = true;
+                    this.tmrTrayAnimation.Enabled = true;
                 }
             }
             catch (Exception ex)
@@ -473,7 +473,7 @@ namespace ASP
         {
             try
             {
-                this.y7XXq6v7Xs.Enabled = false;
+                this.tmrTrayAnimation.Enabled = false;
                 // The tooltip text depends on whether the window was last hidden to tray.
                 this.ri6X8GoR5i.Text = (this.minimizedToTray ? cResourceManager.LoadString("IDS_UI_NOTIFYICON_CONTEXTMENU_FORMAT_0x100B_IDS_NOTIFICATION_OPEN_PRODUCTNAME_FORMAT") : cGlobal.GetProductNameFromDesc());
                 this.ri6X8GoR5i.Icon = new Icon(Resources.ASP, new Size(16, 16));
@@ -673,7 +673,7 @@ namespace ASP
                             this.ri6X8GoR5i.Text = cGlobal.GetProductNameFromDesc();
                             cWin32APIs.ShowToFront(base.Handle);
                         }
-                        this.htlX2OsdFf.Enabled = false;
+                        this.tmrCheckIfProcessIsRunning.Enabled = false;
                         Application.DoEvents();
                     }
                 }

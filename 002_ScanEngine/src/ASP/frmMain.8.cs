@@ -32,7 +32,7 @@ namespace ASP
         /// <summary>
         /// Frame of the tray animation: 1, 2 or 3.
         /// </summary>
-        private int zWdXU8KMFJ;
+        private int iTrayAnimationFrame;
 
         /// <summary>
         /// Languages whose texts take the smaller font (the list of
@@ -751,7 +751,7 @@ namespace ASP
 
         /// <summary>
         /// A scan asked for by the service while hidden: the instance ends with the service
-        /// (htlX2OsdFf).
+        /// (tmrCheckIfProcessIsRunning).
         /// </summary>
         private void Yq7D0msP6B()
         {

@@ -15,9 +15,9 @@ namespace ASP
         private System.ComponentModel.BackgroundWorker backgroundWorkerCleanExp;
         private System.Timers.Timer MsyXaPTf96;
         internal System.Timers.Timer EABXbLVJZT;
-        private System.Timers.Timer htlX2OsdFf;
-        private System.Timers.Timer y7XXq6v7Xs;
-        private System.Timers.Timer aiKXxSMGUK;
+        private System.Timers.Timer tmrCheckIfProcessIsRunning;
+        private System.Timers.Timer tmrTrayAnimation;
+        private System.Timers.Timer tmrLiveHelp;
         private System.Windows.Forms.ContextMenuStrip HwVX43tmtn;
         private System.Windows.Forms.Panel panel3;
 
@@ -55,14 +55,14 @@ namespace ASP
             this.bgwStartupItems = new System.ComponentModel.BackgroundWorker();
             this.MsyXaPTf96 = new System.Timers.Timer();
             this.EABXbLVJZT = new System.Timers.Timer();
-            this.htlX2OsdFf = new System.Timers.Timer();
-            this.y7XXq6v7Xs = new System.Timers.Timer();
+            this.tmrCheckIfProcessIsRunning = new System.Timers.Timer();
+            this.tmrTrayAnimation = new System.Timers.Timer();
             this.NotifyIconContextMenu.SuspendLayout();
             this.panel3.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.MsyXaPTf96)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.EABXbLVJZT)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.htlX2OsdFf)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.y7XXq6v7Xs)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.tmrCheckIfProcessIsRunning)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.tmrTrayAnimation)).BeginInit();
             this.SuspendLayout();
             //
             // webMainWindow
@@ -160,8 +160,8 @@ namespace ASP
             // Timers run their handlers on the window's thread.
             // MsyXaPTf96: the scheduled-scan and threat reminder, once a minute.
             // EABXbLVJZT: the automatic update check, enabled with AutoUpdate.
-            // htlX2OsdFf: ends a hidden instance whose service has gone.
-            // y7XXq6v7Xs: the tray icon animation (InitializeTrayAnimation).
+            // tmrCheckIfProcessIsRunning: ends a hidden instance whose service has gone.
+            // tmrTrayAnimation: the tray icon animation (InitializeTrayAnimation).
             //
             this.MsyXaPTf96.Interval = cGlobal.iMinuteIntervalMs;
             this.MsyXaPTf96.SynchronizingObject = this;
@@ -169,14 +169,14 @@ namespace ASP
             this.EABXbLVJZT.Interval = cGlobal.iUpdateCheckIntervalMs;
             this.EABXbLVJZT.SynchronizingObject = this;
             this.EABXbLVJZT.Elapsed += new System.Timers.ElapsedEventHandler(this.tmrShowMinimizeBalloonTip_Elapsed);
-            this.htlX2OsdFf.Interval = cGlobal.iTenSecondIntervalMs;
-            this.htlX2OsdFf.SynchronizingObject = this;
-            this.htlX2OsdFf.Elapsed += new System.Timers.ElapsedEventHandler(this.tmrCheckIfProcessIsRunning_Elapsed);
-            this.y7XXq6v7Xs.SynchronizingObject = this;
+            this.tmrCheckIfProcessIsRunning.Interval = cGlobal.iTenSecondIntervalMs;
+            this.tmrCheckIfProcessIsRunning.SynchronizingObject = this;
+            this.tmrCheckIfProcessIsRunning.Elapsed += new System.Timers.ElapsedEventHandler(this.tmrCheckIfProcessIsRunning_Elapsed);
+            this.tmrTrayAnimation.SynchronizingObject = this;
             this.MsyXaPTf96.Enabled = false;
             this.EABXbLVJZT.Enabled = false;
-            this.htlX2OsdFf.Enabled = false;
-            this.y7XXq6v7Xs.Enabled = false;
+            this.tmrCheckIfProcessIsRunning.Enabled = false;
+            this.tmrTrayAnimation.Enabled = false;
             //
             // frmMain: borderless, without maximize box (CreateParams).
             //
@@ -195,8 +195,8 @@ namespace ASP
             this.panel3.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.MsyXaPTf96)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.EABXbLVJZT)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.htlX2OsdFf)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.y7XXq6v7Xs)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.tmrCheckIfProcessIsRunning)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.tmrTrayAnimation)).EndInit();
             this.ResumeLayout(false);
         }
 
