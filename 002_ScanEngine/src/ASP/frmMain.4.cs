@@ -218,7 +218,7 @@ namespace ASP
                 }
 
                 // Pending messages are pumped only when this flag is false.
-                if (cGlobal.g4qMjSg8W4 == false)
+                if (cGlobal.StartHidden == false)
                     Application.DoEvents();
             }
             catch (Exception ex)
@@ -551,7 +551,7 @@ namespace ASP
                         // Inform busy to plesk
                         if (INFORM_BUSY_TO_PB() == false)
                         {
-                            if (cGlobal.g4qMjSg8W4 == true)
+                            if (cGlobal.StartHidden == true)
                             {
                                 tmrCheckIfProcessIsRunning.Enabled = true;
                                 Yq7D0msP6B();
@@ -580,7 +580,7 @@ namespace ASP
                     else if (sParams.Length != 0 && sParams[0].ToLower() == EMTsF2yiTkU(774385564 ^ 775733180))  //open the last scan results with all results.
                     {
                         cGlobal.fkiMXteSeZ = false;
-                        cGlobal.g4qMjSg8W4 = false;
+                        cGlobal.StartHidden = false;
 
                         oUtilities.WriteToFile(EMTsF2yiTkU(unchecked(-(-1955968834)) ^ 1954616094) + sParams[0]);
 
@@ -603,7 +603,7 @@ namespace ASP
                     else if (sParams.Length != 0 && sParams[0].ToLower() == EMTsF2yiTkU(-1805159067 << 6 ^ 432657978))  //prompt scan results
                     {
                         cGlobal.fkiMXteSeZ = false;
-                        cGlobal.g4qMjSg8W4 = false;
+                        cGlobal.StartHidden = false;
 
                         oUtilities.WriteToFile(EMTsF2yiTkU(1832777025 ^ 1831424285) + sParams[0]);
 

@@ -445,8 +445,8 @@ namespace ASP
         {
             try
             {
-                // Does nothing while g4qMjSg8W4 is set. ShowWindow clears it.
-                if (!cGlobal.g4qMjSg8W4)
+                // Does nothing while StartHidden is set. ShowWindow clears it.
+                if (!cGlobal.StartHidden)
                 {
                     string text = cResourceManager.LoadString("IDS_UI_NOTIFYICON_OUTPUT_0x1022_IDS_NOTIFICATION_SCANNER_STARTED");
                     // Caps the text at 64 characters. A 70-character string becomes its first 61
@@ -512,8 +512,8 @@ namespace ASP
                 {
                     if (e.CloseReason != CloseReason.WindowsShutDown && e.CloseReason != CloseReason.TaskManagerClosing)
                     {
-                        // While FT4Njmr8NW() is true, the close is refused with a message.
-                        // Y9X8xo9HAY takes priority over ifw8ItLq1q in choosing the text. Menu
+                        // While IsScanOpen() is true, the close is refused with a message.
+                        // IsScanRunning takes priority over bIsUpdateRunning in choosing the text. Menu
                         // item 2 stays disabled while the box is open.
                         if (cGlobal.IsScanOpen())
                         {
@@ -576,7 +576,7 @@ namespace ASP
         {
             try
             {
-                if (!cGlobal.g4qMjSg8W4)
+                if (!cGlobal.StartHidden)
                 {
                     this.minimizedToTray = true;
                     this.Hide();
@@ -587,7 +587,7 @@ namespace ASP
                 {
                     this.minimizedToTray = true;
                     this.Hide();
-                    // With g4qMjSg8W4 set, the icon is shown only when the first command-line
+                    // With StartHidden set, the icon is shown only when the first command-line
                     // parameter is "qs" in any case, and hidden only when there are no parameters.
                     // Any other first parameter leaves its visibility as it was.
                     if (this.COMMAND_LINE_PARAM.Count > 0)
@@ -612,7 +612,7 @@ namespace ASP
         /// <summary>
         /// The Document check runs through webMainWindow.UIThread before anything else. When
         /// Document is null, no window is shown, and the host hears of a failed database update
-        /// only if lCXMyKoij1 has entries.
+        /// only if CommandLineArgs has entries.
         /// </summary>
         public void ShowWindow()
         {
@@ -642,7 +642,7 @@ namespace ASP
                         // Clearing these re-enables the balloons gated in ShowNotifyIcon and the
                         // animation gated in StartTrayAnimation.
                         cGlobal.fkiMXteSeZ = false;
-                        cGlobal.g4qMjSg8W4 = false;
+                        cGlobal.StartHidden = false;
                         base.ShowInTaskbar = true;
                         if (this.minimizedToTray || base.WindowState == FormWindowState.Minimized)
                         {
@@ -724,7 +724,7 @@ namespace ASP
 
         /// <summary>
         /// FormClosing lets the close through only when Kdi8yZ0TvP is set, and here it is set only
-        /// when ExitOnClose is false. While Y9X8xo9HAY or ifw8ItLq1q is set, the window is shown
+        /// when ExitOnClose is false. While IsScanRunning or bIsUpdateRunning is set, the window is shown
         /// with a message instead of closing.
         /// </summary>
         private void ExitToolStripMenuItemClick(object sender, EventArgs e)

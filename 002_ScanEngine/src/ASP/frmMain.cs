@@ -156,7 +156,7 @@ namespace ASP
 
                 // A hidden start only suppresses showing when the page refuses unloading. The tray
                 // balloon then tells the user the program is running.
-                if (cGlobal.g4qMjSg8W4 && !bAllowUnloading)
+                if (cGlobal.StartHidden && !bAllowUnloading)
                 {
                     base.SetVisibleCore(false);
                     showBalloontip();
@@ -261,7 +261,7 @@ namespace ASP
 
                     if (cGlobal.CommandLineArgs.Contains(StringDecoder.Decode(316477908 ^ 315202282)))
                     {
-                        cGlobal.g4qMjSg8W4 = true;
+                        cGlobal.StartHidden = true;
                         ri6X8GoR5i.Visible = false;
                         m_bShowSplash = false;
                         // The network-check timer runs in hidden mode only when the launch did not
@@ -283,7 +283,7 @@ namespace ASP
                     {
                         COMMAND_LINE_PARAM = new List<string>(cGlobal.CommandLineArgs);
                         cGlobal.ContextMenuInvoked = true;
-                        cGlobal.g4qMjSg8W4 = true;
+                        cGlobal.StartHidden = true;
                         LAUNCHED_FROM_STARTUP = true;
                         ri6X8GoR5i.Visible = false;
 

@@ -29,7 +29,7 @@ namespace ScanEngine
         /// <summary>
         /// Started hidden: no window, no balloons, no tray animation until ShowWindow.
         /// </summary>
-        internal static bool g4qMjSg8W4;
+        internal static bool StartHidden;
 
         /// <summary>
         /// Tray balloons are held back (ShowNotifyIcon).
