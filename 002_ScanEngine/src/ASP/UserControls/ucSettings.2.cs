@@ -65,7 +65,7 @@ namespace ASP.UserControls
 			// Persisting happens last, after every engine field above has been set.
 			ScanEngine.cGlobal.oScanSettings.SaveCustomScanSettings();
 			}catch(Exception Ex){
-				dj62LEkGdk.WriteToFile(string.Format("Error in ucSettings.cs --> SaveScanSettings. ERROR = [{0}]", Ex.Message));
+				m_oUtils.WriteToFile(string.Format("Error in ucSettings.cs --> SaveScanSettings. ERROR = [{0}]", Ex.Message));
 			}
 		}
 
@@ -84,7 +84,7 @@ namespace ASP.UserControls
 					this.SaveScanSettings();
 				}		
 			}catch(Exception Ex){
-				dj62LEkGdk.WriteToFile(string.Format("Error in ucSettings.cs --> btnSave_Click. ERROR = [{0}]", Ex.Message));
+				m_oUtils.WriteToFile(string.Format("Error in ucSettings.cs --> btnSave_Click. ERROR = [{0}]", Ex.Message));
 			}
 		}
 		
@@ -113,7 +113,7 @@ namespace ASP.UserControls
 				((frmMain)base.Parent).ShowScanner(false);
 
 			}catch(Exception Ex){
-				dj62LEkGdk.WriteToFile(string.Format("Error in ucSettings.cs --> btnStartScan_Click. ERROR = [{0}]", Ex.Message));				
+				m_oUtils.WriteToFile(string.Format("Error in ucSettings.cs --> btnStartScan_Click. ERROR = [{0}]", Ex.Message));				
 			}
 		}
 
@@ -154,7 +154,7 @@ namespace ASP.UserControls
 					}
 				}
 			}catch(Exception Ex){
-				dj62LEkGdk.WriteToFile(string.Format("Error in ucSettings.cs --> btnIgnoreFolder_Click. ERROR = [{0}]", Ex.Message));
+				m_oUtils.WriteToFile(string.Format("Error in ucSettings.cs --> btnIgnoreFolder_Click. ERROR = [{0}]", Ex.Message));
 			}
 		}
 
@@ -177,7 +177,7 @@ namespace ASP.UserControls
 				}
 				openFileDialog.Dispose();
 			}catch(Exception Ex){
-				dj62LEkGdk.WriteToFile(string.Format("Error in ucSettings.cs --> btnIgnoreFile_Click. ERROR = [{0}]", Ex.Message));
+				m_oUtils.WriteToFile(string.Format("Error in ucSettings.cs --> btnIgnoreFile_Click. ERROR = [{0}]", Ex.Message));
 			}
 		}
 		
@@ -205,7 +205,7 @@ namespace ASP.UserControls
 					MessageBoxEx.Show(this, ScanEngine.Core.cResourceManager.LoadString("AOfzbcwtKV"), ScanEngine.cGlobal.GetProductNameFromDesc(), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 				}
 			}catch(Exception Ex){
-				dj62LEkGdk.WriteToFile(string.Format("Error in ucSettings.cs --> btnRemoveIgnore_Click. ERROR = [{0}]", Ex.Message));
+				m_oUtils.WriteToFile(string.Format("Error in ucSettings.cs --> btnRemoveIgnore_Click. ERROR = [{0}]", Ex.Message));
 			}
 		}
 
@@ -224,7 +224,7 @@ namespace ASP.UserControls
 				// Delete stays disabled while the list is empty.
 				this.cBtnExcDelete.Enabled = this.clbExclusions.Items.Count > 0;
 			}catch(Exception Ex){
-				dj62LEkGdk.WriteToFile(string.Format("Error in ucSettings.cs --> RefillExclusionList. ERROR = [{0}]", Ex.Message));				
+				m_oUtils.WriteToFile(string.Format("Error in ucSettings.cs --> RefillExclusionList. ERROR = [{0}]", Ex.Message));				
 			}
 		}
 		
@@ -233,10 +233,10 @@ namespace ASP.UserControls
 		/// </summary>
 		private const string CreateScheduleDetailTable = "CREATE TABLE ScheduleDetail (ID INTEGER PRIMARY KEY, ScheduleType INTEGER, Monday INTEGER, Tuesday INTEGER, Wednesday INTEGER, Thursday INTEGER, Friday INTEGER, Saturday INTEGER, Sunday INTEGER, SpecificDate INTEGER, TriggerType INTEGER, ScheduleTime TEXT, ScanType INTEGER, CreatedOn TEXT)";
 
-		private void V9HbRExtSe(int specificDate, DateTime scheduleTime)
+		private void SaveSchedule(int specificDate, DateTime scheduleTime)
 		{
 			try{
-				this.rj726s5rBK.CreateConnection(this.dj62LEkGdk.getAppDataApplicationPath(), "ScanSchedule.db", false, true);
+				this.m_oSqliteFunctions.CreateConnection(this.m_oUtils.getAppDataApplicationPath(), "ScanSchedule.db", false, true);
 				// Schedule type is 4 when no schedule radio is checked. Types 0 to 3 follow the
 				// radio order.
 				int scheduleType = 4;
@@ -296,16 +296,16 @@ namespace ASP.UserControls
 				{
 					triggerType = 1;
 				}
-				if (!this.rj726s5rBK.doesTableExist("ScheduleDetail"))
+				if (!this.m_oSqliteFunctions.doesTableExist("ScheduleDetail"))
 				{
-					this.rj726s5rBK.deleteData(CreateScheduleDetailTable);
+					this.m_oSqliteFunctions.deleteData(CreateScheduleDetailTable);
 					string sql = "UPDATE ScheduleDetail SET [ScheduleType]= " + monday.ToString() + " WHERE ID=7002";
-					this.rj726s5rBK.deleteData(sql);
+					this.m_oSqliteFunctions.deleteData(sql);
 				}
-				if (this.rj726s5rBK.doesTableExist("ScheduleDetail"))
+				if (this.m_oSqliteFunctions.doesTableExist("ScheduleDetail"))
 				{
 					// Deleting every row first keeps at most one schedule row in the table.
-					this.rj726s5rBK.deleteData("DELETE FROM ScheduleDetail");
+					this.m_oSqliteFunctions.deleteData("DELETE FROM ScheduleDetail");
 					// Schedule type 0 writes no row, leaving the table empty.
 					if (scheduleType != 0)
 					{
@@ -335,11 +335,11 @@ namespace ASP.UserControls
 							scheduleTime.ToString(),
 							"',0, CURRENT_TIMESTAMP)"
 						});
-						this.rj726s5rBK.deleteData(sql);
+						this.m_oSqliteFunctions.deleteData(sql);
 					}
 				}
 			}catch(Exception Ex){
-				dj62LEkGdk.WriteToFile(string.Format("Error in ucSettings.cs --> SaveSchedule. ERROR = [{0}]", Ex.Message));								
+				m_oUtils.WriteToFile(string.Format("Error in ucSettings.cs --> SaveSchedule. ERROR = [{0}]", Ex.Message));								
 			}
 		}
 
@@ -357,7 +357,7 @@ namespace ASP.UserControls
 				Trigger trigger = this.DisplayPresentSchedules(ref eScanType);
 				if (trigger != null)
 				{
-					this.rj726s5rBK.CreateConnection(this.dj62LEkGdk.getAppDataApplicationPath(), "ScanSchedule.db", false, true);
+					this.m_oSqliteFunctions.CreateConnection(this.m_oUtils.getAppDataApplicationPath(), "ScanSchedule.db", false, true);
 					int monday = 0;
 					int tuesday = 0;
 					int wednesday = 0;
@@ -458,17 +458,17 @@ namespace ASP.UserControls
 					}
 					// Stored as 1 only for DeepScan and 0 for every other scan type.
 					int deepScan = Convert.ToInt32(eScanType == ScanEngine.Core.cEnums.eScanType.DeepScan);
-					if (!this.rj726s5rBK.doesTableExist("ScheduleDetail"))
+					if (!this.m_oSqliteFunctions.doesTableExist("ScheduleDetail"))
 					{
-						this.rj726s5rBK.deleteData(CreateScheduleDetailTable);
+						this.m_oSqliteFunctions.deleteData(CreateScheduleDetailTable);
 						string sql = "UPDATE ScheduleDetail SET [ScheduleType]= " + deepScan.ToString() + " WHERE ID=7002";
-						this.rj726s5rBK.deleteData(sql);
+						this.m_oSqliteFunctions.deleteData(sql);
 					}
-					if (this.rj726s5rBK.doesTableExist("ScheduleDetail"))
+					if (this.m_oSqliteFunctions.doesTableExist("ScheduleDetail"))
 					{
 						// The table is cleared before the insert, so the row always reflects the
 						// current trigger.
-						this.rj726s5rBK.deleteData("DELETE FROM ScheduleDetail");
+						this.m_oSqliteFunctions.deleteData("DELETE FROM ScheduleDetail");
 						// A trigger type of 0 stores nothing, leaving the table empty.
 						if (triggerType != 0)
 						{
@@ -498,7 +498,7 @@ namespace ASP.UserControls
 								runtime.ToString(),
 								"',1, CURRENT_TIMESTAMP)"
 							});
-							this.rj726s5rBK.deleteData(sql);
+							this.m_oSqliteFunctions.deleteData(sql);
 						}
 					}
 				}
@@ -506,15 +506,15 @@ namespace ASP.UserControls
 				{
 					// With no matching task, the stored schedule is cleared so the database agrees
 					// with the task scheduler.
-					this.rj726s5rBK.CreateConnection(this.dj62LEkGdk.getAppDataApplicationPath(), "ScanSchedule.db", false, true);
-					if (this.rj726s5rBK.doesTableExist("ScheduleDetail"))
+					this.m_oSqliteFunctions.CreateConnection(this.m_oUtils.getAppDataApplicationPath(), "ScanSchedule.db", false, true);
+					if (this.m_oSqliteFunctions.doesTableExist("ScheduleDetail"))
 					{
-						this.rj726s5rBK.deleteData("DELETE FROM ScheduleDetail");
+						this.m_oSqliteFunctions.deleteData("DELETE FROM ScheduleDetail");
 					}
 				}
 				this.LoadScheduleData();
 			}catch(Exception Ex){
-				dj62LEkGdk.WriteToFile(string.Format("Error in ucSettings.cs --> SaveSchedule. ERROR = [{0}]", Ex.Message));										
+				m_oUtils.WriteToFile(string.Format("Error in ucSettings.cs --> SaveSchedule. ERROR = [{0}]", Ex.Message));										
 			}
 		}
 
@@ -569,7 +569,7 @@ namespace ASP.UserControls
 				}
 				rootFolder = null;
 			}catch(Exception Ex){
-				dj62LEkGdk.WriteToFile(string.Format("Error in ucSettings.cs --> DisplayPresentSchedules. ERROR = [{0}]", Ex.Message));														
+				m_oUtils.WriteToFile(string.Format("Error in ucSettings.cs --> DisplayPresentSchedules. ERROR = [{0}]", Ex.Message));														
 			}
 			return result;
 		}

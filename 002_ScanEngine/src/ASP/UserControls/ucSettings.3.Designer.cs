@@ -64,7 +64,7 @@ namespace ASP.UserControls
 
         private bool WriteLogLine(string line)
         {
-            dj62LEkGdk.WriteToFile(line);
+            m_oUtils.WriteToFile(line);
             return true;
         }
 

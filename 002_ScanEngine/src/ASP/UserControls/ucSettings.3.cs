@@ -39,11 +39,11 @@ namespace ASP.UserControls
             optAtGivenTime.Checked = true;
             try
             {
-                rj726s5rBK.CreateConnection(dj62LEkGdk.getAppDataApplicationPath(), "ScanSchedule.db", false, true);
-                if (rj726s5rBK.doesTableExist("ScheduleDetail"))
+                m_oSqliteFunctions.CreateConnection(m_oUtils.getAppDataApplicationPath(), "ScanSchedule.db", false, true);
+                if (m_oSqliteFunctions.doesTableExist("ScheduleDetail"))
                 {                    
                     string getMachineInfoQuery = string.Format("SELECT ID, ScheduleType, Monday, Tuesday, Wednesday, Thursday, Friday, Saturday, Sunday, SpecificDate, TriggerType, ScheduleTime FROM ScheduleDetail");                
-                    SQLiteDataReader getMachineInfoData = rj726s5rBK.SelectDataReader(getMachineInfoQuery);
+                    SQLiteDataReader getMachineInfoData = m_oSqliteFunctions.SelectDataReader(getMachineInfoQuery);
                     while (getMachineInfoData.Read())
                     {
                         if (getMachineInfoData[1] != null)
@@ -52,7 +52,7 @@ namespace ASP.UserControls
                             // Any stored type above 0 marks a task as registered. SaveData uses
                             // this flag to decide whether the old task has to be deleted or
                             // replaced.
-                            if (TaskType > 0) { uIg2TMMwcO = true; }
+                            if (TaskType > 0) { m_bisInitAppSched = true; }
                             switch (TaskType)
                             {
                                 case 1:
@@ -115,22 +115,22 @@ namespace ASP.UserControls
 
 
                                     rbDisableSchedule.Checked = true;
-                                    V9HbRExtSe(0, scheduleDate);
+                                    SaveSchedule(0, scheduleDate);
                                     // The recursion ends because the stored type is now 0, so this
                                     // branch is not entered a second time.
                                     LoadScheduleData();
                                     // The recursive call reopened this connection, so it is closed
                                     // here before returning early. The end of the outer loop is
                                     // never reached on this path.
-                                    rj726s5rBK.oConnection.Close();
+                                    m_oSqliteFunctions.oConnection.Close();
                                     return;
                                 }
                             }
-                            catch (Exception ex) { dj62LEkGdk.WriteToFile(String.Format("Failed to target the create one-time schedule ! {0}", ex.Message)); }
+                            catch (Exception ex) { m_oUtils.WriteToFile(String.Format("Failed to target the create one-time schedule ! {0}", ex.Message)); }
                         }
                         aGcxDZhkDD.Text = GetScheduleStatus(TaskType, iWeekCount, scheduleDate) + ".";
                     }
-                    rj726s5rBK.oConnection.Close();
+                    m_oSqliteFunctions.oConnection.Close();
                 }
 
                 // The schedule detail controls are disabled while the "never" option is selected.
@@ -146,7 +146,7 @@ namespace ASP.UserControls
             }
             catch (Exception ex)
             {
-                dj62LEkGdk.WriteToFile(String.Format("Failed to retrieve schedule information ! {0}", ex.Message));
+                m_oUtils.WriteToFile(String.Format("Failed to retrieve schedule information ! {0}", ex.Message));
             }
         }
 
@@ -203,7 +203,7 @@ namespace ASP.UserControls
             }
             catch (Exception ex)
             {
-                dj62LEkGdk.WriteToFile(String.Format("Failed to process your selection! {0}", ex.Message));
+                m_oUtils.WriteToFile(String.Format("Failed to process your selection! {0}", ex.Message));
             }
             return ReturnStatus;
         }
@@ -339,7 +339,7 @@ namespace ASP.UserControls
             }
             catch (Exception ex)
             {
-                dj62LEkGdk.WriteToFile(String.Format("{0}, {1}", this, ex.Message));
+                m_oUtils.WriteToFile(String.Format("{0}, {1}", this, ex.Message));
             }
 
             return Weeks;
@@ -355,7 +355,7 @@ namespace ASP.UserControls
                 if (rkRegKey != null)
                 {
                     if (Convert.ToInt32(rkRegKey.GetValue("Start")) == 4)
-                        dj62LEkGdk.ExecuteProcess("sc", "config \"" + serviceName + "\"" + " start= auto", false, true, true);
+                        m_oUtils.ExecuteProcess("sc", "config \"" + serviceName + "\"" + " start= auto", false, true, true);
                     rkRegKey.Close();
                 }
 
@@ -367,7 +367,7 @@ namespace ASP.UserControls
             }
             catch (Exception ex)
             {
-                dj62LEkGdk.WriteToFile(String.Format("{0}, {1}", this, ex.Message));
+                m_oUtils.WriteToFile(String.Format("{0}, {1}", this, ex.Message));
             }
             return blValve;
         }
@@ -480,11 +480,11 @@ namespace ASP.UserControls
                         // the scheduler.
                         if (rbDisableSchedule.Checked == true)
                         {
-                            if (uIg2TMMwcO)
+                            if (m_bisInitAppSched)
                             {
                                 sTaskScheduler.DeleteSchedule(taskName);
-                                create = uIg2TMMwcO = false;
-                                V9HbRExtSe(itrigWeek, dt);
+                                create = m_bisInitAppSched = false;
+                                SaveSchedule(itrigWeek, dt);
                                 ScanEngine.cGlobal.oRegistrySettings.PbScheduleTime = DateTime.MinValue;///Resetting Datetime made us enable for next schedule
                                 MessageBoxEx.Show(this, ScanEngine.Core.cResourceManager.LoadString("MASTER_SECT_27_Scheduler"),
                                                    ScanEngine.cGlobal.GetProductNameFromDesc(),
@@ -507,7 +507,7 @@ namespace ASP.UserControls
 
 
                             // With create starting as true, this line never changes the outcome.
-                            if (uIg2TMMwcO) { create = true; }
+                            if (m_bisInitAppSched) { create = true; }
                             if (create == true)
                             {
                                 td.Principal.LogonType = TaskLogonType.InteractiveToken;
@@ -538,9 +538,9 @@ namespace ASP.UserControls
                                     String str1 = Encoding.Unicode.GetString(bytes);
 
                                     taskSvr.RootFolder.RegisterTaskDefinition(str1, td);
-                                    uIg2TMMwcO = true;
+                                    m_bisInitAppSched = true;
 
-                                    V9HbRExtSe(itrigWeek, dt);
+                                    SaveSchedule(itrigWeek, dt);
                                     // The task is looked up again after registration so the next
                                     // run time comes from the scheduler itself.
                                     Task oScheduleInfo = taskSvr.RootFolder.Tasks[taskName];
@@ -556,7 +556,7 @@ namespace ASP.UserControls
                         }
                         else
                         {
-                            // TrWiwEV0IB returned false here. Only a one-time schedule aborts the
+                            // IsSchedTimeFuture returned false here. Only a one-time schedule aborts the
                             // save, while daily and weekly plans continue to the general settings.
                             if (rbMonthly.Checked == true)
                             {
@@ -576,7 +576,7 @@ namespace ASP.UserControls
                         bool bSaveDefaultSettings = ScanEngine.cGlobal.oScanSettings.SaveGeneralSettings();
                         // This message shows only when no task is registered after this save and
                         // the general settings were saved.
-                        if (uIg2TMMwcO == false && bSaveDefaultSettings == true)
+                        if (m_bisInitAppSched == false && bSaveDefaultSettings == true)
                         {
                             MessageBoxEx.Show(this, ScanEngine.Core.cResourceManager.LoadString("MASTER_SECT_30_Scheduler"),
                                                    ScanEngine.cGlobal.GetProductNameFromDesc(),
@@ -588,7 +588,7 @@ namespace ASP.UserControls
                     }
                     catch (Exception ex)
                     {
-                        dj62LEkGdk.WriteToFile(String.Format("{0}, {1}", this, ex.Message));
+                        m_oUtils.WriteToFile(String.Format("{0}, {1}", this, ex.Message));
                     }
                     finally
                     {
@@ -610,7 +610,7 @@ namespace ASP.UserControls
             }
             catch (Exception ex)
             {
-                dj62LEkGdk.WriteToFile(String.Format("{0}, {1}", this, ex.Message));
+                m_oUtils.WriteToFile(String.Format("{0}, {1}", this, ex.Message));
             }
         }
     }

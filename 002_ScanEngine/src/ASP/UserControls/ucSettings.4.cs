@@ -72,8 +72,8 @@ namespace ASP.UserControls
             }
             catch (Exception ex)
             {
-                dj62LEkGdk.WriteToFile(string.Format("Exception ={0}; Message={1}", this, ex.Message));
-                dj62LEkGdk.WriteToFile(string.Format("Schedule task creation failed ={0}; Message={1}", this, ex.Message));
+                m_oUtils.WriteToFile(string.Format("Exception ={0}; Message={1}", this, ex.Message));
+                m_oUtils.WriteToFile(string.Format("Schedule task creation failed ={0}; Message={1}", this, ex.Message));
             }
             finally
             {
@@ -165,7 +165,7 @@ namespace ASP.UserControls
             }
             catch (Exception ex)
             {
-                dj62LEkGdk.WriteToFile(string.Format("Exception ={0}; Message={1}", this.Name, ex.Message));
+                m_oUtils.WriteToFile(string.Format("Exception ={0}; Message={1}", this.Name, ex.Message));
             }
         }
 
@@ -228,7 +228,7 @@ namespace ASP.UserControls
             }
             catch (Exception ex)
             {
-                dj62LEkGdk.WriteToFile(string.Format("Exception ={0}; Message={1}", this, ex.Message));
+                m_oUtils.WriteToFile(string.Format("Exception ={0}; Message={1}", this, ex.Message));
             }
         }
 
@@ -258,7 +258,7 @@ namespace ASP.UserControls
             }
             catch (Exception ex)
             {
-                dj62LEkGdk.WriteToFile(string.Format("Exception ={0}; Message={1}", this, ex.Message));
+                m_oUtils.WriteToFile(string.Format("Exception ={0}; Message={1}", this, ex.Message));
             }
         }
         private void bgwUpdate_DoWork(Object sender, DoWorkEventArgs e)
@@ -272,7 +272,7 @@ namespace ASP.UserControls
             }
             catch (Exception ex)
             {
-                dj62LEkGdk.WriteToFile(string.Format("Exception ={0}; Message={1}", this, ex.Message));
+                m_oUtils.WriteToFile(string.Format("Exception ={0}; Message={1}", this, ex.Message));
             }
         }
 
@@ -326,7 +326,7 @@ namespace ASP.UserControls
             }
             catch (Exception ex)
             {
-                dj62LEkGdk.WriteToFile(string.Format("Exception ={0}; Message={1}", this, ex.Message));
+                m_oUtils.WriteToFile(string.Format("Exception ={0}; Message={1}", this, ex.Message));
             }
 
         }
@@ -404,7 +404,7 @@ namespace ASP.UserControls
             }
             catch (Exception ex)
             {
-                dj62LEkGdk.WriteToFile(string.Format("Exception ={0}; Message={1}", this, ex.Message));
+                m_oUtils.WriteToFile(string.Format("Exception ={0}; Message={1}", this, ex.Message));
             }
         }
 
@@ -449,7 +449,7 @@ namespace ASP.UserControls
             }
             catch (Exception ex)
             {
-                dj62LEkGdk.WriteToFile(string.Format("Exception ={0}; Message={1}", this, ex.Message));
+                m_oUtils.WriteToFile(string.Format("Exception ={0}; Message={1}", this, ex.Message));
             }
         }
 
@@ -514,7 +514,7 @@ namespace ASP.UserControls
             }
             catch (Exception ex)
             {
-                dj62LEkGdk.WriteToFile(string.Format("Exception ={0}; Message={1}", this, ex.Message));
+                m_oUtils.WriteToFile(string.Format("Exception ={0}; Message={1}", this, ex.Message));
             }
 
         }
@@ -582,7 +582,7 @@ namespace ASP.UserControls
 
             catch (Exception ex)
             {
-                dj62LEkGdk.WriteToFile(string.Format("Exception ={0}; Message={1}", this, ex.Message));
+                m_oUtils.WriteToFile(string.Format("Exception ={0}; Message={1}", this, ex.Message));
             }
         }
 
@@ -684,7 +684,7 @@ namespace ASP.UserControls
             }
             catch (Exception ex)
             {
-                dj62LEkGdk.WriteToFile(string.Format("Exception ={0}; Message={1}", this, ex.Message));
+                m_oUtils.WriteToFile(string.Format("Exception ={0}; Message={1}", this, ex.Message));
                 status = false;
             }
             return status;

@@ -79,7 +79,7 @@ namespace ASP.UserControls
             }
             catch (Exception ex)
             {
-                dj62LEkGdk.WriteToFile(string.Format("Class : {0}, Method : cBtnUpdateStop_Click, Exception : {1}", this, ex.Message));
+                m_oUtils.WriteToFile(string.Format("Class : {0}, Method : cBtnUpdateStop_Click, Exception : {1}", this, ex.Message));
             }
         }       
 
@@ -148,7 +148,7 @@ namespace ASP.UserControls
             }
             catch (Exception ex)
             {
-                dj62LEkGdk.WriteToFile(string.Format("Class : {0}, Method : SetWizardState, Exception : {1}", this, ex.Message));
+                m_oUtils.WriteToFile(string.Format("Class : {0}, Method : SetWizardState, Exception : {1}", this, ex.Message));
             }
         }
         
@@ -174,7 +174,7 @@ namespace ASP.UserControls
             }
             catch (Exception ex)
             {
-                dj62LEkGdk.WriteToFile(string.Format("Class : {0}, Method : chkAutoUpdate_CheckedChanged, Exception : {1}", this, ex.Message));
+                m_oUtils.WriteToFile(string.Format("Class : {0}, Method : chkAutoUpdate_CheckedChanged, Exception : {1}", this, ex.Message));
             }
         }
 
@@ -256,7 +256,7 @@ namespace ASP.UserControls
             }
             catch (Exception ex)
             {
-                dj62LEkGdk.WriteToFile(string.Format("Class : {0}, Method : ApplyInternetSettings, Exception : {1}", this.Name, ex.Message));
+                m_oUtils.WriteToFile(string.Format("Class : {0}, Method : ApplyInternetSettings, Exception : {1}", this.Name, ex.Message));
             }
         }
 
@@ -317,7 +317,7 @@ namespace ASP.UserControls
             }
             catch (Exception ex)
             {
-                dj62LEkGdk.WriteToFile(string.Format("Class : {0}, Method : SetInternetSettingsTab, Exception : {1}", this.Name, ex.Message));
+                m_oUtils.WriteToFile(string.Format("Class : {0}, Method : SetInternetSettingsTab, Exception : {1}", this.Name, ex.Message));
             }
         }
 
@@ -387,7 +387,7 @@ namespace ASP.UserControls
                     if (lstScanPath.Count == 0)
                     {
                         //System Drives available in the system
-                        dj62LEkGdk.GetSystemDrives().All(strLocalDrive =>
+                        m_oUtils.GetSystemDrives().All(strLocalDrive =>
                         {
                             // A drive letter such as "D" becomes the path "D:\" with value 1,
                             // meaning selected.
@@ -406,7 +406,7 @@ namespace ASP.UserControls
             }
             catch (Exception ex)
             {
-                dj62LEkGdk.WriteToFile(string.Format("Class : {0}, Method : rbDeepScan_Click, Exception : {1}", this, ex.Message));
+                m_oUtils.WriteToFile(string.Format("Class : {0}, Method : rbDeepScan_Click, Exception : {1}", this, ex.Message));
             }
         }
 
@@ -447,7 +447,7 @@ namespace ASP.UserControls
             }
             catch (Exception ex)
             {
-                dj62LEkGdk.WriteToFile(string.Format("Class : {0}, Method : rbCustomScan_Click, Exception : {1}", this, ex.Message));
+                m_oUtils.WriteToFile(string.Format("Class : {0}, Method : rbCustomScan_Click, Exception : {1}", this, ex.Message));
             }
         }
 
@@ -473,7 +473,7 @@ namespace ASP.UserControls
             }
             catch (Exception ex)
             {
-                dj62LEkGdk.WriteToFile(string.Format("Class : {0}, Method : rbQuickScan_Click, Exception : {1}", this, ex.Message));
+                m_oUtils.WriteToFile(string.Format("Class : {0}, Method : rbQuickScan_Click, Exception : {1}", this, ex.Message));
             }
         }
 
@@ -542,7 +542,7 @@ namespace ASP.UserControls
             }
             catch (Exception ex)
             {
-                dj62LEkGdk.WriteToFile(string.Format("Class : {0}, Method : clbScanDrives_ItemCheck, Exception : {1}", this, ex.Message));
+                m_oUtils.WriteToFile(string.Format("Class : {0}, Method : clbScanDrives_ItemCheck, Exception : {1}", this, ex.Message));
             }
         }
 
@@ -652,7 +652,7 @@ namespace ASP.UserControls
             }
             catch (Exception ex)
             {
-                dj62LEkGdk.WriteToFile(string.Format("Class : {0}, Method : SetIPMSchedular, Exception : {1}", this, ex.Message));
+                m_oUtils.WriteToFile(string.Format("Class : {0}, Method : SetIPMSchedular, Exception : {1}", this, ex.Message));
                 return;
             }
             finally
@@ -745,7 +745,7 @@ namespace ASP.UserControls
 
                     case eIPMScheduleStatus.Generate_UID:
                         //File name for ipm.ini
-                        string filename = System.IO.Path.Combine(dj62LEkGdk.getAppDataApplicationPath(), "ipm.ini");
+                        string filename = System.IO.Path.Combine(m_oUtils.getAppDataApplicationPath(), "ipm.ini");
                         //Frame arguments for uid generation
                         strArguments = string.Format("-c uid -f {0}", filename);
                         break;
@@ -771,7 +771,7 @@ namespace ASP.UserControls
             }
             catch (Exception ex)
             {
-                dj62LEkGdk.WriteToFile(string.Format("Method : CreateOrUpdateIPMSchedular, Schedule Status : {0}, Exception : {1}", eUpdateSchedule.ToString(), ex.Message));
+                m_oUtils.WriteToFile(string.Format("Method : CreateOrUpdateIPMSchedular, Schedule Status : {0}, Exception : {1}", eUpdateSchedule.ToString(), ex.Message));
             }
         }
 

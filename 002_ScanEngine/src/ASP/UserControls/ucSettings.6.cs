@@ -83,7 +83,7 @@ namespace ASP.UserControls
 
             }
             catch(Exception _Exc) {
-                dj62LEkGdk.WriteToFile(String.Format("Exception (TakeAction) in {0} :{1}", this, _Exc.Message));
+                m_oUtils.WriteToFile(String.Format("Exception (TakeAction) in {0} :{1}", this, _Exc.Message));
             }
         }
 
@@ -109,7 +109,7 @@ namespace ASP.UserControls
             }
             catch (Exception ex)
             {
-                dj62LEkGdk.WriteToFile("cGlobalMethods::IsWinVistaOrHigher() - " + ex.Message);
+                m_oUtils.WriteToFile("cGlobalMethods::IsWinVistaOrHigher() - " + ex.Message);
             }
 
             return bResult;
@@ -125,14 +125,14 @@ namespace ASP.UserControls
                 //-------------------------------------------------------------
                 // IP Management Notifications / New Features Alert 
                 //-------------------------------------------------------------
-                if (dj62LEkGdk.IsTaskExists(cGlobal.SR_IPM_SCHEDULE_NAME_NEW))               
+                if (m_oUtils.IsTaskExists(cGlobal.SR_IPM_SCHEDULE_NAME_NEW))               
                     chkLockComputer.Checked = true;
                 else
                     chkLockComputer.Checked = false;
 
                 if (IsWinVistaOrHigher())
                 {
-                    if (dj62LEkGdk.IsTaskExists(cGlobal.StartupTaskName))
+                    if (m_oUtils.IsTaskExists(cGlobal.StartupTaskName))
                         chkDisableOnBattery.Checked = true;
                     else
                         chkDisableOnBattery.Checked = false;
@@ -147,7 +147,7 @@ namespace ASP.UserControls
             }
             catch (Exception ex)
             {
-                dj62LEkGdk.WriteToFile(String.Format("Exception - {0} UpdateUI - {1}", this, ex.Message));
+                m_oUtils.WriteToFile(String.Format("Exception - {0} UpdateUI - {1}", this, ex.Message));
             }
             finally
             {
@@ -162,9 +162,9 @@ namespace ASP.UserControls
 
         protected override void Dispose(bool disposing)
         {
-            if (disposing && (I4y2jeqoMh != null))
+            if (disposing && (components != null))
             {
-                I4y2jeqoMh.Dispose();
+                components.Dispose();
             }
             base.Dispose(disposing);
         }

@@ -19,8 +19,8 @@ namespace ASP.UserControls
     {
         #region private members
 
-        private readonly CUtils dj62LEkGdk = new CUtils();
-        private readonly cSQliteFunction rj726s5rBK = new cSQliteFunction();
+        private readonly CUtils m_oUtils = new CUtils();
+        private readonly cSQliteFunction m_oSqliteFunctions = new cSQliteFunction();
         private bool m_bIsWebConnected = false;
 
         /// <summary>
@@ -54,7 +54,7 @@ namespace ASP.UserControls
 
         private bool m_bStartScanAfterUpdate = false;
 
-        private bool uIg2TMMwcO = false;
+        private bool m_bisInitAppSched = false;
 
         private string m_sBackupDir = string.Empty;
 
@@ -62,7 +62,7 @@ namespace ASP.UserControls
 
         #region designer members
 
-        private IContainer I4y2jeqoMh;
+        private IContainer components;
         public cTab cTabMainSettings;
         private TabPage tabPageCustomScan;
         private TabPage tabPageIgnorelist;

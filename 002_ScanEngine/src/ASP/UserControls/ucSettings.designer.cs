@@ -152,7 +152,7 @@ namespace ASP.UserControls
                 }
                 catch (Exception exception)
                 {
-                    this.dj62LEkGdk.WriteToFile(string.Format("Error On m.cTabSchedule_Click {0}", exception.Message));
+                    this.m_oUtils.WriteToFile(string.Format("Error On m.cTabSchedule_Click {0}", exception.Message));
                 }
             }
         }
@@ -250,7 +250,7 @@ namespace ASP.UserControls
                         this.rbDeepScan.Checked = true;
                         if (this.lstScanPath.Count == 0)
                         {
-                            this.dj62LEkGdk.GetSystemDrives().All(delegate (string oAll)
+                            this.m_oUtils.GetSystemDrives().All(delegate (string oAll)
                             {
                                 this.lstScanPath.Add(new KeyValuePair<string, int>(oAll, 1));
                                 return true;
@@ -267,7 +267,7 @@ namespace ASP.UserControls
             }
             catch (Exception exception)
             {
-                this.dj62LEkGdk.WriteToFile(string.Format("Error on {0}.LoadSettings - {1}", this, exception.Message));
+                this.m_oUtils.WriteToFile(string.Format("Error on {0}.LoadSettings - {1}", this, exception.Message));
             }
         }
 
@@ -291,7 +291,7 @@ namespace ASP.UserControls
             }
             catch (Exception exception)
             {
-                this.dj62LEkGdk.WriteToFile(string.Format("Error on {0}.cBtnScannerFileOrFolderSelect_Click - {1}", this, exception.Message));
+                this.m_oUtils.WriteToFile(string.Format("Error on {0}.cBtnScannerFileOrFolderSelect_Click - {1}", this, exception.Message));
             }
         }
 
@@ -314,7 +314,7 @@ namespace ASP.UserControls
             }
             catch (Exception exception)
             {
-                this.dj62LEkGdk.WriteToFile(string.Format("Error on {0}.cBtnScannerFolderRemove_Click - {1}", this, exception.Message));
+                this.m_oUtils.WriteToFile(string.Format("Error on {0}.cBtnScannerFolderRemove_Click - {1}", this, exception.Message));
             }
         }
 
