@@ -259,7 +259,7 @@ namespace ASP
                     this.oShieldsUI.InitIEHomeMonitor();
                 }
                 this.DiableEnableControls(false, 2);
-                bool flag = ScanEngine.cGlobal.oZ0MpT313M && !ScanEngine.cGlobal.v7IMMqdJvL;
+                bool flag = ScanEngine.cGlobal.bRebootRequired && !ScanEngine.cGlobal.v7IMMqdJvL;
                 if ((this.oScannerUI.TotalItemCount > 0) && !flag)
                 {
                     this.LoadLastScanResults();
@@ -304,7 +304,7 @@ namespace ASP
             }
             this.oSerializer.SerializeToXML<string, List<ScanEngine.Core.cFoundItems>>(this.oScannerUI.oScanEngine.DFinalResultList, this.m_CurrentLogName);
             ScanEngine.cGlobal.oScanSettings.SaveLastScanLogDetails(this.m_CurrentLogName, this.oScannerUI.TotalItemCount, iFixCount, true, (this.oScannerUI.TotalItemCount > 0) ? this.oScannerUI.TotalThreatLevel : 0, this.oScannerUI.oScanEngine.FileScanCount, this.oScannerUI.TimeElapsed);
-            if (ScanEngine.cGlobal.oZ0MpT313M && !ScanEngine.cGlobal.v7IMMqdJvL)
+            if (ScanEngine.cGlobal.bRebootRequired && !ScanEngine.cGlobal.v7IMMqdJvL)
             {
                 ab shutdownPrompt = new ab();
                 shutdownPrompt.EZ2f4W3h82 = this;
@@ -317,10 +317,10 @@ namespace ASP
                 }
                 else
                 {
-                    ScanEngine.cGlobal.oZ0MpT313M = false;
+                    ScanEngine.cGlobal.bRebootRequired = false;
                 }
             }
-            else if (ScanEngine.cGlobal.hlrM817dKC)
+            else if (ScanEngine.cGlobal.bLogOffRequired)
             {
                 ac restartPrompt = new ac();
                 restartPrompt.wwgfgxmGpL = this;
@@ -333,7 +333,7 @@ namespace ASP
                 }
                 else
                 {
-                    ScanEngine.cGlobal.hlrM817dKC = false;
+                    ScanEngine.cGlobal.bLogOffRequired = false;
                 }
             }
             this.UpdateUI(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(533012207 ^ 533836571), completed);

@@ -192,8 +192,8 @@ namespace ScanEngine
         /// <summary>
         /// A restart, or a log-off, is needed to finish a clean.
         /// </summary>
-        internal static bool oZ0MpT313M;
-        internal static bool hlrM817dKC;
+        internal static bool bRebootRequired;
+        internal static bool bLogOffRequired;
 
         #endregion
 

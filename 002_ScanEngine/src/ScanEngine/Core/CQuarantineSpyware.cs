@@ -309,7 +309,7 @@ namespace ScanEngine.Core
                     var nTotalQuarantinedItems = 0;
                     // The pending-reboot flag is cleared at the start of a run. Any step below
                     // that schedules a boot-time delete sets it again.
-                    cGlobal.oZ0MpT313M = false;
+                    cGlobal.bRebootRequired = false;
 
                     var bError = false;
                     // The master ids must be loaded, and the qBackUp table filled, before any item
@@ -526,9 +526,9 @@ namespace ScanEngine.Core
                                         var bActionAdded = _nativeDelete.AddFileToNativeDelete(item.SpywareName, fileName,
                                             cNativeDelete.eNativeDeleteType.NATIVE_ENTRY_FILE,
                                             cNativeDelete.eNativeDeleteAction.NATIVE_ACTION_DELETE);
-                                        if (!cGlobal.oZ0MpT313M)
+                                        if (!cGlobal.bRebootRequired)
                                             if (bActionAdded)
-                                                cGlobal.oZ0MpT313M = bActionAdded;
+                                                cGlobal.bRebootRequired = bActionAdded;
                                     }
                             }
                         }
@@ -557,9 +557,9 @@ namespace ScanEngine.Core
                         var bActionAdded = _nativeDelete.AddFileToNativeDelete(item.SpywareName, item.Value_1,
                             cNativeDelete.eNativeDeleteType.NATIVE_ENTRY_FOLDER,
                             cNativeDelete.eNativeDeleteAction.NATIVE_ACTION_DELETE);
-                        if (!cGlobal.oZ0MpT313M)
+                        if (!cGlobal.bRebootRequired)
                             if (bActionAdded)
-                                cGlobal.oZ0MpT313M = bActionAdded;
+                                cGlobal.bRebootRequired = bActionAdded;
                     }
             }
             catch (Exception exception)
@@ -684,9 +684,9 @@ namespace ScanEngine.Core
                                         _utils.WriteToFile(string.Format(
                                             "cQuarantineSpyware.InsertSelectedItemsInQuarantine.Failed.to.copy.file",
                                             this, oItem.Value_1, ex.Message));
-                                    if (!cGlobal.oZ0MpT313M)
+                                    if (!cGlobal.bRebootRequired)
                                         if (bReplyReturned)
-                                            cGlobal.oZ0MpT313M = bReplyReturned;
+                                            cGlobal.bRebootRequired = bReplyReturned;
                                 }
                             }
                             finally
@@ -1069,8 +1069,8 @@ namespace ScanEngine.Core
                                 "cQuarantineSpyware.DeleteQurantineRegistryAfterBackup.Error.removing.keypair" +
                                 "cQuarantineSpyware.DeleteQurantineRegistryAfterBackup.Error.removing.keypair.eEexStrng",
                                 keyPair.Key, ex.Message, keyPair.Value));
-                        else if (!cGlobal.oZ0MpT313M)
-                            cGlobal.oZ0MpT313M = true;
+                        else if (!cGlobal.bRebootRequired)
+                            cGlobal.bRebootRequired = true;
                     }
                     catch (Exception ex)
                     {
@@ -1084,8 +1084,8 @@ namespace ScanEngine.Core
                                 "cQuarantineSpyware.DeleteQurantineRegistryAfterBackup.Error.removing.keypair" +
                                 "cQuarantineSpyware.DeleteQurantineRegistryAfterBackup.Error.removing.keypair.eEexStrng",
                                 keyPair.Key, ex.Message, keyPair.Value));
-                        else if (!cGlobal.oZ0MpT313M)
-                            cGlobal.oZ0MpT313M = true;
+                        else if (!cGlobal.bRebootRequired)
+                            cGlobal.bRebootRequired = true;
                     }
                 }
 
@@ -1136,8 +1136,8 @@ namespace ScanEngine.Core
                                 "cQuarantineSpyware.DeleteQurantineRegistryAfterBackup.Error.deleting.regKeypair" +
                                 "cQuarantineSpyware.DeleteQurantineRegistryAfterBackup.Error.deleting.regKeypair.eEexStrng",
                                 key, ex.Message));
-                        else if (!cGlobal.oZ0MpT313M)
-                            cGlobal.oZ0MpT313M = true;
+                        else if (!cGlobal.bRebootRequired)
+                            cGlobal.bRebootRequired = true;
                     }
                     catch (Exception ex)
                     {
@@ -1151,8 +1151,8 @@ namespace ScanEngine.Core
                                 "cQuarantineSpyware.DeleteQurantineRegistryAfterBackup.Error.deleting.regKeypair" +
                                 "cQuarantineSpyware.DeleteQurantineRegistryAfterBackup.Error.deleting.regKeypair.eEexStrng",
                                 key, ex.Message));
-                        else if (!cGlobal.oZ0MpT313M)
-                            cGlobal.oZ0MpT313M = true;
+                        else if (!cGlobal.bRebootRequired)
+                            cGlobal.bRebootRequired = true;
                     }
                 }
 
@@ -1235,11 +1235,11 @@ namespace ScanEngine.Core
 
                             // A restart requirement takes priority. The log-off flag is only
                             // raised when no restart is already pending.
-                            if (!cGlobal.oZ0MpT313M && item.RebootType == cEnums.eRestartType.Restart)
-                                cGlobal.oZ0MpT313M = true;
-                            if (!cGlobal.hlrM817dKC && !cGlobal.oZ0MpT313M &&
+                            if (!cGlobal.bRebootRequired && item.RebootType == cEnums.eRestartType.Restart)
+                                cGlobal.bRebootRequired = true;
+                            if (!cGlobal.bLogOffRequired && !cGlobal.bRebootRequired &&
                                 item.RebootType == cEnums.eRestartType.LogOff)
-                                cGlobal.hlrM817dKC = true;
+                                cGlobal.bLogOffRequired = true;
                         }
                         else
                         {
@@ -1448,8 +1448,8 @@ namespace ScanEngine.Core
                                     "cQuarantineSpyware.DeleteQurantineRegistryAfterBackup.Error.removing.keypair" +
                                     "cQuarantineSpyware.DeleteQurantineRegistryAfterBackup.Error.removing.keypair.eEexStrng",
                                     keyPair.Key, ex.Message));
-                            else if (!cGlobal.oZ0MpT313M)
-                                cGlobal.oZ0MpT313M = true;
+                            else if (!cGlobal.bRebootRequired)
+                                cGlobal.bRebootRequired = true;
                         }
                     }
                     catch (Exception ex)
@@ -1464,8 +1464,8 @@ namespace ScanEngine.Core
                                 "cQuarantineSpyware.DeleteQurantineRegistryAfterBackup.Error.removing.keypair" +
                                 "cQuarantineSpyware.DeleteQurantineRegistryAfterBackup.Error.removing.keypair.eEexStrng",
                                 keyPair.Key, ex.Message));
-                        else if (!cGlobal.oZ0MpT313M)
-                            cGlobal.oZ0MpT313M = true;
+                        else if (!cGlobal.bRebootRequired)
+                            cGlobal.bRebootRequired = true;
                     }
                 }
 
@@ -1530,11 +1530,11 @@ namespace ScanEngine.Core
                                 oDeskTopIcon.ShowHideIcons(false);
                             }
 
-                            if (!cGlobal.oZ0MpT313M && item.RebootType == cEnums.eRestartType.Restart)
-                                cGlobal.oZ0MpT313M = true;
-                            if (!cGlobal.hlrM817dKC && !cGlobal.oZ0MpT313M &&
+                            if (!cGlobal.bRebootRequired && item.RebootType == cEnums.eRestartType.Restart)
+                                cGlobal.bRebootRequired = true;
+                            if (!cGlobal.bLogOffRequired && !cGlobal.bRebootRequired &&
                                 item.RebootType == cEnums.eRestartType.LogOff)
-                                cGlobal.hlrM817dKC = true;
+                                cGlobal.bLogOffRequired = true;
                         }
                         else
                         {
