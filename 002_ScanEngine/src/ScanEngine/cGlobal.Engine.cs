@@ -45,7 +45,7 @@ namespace ScanEngine
         /// <summary>
         /// File names of archives the scan opens and scans inside.
         /// </summary>
-        internal static string Hmo8dDWmsv = @"\.(zip|rar|7z|cab|gz|tar)$";
+        internal static string CompressedFilePattern = @"\.(zip|rar|7z|cab|gz|tar)$";
 
         /// <summary>
         /// When set, a file already found by a fixed-path definition is not reported again.
@@ -171,7 +171,7 @@ namespace ScanEngine
         /// The quarantine folder when none is set: Quarantine in the application data folder. It is
         /// a full path, so combining it with the application data folder gives it unchanged.
         /// </summary>
-        internal static string pvZ86E3Ci1
+        internal static string DefaultQuarantineFolder
         {
             get { return Path.Combine(oUtils.getAppDataApplicationPath(), "Quarantine"); }
         }
@@ -179,14 +179,14 @@ namespace ScanEngine
         /// <summary>
         /// Extension of the compressed quarantine archive.
         /// </summary>
-        internal static string D0a8BoHhNG = ".zip";
+        internal static string QuarantineArchiveExtension = ".zip";
 
         /// <summary>
         /// The quarantine folder the command line uses when no path is given.
         /// </summary>
         internal static string File_Rest_Quarantine_Directory
         {
-            get { return pvZ86E3Ci1; }
+            get { return DefaultQuarantineFolder; }
         }
 
         /// <summary>
@@ -300,7 +300,7 @@ namespace ScanEngine
         /// <summary>
         /// Full path of the program file, which the shell file helper is registered to start.
         /// </summary>
-        internal static string Aoept75FPM()
+        internal static string GetAsulaunchExecutableFilePath()
         {
             return System.Windows.Forms.Application.ExecutablePath;
         }

@@ -520,7 +520,7 @@ namespace ASP.UserControls
                                 #region Create the schdule
                                 if (sTaskScheduler.CreateSchedule(ref oTrigger, ref td, false))
                                 {
-                                    string sParam = ScanEngine.cGlobal.Aoept75FPM();
+                                    string sParam = ScanEngine.cGlobal.GetAsulaunchExecutableFilePath();
                                     string sCmd = "ESM";
                                     if (chkShutdownAfterDelay.Checked == true)
                                     {

@@ -622,7 +622,7 @@ namespace ASP.UserControls
                     {
                         // Create an action that will launch our process whenever the trigger fires
                         //Get the exe that need to launch as sub process
-                        string strExePath = cGlobal.Aoept75FPM();
+                        string strExePath = cGlobal.GetAsulaunchExecutableFilePath();
 
                         //Get the command line arguments to launch the exe
                         string strCmdLineArgs = "-i";

@@ -180,7 +180,7 @@ namespace ScanEngine.Core
             get
             {
                 // An empty location falls back to the global default on first read.
-                if (string.IsNullOrEmpty(_quarantineLocation)) _quarantineLocation = cGlobal.pvZ86E3Ci1;
+                if (string.IsNullOrEmpty(_quarantineLocation)) _quarantineLocation = cGlobal.DefaultQuarantineFolder;
                 return _quarantineLocation;
             }
             set => _quarantineLocation = value;
@@ -610,7 +610,7 @@ namespace ScanEngine.Core
                     oItem.Value_2, DateTime.Now.ToString("yyyyMMddHHmmssfff"),
                     _random.Next(), ".qbk");
                 var sBackupFilePath = Path.Combine(_quarantineCurrentLocation, sMd5HashCode);
-                var sCompressedFilePath = _quarantineCurrentLocation + cGlobal.D0a8BoHhNG;
+                var sCompressedFilePath = _quarantineCurrentLocation + cGlobal.QuarantineArchiveExtension;
                 // Folders get no backup file. A row with an empty new name records the location
                 // for restore, and the folder is queued for deletion at the end of the run.
                 if (oItem.FoundType == cEnums.eDbType.Folders)
@@ -777,7 +777,7 @@ namespace ScanEngine.Core
                     oItem.Value_2, DateTime.Now.ToString("yyyyMMddHHmmssfff"),
                     _random.Next(), ".qbk");
                 var sBackupFilePath = Path.Combine(_quarantineCurrentLocation, sMd5HashCode);
-                var sCompressedFilePath = _quarantineCurrentLocation + cGlobal.D0a8BoHhNG;
+                var sCompressedFilePath = _quarantineCurrentLocation + cGlobal.QuarantineArchiveExtension;
 
                 if (oItem.FoundType == cEnums.eDbType.Folders)
                     _foldersToDelete.Add(oItem);
@@ -979,7 +979,7 @@ namespace ScanEngine.Core
                     if (File.Exists(sFullRegistryPath))
                     {
                         InsertQItemInDB(nHashCode,
-                            _quarantineCurrentLocation + cGlobal.D0a8BoHhNG,
+                            _quarantineCurrentLocation + cGlobal.QuarantineArchiveExtension,
                             sRegistryFilePath,
                             sFullRegistryPath,
                             oItem.FoundType);
@@ -1785,7 +1785,7 @@ namespace ScanEngine.Core
             // an archive named after it.
             var oDirs = Directory.GetDirectories(_quarantineLocation);
             foreach (var qZipDir in oDirs)
-                _zip.CreateArchive($"{qZipDir}{cGlobal.D0a8BoHhNG}",
+                _zip.CreateArchive($"{qZipDir}{cGlobal.QuarantineArchiveExtension}",
                     qZipDir);
             return true;
         }
@@ -1803,7 +1803,7 @@ namespace ScanEngine.Core
                 var sFilePath = Path.Combine(_quarantineLocation, sSpywareName);
                 // The lowest compression level is used for each threat's archive.
                 _zip.Compressionlevel = CompressionLevel.Lowest;
-                return _zip.CreateArchive(sFilePath + cGlobal.D0a8BoHhNG, sFilePath,
+                return _zip.CreateArchive(sFilePath + cGlobal.QuarantineArchiveExtension, sFilePath,
                     true);
             }
             catch (Exception ex)

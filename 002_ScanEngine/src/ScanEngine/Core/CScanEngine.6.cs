@@ -269,7 +269,7 @@ namespace ScanEngine.Core
         {
           // A matching name is handed to fYXtwyB75J with the outermost path. For a top-level file
           // that path is the file itself. The file is still scanned directly below.
-          if (Regex.IsMatch(sFile.Name, cGlobal.Hmo8dDWmsv, RegexOptions.IgnoreCase))
+          if (Regex.IsMatch(sFile.Name, cGlobal.CompressedFilePattern, RegexOptions.IgnoreCase))
           {
             if (string.IsNullOrEmpty(PathIfFileIsCompressed))
               this.fYXtwyB75J(sFile.FullName, sFile.FullName);

@@ -17,7 +17,7 @@ namespace ScanEngine.Core
 		public bool CheckCompatibilty()
 		{
 			bool result = true;
-			bool flag = !File.Exists(cGlobal.Aoept75FPM());
+			bool flag = !File.Exists(cGlobal.GetAsulaunchExecutableFilePath());
 			if (flag)
 			{
 				result = false;
@@ -53,7 +53,7 @@ namespace ScanEngine.Core
 					bool flag = registryKey != null;
 					if (flag)
 					{
-						bool flag2 = !Convert.ToString(registryKey.GetValue(string.Empty, string.Empty)).ToLower().Contains(cGlobal.Aoept75FPM().ToLower());
+						bool flag2 = !Convert.ToString(registryKey.GetValue(string.Empty, string.Empty)).ToLower().Contains(cGlobal.GetAsulaunchExecutableFilePath().ToLower());
 						if (flag2)
 						{
 							result = false;
@@ -97,7 +97,7 @@ namespace ScanEngine.Core
 			}
 			try
 			{
-				bool flag2 = !File.Exists(cGlobal.Aoept75FPM());
+				bool flag2 = !File.Exists(cGlobal.GetAsulaunchExecutableFilePath());
 				if (!flag2)
 				{
 					for (int i = 0; i < array.Length; i++)
@@ -157,7 +157,7 @@ namespace ScanEngine.Core
 								registryKey2.SetValue(EMTsF2yiTkU(-2097149043 ^ -2095685251), registryKey2.GetValue(EMTsF2yiTkU(unchecked(-1641426846 - -2138110035) ^ 495755899), string.Empty));
 								registryKey2.DeleteValue(EMTsF2yiTkU(unchecked(1493040758 + -1578862481) ^ -84665301));
 							}
-							registryKey2.SetValue(string.Empty, cGlobal.Aoept75FPM() + EMTsF2yiTkU(1799332851 ^ 1797900521));
+							registryKey2.SetValue(string.Empty, cGlobal.GetAsulaunchExecutableFilePath() + EMTsF2yiTkU(1799332851 ^ 1797900521));
 							registryKey2.Close();
 						}
 					}

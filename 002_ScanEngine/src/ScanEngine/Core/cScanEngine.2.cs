@@ -261,7 +261,7 @@ namespace ScanEngine.Core
         }
 
         /// <summary>
-        /// Null or empty is replaced by cGlobal.pvZ86E3Ci1 on read and cached. Assigning null or ""
+        /// Null or empty is replaced by cGlobal.DefaultQuarantineFolder on read and cached. Assigning null or ""
         /// therefore restores that default on the next read instead of yielding an empty name.
         /// </summary>
         public string QuarantineFolderName
@@ -270,7 +270,7 @@ namespace ScanEngine.Core
             {
                 if (string.IsNullOrEmpty(hlAYGJYeP9))
                 {
-                    hlAYGJYeP9 = cGlobal.pvZ86E3Ci1;
+                    hlAYGJYeP9 = cGlobal.DefaultQuarantineFolder;
                 }
                 return hlAYGJYeP9;
             }
