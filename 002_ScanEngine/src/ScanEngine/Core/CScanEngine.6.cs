@@ -45,9 +45,9 @@ namespace ScanEngine.Core
               oCFoundItems.FoundType = cEnums.eDbType.Cookies;
               oCFoundItems.FoundArea = cEnums.eScanArea.Cookies;
               oCFoundItems.Value_1 = oFileInfo.FullName;
-              oCFoundItems.Value_2 = this.E6WtJopk28.getMD5(oFileInfo.FullName);
+              oCFoundItems.Value_2 = this.objCoreUtils.getMD5(oFileInfo.FullName);
               // The encrypted cookie name, not the file path, is the result key.
-              string xKey = this.E6WtJopk28.EncryptString(xCookie);
+              string xKey = this.objCoreUtils.EncryptString(xCookie);
               this.GetSpywareDetails(oMalwareInfo.NId, ref oCFoundItems);
               // Skipped items are never recorded. Counters and the callback move only when the add
               // succeeds.
@@ -79,7 +79,7 @@ namespace ScanEngine.Core
       }
       catch (Exception ex)
       {
-        this.E6WtJopk28.WriteToFile("cScanEngine.ScanPath :\nError:" + ex.Message);
+        this.objCoreUtils.WriteToFile("cScanEngine.ScanPath :\nError:" + ex.Message);
       }
     }
 
@@ -94,7 +94,7 @@ namespace ScanEngine.Core
       }
       catch (Exception ex)
       {
-        this.E6WtJopk28.WriteToFile("cScanEngine.SearchInGenericCollection:\nError:" + ex.Message);
+        this.objCoreUtils.WriteToFile("cScanEngine.SearchInGenericCollection:\nError:" + ex.Message);
       }
       return cMalwareInfo;
     }
@@ -191,7 +191,7 @@ namespace ScanEngine.Core
       }
       catch (Exception ex)
       {
-        this.E6WtJopk28.WriteToFile("cScanEngine.RemoveDuplicateFile_While_FolderResults :\nError:" + ex.Message);
+        this.objCoreUtils.WriteToFile("cScanEngine.RemoveDuplicateFile_While_FolderResults :\nError:" + ex.Message);
       }
       return bAddFile;
     }
@@ -226,7 +226,7 @@ namespace ScanEngine.Core
       }
       catch (Exception ex)
       {
-        this.E6WtJopk28.WriteToFile("cScanEngine.CheckDuplicateFileInFolderResults :\nError:" + ex.Message);
+        this.objCoreUtils.WriteToFile("cScanEngine.CheckDuplicateFileInFolderResults :\nError:" + ex.Message);
       }
       return flag;
     }
@@ -253,7 +253,7 @@ namespace ScanEngine.Core
         }
         catch (Exception ex)
         {
-          this.E6WtJopk28.WriteToFile(string.Format("cScanEngine.ScanFile(2) :\nError In:{0}\nError:{1}\nFileName:{2}", (object) this, (object) ex.Message, (object) sFile));
+          this.objCoreUtils.WriteToFile(string.Format("cScanEngine.ScanFile(2) :\nError In:{0}\nError:{1}\nFileName:{2}", (object) this, (object) ex.Message, (object) sFile));
           return;
         }
         // When TxKrAVPbsG is set, names must match it. Names matching gSfruAXMlJ are always
@@ -293,7 +293,7 @@ namespace ScanEngine.Core
           }
           else if (cGlobal.IsValidLNKFile(sFile.FullName))
           {
-            string TargetFileFromShortcut = this.E6WtJopk28.GetShortcutTargetFile(sFile.FullName);
+            string TargetFileFromShortcut = this.objCoreUtils.GetShortcutTargetFile(sFile.FullName);
             if (!string.IsNullOrEmpty(TargetFileFromShortcut))
             {
               // A missing or network target ends the call early, skipping the progress report and
@@ -324,7 +324,7 @@ namespace ScanEngine.Core
                       // This must lower-case and validate the path before hashing its
                       // Encoding.Default bytes, or the same path yields a different CRC64.
                       string input = oFoundItems.Value_1.ToLower();
-                      this.q59tNaC2Mx.ValidateFilePath(ref input);
+                      this.objFileCacheManager.ValidateFilePath(ref input);
                       byte[] numArray = Encoding.Default.GetBytes(input);
                       CrcOut1 = Crc64New.Compute(0UL, numArray);
                       numArray = (byte[]) null;
@@ -393,7 +393,7 @@ namespace ScanEngine.Core
         }
         catch (Exception ex)
         {
-          this.E6WtJopk28.WriteToFile("cScanEngine.ScanFile(3) :\nError:" + ex.Message);
+          this.objCoreUtils.WriteToFile("cScanEngine.ScanFile(3) :\nError:" + ex.Message);
         }
         finally
         {
@@ -405,14 +405,14 @@ namespace ScanEngine.Core
             }
             catch (Exception ex)
             {
-              this.E6WtJopk28.WriteToFile("cScanEngine.ScanFile(4) :\nError:" + ex.Message);
+              this.objCoreUtils.WriteToFile("cScanEngine.ScanFile(4) :\nError:" + ex.Message);
             }
           }
         }
       }
       catch (Exception ex)
       {
-        this.E6WtJopk28.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(1514291531 >> 6 ^ 25158857), (object) this, (object) ex.Message, (object) sFile.Name));
+        this.objCoreUtils.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(1514291531 >> 6 ^ 25158857), (object) this, (object) ex.Message, (object) sFile.Name));
       }
     }
 
@@ -425,10 +425,10 @@ namespace ScanEngine.Core
         string sYaraRulesPath = Path.Combine(Path.GetDirectoryName(Assembly.GetEntryAssembly().Location), tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(-216454540 ^ -217070500));
         // A missing folder is only logged. GetFiles then throws and the method returns null.
         if (!Directory.Exists(sYaraRulesPath))
-          this.E6WtJopk28.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(701963193 ^ 700577273), (object) this, (object) tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(unchecked(-974033792 + -1458546046) ^ 1863788938)));
+          this.objCoreUtils.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(701963193 ^ 700577273), (object) this, (object) tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(unchecked(-974033792 + -1458546046) ^ 1863788938)));
         string[] strArray = Directory.GetFiles(sYaraRulesPath);
         if (strArray == null)
-          this.E6WtJopk28.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(unchecked(-974033792 + -1458546046) ^ 1863788866), (object) this, (object) tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(859119163 + -204953382 ^ 652945875)));
+          this.objCoreUtils.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(unchecked(-974033792 + -1458546046) ^ 1863788866), (object) this, (object) tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(859119163 + -204953382 ^ 652945875)));
         // Every file in the folder joins one rule set; any exception leaves the cache null.
         foreach (string sRuleFile in strArray)
           compiler.AddRuleFile(sRuleFile);
@@ -436,7 +436,7 @@ namespace ScanEngine.Core
       }
       catch (Exception ex)
       {
-        this.E6WtJopk28.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(1799332851 ^ 1797868979), (object) this, (object) ex.Message));
+        this.objCoreUtils.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(1799332851 ^ 1797868979), (object) this, (object) ex.Message));
       }
       return obj;
     }
@@ -452,7 +452,7 @@ namespace ScanEngine.Core
       }
       catch (Exception ex)
       {
-        this.E6WtJopk28.WriteToFile("cScanEngine.Reverse :\nError:" + ex.Message);
+        this.objCoreUtils.WriteToFile("cScanEngine.Reverse :\nError:" + ex.Message);
       }
       return string.Empty;
     }
@@ -483,7 +483,7 @@ namespace ScanEngine.Core
       }
       catch (Exception ex)
       {
-        this.E6WtJopk28.WriteToFile("cScanEngine.DecryptString :\nError:" + ex.Message);
+        this.objCoreUtils.WriteToFile("cScanEngine.DecryptString :\nError:" + ex.Message);
       }
       return string.Empty;
     }
@@ -507,7 +507,7 @@ namespace ScanEngine.Core
       }
       catch (Exception ex)
       {
-        this.E6WtJopk28.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(1424673965 ^ 1425810335), (object) this, (object) ex.Message));
+        this.objCoreUtils.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(1424673965 ^ 1425810335), (object) this, (object) ex.Message));
       }
       return obj;
     }
@@ -530,7 +530,7 @@ namespace ScanEngine.Core
       }
       catch (Exception ex)
       {
-        this.E6WtJopk28.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(1514291531 >> 6 ^ 25159311), (object) ex.Message));
+        this.objCoreUtils.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(1514291531 >> 6 ^ 25159311), (object) ex.Message));
       }
       return (byte[]) null;
     }
@@ -549,7 +549,7 @@ namespace ScanEngine.Core
       }
       catch (Exception ex)
       {
-        this.E6WtJopk28.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(-455600160 ^ -456198056), (object) this, (object) ex.Message));
+        this.objCoreUtils.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(-455600160 ^ -456198056), (object) this, (object) ex.Message));
       }
     }
 
@@ -606,20 +606,20 @@ namespace ScanEngine.Core
                 oFoundItems.DisplayValue = oFoundItems.PackedType == cEnums.ePackedType.CompressedZip ? OriginalFilePath : yruleMatchedList[0].RuleName;
                 oFoundItems.SpywareName = yruleMatchedList[0].RuleTag[0] + tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(unchecked(445381435 - -586692149) ^ 1033027964);
                 oFoundItems.FoundType = cEnums.eDbType.YARARuleSet;
-                oFoundItems.Value_4 = this.E6WtJopk28.getMD5(sYaraScanFile);
+                oFoundItems.Value_4 = this.objCoreUtils.getMD5(sYaraScanFile);
                 if (Convert.ToString(cGlobal.GetUserAppdataRegistryValue(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(unchecked(-974033792 + -1458546046) ^ 1863792404), tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(~-1298494791 ^ 1299289482))) == tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(-455600160 ^ -455598934))
-                  this.E6WtJopk28.WriteToYARAFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(514275997 ^ 514968255), (object) sYaraScanFile, (object) yruleMatchedList[0].RuleTag[0], (object) yruleMatchedList[0].RuleName));
+                  this.objCoreUtils.WriteToYARAFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(514275997 ^ 514968255), (object) sYaraScanFile, (object) yruleMatchedList[0].RuleTag[0], (object) yruleMatchedList[0].RuleName));
                 GC.Collect();
               }
             }
           }
           catch (AccessViolationException ex)
           {
-            this.E6WtJopk28.WriteToFile(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(~1849423229 ^ -1848444350) + ex.Message);
+            this.objCoreUtils.WriteToFile(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(~1849423229 ^ -1848444350) + ex.Message);
           }
           catch (Exception ex)
           {
-            this.E6WtJopk28.WriteToFile(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(1899684579 ^ 722704386 ^ 1514113955) + ex.Message);
+            this.objCoreUtils.WriteToFile(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(1899684579 ^ 722704386 ^ 1514113955) + ex.Message);
           }
         }
         finally
@@ -631,7 +631,7 @@ namespace ScanEngine.Core
       }
       catch (Exception ex)
       {
-        this.E6WtJopk28.WriteToFile(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(533012207 ^ 533983073) + ex.Message);
+        this.objCoreUtils.WriteToFile(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(533012207 ^ 533983073) + ex.Message);
       }
       return flag;
     }
@@ -679,7 +679,7 @@ namespace ScanEngine.Core
       }
       catch (Exception ex)
       {
-        this.E6WtJopk28.WriteToFile("cScanEngine.CheckIfScannedPathIsYARAPath :\nError:" + ex.Message);
+        this.objCoreUtils.WriteToFile("cScanEngine.CheckIfScannedPathIsYARAPath :\nError:" + ex.Message);
       }
       // flag never becomes true; true is only returned directly on a match.
       return flag;

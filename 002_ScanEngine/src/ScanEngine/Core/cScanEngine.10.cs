@@ -88,7 +88,7 @@ namespace ScanEngine.Core
                         Value_1 = sFilePath,
                         Value_2 = "",
                         Value_3 = "",
-                        Value_4 = E6WtJopk28.getMD5(sFilePath),
+                        Value_4 = objCoreUtils.getMD5(sFilePath),
                         FoundType = cEnums.eDbType.FilePathFIX,
                         FoundArea = cEnums.eScanArea.Memory
                     };
@@ -116,7 +116,7 @@ namespace ScanEngine.Core
             }
             catch (Exception exp)
             {
-                E6WtJopk28.WriteToFile(string.Format("Line No:6540{0}Error:{1}", sFilePath, exp.Message));
+                objCoreUtils.WriteToFile(string.Format("Line No:6540{0}Error:{1}", sFilePath, exp.Message));
             }
         }
 

@@ -125,12 +125,12 @@ namespace ScanEngine.Core
 
         #region Other names of engine members
 
-        private CUtils cUtils { get { return E6WtJopk28; } }
-        private CUtils Utils { get { return E6WtJopk28; } }
+        private CUtils cUtils { get { return objCoreUtils; } }
+        private CUtils Utils { get { return objCoreUtils; } }
         private cScanEngine m_LoadDatabase { get { return this; } }
-        private cSQliteFunction SQLiteDataManager { get { return YZLtvM40QQ; } }
-        private cQuarantineSpyware QuarantineMgr { get { return ckCtOqKeOw; } }
-        private cQuarantineSpyware quarantineMan { get { return ckCtOqKeOw; } }
+        private cSQliteFunction SQLiteDataManager { get { return objSqliteConnection; } }
+        private cQuarantineSpyware QuarantineMgr { get { return objSpywareQuarantine; } }
+        private cQuarantineSpyware quarantineMan { get { return objSpywareQuarantine; } }
         private List<cSpywareDetails> TDatabase { get { return TxDtGMdJyP; } }
         private List<string> _lstSkippedSpywareList { get { return rBwrCK2OPP; } }
         private cProgressArgs m_ProgressArgs { get { return iMIYlmtOG6; } set { iMIYlmtOG6 = value; } }

@@ -187,8 +187,8 @@ namespace ScanEngine.Core
             set { RO7YQ8BiKL = value; }
         }
         /// <summary>
-        /// The same value goes first to QdCtn2k4fo and then, in one chained assignment, to the
-        /// Abort flags of BWNtp7sQQx and Y1gt8Gq7sa and to the backing field, so those components
+        /// The same value goes first to objRegAutoRun and then, in one chained assignment, to the
+        /// Abort flags of objXceedZip and objUnrarWrapper and to the backing field, so those components
         /// always agree after a set. The getter reads only the backing field, so an Abort changed
         /// directly on either component is not reported here.
         /// </summary>
@@ -197,27 +197,27 @@ namespace ScanEngine.Core
             get { return rPtYeGQnEX; }
             set
             {
-                QdCtn2k4fo.Si8V16Yd1j(value);
-                BWNtp7sQQx.Abort = Y1gt8Gq7sa.Abort = rPtYeGQnEX = value;
+                objRegAutoRun.Si8V16Yd1j(value);
+                objXceedZip.Abort = objUnrarWrapper.Abort = rPtYeGQnEX = value;
             }
         }
         /// <summary>
-        /// There is no backing field here. Reads and writes go straight to ckCtOqKeOw, so this
+        /// There is no backing field here. Reads and writes go straight to objSpywareQuarantine, so this
         /// reflects changes made there. Setting AbortScan does not change it.
         /// </summary>
         public bool AbortQuarantine
         {
-            get { return ckCtOqKeOw.AbortQuarantine; }
-            set { ckCtOqKeOw.AbortQuarantine = value; }
+            get { return objSpywareQuarantine.AbortQuarantine; }
+            set { objSpywareQuarantine.AbortQuarantine = value; }
         }
         /// <summary>
-        /// Kept in QCWtK7Qrwm rather than in this class, so the getter reports that object's
+        /// Kept in objSpywareUtilities rather than in this class, so the getter reports that object's
         /// current state. Setting AbortScan does not change it.
         /// </summary>
         public bool AbortDelete
         {
-            get { return QCWtK7Qrwm.LVc70DqHAr(); }
-            set { QCWtK7Qrwm.DGq7ZeOX3r(value); }
+            get { return objSpywareUtilities.LVc70DqHAr(); }
+            set { objSpywareUtilities.DGq7ZeOX3r(value); }
         }
         public bool DatabaseNew
         {
@@ -225,8 +225,8 @@ namespace ScanEngine.Core
             set { LP9YmJ9aC7 = value; }
         }
         /// <summary>
-        /// One set fans the flag out to QdCtn2k4fo, the backing field, ckCtOqKeOw.PauseQuarantine
-        /// and QCWtK7Qrwm. The chained assignment yields the value itself, so QCWtK7Qrwm receives
+        /// One set fans the flag out to objRegAutoRun, the backing field, objSpywareQuarantine.PauseQuarantine
+        /// and objSpywareUtilities. The chained assignment yields the value itself, so objSpywareUtilities receives
         /// the same value. The getter reads only the backing field.
         /// </summary>
         public bool PauseScan
@@ -234,8 +234,8 @@ namespace ScanEngine.Core
             get { return H4DY3dGH2g; }
             set
             {
-                QdCtn2k4fo.KoI7w4JGAW(value);
-                QCWtK7Qrwm.Xj677WhQvy(ckCtOqKeOw.PauseQuarantine = H4DY3dGH2g = value);
+                objRegAutoRun.KoI7w4JGAW(value);
+                objSpywareUtilities.Xj677WhQvy(objSpywareQuarantine.PauseQuarantine = H4DY3dGH2g = value);
             }
         }
 

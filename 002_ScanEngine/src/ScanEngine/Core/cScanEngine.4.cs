@@ -36,7 +36,7 @@ namespace ScanEngine.Core
             }
             catch (Exception ex)
             {
-                E6WtJopk28.WriteToFile(String.Format(@"Exception in Function::IsValidParam. sParam:{0} sShortPattern:{1} sLongPattern:{2}. Exception:{3}", this, sParam, sShortPattern, sLongPattern, ex.Message));
+                objCoreUtils.WriteToFile(String.Format(@"Exception in Function::IsValidParam. sParam:{0} sShortPattern:{1} sLongPattern:{2}. Exception:{3}", this, sParam, sShortPattern, sLongPattern, ex.Message));
             }
             // An invalid regular expression in a pattern is logged, and the result is false.
             return false;
@@ -51,7 +51,7 @@ namespace ScanEngine.Core
                 // handed to every DeserializeData call that loads a database.
                 LP9YmJ9aC7 = false;
                 string databaseArchivePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TS.archive");
-                string databasePath = E6WtJopk28.GetDatabasePath();
+                string databasePath = objCoreUtils.GetDatabasePath();
                 if (iMIYlmtOG6 == null)
                     iMIYlmtOG6 = new cProgressArgs();
 
@@ -68,13 +68,13 @@ namespace ScanEngine.Core
                         DSqYFihPEi.Invoke(iMIYlmtOG6);
                     }
 
-                    if (Y1gt8Gq7sa.ExtractArchive(databaseArchivePath, databasePath, cRKYLPirmv))
+                    if (objUnrarWrapper.ExtractArchive(databaseArchivePath, databasePath, cRKYLPirmv))
                     {
                         // The archive is deleted only after a successful extraction, so a failed
                         // extraction leaves it in place for the next attempt.
                         File.Delete(databaseArchivePath);
                         LP9YmJ9aC7 = true;
-                        FoYtkxWuns.DatabasePath = databasePath;
+                        objLoadDB.DatabasePath = databasePath;
                         return true;
                     }
 
@@ -86,7 +86,7 @@ namespace ScanEngine.Core
             }
             catch (Exception ex)
             {
-                E6WtJopk28.WriteToFile(string.Format("Exception in function [ExtractDatabase], descr: {0}", ex.Message));
+                objCoreUtils.WriteToFile(string.Format("Exception in function [ExtractDatabase], descr: {0}", ex.Message));
                 return false;
             }
         }
@@ -111,7 +111,7 @@ namespace ScanEngine.Core
             }
             catch (Exception ex)
             {
-                E6WtJopk28.WriteToFile(string.Format("Exception in Function [ExposeDelegateProperties], Descr:  {0}", ex.Message));
+                objCoreUtils.WriteToFile(string.Format("Exception in Function [ExposeDelegateProperties], Descr:  {0}", ex.Message));
             }
         }
 
@@ -158,7 +158,7 @@ namespace ScanEngine.Core
             }
             catch (Exception ex)
             {
-                E6WtJopk28.WriteToFile("Exception in Function [LoadPrerequisites]: " + ex.Message);
+                objCoreUtils.WriteToFile("Exception in Function [LoadPrerequisites]: " + ex.Message);
             }
             return true;
         }
@@ -179,8 +179,8 @@ namespace ScanEngine.Core
                 TotalCategoriesScanned = 0; //Reset the categories scanned for each new initiated scan.
                 InitializeSpywareDetails();
                 LoadYaraScanPathsFromIni();
-                if (E6WtJopk28 != null) //Fill the default QuickScan directory list.
-                    E6WtJopk28.FillDefaultQuickScanDirectoryList(ref bAYrx66K1h);
+                if (objCoreUtils != null) //Fill the default QuickScan directory list.
+                    objCoreUtils.FillDefaultQuickScanDirectoryList(ref bAYrx66K1h);
 
                 if (CwPY78cSUI && !rPtYeGQnEX)
                 {
@@ -241,7 +241,7 @@ namespace ScanEngine.Core
                 catch (Exception ex)
                 {
 
-                    E6WtJopk28.WriteToFile(string.Format("Exception in function = InitializeScan, for type = FileSystemScan.1. DescrTrace: {0}, DescrMesg: {1}", ex.StackTrace, ex.Message));
+                    objCoreUtils.WriteToFile(string.Format("Exception in function = InitializeScan, for type = FileSystemScan.1. DescrTrace: {0}, DescrMesg: {1}", ex.StackTrace, ex.Message));
                 }
 
                 if (jF5YgJj2HV && !rPtYeGQnEX)
@@ -263,7 +263,7 @@ namespace ScanEngine.Core
                 if (Directory.Exists(strExtractionDirectory))
                     Directory.Delete(strExtractionDirectory, true);
 
-                string strTempExtractionDirectory = E6WtJopk28.getTempExtractionPath();
+                string strTempExtractionDirectory = objCoreUtils.getTempExtractionPath();
                 if (Directory.Exists(strTempExtractionDirectory))
                     Directory.Delete(strTempExtractionDirectory, true);
 
@@ -275,7 +275,7 @@ namespace ScanEngine.Core
             }
             catch (Exception ex)
             {
-                E6WtJopk28.WriteToFile(string.Format("Exception in function = InitializeScan, DescrTrace:{0}, DescrMesg:{1}", ex.StackTrace, ex.Message));
+                objCoreUtils.WriteToFile(string.Format("Exception in function = InitializeScan, DescrTrace:{0}, DescrMesg:{1}", ex.StackTrace, ex.Message));
             }
             // Returns true even when an exception was logged. Only the early returns report
             // failure.
@@ -297,11 +297,11 @@ namespace ScanEngine.Core
                     return true;
 
                 cRegistrySections.FillRegistryDetails();
-                QdCtn2k4fo.ScanRegistry();
+                objRegAutoRun.ScanRegistry();
             }
             catch (Exception ex)
             {
-                E6WtJopk28.WriteToFile("Exception in function [InitializeWindowsSettingsScan]:: " + ex.Message);
+                objCoreUtils.WriteToFile("Exception in function [InitializeWindowsSettingsScan]:: " + ex.Message);
             }
             return true;
         }
@@ -315,22 +315,22 @@ namespace ScanEngine.Core
                 if (rPtYeGQnEX)
                     return true;
 
-                if (!RCntMED264.DeserializeData<cMalwareInfo<string>>(ref Q7PtHXcmes, cEnums.eDbType.FilePathFIX, LP9YmJ9aC7))
+                if (!objSerializer.DeserializeData<cMalwareInfo<string>>(ref Q7PtHXcmes, cEnums.eDbType.FilePathFIX, LP9YmJ9aC7))
                 {
-                    if (!FoYtkxWuns.LoadData<string>(ref Q7PtHXcmes, cEnums.eDbType.FilePathFIX))
+                    if (!objLoadDB.LoadData<string>(ref Q7PtHXcmes, cEnums.eDbType.FilePathFIX))
                     {
                         // The caller ignores this false, so the scan goes on without quick scan
                         // paths.
                         return false;
                     }
-                    RCntMED264.SerializeData<cMalwareInfo<string>>(ref Q7PtHXcmes, cEnums.eDbType.FilePathFIX);
+                    objSerializer.SerializeData<cMalwareInfo<string>>(ref Q7PtHXcmes, cEnums.eDbType.FilePathFIX);
                 }
 
                 ScanFileFIXReverse();
             }
             catch (Exception ex)
             {
-                E6WtJopk28.WriteToFile("Exception in function [InitializeQuickScanPaths]:: " + ex.Message);
+                objCoreUtils.WriteToFile("Exception in function [InitializeQuickScanPaths]:: " + ex.Message);
             }
             return true;
         }
@@ -414,19 +414,19 @@ namespace ScanEngine.Core
                             {
                                 // A failure on one entry is logged, and the remaining entries are
                                 // still scanned.
-                                E6WtJopk28.WriteToFile(string.Format("Exception in Function [_ScanFileSystem_Reverse_FIX:foreach] Descr:{0}",ex.Message));
+                                objCoreUtils.WriteToFile(string.Format("Exception in Function [_ScanFileSystem_Reverse_FIX:foreach] Descr:{0}",ex.Message));
                             }
                         }
                     }
                     catch (Exception ex)
                     {
-                        E6WtJopk28.WriteToFile(string.Format("Exception in Function [_ScanFileSystem_Reverse_FIX] Descr:{0}", ex.Message));
+                        objCoreUtils.WriteToFile(string.Format("Exception in Function [_ScanFileSystem_Reverse_FIX] Descr:{0}", ex.Message));
                     }
                 }
             }
             catch (Exception ex)
             {
-                E6WtJopk28.WriteToFile("Exception in Function [_ScanFileSystem_Reverse_FIX]: " + ex.Message);
+                objCoreUtils.WriteToFile("Exception in Function [_ScanFileSystem_Reverse_FIX]: " + ex.Message);
             }
         }
 
@@ -445,8 +445,8 @@ namespace ScanEngine.Core
                 else
                     TxDtGMdJyP.Clear();
 
-                YZLtvM40QQ.CreateConnection(EnumUtils.DBFileNameValueOf(cEnums.eDbType.Spyware), true, false);
-                System.Data.DataSet ds = YZLtvM40QQ.SelectData("select t1.SpywareId, t1.Threat_Level, t1.Category, t1.SpywareName from SpywareDetails t1 where t1.Deleted = 0");
+                objSqliteConnection.CreateConnection(EnumUtils.DBFileNameValueOf(cEnums.eDbType.Spyware), true, false);
+                System.Data.DataSet ds = objSqliteConnection.SelectData("select t1.SpywareId, t1.Threat_Level, t1.Category, t1.SpywareName from SpywareDetails t1 where t1.Deleted = 0");
 
                 for (int iRow = 0; iRow < ds.Tables[0].Rows.Count; iRow++)
                 {
@@ -457,7 +457,7 @@ namespace ScanEngine.Core
                     _cSpyDetails.ThreatLevel = Convert.ToInt16(ds.Tables[0].Rows[iRow]["Threat_Level"]);
                     _cSpyDetails.Category = Convert.ToInt16(ds.Tables[0].Rows[iRow]["Category"]);
                     // Names are kept in the form EncryptString returns, not as plain text.
-                    _cSpyDetails.SpywareName = E6WtJopk28.EncryptString(Convert.ToString(ds.Tables[0].Rows[iRow]["SpywareName"]));
+                    _cSpyDetails.SpywareName = objCoreUtils.EncryptString(Convert.ToString(ds.Tables[0].Rows[iRow]["SpywareName"]));
                     TxDtGMdJyP.Add(_cSpyDetails);
                 }
                 ds.Clear();
@@ -465,7 +465,7 @@ namespace ScanEngine.Core
             }
             catch (Exception ex)
             {
-                E6WtJopk28.WriteToFile("Exception in function [InitializeSpywareDetails]: " + ex.Message);
+                objCoreUtils.WriteToFile("Exception in function [InitializeSpywareDetails]: " + ex.Message);
             }
         }
 
@@ -473,13 +473,13 @@ namespace ScanEngine.Core
         {
             try
             {
-                if (!RCntMED264.DeserializeData<cMalwareInfo<string>>(ref qpyt7rYHrF, cEnums.eDbType.Cookies, LP9YmJ9aC7))
+                if (!objSerializer.DeserializeData<cMalwareInfo<string>>(ref qpyt7rYHrF, cEnums.eDbType.Cookies, LP9YmJ9aC7))
                 {
-                    if (!FoYtkxWuns.LoadData<string>(ref qpyt7rYHrF, cEnums.eDbType.Cookies))
+                    if (!objLoadDB.LoadData<string>(ref qpyt7rYHrF, cEnums.eDbType.Cookies))
                     {
                         return false;
                     }
-                    RCntMED264.SerializeData<cMalwareInfo<string>>(ref qpyt7rYHrF, cEnums.eDbType.Cookies);
+                    objSerializer.SerializeData<cMalwareInfo<string>>(ref qpyt7rYHrF, cEnums.eDbType.Cookies);
                 }
 
                 ScanCookies();
@@ -490,7 +490,7 @@ namespace ScanEngine.Core
             }
             catch (Exception ex)
             {
-                E6WtJopk28.WriteToFile(String.Format("Exception in Function [InitializeCookieScan] {0}",ex.Message));
+                objCoreUtils.WriteToFile(String.Format("Exception in Function [InitializeCookieScan] {0}",ex.Message));
             }
             return true;
         }
@@ -502,40 +502,40 @@ namespace ScanEngine.Core
                 // Each database is first read from its serialized cache. If that fails, it is
                 // loaded from the database and serialized for the next run. The first database
                 // that fails to load stops the method, and the ones after it are not loaded.
-                if (!RCntMED264.DeserializeData<cMalwareInfo<ulong>>(ref a2gt03k3sC, cEnums.eDbType.FilePaths, LP9YmJ9aC7))
+                if (!objSerializer.DeserializeData<cMalwareInfo<ulong>>(ref a2gt03k3sC, cEnums.eDbType.FilePaths, LP9YmJ9aC7))
                 {
-                    if (!FoYtkxWuns.LoadData<ulong>(ref a2gt03k3sC, cEnums.eDbType.FilePaths))
+                    if (!objLoadDB.LoadData<ulong>(ref a2gt03k3sC, cEnums.eDbType.FilePaths))
                     {
                         return false;
                     }
-                    RCntMED264.SerializeData<cMalwareInfo<ulong>>(ref a2gt03k3sC, cEnums.eDbType.FilePaths);
+                    objSerializer.SerializeData<cMalwareInfo<ulong>>(ref a2gt03k3sC, cEnums.eDbType.FilePaths);
                 }
 
-                if (!RCntMED264.DeserializeData<cMalwareInfo<ulong>>(ref yk4tVSaaMJ, cEnums.eDbType.Folders, LP9YmJ9aC7))
+                if (!objSerializer.DeserializeData<cMalwareInfo<ulong>>(ref yk4tVSaaMJ, cEnums.eDbType.Folders, LP9YmJ9aC7))
                 {
-                    if (!FoYtkxWuns.LoadData<ulong>(ref yk4tVSaaMJ, cEnums.eDbType.Folders))
+                    if (!objLoadDB.LoadData<ulong>(ref yk4tVSaaMJ, cEnums.eDbType.Folders))
                     {
                         return false;
                     }
-                    RCntMED264.SerializeData<cMalwareInfo<ulong>>(ref yk4tVSaaMJ, cEnums.eDbType.Folders);
+                    objSerializer.SerializeData<cMalwareInfo<ulong>>(ref yk4tVSaaMJ, cEnums.eDbType.Folders);
                 }
 
-                if (!RCntMED264.DeserializeData<cMalwareInfo<ulong>>(ref acKtZ4FOFE, cEnums.eDbType.Md5, LP9YmJ9aC7))
+                if (!objSerializer.DeserializeData<cMalwareInfo<ulong>>(ref acKtZ4FOFE, cEnums.eDbType.Md5, LP9YmJ9aC7))
                 {
-                    if (!FoYtkxWuns.LoadData<ulong>(ref acKtZ4FOFE, cEnums.eDbType.Md5))
+                    if (!objLoadDB.LoadData<ulong>(ref acKtZ4FOFE, cEnums.eDbType.Md5))
                     {
                         return false;
                     }
-                    RCntMED264.SerializeData<cMalwareInfo<ulong>>(ref acKtZ4FOFE, cEnums.eDbType.Md5);
+                    objSerializer.SerializeData<cMalwareInfo<ulong>>(ref acKtZ4FOFE, cEnums.eDbType.Md5);
                 }
 
-                if (!RCntMED264.DeserializeData<cMalwareInfo<ulong>>(ref hEwt4u6XVv, cEnums.eDbType.FileSignature, LP9YmJ9aC7))
+                if (!objSerializer.DeserializeData<cMalwareInfo<ulong>>(ref hEwt4u6XVv, cEnums.eDbType.FileSignature, LP9YmJ9aC7))
                 {
-                    if (!FoYtkxWuns.LoadData<ulong>(ref hEwt4u6XVv, cEnums.eDbType.FileSignature))
+                    if (!objLoadDB.LoadData<ulong>(ref hEwt4u6XVv, cEnums.eDbType.FileSignature))
                     {
                         return false;
                     }
-                    RCntMED264.SerializeData<cMalwareInfo<ulong>>(ref hEwt4u6XVv, cEnums.eDbType.FileSignature);
+                    objSerializer.SerializeData<cMalwareInfo<ulong>>(ref hEwt4u6XVv, cEnums.eDbType.FileSignature);
                 }
 
 
@@ -554,7 +554,7 @@ namespace ScanEngine.Core
                 // The scan library's logger took its folder when it was made: a new one writes here.
                 ScanDll.cGlobal.oLogger = new ScanDll.cLogger();
                 ScanDll.cGlobal.UnpackerExePath = Path.Combine(CUtils.GetApplicationExecutablePath(), "unrar.dll");
-                ScanDll.cGlobal.ExtractionPath = E6WtJopk28.getTempExtractionPath();
+                ScanDll.cGlobal.ExtractionPath = objCoreUtils.getTempExtractionPath();
                 if (!Directory.Exists(ScanDll.cGlobal.ExtractionPath))
                     Directory.CreateDirectory(ScanDll.cGlobal.ExtractionPath);
 
@@ -562,7 +562,7 @@ namespace ScanEngine.Core
             }
             catch (Exception ex)
             {
-                E6WtJopk28.WriteToFile("Exception in function [InitializeMemoryScan]: " + ex.Message);
+                objCoreUtils.WriteToFile("Exception in function [InitializeMemoryScan]: " + ex.Message);
             }
             return true;
         }
@@ -573,13 +573,13 @@ namespace ScanEngine.Core
             try
             {
                 ICollection<cMalwareInfo<T>> temp_database = null;
-                if (!RCntMED264.DeserializeData<cMalwareInfo<T>>(ref temp_database, oDbType, LP9YmJ9aC7))
+                if (!objSerializer.DeserializeData<cMalwareInfo<T>>(ref temp_database, oDbType, LP9YmJ9aC7))
                 {
-                    if (!FoYtkxWuns.LoadData<T>(ref temp_database, oDbType))
+                    if (!objLoadDB.LoadData<T>(ref temp_database, oDbType))
                     {
                         return false;
                     }
-                    RCntMED264.SerializeData<cMalwareInfo<T>>(ref temp_database, oDbType);
+                    objSerializer.SerializeData<cMalwareInfo<T>>(ref temp_database, oDbType);
                     // Only the NSpyware list of the first record is used. An empty collection
                     // makes FirstOrDefault return null, which throws into the catch, so the method
                     // returns false and the caller's list is left as it was.
@@ -594,7 +594,7 @@ namespace ScanEngine.Core
             }
             catch (Exception ex)
             {
-                E6WtJopk28.WriteToFile(String.Format("Exception in Function [GetListfromGenericCollection]. Descr:{0}",ex.Message));
+                objCoreUtils.WriteToFile(String.Format("Exception in Function [GetListfromGenericCollection]. Descr:{0}",ex.Message));
             }
             return bResult;
         }
@@ -667,7 +667,7 @@ namespace ScanEngine.Core
             }
             catch (Exception ex)
             {
-                E6WtJopk28.WriteToFile(String.Format(@"Exception in Function [LoadYaraScanPathsFromIni]. Descr:{0}",ex.Message));
+                objCoreUtils.WriteToFile(String.Format(@"Exception in Function [LoadYaraScanPathsFromIni]. Descr:{0}",ex.Message));
             }
             return true;
         }

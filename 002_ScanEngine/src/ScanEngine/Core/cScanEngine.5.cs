@@ -304,11 +304,11 @@ namespace ScanEngine.Core
             ExposeDelegateProperties(cResourceManager.LoadString("IDS_SCAN_REGISTRY_SCAN_STARTING"), true, string.Empty, cEnums.eScanArea.Registry, 0);
 
             //Deseializing database into the Hash Table.
-            if (!RCntMED264.DeserializeData<cMalwareInfo<string>>(ref hashRegistry, cEnums.eDbType.Registry, LP9YmJ9aC7))
+            if (!objSerializer.DeserializeData<cMalwareInfo<string>>(ref hashRegistry, cEnums.eDbType.Registry, LP9YmJ9aC7))
             {
-                if (FoYtkxWuns.LoadData<string>(ref hashRegistry, cEnums.eDbType.Registry))
+                if (objLoadDB.LoadData<string>(ref hashRegistry, cEnums.eDbType.Registry))
                 {
-                    RCntMED264.SerializeData<cMalwareInfo<string>>(ref hashRegistry, cEnums.eDbType.Registry);
+                    objSerializer.SerializeData<cMalwareInfo<string>>(ref hashRegistry, cEnums.eDbType.Registry);
                 }
                 else
                 {

@@ -61,11 +61,11 @@ namespace ScanEngine.Core
                 }
                 catch (UnauthorizedAccessException uae)
                 {
-                    E6WtJopk28.WriteToFile("Access to the path is denied: " + uae.Message);
+                    objCoreUtils.WriteToFile("Access to the path is denied: " + uae.Message);
                 }
                 catch (Exception exc)
                 {
-                    E6WtJopk28.WriteToFile("Unable to enumerate items under the directory, " + exc.Message);
+                    objCoreUtils.WriteToFile("Unable to enumerate items under the directory, " + exc.Message);
                 }
 
                 //once all file names under a folder has been checked, start the recursive scan for 
@@ -111,7 +111,7 @@ namespace ScanEngine.Core
                     }
                     catch (Exception exc)
                     {
-                        E6WtJopk28.WriteToFile("cScanEngine: ScanFileSystem Recursive call failed, " + exc.Message);
+                        objCoreUtils.WriteToFile("cScanEngine: ScanFileSystem Recursive call failed, " + exc.Message);
                     }
                 }
                 currdir = null;
@@ -123,7 +123,7 @@ namespace ScanEngine.Core
             }
             catch (Exception ex)
             {
-                E6WtJopk28.WriteToFile("cScanEngine: Scan failed, " + ex.Message);
+                objCoreUtils.WriteToFile("cScanEngine: Scan failed, " + ex.Message);
             }
         }
 
@@ -147,7 +147,7 @@ namespace ScanEngine.Core
                 // The path is lowercased and normalised before hashing, so the key depends on that
                 // exact text. Any change to this step or to the encoding changes every key and
                 // stops database matches.
-                q59tNaC2Mx.ValidateFilePath(ref sString);
+                objFileCacheManager.ValidateFilePath(ref sString);
 
                 byte[] ArrayToCompute = Encoding.Default.GetBytes(sString);
                 // The hash runs over the system default ANSI code page bytes, not UTF-16.
@@ -187,7 +187,7 @@ namespace ScanEngine.Core
         {
             try
             {
-                string sTempPath = E6WtJopk28.GetTempExtPathWithRandID(true);
+                string sTempPath = objCoreUtils.GetTempExtPathWithRandID(true);
 
                 //if the file name ends with rar then first use the unrar wrapper to extract the file
 
@@ -197,9 +197,9 @@ namespace ScanEngine.Core
                     //we have added the progress event here, becuse the Unrar.dll component will take a 
                     //long time to enumerate the number of files and folders inside
                     //one compressed archive file
-                    Y1gt8Gq7sa.oShowProgress += new cUnrarWrapper.delShowProgress(oUnrar_oShowProgress);
+                    objUnrarWrapper.oShowProgress += new cUnrarWrapper.delShowProgress(oUnrar_oShowProgress);
 
-                    if (Y1gt8Gq7sa.ExtractArchive(sFileName, sTempPath, string.Empty))
+                    if (objUnrarWrapper.ExtractArchive(sFileName, sTempPath, string.Empty))
                         ScanFileSystem(new DirectoryInfo(sTempPath),PathIfFileIsCompressed);
 
                     // The temp folder is deleted even when extraction fails. If extraction or the
@@ -208,9 +208,9 @@ namespace ScanEngine.Core
                 }
                 else
                 {
-                    BWNtp7sQQx.ZipProgress += new cXceedZip.delZipProgress(ozipper_ZipProgress);
+                    objXceedZip.ZipProgress += new cXceedZip.delZipProgress(ozipper_ZipProgress);
                     //use xceed dll to extract which would take care of all other file types
-                    if (BWNtp7sQQx.ExtractArchive(sFileName, sTempPath, string.Empty, string.Empty))
+                    if (objXceedZip.ExtractArchive(sFileName, sTempPath, string.Empty, string.Empty))
                         ScanFileSystem(new DirectoryInfo(sTempPath),PathIfFileIsCompressed);
 
                     Directory.Delete(sTempPath, true);
@@ -221,7 +221,7 @@ namespace ScanEngine.Core
             }
             catch (Exception Exc)
             {
-                E6WtJopk28.WriteToFile(string.Format("cScanEngine: Scan archive file failed for {0} , {1}", sFileName, Exc.Message));
+                objCoreUtils.WriteToFile(string.Format("cScanEngine: Scan archive file failed for {0} , {1}", sFileName, Exc.Message));
             }
 
         }
@@ -290,7 +290,7 @@ namespace ScanEngine.Core
 
                         // This MD5 is taken for every file, clean or infected, and is stored apart
                         // from the Value_2 signature.
-                        oFoundItems.Value_4 = E6WtJopk28.getMD5(sFileName);
+                        oFoundItems.Value_4 = objCoreUtils.getMD5(sFileName);
                         oFoundItems.IsParentId = false;
                         i8WtW5BMvt++;
                         ProcessFoundItem(oFoundItems, oKey, cEnums.eDbType.Folders, cEnums.eScanArea.FileSystem, oFoundMalwareInfo);
@@ -298,7 +298,7 @@ namespace ScanEngine.Core
                     }
                     catch (Exception exc)
                     {
-                        E6WtJopk28.WriteToFile(string.Format("{0}: ScanFolder Recursive failed: {1}. File = ", this, exc.Message, sFileName));
+                        objCoreUtils.WriteToFile(string.Format("{0}: ScanFolder Recursive failed: {1}. File = ", this, exc.Message, sFileName));
                     }
                 }
 
@@ -329,7 +329,7 @@ namespace ScanEngine.Core
             }
             catch (Exception exc)
             {
-                E6WtJopk28.WriteToFile("cScanEngine: ScanFolder Recursive failed, " + exc.Message);
+                objCoreUtils.WriteToFile("cScanEngine: ScanFolder Recursive failed, " + exc.Message);
             }
 
         }
@@ -403,13 +403,13 @@ namespace ScanEngine.Core
                     }
                     catch (Exception exc)
                     {
-                        E6WtJopk28.WriteToFile("cScanEngine: ScanWindows Registry failed, " + exc.Message);
+                        objCoreUtils.WriteToFile("cScanEngine: ScanWindows Registry failed, " + exc.Message);
                     }
                 }
             }
             catch (Exception exc)
             {
-                E6WtJopk28.WriteToFile("cScanEngine: ScanWindows Registry failed, " + exc.Message);
+                objCoreUtils.WriteToFile("cScanEngine: ScanWindows Registry failed, " + exc.Message);
             }
             finally
             {
@@ -486,11 +486,11 @@ namespace ScanEngine.Core
                 try
                 {
                     
-                    OpenSubKey = E6WtJopk28.GetRegistryHive(sHiveName).OpenSubKey(sSubKey, RegistryKeyPermissionCheck.ReadSubTree);
+                    OpenSubKey = objCoreUtils.GetRegistryHive(sHiveName).OpenSubKey(sSubKey, RegistryKeyPermissionCheck.ReadSubTree);
                 }
                 catch(Exception exc)
                 {
-                    E6WtJopk28.WriteToFile(string.Format("CheckIfSubKeyExists: {0}", exc.Message));
+                    objCoreUtils.WriteToFile(string.Format("CheckIfSubKeyExists: {0}", exc.Message));
                 }
                 if (OpenSubKey != null)
                 {
@@ -515,7 +515,7 @@ namespace ScanEngine.Core
                         }
 
                         //we found one key so 
-                        string sKey = E6WtJopk28.EncryptString(sKeyToUse);
+                        string sKey = objCoreUtils.EncryptString(sKeyToUse);
 
                         // GetSpywareDetails can mark the item Skipped. A skipped key is neither
                         // reported nor walked for its subkeys.
@@ -552,7 +552,7 @@ namespace ScanEngine.Core
                             oFoundItems.FoundType = cEnums.eDbType.Registry;
                             oFoundItems.FoundArea = cEnums.eScanArea.Registry;
                             oFoundItems.IsParentId = true;
-                            string sKey = E6WtJopk28.EncryptString(sKeyToUse);
+                            string sKey = objCoreUtils.EncryptString(sKeyToUse);
 
                             //since both the methods of registry scan might find same items only 
                             //the first found item will be displayed to the user
@@ -591,7 +591,7 @@ namespace ScanEngine.Core
                             oFoundItems.FoundType = cEnums.eDbType.Registry;
                             oFoundItems.FoundArea = cEnums.eScanArea.RegistryValueData;
                             oFoundItems.IsParentId = true;
-                            string sKey = E6WtJopk28.EncryptString(sKeyToUse);
+                            string sKey = objCoreUtils.EncryptString(sKeyToUse);
 
                             //since both the methods of registry scan might find same items only 
                             //the first found item will be displayed to the user
@@ -626,7 +626,7 @@ namespace ScanEngine.Core
             }
             catch (Exception exc)
             {
-                E6WtJopk28.WriteToFile(string.Format("cScanEngine - CheckIfSubKeyExists: {0}", exc.Message));
+                objCoreUtils.WriteToFile(string.Format("cScanEngine - CheckIfSubKeyExists: {0}", exc.Message));
             }
             finally
             {
@@ -702,7 +702,7 @@ namespace ScanEngine.Core
                 int lResult = 0;
                 try
                 {
-                    if (E6WtJopk28.GetRegistryHive(sHiveName) != Registry.LocalMachine)
+                    if (objCoreUtils.GetRegistryHive(sHiveName) != Registry.LocalMachine)
                         return eProcessStatus;
                     // 257 is KEY_QUERY_VALUE (0x1) combined with KEY_WOW64_64KEY (0x100). A
                     // nonzero out value is treated as "opened".
@@ -710,7 +710,7 @@ namespace ScanEngine.Core
                 }
                 catch(Exception exc)
                 {
-                    E6WtJopk28.WriteToFile(string.Format("CheckIfSubKeyValueExists: {0}", exc.Message));
+                    objCoreUtils.WriteToFile(string.Format("CheckIfSubKeyValueExists: {0}", exc.Message));
                 }
                 if (lResult != 0)
                 {
@@ -733,7 +733,7 @@ namespace ScanEngine.Core
                             return eProcessStatus;
                         }
 
-                        string sKey = E6WtJopk28.EncryptString(sKeyToUse);
+                        string sKey = objCoreUtils.EncryptString(sKeyToUse);
                         GetSpywareDetails(oMalInf.NId, ref oFoundItems);
 
                         if (oFoundItems.ActionPerformed != cEnums.eActionType.Skipped)
@@ -768,7 +768,7 @@ namespace ScanEngine.Core
                             oFoundItems.FoundArea = cEnums.eScanArea.Registry;
                             oFoundItems.IsParentId = true;
 
-                            string sKey = E6WtJopk28.EncryptString(sKeyToUse);
+                            string sKey = objCoreUtils.EncryptString(sKeyToUse);
 
                             //since both the methods of registry scan might find same items only 
                             //the first found item will be displayed to the user
@@ -809,7 +809,7 @@ namespace ScanEngine.Core
                             oFoundItems.FoundArea = cEnums.eScanArea.RegistryValueData;
                             oFoundItems.IsParentId = true;
 
-                            string sKey = E6WtJopk28.EncryptString(sKeyToUse);
+                            string sKey = objCoreUtils.EncryptString(sKeyToUse);
 
                             //since both the methods of registry scan might find same items only 
                             //the first found item will be displayed to the user
@@ -845,7 +845,7 @@ namespace ScanEngine.Core
             }
             catch (Exception exc)
             {
-                E6WtJopk28.WriteToFile(string.Format("cScanEngine - CheckIfSubKeyValueExists: {0}", exc.Message));
+                objCoreUtils.WriteToFile(string.Format("cScanEngine - CheckIfSubKeyValueExists: {0}", exc.Message));
             }
             finally
             {
@@ -941,7 +941,7 @@ namespace ScanEngine.Core
             }
             catch (Exception ExcRegTree)
             {
-                E6WtJopk28.WriteToFile(string.Format("Issues with getting the registry tree - {0}  , {1}", FullKey, ExcRegTree.Message));
+                objCoreUtils.WriteToFile(string.Format("Issues with getting the registry tree - {0}  , {1}", FullKey, ExcRegTree.Message));
             }
             finally
             {
@@ -1008,7 +1008,7 @@ namespace ScanEngine.Core
             }
             catch (Exception ex)
             {
-                E6WtJopk28.WriteToFile(string.Format("Issues with getting the registry tree value - {0}  , {1}", FullKey, ex.Message));
+                objCoreUtils.WriteToFile(string.Format("Issues with getting the registry tree value - {0}  , {1}", FullKey, ex.Message));
             }
 
         }

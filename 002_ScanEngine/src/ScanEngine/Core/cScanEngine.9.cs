@@ -44,8 +44,8 @@ namespace ScanEngine.Core
                             // at once, so it is cleared before starting.
                             if (quarantineMan.AbortQuarantine)
                                 quarantineMan.AbortQuarantine = false;
-                            string sDirPath = System.IO.Path.Combine(E6WtJopk28.GetCompanyName(), E6WtJopk28.GetProductName());
-                            quarantineMan.QuarantineLocation = Path.Combine(E6WtJopk28.getAppDataApplicationPath(), QuarantineFolderName);
+                            string sDirPath = System.IO.Path.Combine(objCoreUtils.GetCompanyName(), objCoreUtils.GetProductName());
+                            quarantineMan.QuarantineLocation = Path.Combine(objCoreUtils.getAppDataApplicationPath(), QuarantineFolderName);
                             Dictionary<string, List<cFoundItems>> QDict;
                             // The scan results are copied into a new dictionary first, so
                             // filtering them and passing them by ref to the quarantine manager
@@ -86,7 +86,7 @@ namespace ScanEngine.Core
                             {
                                 deleteMan.AbortDelete = false;
                             }
-                            string sDirPath = System.IO.Path.Combine(E6WtJopk28.GetCompanyName(), E6WtJopk28.GetProductName());
+                            string sDirPath = System.IO.Path.Combine(objCoreUtils.GetCompanyName(), objCoreUtils.GetProductName());
                             // These handlers are added each time this branch runs and are never
                             // removed here, so every later call adds another subscription and each
                             // delete event is raised once per earlier call.
@@ -107,7 +107,7 @@ namespace ScanEngine.Core
                 }
             }
             catch (Exception ex)
-            { E6WtJopk28.WriteToFile(string.Format("Error occurred: {0}", ex.Message)); }
+            { objCoreUtils.WriteToFile(string.Format("Error occurred: {0}", ex.Message)); }
         }
         /// <summary>
         /// Adds one or more ';'-separated entries of one type to the ignore list database. It
@@ -120,7 +120,7 @@ namespace ScanEngine.Core
             SkippedAsDuplicate = false;
             try
             {
-                this.SQLiteDataManager.CreateConnection(E6WtJopk28.getAppDataApplicationPath(), cScanEngine.IgnoreListFileName, false, true);
+                this.SQLiteDataManager.CreateConnection(objCoreUtils.getAppDataApplicationPath(), cScanEngine.IgnoreListFileName, false, true);
                 this.SQLiteDataManager.deleteData(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(-746832335 ^ -747977455));
                 // Split keeps empty pieces, so a trailing ';' yields an empty entry that is still
                 // looked up and counted.
@@ -181,10 +181,10 @@ namespace ScanEngine.Core
                     // Entries are matched by their lowercased, encrypted form together with the
                     // type. The same text with different casing is therefore treated as a
                     // duplicate, while the same text under another type is not.
-                    DataSet ds = this.SQLiteDataManager.SelectData(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(-1881735812 ^ -1883242086), tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(-148784724 ^ -147372914), new string[] { cScanEngine.EntryIdentifier, "Item_Type" }, new byte[] { 1, 2 }, new string[] { E6WtJopk28.EncryptString(IgnoreList[i].ToLower()), ((int)oIgnoreListType).ToString() });
+                    DataSet ds = this.SQLiteDataManager.SelectData(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(-1881735812 ^ -1883242086), tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(-148784724 ^ -147372914), new string[] { cScanEngine.EntryIdentifier, "Item_Type" }, new byte[] { 1, 2 }, new string[] { objCoreUtils.EncryptString(IgnoreList[i].ToLower()), ((int)oIgnoreListType).ToString() });
                     if (ds.Tables[0].Rows.Count == 0)
                     {
-                        this.SQLiteDataManager.insertData(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(-1118173518 ^ -1118902132), new string[] { cScanEngine.EntryIdentifier, "Item_Type", cScanEngine.ItemDescription}, new byte[]{ 1, 2, 1 }, new string[] {  E6WtJopk28.EncryptString(IgnoreList[i].ToLower()), ((int)oIgnoreListType).ToString(), sNewDescr });
+                        this.SQLiteDataManager.insertData(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(-1118173518 ^ -1118902132), new string[] { cScanEngine.EntryIdentifier, "Item_Type", cScanEngine.ItemDescription}, new byte[]{ 1, 2, 1 }, new string[] {  objCoreUtils.EncryptString(IgnoreList[i].ToLower()), ((int)oIgnoreListType).ToString(), sNewDescr });
                     }
                     else
                         SkippedAsDuplicate = true;
@@ -203,7 +203,7 @@ namespace ScanEngine.Core
             {
                 if (StatusUpdate != null)
                     StatusUpdate(cResourceManager.LoadString("strFAILED"));
-                E6WtJopk28.WriteToFile(string.Format("Error occurred.Error Msg: {0}, Parameters: {1} {2}", m_IgnoreList, oIgnoreListType.ToString(), ex.Message));
+                objCoreUtils.WriteToFile(string.Format("Error occurred.Error Msg: {0}, Parameters: {1} {2}", m_IgnoreList, oIgnoreListType.ToString(), ex.Message));
                 return false;
             }
         }
@@ -218,20 +218,20 @@ namespace ScanEngine.Core
             try
             {
                 string sWhereClause = tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(-1020427814 ^ -1019510828) + ((int)oIgnoreListType);
-                this.SQLiteDataManager.CreateConnection(E6WtJopk28.getAppDataApplicationPath(), cScanEngine.IgnoreListFileName, false, true);
+                this.SQLiteDataManager.CreateConnection(objCoreUtils.getAppDataApplicationPath(), cScanEngine.IgnoreListFileName, false, true);
                 if (this.SQLiteDataManager.doesTableExist("_data"))
                 {
                     DataSet ds = this.SQLiteDataManager.SelectData(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(unchecked(445381435 - -586692149) ^ 1033031514) + sWhereClause);
                     for (int i = 0; i <= ds.Tables[0].Rows.Count - 1; i++)
                     {
-                        lIgnoreList.Add((E6WtJopk28.EncryptString(ds.Tables[0].Rows[i]["FilePath_Folder_MD5"].ToString())).ToLower());
+                        lIgnoreList.Add((objCoreUtils.EncryptString(ds.Tables[0].Rows[i]["FilePath_Folder_MD5"].ToString())).ToLower());
                     }
                     ds.Dispose();
                     ds = null;
                 }
             }
             catch (Exception ex)
-            { E6WtJopk28.WriteToFile(string.Format("Error occurred: {0}", ex.Message)); }
+            { objCoreUtils.WriteToFile(string.Format("Error occurred: {0}", ex.Message)); }
             return lIgnoreList;
         }
         /// <summary>
@@ -246,20 +246,20 @@ namespace ScanEngine.Core
             {
                 string sWhereClause = tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(1167010205 ^ 1167710099) + ((int)oIgnoreListType);
                
-                this.SQLiteDataManager.CreateConnection(E6WtJopk28.getAppDataApplicationPath(), cScanEngine.IgnoreListFileName, false, true);
+                this.SQLiteDataManager.CreateConnection(objCoreUtils.getAppDataApplicationPath(), cScanEngine.IgnoreListFileName, false, true);
                 {
                     if (this.SQLiteDataManager.doesTableExist("_data"))
                     {
                         lIgnoreList = this.SQLiteDataManager.SelectData(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(~850387443 ^ -850992950) + sWhereClause);
                         for (int i = 0; i <= lIgnoreList.Tables[0].Rows.Count - 1; i++)
                         {
-                            lIgnoreList.Tables[0].Rows[i][0] = (E6WtJopk28.EncryptString(lIgnoreList.Tables[0].Rows[i][0].ToString()));
+                            lIgnoreList.Tables[0].Rows[i][0] = (objCoreUtils.EncryptString(lIgnoreList.Tables[0].Rows[i][0].ToString()));
                         }
                     }
                 }
             }
             catch (Exception ex)
-            { E6WtJopk28.WriteToFile(string.Format("Error occurred: {0}", ex.Message)); }
+            { objCoreUtils.WriteToFile(string.Format("Error occurred: {0}", ex.Message)); }
             return lIgnoreList;
         }
         /// <summary>
@@ -279,7 +279,7 @@ namespace ScanEngine.Core
                 // statements is empty; every other type gets "_data_" followed by its enum number.
                 if (oIgnoreListType != cEnums.eIgnoreListType.Files)
                     sTableName = "_data_" + ((int)oIgnoreListType);
-                this.SQLiteDataManager.CreateConnection(E6WtJopk28.getAppDataApplicationPath(), cScanEngine.IgnoreListFileName, false, false);
+                this.SQLiteDataManager.CreateConnection(objCoreUtils.getAppDataApplicationPath(), cScanEngine.IgnoreListFileName, false, false);
                 if (this.SQLiteDataManager.doesTableExist("_data"))
                 {
                     if (RemoveItemList != null)
@@ -287,7 +287,7 @@ namespace ScanEngine.Core
                         // Each item is lowercased and encrypted the same way AddToIgnoreList
                         // stores it, so the values built here can match the stored rows.
                         for (int i = 0; i <= RemoveItemList.Length - 1; i++)
-                            sbPathList.Append(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(-845423360 ^ -846307280) + E6WtJopk28.EncryptString(RemoveItemList[i].ToLower()) + tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(unchecked(-(588500514)) ^ -587598686));
+                            sbPathList.Append(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(-845423360 ^ -846307280) + objCoreUtils.EncryptString(RemoveItemList[i].ToLower()) + tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(unchecked(-(588500514)) ^ -587598686));
                         if (sbPathList.ToString().EndsWith(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(unchecked(-(-1674980172)) ^ 1674977720)))
                         {
                             // Drops the final separator character after the last item, so the list
@@ -317,7 +317,7 @@ namespace ScanEngine.Core
             catch (Exception ex)
             {
                 bStatus = false;
-                E6WtJopk28.WriteToFile(string.Format("Error occurred: {0}", ex.Message));
+                objCoreUtils.WriteToFile(string.Format("Error occurred: {0}", ex.Message));
             }
             return bStatus;
         }
@@ -337,7 +337,7 @@ namespace ScanEngine.Core
                 sSpywareName = this.SQLiteDataManager.getScalarString(string.Format("SELECT Spyware_Name FROM {0} WHERE " + cScanEngine.EntryIdentifier + " = '{1}'", oDataType.ToString(), key.ToString().Replace("'", "''")));
             // The stored name is passed through EncryptString before being returned, just as
             // values read from the ignore list are.
-            return E6WtJopk28.EncryptString(sSpywareName);
+            return objCoreUtils.EncryptString(sSpywareName);
         }
         /// <summary>
         /// Fills in the name, threat level and category for a detected item from TDatabase, and
@@ -376,11 +376,11 @@ namespace ScanEngine.Core
                         cFound = null;
                     }
                     else
-                        E6WtJopk28.WriteToFile(string.Format("SpywareId: {0} was not found in database for Path {1}", iSpywareId, oFoundItem.Value_1));
+                        objCoreUtils.WriteToFile(string.Format("SpywareId: {0} was not found in database for Path {1}", iSpywareId, oFoundItem.Value_1));
                 }
             }
             catch (Exception ex)
-            { E6WtJopk28.WriteToFile(string.Format("Error occurred: {0}", ex.Message)); }
+            { objCoreUtils.WriteToFile(string.Format("Error occurred: {0}", ex.Message)); }
         }
         public void GetSpywareDetails_YARA(ref cFoundItems oFoundItem)
         {
@@ -392,7 +392,7 @@ namespace ScanEngine.Core
                     oFoundItem.ActionPerformed = cEnums.eActionType.Skipped;
             }
             catch (Exception ex)
-            { E6WtJopk28.WriteToFile(string.Format("Error occurred: {0}", ex.Message)); }
+            { objCoreUtils.WriteToFile(string.Format("Error occurred: {0}", ex.Message)); }
         }
         /// <summary>
         /// Resolves a key to an NId in the table for the item's FoundType, then copies the details
@@ -434,11 +434,11 @@ namespace ScanEngine.Core
                             oFoundItem.ActionPerformed = cEnums.eActionType.Skipped;
                     }
                     else
-                        E6WtJopk28.WriteToFile(string.Format("SpywareId : {0} was not found in database for Path {1}", iSpywareId, oFoundItem.Value_1));
+                        objCoreUtils.WriteToFile(string.Format("SpywareId : {0} was not found in database for Path {1}", iSpywareId, oFoundItem.Value_1));
                 }
             }
             catch (Exception ex)
-            { E6WtJopk28.WriteToFile(string.Format("Error occurred: {0}", ex.Message)); }
+            { objCoreUtils.WriteToFile(string.Format("Error occurred: {0}", ex.Message)); }
         }
         /// <summary>
         /// Returns the first enabled area in the order memory, registry, file system, Windows
@@ -459,7 +459,7 @@ namespace ScanEngine.Core
                 else return cEnums.eScanArea.Memory;
             }
             catch (Exception ex)
-            { E6WtJopk28.WriteToFile(string.Format("Error occurred: {0}", ex.Message)); }
+            { objCoreUtils.WriteToFile(string.Format("Error occurred: {0}", ex.Message)); }
             return cEnums.eScanArea.Memory;
         }
         /// <summary>

@@ -13,16 +13,16 @@ namespace ScanEngine.Core
         /// </summary>
         public cScanEngine()
         {
-            FoYtkxWuns = new cLoadDatabase();
-            E6WtJopk28 = new ScanEngine.Utils.CUtils();
-            q59tNaC2Mx = new ScanEngine.Utils.cFileCacheManager();
-            BWNtp7sQQx = new ScanEngine.Utils.cXceedZip();
-            Y1gt8Gq7sa = new ScanEngine.Utils.cUnrarWrapper();
-            RCntMED264 = new ScanEngine.Utils.cSerializer();
-            QCWtK7Qrwm = new DuD9vN78xDoUTlkMQoy.HxreVi7po2RCv5aoxIf();
-            ckCtOqKeOw = new cQuarantineSpyware();
-            YZLtvM40QQ = new ScanEngine.Data.cSQliteFunction();
-            QdCtn2k4fo = new LZ4cohVPsvVBQ64e1JV.YvHD3mVQcAfSor664aw();
+            objLoadDB = new cLoadDatabase();
+            objCoreUtils = new ScanEngine.Utils.CUtils();
+            objFileCacheManager = new ScanEngine.Utils.cFileCacheManager();
+            objXceedZip = new ScanEngine.Utils.cXceedZip();
+            objUnrarWrapper = new ScanEngine.Utils.cUnrarWrapper();
+            objSerializer = new ScanEngine.Utils.cSerializer();
+            objSpywareUtilities = new DuD9vN78xDoUTlkMQoy.HxreVi7po2RCv5aoxIf();
+            objSpywareQuarantine = new cQuarantineSpyware();
+            objSqliteConnection = new ScanEngine.Data.cSQliteFunction();
+            objRegAutoRun = new LZ4cohVPsvVBQ64e1JV.YvHD3mVQcAfSor664aw();
 
             idIt5g5gqO = new Dictionary<ulong, List<cFoundItems>>();
             VSGtEOBfmU = new Dictionary<ulong, List<cFoundItems>>();
@@ -69,23 +69,23 @@ namespace ScanEngine.Core
                     hashRegistry = new List<cMalwareInfo<string>>();
                 }
 
-                ckCtOqKeOw.oAskForConfirmationEvent += AskForConfirmationEventHandler;
-                ckCtOqKeOw.oShowQuarantineProgressEvent += ShowQuarantineProgressEventHandler;
-                ckCtOqKeOw.oShowQuarantineProgressFinishedEvent += ShowQuarantineProgressFinishedEventHandler;
-                ckCtOqKeOw.oShowQuarantineRestoreInitEvent += ShowQuarantineRestoreInitEventHandler;
-                ckCtOqKeOw.oShowQuarantineRestoreProgressEvent += ShowQuarantineRestoreProgressEventHandler;
-                ckCtOqKeOw.oShowQuarantineRestoreFinishedEvent += ShowQuarantineRestoreFinishedEventHandler;
-                ckCtOqKeOw.oShowQuarantineDeleteInitEvent += ShowQuarantineDeleteInitEventHandler;
-                ckCtOqKeOw.oShowQuarantineDeleteProgressEvent += ShowQuarantineDeleteProgressEventHandler;
-                ckCtOqKeOw.oShowQuarantineDeleteFinishedEvent += ShowQuarantineDeleteFinishedEventHandler;
-                ckCtOqKeOw.oAskForCompressedDelConfirmationEvent += AskForCompressedDelConfirmationEventHandler;
+                objSpywareQuarantine.oAskForConfirmationEvent += AskForConfirmationEventHandler;
+                objSpywareQuarantine.oShowQuarantineProgressEvent += ShowQuarantineProgressEventHandler;
+                objSpywareQuarantine.oShowQuarantineProgressFinishedEvent += ShowQuarantineProgressFinishedEventHandler;
+                objSpywareQuarantine.oShowQuarantineRestoreInitEvent += ShowQuarantineRestoreInitEventHandler;
+                objSpywareQuarantine.oShowQuarantineRestoreProgressEvent += ShowQuarantineRestoreProgressEventHandler;
+                objSpywareQuarantine.oShowQuarantineRestoreFinishedEvent += ShowQuarantineRestoreFinishedEventHandler;
+                objSpywareQuarantine.oShowQuarantineDeleteInitEvent += ShowQuarantineDeleteInitEventHandler;
+                objSpywareQuarantine.oShowQuarantineDeleteProgressEvent += ShowQuarantineDeleteProgressEventHandler;
+                objSpywareQuarantine.oShowQuarantineDeleteFinishedEvent += ShowQuarantineDeleteFinishedEventHandler;
+                objSpywareQuarantine.oAskForCompressedDelConfirmationEvent += AskForCompressedDelConfirmationEventHandler;
 
                 cRKYLPirmv = Properties.constResources.SUPPORT_FOLDER2;
-                QdCtn2k4fo.LmU7Tr3Ly4(ReceiveRegistryDetails);
+                objRegAutoRun.LmU7Tr3Ly4(ReceiveRegistryDetails);
 
-                E6WtJopk28.FillDefaultExclusionDirectoryList(ref Q4GraVY45d);
-                E6WtJopk28.FillDefaultExclusionFileList(ref iWqr2snpUn);
-                E6WtJopk28.FillDefaultQuickScanDirectoryList(ref bAYrx66K1h);
+                objCoreUtils.FillDefaultExclusionDirectoryList(ref Q4GraVY45d);
+                objCoreUtils.FillDefaultExclusionFileList(ref iWqr2snpUn);
+                objCoreUtils.FillDefaultQuickScanDirectoryList(ref bAYrx66K1h);
 
                 // Sorting must come after the fill calls, because the lists are passed by ref and
                 // the fill methods may replace them.
@@ -99,7 +99,7 @@ namespace ScanEngine.Core
                 // Any exception inside the try is logged and swallowed, so the constructor still
                 // returns. The steps after the failing one are skipped, which can leave handlers
                 // unwired, the support folder empty and the lists unsorted.
-                E6WtJopk28.WriteToFile(Properties.constResources.EXCEPTION_CATCH_CTOR + e.Message);
+                objCoreUtils.WriteToFile(Properties.constResources.EXCEPTION_CATCH_CTOR + e.Message);
             }
 
         }

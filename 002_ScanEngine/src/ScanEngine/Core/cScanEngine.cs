@@ -19,16 +19,16 @@ namespace ScanEngine.Core
     [global::System.Security.Permissions.RegistryPermissionAttribute(global::System.Security.Permissions.SecurityAction.Demand, Unrestricted = true)]
     public partial class cScanEngine
     {
-        private cLoadDatabase FoYtkxWuns;
-        private CUtils E6WtJopk28;
-        private cFileCacheManager q59tNaC2Mx;
-        private cXceedZip BWNtp7sQQx;
-        private cUnrarWrapper Y1gt8Gq7sa;
-        private cSerializer RCntMED264;
-        private HxreVi7po2RCv5aoxIf QCWtK7Qrwm;
-        private cQuarantineSpyware ckCtOqKeOw;
-        private cSQliteFunction YZLtvM40QQ;
-        private YvHD3mVQcAfSor664aw QdCtn2k4fo;
+        private cLoadDatabase objLoadDB;
+        private CUtils objCoreUtils;
+        private cFileCacheManager objFileCacheManager;
+        private cXceedZip objXceedZip;
+        private cUnrarWrapper objUnrarWrapper;
+        private cSerializer objSerializer;
+        private HxreVi7po2RCv5aoxIf objSpywareUtilities;
+        private cQuarantineSpyware objSpywareQuarantine;
+        private cSQliteFunction objSqliteConnection;
+        private YvHD3mVQcAfSor664aw objRegAutoRun;
         /// <summary>
         /// The ulong signature lists start empty rather than null. Enumerating or searching one
         /// before entries are added yields no matches instead of throwing NullReferenceException.
