@@ -53,18 +53,18 @@ namespace ScanEngine.Core
               // succeeds.
               if (oCFoundItems.ActionPerformed != cEnums.eActionType.Skipped && this.AddFoundItemsInGenericArray<string>(ref this.dicCookies_FoundItems, xKey, oCFoundItems))
               {
-                ++this.t3qtRPaZvw;
+                ++this._iCountItem;
                 ++this._iCookiesInfectionCount;
                 if (this.PdiYJW4Jgx != null)
                   this.PdiYJW4Jgx(this._iCookiesInfectionCount, ref oCFoundItems, xKey);
               }
               oCFoundItems = (cFoundItems) null;
             }
-            ++this.i8WtW5BMvt;
-            ++this.iMIYlmtOG6.Progress;
+            ++this._iFileCount;
+            ++this.objScanProgressArgs.Progress;
             // Reports on every second file, with the file count of this folder only, which
             // re-reads the directory.
-            if (this.iMIYlmtOG6.Progress % 2 == 0)
+            if (this.objScanProgressArgs.Progress % 2 == 0)
               this.ExposeDelegateProperties(oFileInfo.FullName, false, oFileInfo.FullName, cEnums.eScanArea.Cookies, oDir.GetFiles().Length);
             xCookieValue = (string) null;
             sCookieName = (string) null;
@@ -154,7 +154,7 @@ namespace ScanEngine.Core
         bAdded = this.AddFoundItemsInGenericArray<ulong>(ref this.idIt5g5gqO, (object) outCrc64, oFoundItems);
       if (bAdded)
       {
-        ++this.t3qtRPaZvw;
+        ++this._iCountItem;
         // Only Memory and FileSystem hits raise a callback. Other areas only raise the total.
         if (eFoundArea == cEnums.eScanArea.Memory)
         {
@@ -278,7 +278,7 @@ namespace ScanEngine.Core
           }
         }
         // Counted even when the file no longer exists.
-        ++this.i8WtW5BMvt;
+        ++this._iFileCount;
         ulong CrcOut = 0;
         cFoundItems oFoundItems = new cFoundItems();
         cMalwareInfo<ulong> oMalwareInfo1 = (cMalwareInfo<ulong>) null;
@@ -355,17 +355,17 @@ namespace ScanEngine.Core
         }
         // Every 125th counted file raises a progress report and every 500th forces a collection.
         // The counter is also advanced by the cookie scan.
-        if (this.i8WtW5BMvt % 125 == 0 && this.DSqYFihPEi != null)
+        if (this._iFileCount % 125 == 0 && this.DSqYFihPEi != null)
         {
-          if (this.iMIYlmtOG6 == null)
-            this.iMIYlmtOG6 = new cProgressArgs();
-          this.iMIYlmtOG6.CustomMessage = string.IsNullOrEmpty(PathIfFileIsCompressed) ? sFile.FullName : PathIfFileIsCompressed;
-          this.iMIYlmtOG6.PrintOnNewLine = false;
-          this.iMIYlmtOG6.ScanItem = string.IsNullOrEmpty(PathIfFileIsCompressed) ? sFile.FullName : PathIfFileIsCompressed;
-          this.iMIYlmtOG6.ScanArea = cEnums.eScanArea.FileSystem;
-          this.DSqYFihPEi(this.iMIYlmtOG6);
+          if (this.objScanProgressArgs == null)
+            this.objScanProgressArgs = new cProgressArgs();
+          this.objScanProgressArgs.CustomMessage = string.IsNullOrEmpty(PathIfFileIsCompressed) ? sFile.FullName : PathIfFileIsCompressed;
+          this.objScanProgressArgs.PrintOnNewLine = false;
+          this.objScanProgressArgs.ScanItem = string.IsNullOrEmpty(PathIfFileIsCompressed) ? sFile.FullName : PathIfFileIsCompressed;
+          this.objScanProgressArgs.ScanArea = cEnums.eScanArea.FileSystem;
+          this.DSqYFihPEi(this.objScanProgressArgs);
         }
-        if (this.i8WtW5BMvt % 500 == 0)
+        if (this._iFileCount % 500 == 0)
           GC.Collect();
         oFoundItems = (cFoundItems) null;
       }

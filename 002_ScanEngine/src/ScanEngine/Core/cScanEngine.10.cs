@@ -105,7 +105,7 @@ namespace ScanEngine.Core
                         // added, so a path the dictionary rejects is not counted.
                         if (AddFoundItemsInGenericArray(ref RCdteNHQIj, sKey, oFoundItems))
                         {
-                            t3qtRPaZvw++;
+                            _iCountItem++;
                             _iFileInfectionCount++;
                             // The listener gets the running file-infection count; the numeric key
                             // is always 0 here.

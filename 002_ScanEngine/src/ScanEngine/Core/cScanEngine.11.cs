@@ -131,12 +131,12 @@ namespace ScanEngine.Core
         private cSQliteFunction SQLiteDataManager { get { return objSqliteConnection; } }
         private cQuarantineSpyware QuarantineMgr { get { return objSpywareQuarantine; } }
         private cQuarantineSpyware quarantineMan { get { return objSpywareQuarantine; } }
-        private List<cSpywareDetails> TDatabase { get { return TxDtGMdJyP; } }
+        private List<cSpywareDetails> TDatabase { get { return alSpywareItems; } }
         private List<string> _lstSkippedSpywareList { get { return rBwrCK2OPP; } }
-        private cProgressArgs m_ProgressArgs { get { return iMIYlmtOG6; } set { iMIYlmtOG6 = value; } }
+        private cProgressArgs m_ProgressArgs { get { return objScanProgressArgs; } set { objScanProgressArgs = value; } }
         private bool cancelScanFlag { get { return rPtYeGQnEX; } }
-        private cEnums.eCurrentAction m_cur_action { get { return rRmrX99HEE; } set { rRmrX99HEE = value; } }
-        private cEnums.eCurrentAction currentAction { get { return rRmrX99HEE; } set { rRmrX99HEE = value; } }
+        private cEnums.eCurrentAction m_cur_action { get { return eCurrentAction; } set { eCurrentAction = value; } }
+        private cEnums.eCurrentAction currentAction { get { return eCurrentAction; } set { eCurrentAction = value; } }
         private Rules m_Scanrules { get { return (Rules)UtbrIxfIQY; } set { UtbrIxfIQY = value; } }
         private YaraContext m_context { get { return (YaraContext)RTgrq1VETA; } set { RTgrq1VETA = value; } }
         private cScanEngine.delAskForConfirmation GetActionApproval { get { return oAskForConfirmationEvent; } }

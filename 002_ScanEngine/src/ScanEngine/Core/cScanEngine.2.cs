@@ -347,8 +347,8 @@ namespace ScanEngine.Core
         }
         public cEnums.eCurrentAction CurrentAction
         {
-            get { return rRmrX99HEE; }
-            set { rRmrX99HEE = value; }
+            get { return eCurrentAction; }
+            set { eCurrentAction = value; }
         }
         /// <summary>
         /// This is stored in static cGlobal, not in this instance, so every cScanEngine shares one

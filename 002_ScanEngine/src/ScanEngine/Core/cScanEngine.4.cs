@@ -52,20 +52,20 @@ namespace ScanEngine.Core
                 LP9YmJ9aC7 = false;
                 string databaseArchivePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TS.archive");
                 string databasePath = objCoreUtils.GetDatabasePath();
-                if (iMIYlmtOG6 == null)
-                    iMIYlmtOG6 = new cProgressArgs();
+                if (objScanProgressArgs == null)
+                    objScanProgressArgs = new cProgressArgs();
 
-                iMIYlmtOG6.CustomMessage = cResourceManager.LoadString("cstrUnpackingDatabase");
-                iMIYlmtOG6.PrintOnNewLine = true;
-                iMIYlmtOG6.StartTime = DateTime.Now;
+                objScanProgressArgs.CustomMessage = cResourceManager.LoadString("cstrUnpackingDatabase");
+                objScanProgressArgs.PrintOnNewLine = true;
+                objScanProgressArgs.StartTime = DateTime.Now;
 
                 //Check if archive only exists.
                 if (File.Exists(databaseArchivePath))
                 {
                     if (DSqYFihPEi != null)
                     {
-                        iMIYlmtOG6.CustomMessage = cResourceManager.LoadString("cstrPleaseWait");
-                        DSqYFihPEi.Invoke(iMIYlmtOG6);
+                        objScanProgressArgs.CustomMessage = cResourceManager.LoadString("cstrPleaseWait");
+                        DSqYFihPEi.Invoke(objScanProgressArgs);
                     }
 
                     if (objUnrarWrapper.ExtractArchive(databaseArchivePath, databasePath, cRKYLPirmv))
@@ -96,18 +96,18 @@ namespace ScanEngine.Core
             try
             {
 
-                if (iMIYlmtOG6 == null)
-                    iMIYlmtOG6 = new cProgressArgs();
+                if (objScanProgressArgs == null)
+                    objScanProgressArgs = new cProgressArgs();
 
                 // The same args object is reused. Every call overwrites all five fields, so
                 // nothing carries over from an earlier report.
-                iMIYlmtOG6.CustomMessage = CustomMessage;
-                iMIYlmtOG6.PrintOnNewLine = PrintOnNewLine;
-                iMIYlmtOG6.ScanItem = sFileName;
-                iMIYlmtOG6.MaxCount = MaxCount;
-                iMIYlmtOG6.ScanArea = sScanArea;
+                objScanProgressArgs.CustomMessage = CustomMessage;
+                objScanProgressArgs.PrintOnNewLine = PrintOnNewLine;
+                objScanProgressArgs.ScanItem = sFileName;
+                objScanProgressArgs.MaxCount = MaxCount;
+                objScanProgressArgs.ScanArea = sScanArea;
                 if (DSqYFihPEi != null)
-                    DSqYFihPEi.Invoke(iMIYlmtOG6);
+                    DSqYFihPEi.Invoke(objScanProgressArgs);
             }
             catch (Exception ex)
             {
@@ -172,7 +172,7 @@ namespace ScanEngine.Core
                 // LoadResults merges into the global final list, so a new scan empties it first.
                 cGlobal.dFinalResultList.Clear();
 
-                rRmrX99HEE = cEnums.eCurrentAction.Scan_In_Progress;
+                eCurrentAction = cEnums.eCurrentAction.Scan_In_Progress;
                 var obj = new ScanEngine.Updator.cUpdator();
                 obj.CreateIndexIfNotExists();
                 // Reset before any category adds to it, so the count covers only this scan.
@@ -253,10 +253,10 @@ namespace ScanEngine.Core
                 DisposeFileArrays();
 
                 // The spyware details are cleared and released after every category has run.
-                if (TxDtGMdJyP != null)
-                    TxDtGMdJyP.Clear();
+                if (alSpywareItems != null)
+                    alSpywareItems.Clear();
 
-                TxDtGMdJyP = null;
+                alSpywareItems = null;
                 // The extraction folders are removed recursively. Leftover unpacked files would
                 // otherwise stay on disk between scans.
                 string strExtractionDirectory = Path.Combine(CUtils.GetApplicationExecutablePath(), "UnRARedFiles");
@@ -271,7 +271,7 @@ namespace ScanEngine.Core
                 if (oShowScanFinishedEvent != null)
                     oShowScanFinishedEvent.Invoke(true);
 
-                rRmrX99HEE = cEnums.eCurrentAction.Scan_Finished;
+                eCurrentAction = cEnums.eCurrentAction.Scan_Finished;
             }
             catch (Exception ex)
             {
@@ -361,15 +361,15 @@ namespace ScanEngine.Core
                                 if (rPtYeGQnEX)
                                     return;
 
-                                i8WtW5BMvt++;
+                                _iFileCount++;
                                 // The counter also rises for each extra variant checked below, but
                                 // the 125 and 5000 tests run only here, so a multiple can be
                                 // stepped over. For example, 123 becomes 124 here, a
                                 // %ProgramFiles% variant makes it 125, and the next item makes it
                                 // 126, so no progress report is sent at 125.
-                                if (i8WtW5BMvt % 125 == 0)
+                                if (_iFileCount % 125 == 0)
                                     ExposeDelegateProperties(sScanItem, false, sScanItem, Get_Scan_Area(), 0);
-                                if (i8WtW5BMvt % 5000 == 0)
+                                if (_iFileCount % 5000 == 0)
                                     GC.Collect();
                                 InspectSpyware.Invoke(sScanItem, item_CompleteFilePath);
 
@@ -377,7 +377,7 @@ namespace ScanEngine.Core
                                 {
                                     if (cWin32APIs.GetPlatform() == cEnums.Platform.X64)
                                     {
-                                        i8WtW5BMvt++;
+                                        _iFileCount++;
                                         // ProgramW6432 names the native 64-bit Program Files
                                         // folder, so on x64 the entry is checked in both Program
                                         // Files folders.
@@ -390,7 +390,7 @@ namespace ScanEngine.Core
                                 {
                                     if (cWin32APIs.GetPlatform() == cEnums.Platform.X64)
                                     {
-                                        i8WtW5BMvt++;
+                                        _iFileCount++;
                                         // File system redirection is turned off so that a System32
                                         // path reaches the native 64-bit folder. It is turned back
                                         // on straight after this one check.
@@ -402,7 +402,7 @@ namespace ScanEngine.Core
 
                                 if (_sItem.IndexOf(@"%AllUsersDesk%") > -1)
                                 {
-                                    i8WtW5BMvt++;
+                                    _iFileCount++;
                                     // %AllUsersDesk% is not an environment variable that
                                     // ExpandEnvironmentVariables resolves, so it is replaced with
                                     // the common desktop folder by hand.
@@ -440,10 +440,10 @@ namespace ScanEngine.Core
                 else
                     oFoundItemsByName.Clear();
 
-                if (TxDtGMdJyP == null)
-                    TxDtGMdJyP = new List<cSpywareDetails>();
+                if (alSpywareItems == null)
+                    alSpywareItems = new List<cSpywareDetails>();
                 else
-                    TxDtGMdJyP.Clear();
+                    alSpywareItems.Clear();
 
                 objSqliteConnection.CreateConnection(EnumUtils.DBFileNameValueOf(cEnums.eDbType.Spyware), true, false);
                 System.Data.DataSet ds = objSqliteConnection.SelectData("select t1.SpywareId, t1.Threat_Level, t1.Category, t1.SpywareName from SpywareDetails t1 where t1.Deleted = 0");
@@ -458,7 +458,7 @@ namespace ScanEngine.Core
                     _cSpyDetails.Category = Convert.ToInt16(ds.Tables[0].Rows[iRow]["Category"]);
                     // Names are kept in the form EncryptString returns, not as plain text.
                     _cSpyDetails.SpywareName = objCoreUtils.EncryptString(Convert.ToString(ds.Tables[0].Rows[iRow]["SpywareName"]));
-                    TxDtGMdJyP.Add(_cSpyDetails);
+                    alSpywareItems.Add(_cSpyDetails);
                 }
                 ds.Clear();
                 ds.Dispose();

@@ -168,7 +168,7 @@ namespace ScanEngine.Core
                     oFoundItems.Value_1 = sDircetoryPath;
                     oFoundItems.FoundType = cEnums.eDbType.Folders;
                     oFoundItems.DisplayValue = sDircetoryPath;
-                    i8WtW5BMvt++;
+                    _iFileCount++;
                     ProcessFoundItem(oFoundItems, oKey, cEnums.eDbType.Folders, cEnums.eScanArea.FileSystem, SingleItem);
 
                     //while the directory name exists as a database entry, make a recursive scan for .. Files
@@ -292,7 +292,7 @@ namespace ScanEngine.Core
                         // from the Value_2 signature.
                         oFoundItems.Value_4 = objCoreUtils.getMD5(sFileName);
                         oFoundItems.IsParentId = false;
-                        i8WtW5BMvt++;
+                        _iFileCount++;
                         ProcessFoundItem(oFoundItems, oKey, cEnums.eDbType.Folders, cEnums.eScanArea.FileSystem, oFoundMalwareInfo);
                         oFoundItems = null;
                     }
@@ -373,13 +373,13 @@ namespace ScanEngine.Core
                             if (rPtYeGQnEX)
                                 return;
 
-                            DKHt1WlugN++;
-                            i8WtW5BMvt++;
+                            _iRegistryCount++;
+                            _iFileCount++;
 
                             // Progress text is sent once every 125 entries, with "hklm\" and
                             // "software\" stripped out. For example, entry 250 is shown and
                             // entries 251 to 374 are not.
-                            if (DKHt1WlugN % 125 == 0)
+                            if (_iRegistryCount % 125 == 0)
                             {
                                 string sReplacedString = Spyware.Replace(
                                                    "hklm\\", string.Empty).Replace(
@@ -391,7 +391,7 @@ namespace ScanEngine.Core
                             // A full garbage collection runs once every 5000 entries, such as the
                             // 5000th and the 10000th, to hold down memory during a long registry
                             // pass.
-                            if (DKHt1WlugN % 5000 == 0)
+                            if (_iRegistryCount % 5000 == 0)
                                 GC.Collect();
 
                             // Both checks run on every entry. Whichever reports a given hive, key
@@ -524,10 +524,10 @@ namespace ScanEngine.Core
                         {
                             if (AddFoundItemsInGenericArray<string>(ref O5Xtm8N9fh, sKey, oFoundItems))
                             {
-                                t3qtRPaZvw++;
-                                c2UYw9880K++;
+                                _iCountItem++;
+                                _iRegistryInfectionCount++;
                                 if (lUYYpGHuPm != null)
-                                    lUYYpGHuPm(c2UYw9880K, ref oFoundItems, sKey);
+                                    lUYYpGHuPm(_iRegistryInfectionCount, ref oFoundItems, sKey);
                                 np0tctNCgr.Add(oFoundItems);
                             }
 
@@ -567,10 +567,10 @@ namespace ScanEngine.Core
                             {
                                 if (AddFoundItemsInGenericArray<string>(ref O5Xtm8N9fh, sKey, oFoundItems))
                                 {
-                                    t3qtRPaZvw++;
-                                    c2UYw9880K++;
+                                    _iCountItem++;
+                                    _iRegistryInfectionCount++;
                                     if (lUYYpGHuPm != null)
-                                        lUYYpGHuPm(c2UYw9880K, ref oFoundItems, sKey);
+                                        lUYYpGHuPm(_iRegistryInfectionCount, ref oFoundItems, sKey);
                                     np0tctNCgr.Add(oFoundItems);
                                 }
                             }
@@ -606,10 +606,10 @@ namespace ScanEngine.Core
                             {
                                 if (AddFoundItemsInGenericArray<string>(ref O5Xtm8N9fh, sKey, oFoundItems))
                                 {
-                                    t3qtRPaZvw++;
-                                    c2UYw9880K++;
+                                    _iCountItem++;
+                                    _iRegistryInfectionCount++;
                                     if (lUYYpGHuPm != null)
-                                        lUYYpGHuPm(c2UYw9880K, ref oFoundItems, sKey);
+                                        lUYYpGHuPm(_iRegistryInfectionCount, ref oFoundItems, sKey);
                                     np0tctNCgr.Add(oFoundItems);
                                 }
                             }
@@ -741,9 +741,9 @@ namespace ScanEngine.Core
                             if (AddFoundItemsInGenericArray<string>(ref O5Xtm8N9fh, sKey, oFoundItems))
                             {
                                 TotalItemsFound++;
-                                c2UYw9880K++;
+                                _iRegistryInfectionCount++;
                                 if (lUYYpGHuPm != null)
-                                    lUYYpGHuPm(c2UYw9880K, ref oFoundItems, sKey);
+                                    lUYYpGHuPm(_iRegistryInfectionCount, ref oFoundItems, sKey);
                                 np0tctNCgr.Add(oFoundItems);
                             }
 
@@ -785,9 +785,9 @@ namespace ScanEngine.Core
                                 if (AddFoundItemsInGenericArray<string>(ref O5Xtm8N9fh, sKey, oFoundItems))
                                 {
                                     TotalItemsFound++;
-                                    c2UYw9880K++;
+                                    _iRegistryInfectionCount++;
                                     if (lUYYpGHuPm != null)
-                                        lUYYpGHuPm(c2UYw9880K, ref oFoundItems, sKey);
+                                        lUYYpGHuPm(_iRegistryInfectionCount, ref oFoundItems, sKey);
                                     np0tctNCgr.Add(oFoundItems);
                                 }
                             }
@@ -826,9 +826,9 @@ namespace ScanEngine.Core
                                 if (AddFoundItemsInGenericArray<string>(ref O5Xtm8N9fh, sKey, oFoundItems))
                                 {
                                     TotalItemsFound++;
-                                    c2UYw9880K++;
+                                    _iRegistryInfectionCount++;
                                     if (lUYYpGHuPm != null)
-                                        lUYYpGHuPm(c2UYw9880K, ref oFoundItems, sKey);
+                                        lUYYpGHuPm(_iRegistryInfectionCount, ref oFoundItems, sKey);
                                     np0tctNCgr.Add(oFoundItems);
                                 }
                             }
@@ -920,10 +920,10 @@ namespace ScanEngine.Core
                     }
                     if (AddFoundItemsInGenericArray<string>(ref O5Xtm8N9fh, FullKey, oFoundItems))
                     {
-                        t3qtRPaZvw++;
-                        c2UYw9880K++;
+                        _iCountItem++;
+                        _iRegistryInfectionCount++;
                         if (lUYYpGHuPm != null)
-                            lUYYpGHuPm(c2UYw9880K, ref oFoundItems, FullKey);
+                            lUYYpGHuPm(_iRegistryInfectionCount, ref oFoundItems, FullKey);
 
                         np0tctNCgr.Add(oFoundItems);
                     }
@@ -994,10 +994,10 @@ namespace ScanEngine.Core
 
                             if (AddFoundItemsInGenericArray<string>(ref O5Xtm8N9fh, FullKey, oFoundItems))
                             {
-                                t3qtRPaZvw++;
-                                c2UYw9880K++;
+                                _iCountItem++;
+                                _iRegistryInfectionCount++;
                                 if (lUYYpGHuPm != null)
-                                    lUYYpGHuPm(c2UYw9880K, ref oFoundItems, FullKey);
+                                    lUYYpGHuPm(_iRegistryInfectionCount, ref oFoundItems, FullKey);
 
                                 np0tctNCgr.Add(oFoundItems);
                             }

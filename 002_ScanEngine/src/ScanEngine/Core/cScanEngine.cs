@@ -47,7 +47,7 @@ namespace ScanEngine.Core
         private ICollection<cMalwareInfo<string>> Q7PtHXcmes = new List<cMalwareInfo<string>>();
 
         private List<cFoundItems> FoundItemsList = new List<cFoundItems>();
-        private List<cSpywareDetails> TxDtGMdJyP = new List<cSpywareDetails>();
+        private List<cSpywareDetails> alSpywareItems = new List<cSpywareDetails>();
 
         /// <summary>
         /// List&lt;ulong&gt; keeps duplicates, so a hash added twice is stored twice. Contains
@@ -112,25 +112,25 @@ namespace ScanEngine.Core
         }
 
 
-        private int t3qtRPaZvw;
+        private int _iCountItem;
         public int TotalItemsFound
         {
-            get { return t3qtRPaZvw; }
-            set { t3qtRPaZvw = value; }
+            get { return _iCountItem; }
+            set { _iCountItem = value; }
         }
 
-        private int i8WtW5BMvt;
+        private int _iFileCount;
         public int FileScanCount
         {
-            get { return i8WtW5BMvt; }
-            set { i8WtW5BMvt = value; }
+            get { return _iFileCount; }
+            set { _iFileCount = value; }
         }
 
-        private int DKHt1WlugN;
+        private int _iRegistryCount;
         public int RegistryScanCount
         {
-            get { return DKHt1WlugN; }
-            set { DKHt1WlugN = value; }
+            get { return _iRegistryCount; }
+            set { _iRegistryCount = value; }
         }
 
         private int _iFileInfectionCount;
@@ -148,11 +148,11 @@ namespace ScanEngine.Core
         }
 
 
-        private int c2UYw9880K;
+        private int _iRegistryInfectionCount;
         public int RegistryInfectionCount
         {
-            get { return c2UYw9880K; }
-            set { c2UYw9880K = value; }
+            get { return _iRegistryInfectionCount; }
+            set { _iRegistryInfectionCount = value; }
         }
 
         private int _iCookiesInfectionCount;
@@ -184,7 +184,7 @@ namespace ScanEngine.Core
         /// <summary>
         /// Each of these fields holds one progress-args object, created together with the engine.
         /// </summary>
-        private cProgressArgs iMIYlmtOG6 = new cProgressArgs();
+        private cProgressArgs objScanProgressArgs = new cProgressArgs();
         public event cScanEngine.delScaningProgress oShowScanProgressEvent { add { DSqYFihPEi += value; } remove { DSqYFihPEi -= value; } }
 
         public event cScanEngine.delShowQuarantineList oShowQuarantineListEvent;
@@ -262,7 +262,7 @@ namespace ScanEngine.Core
         private string sState;
         private bool bState4;
 
-        private cEnums.eCurrentAction rRmrX99HEE;
+        private cEnums.eCurrentAction eCurrentAction;
         /// <summary>
         /// Unlike the List fields, this array has no initializer and stays null until assigned.
         /// Code that reads it must check for null first.
