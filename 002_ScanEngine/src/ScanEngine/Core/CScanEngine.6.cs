@@ -543,9 +543,9 @@ namespace ScanEngine.Core
         // are compiled once.
         if (!cGlobal.bIsWindows7SP1OrAbove)
           return;
-        this.RTgrq1VETA = (object) new YaraContext();
-        if (this.UtbrIxfIQY == null)
-          this.UtbrIxfIQY = this.CreateYARARulesCache_NEW();
+        this.objYaraContext = (object) new YaraContext();
+        if (this.objYaraRules == null)
+          this.objYaraRules = this.CreateYARARulesCache_NEW();
       }
       catch (Exception ex)
       {
@@ -572,13 +572,13 @@ namespace ScanEngine.Core
           {
             Scanner scanner = new Scanner();
             List<cScanEngine.YRuleMatched> yruleMatchedList = new List<cScanEngine.YRuleMatched>();
-            Rules rules = (Rules) this.UtbrIxfIQY;
+            Rules rules = (Rules) this.objYaraRules;
             // Rules are compiled lazily. If they are still null, the scan throws, which is logged,
             // and false is returned.
             if (rules == null)
             {
               this.InitializeYARA();
-              rules = (Rules) this.UtbrIxfIQY;
+              rules = (Rules) this.objYaraRules;
             }
             scanResultList = scanner.ScanFile(sYaraScanFile, rules, ScanFlags.Fast);
             if (scanResultList != null && scanResultList.Count > 0)

@@ -137,8 +137,8 @@ namespace ScanEngine.Core
         private bool cancelScanFlag { get { return rPtYeGQnEX; } }
         private cEnums.eCurrentAction m_cur_action { get { return eCurrentAction; } set { eCurrentAction = value; } }
         private cEnums.eCurrentAction currentAction { get { return eCurrentAction; } set { eCurrentAction = value; } }
-        private Rules m_Scanrules { get { return (Rules)UtbrIxfIQY; } set { UtbrIxfIQY = value; } }
-        private YaraContext m_context { get { return (YaraContext)RTgrq1VETA; } set { RTgrq1VETA = value; } }
+        private Rules m_Scanrules { get { return (Rules)objYaraRules; } set { objYaraRules = value; } }
+        private YaraContext m_context { get { return (YaraContext)objYaraContext; } set { objYaraContext = value; } }
         private cScanEngine.delAskForConfirmation GetActionApproval { get { return oAskForConfirmationEvent; } }
         private cScanEngine.delShowQuarantineList m_QuarantineListEvent { get { return oShowQuarantineListEvent; } }
         private cScanEngine.delAddtoIgnoreList_Updating StatusUpdate { get { return UcpYKCYIbf; } }

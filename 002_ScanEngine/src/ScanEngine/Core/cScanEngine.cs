@@ -284,7 +284,7 @@ namespace ScanEngine.Core
         /// <summary>
         /// Both object fields default to null.
         /// </summary>
-        private object RTgrq1VETA;
-        private object UtbrIxfIQY;
+        private object objYaraContext;
+        private object objYaraRules;
     }
 }
