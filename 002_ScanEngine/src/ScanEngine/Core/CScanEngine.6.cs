@@ -55,8 +55,8 @@ namespace ScanEngine.Core
               {
                 ++this._iCountItem;
                 ++this._iCookiesInfectionCount;
-                if (this.PdiYJW4Jgx != null)
-                  this.PdiYJW4Jgx(this._iCookiesInfectionCount, ref oCFoundItems, xKey);
+                if (this.m_delCookieInfectionFound != null)
+                  this.m_delCookieInfectionFound(this._iCookiesInfectionCount, ref oCFoundItems, xKey);
               }
               oCFoundItems = (cFoundItems) null;
             }
@@ -159,14 +159,14 @@ namespace ScanEngine.Core
         if (eFoundArea == cEnums.eScanArea.Memory)
         {
           ++this._iMemoryInfectionCount;
-          if (this.jnuY8jQB5M != null)
-            this.jnuY8jQB5M(this._iMemoryInfectionCount, ref oFoundItems, outCrc64);
+          if (this.m_delMemoryInfectionFound != null)
+            this.m_delMemoryInfectionFound(this._iMemoryInfectionCount, ref oFoundItems, outCrc64);
         }
         else if (eFoundArea == cEnums.eScanArea.FileSystem)
         {
           ++this._iFileInfectionCount;
-          if (this.NLvYNjJlAb != null)
-            this.NLvYNjJlAb(this._iFileInfectionCount, ref oFoundItems, outCrc64);
+          if (this.m_delFileInfectionFound != null)
+            this.m_delFileInfectionFound(this._iFileInfectionCount, ref oFoundItems, outCrc64);
         }
       }
       return oAlreadyAddedItem;
@@ -355,7 +355,7 @@ namespace ScanEngine.Core
         }
         // Every 125th counted file raises a progress report and every 500th forces a collection.
         // The counter is also advanced by the cookie scan.
-        if (this._iFileCount % 125 == 0 && this.DSqYFihPEi != null)
+        if (this._iFileCount % 125 == 0 && this.m_delScaningProgress != null)
         {
           if (this.objScanProgressArgs == null)
             this.objScanProgressArgs = new cProgressArgs();
@@ -363,7 +363,7 @@ namespace ScanEngine.Core
           this.objScanProgressArgs.PrintOnNewLine = false;
           this.objScanProgressArgs.ScanItem = string.IsNullOrEmpty(PathIfFileIsCompressed) ? sFile.FullName : PathIfFileIsCompressed;
           this.objScanProgressArgs.ScanArea = cEnums.eScanArea.FileSystem;
-          this.DSqYFihPEi(this.objScanProgressArgs);
+          this.m_delScaningProgress(this.objScanProgressArgs);
         }
         if (this._iFileCount % 500 == 0)
           GC.Collect();

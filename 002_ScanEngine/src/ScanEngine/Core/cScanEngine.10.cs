@@ -109,7 +109,7 @@ namespace ScanEngine.Core
                             _iFileInfectionCount++;
                             // The listener gets the running file-infection count; the numeric key
                             // is always 0 here.
-                            if (Aa1Y0m1Nxk != null) Aa1Y0m1Nxk(_iFileInfectionCount, ref oFoundItems, 0);
+                            if (m_delFixFilePath != null) m_delFixFilePath(_iFileInfectionCount, ref oFoundItems, 0);
                         }
                     }
                 }

@@ -13,16 +13,16 @@ namespace ScanEngine.Core
     {
         #region Event backing fields
 
-        private cScanEngine.delScaningProgress DSqYFihPEi;
-        private cScanEngine.delAskForCompressedDelConfirmation itJYkNimVL;
-        private cScanEngine.delCookieInfectionFound PdiYJW4Jgx;
-        private cScanEngine.delFileInfectionFound NLvYNjJlAb;
-        private cScanEngine.delRegistryInfectionFound lUYYpGHuPm;
-        private cScanEngine.delMemoryInfectionFound jnuY8jQB5M;
-        private cScanEngine.delWinSettingInfectionFound vZTYMQcRrW;
-        private cScanEngine.delAddtoIgnoreList_Updating UcpYKCYIbf;
-        private cScanEngine.delRemoveFromIgnoreList_Updating bAiYOX9lJw;
-        private cScanEngine.delFixFilePathInfectionFound Aa1Y0m1Nxk;
+        private cScanEngine.delScaningProgress m_delScaningProgress;
+        private cScanEngine.delAskForCompressedDelConfirmation m_delAskForCompressedDelConfirmation;
+        private cScanEngine.delCookieInfectionFound m_delCookieInfectionFound;
+        private cScanEngine.delFileInfectionFound m_delFileInfectionFound;
+        private cScanEngine.delRegistryInfectionFound m_delRegistryInfectionFound;
+        private cScanEngine.delMemoryInfectionFound m_delMemoryInfectionFound;
+        private cScanEngine.delWinSettingInfectionFound m_delWinSettingInfectionFound;
+        private cScanEngine.delAddtoIgnoreList_Updating m_delAddtoIgnoreList_Updating;
+        private cScanEngine.delRemoveFromIgnoreList_Updating m_delRemoveFromIgnoreList_Updating;
+        private cScanEngine.delFixFilePathInfectionFound m_delFixFilePath;
 
         #endregion
 
@@ -141,8 +141,8 @@ namespace ScanEngine.Core
         private YaraContext m_context { get { return (YaraContext)objYaraContext; } set { objYaraContext = value; } }
         private cScanEngine.delAskForConfirmation GetActionApproval { get { return oAskForConfirmationEvent; } }
         private cScanEngine.delShowQuarantineList m_QuarantineListEvent { get { return oShowQuarantineListEvent; } }
-        private cScanEngine.delAddtoIgnoreList_Updating StatusUpdate { get { return UcpYKCYIbf; } }
-        private cScanEngine.delRemoveFromIgnoreList_Updating IgnoreListStatusUpdate { get { return bAiYOX9lJw; } }
+        private cScanEngine.delAddtoIgnoreList_Updating StatusUpdate { get { return m_delAddtoIgnoreList_Updating; } }
+        private cScanEngine.delRemoveFromIgnoreList_Updating IgnoreListStatusUpdate { get { return m_delRemoveFromIgnoreList_Updating; } }
 
         #endregion
 
@@ -208,7 +208,7 @@ namespace ScanEngine.Core
 
         private bool AskForCompressedDelConfirmationEventHandler(string sQuestion)
         {
-            return itJYkNimVL != null && itJYkNimVL(sQuestion);
+            return m_delAskForCompressedDelConfirmation != null && m_delAskForCompressedDelConfirmation(sQuestion);
         }
 
         private void ShowQuarantineProgressEventHandler(cProgressArgs oProgressArgs)

@@ -37,49 +37,49 @@ namespace ScanEngine.Core
 
         public event delAskForCompressedDelConfirmation oAskForCompressedDelConfirmationEvent
         {
-            add { itJYkNimVL += value; }
-            remove { itJYkNimVL -= value; }
+            add { m_delAskForCompressedDelConfirmation += value; }
+            remove { m_delAskForCompressedDelConfirmation -= value; }
         }
         public event delCookieInfectionFound oCookieFoundEventArgs
         {
-            add { PdiYJW4Jgx += value; }
-            remove { PdiYJW4Jgx -= value; }
+            add { m_delCookieInfectionFound += value; }
+            remove { m_delCookieInfectionFound -= value; }
         }
         public event delFileInfectionFound oFileFoundEventArgs
         {
-            add { NLvYNjJlAb += value; }
-            remove { NLvYNjJlAb -= value; }
+            add { m_delFileInfectionFound += value; }
+            remove { m_delFileInfectionFound -= value; }
         }
         public event delRegistryInfectionFound oRegistryFoundEventArgs
         {
-            add { lUYYpGHuPm += value; }
-            remove { lUYYpGHuPm -= value; }
+            add { m_delRegistryInfectionFound += value; }
+            remove { m_delRegistryInfectionFound -= value; }
         }
         public event delMemoryInfectionFound oMemoryFoundEventArgs
         {
-            add { jnuY8jQB5M += value; }
-            remove { jnuY8jQB5M -= value; }
+            add { m_delMemoryInfectionFound += value; }
+            remove { m_delMemoryInfectionFound -= value; }
         }
         public event delWinSettingInfectionFound oWinSettingsFoundEventArgs
         {
-            add { vZTYMQcRrW += value; }
-            remove { vZTYMQcRrW -= value; }
+            add { m_delWinSettingInfectionFound += value; }
+            remove { m_delWinSettingInfectionFound -= value; }
         }
         #region Events 
         public event delAddtoIgnoreList_Updating oAddtoIgnoreList_UpdatingEvent
         {
-            add { UcpYKCYIbf += value; }
-            remove { UcpYKCYIbf -= value; }
+            add { m_delAddtoIgnoreList_Updating += value; }
+            remove { m_delAddtoIgnoreList_Updating -= value; }
         }
         public event delRemoveFromIgnoreList_Updating oRemoveFromIgnoreList_UpdatingEvent
         {
-            add { bAiYOX9lJw += value; }
-            remove { bAiYOX9lJw -= value; }
+            add { m_delRemoveFromIgnoreList_Updating += value; }
+            remove { m_delRemoveFromIgnoreList_Updating -= value; }
         }
         public event delFixFilePathInfectionFound oFixFilePathFoundEventArgs
         {
-            add { Aa1Y0m1Nxk += value; }
-            remove { Aa1Y0m1Nxk -= value; }
+            add { m_delFixFilePath += value; }
+            remove { m_delFixFilePath -= value; }
         }
         #endregion
         #endregion

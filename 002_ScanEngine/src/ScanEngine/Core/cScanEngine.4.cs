@@ -62,10 +62,10 @@ namespace ScanEngine.Core
                 //Check if archive only exists.
                 if (File.Exists(databaseArchivePath))
                 {
-                    if (DSqYFihPEi != null)
+                    if (m_delScaningProgress != null)
                     {
                         objScanProgressArgs.CustomMessage = cResourceManager.LoadString("cstrPleaseWait");
-                        DSqYFihPEi.Invoke(objScanProgressArgs);
+                        m_delScaningProgress.Invoke(objScanProgressArgs);
                     }
 
                     if (objUnrarWrapper.ExtractArchive(databaseArchivePath, databasePath, cRKYLPirmv))
@@ -106,8 +106,8 @@ namespace ScanEngine.Core
                 objScanProgressArgs.ScanItem = sFileName;
                 objScanProgressArgs.MaxCount = MaxCount;
                 objScanProgressArgs.ScanArea = sScanArea;
-                if (DSqYFihPEi != null)
-                    DSqYFihPEi.Invoke(objScanProgressArgs);
+                if (m_delScaningProgress != null)
+                    m_delScaningProgress.Invoke(objScanProgressArgs);
             }
             catch (Exception ex)
             {

@@ -228,14 +228,14 @@ namespace ScanEngine.Core
 
         private void ozipper_ZipProgress(object oSender, cProgressArgs oProgress)
         {
-            if (DSqYFihPEi != null)
-                DSqYFihPEi(oProgress);
+            if (m_delScaningProgress != null)
+                m_delScaningProgress(oProgress);
         }
 
         public void oUnrar_oShowProgress(cProgressArgs oProgress)
         {
-            if (DSqYFihPEi != null)
-                DSqYFihPEi(oProgress);
+            if (m_delScaningProgress != null)
+                m_delScaningProgress(oProgress);
         }
 
         /// <summary>
@@ -526,8 +526,8 @@ namespace ScanEngine.Core
                             {
                                 _iCountItem++;
                                 _iRegistryInfectionCount++;
-                                if (lUYYpGHuPm != null)
-                                    lUYYpGHuPm(_iRegistryInfectionCount, ref oFoundItems, sKey);
+                                if (m_delRegistryInfectionFound != null)
+                                    m_delRegistryInfectionFound(_iRegistryInfectionCount, ref oFoundItems, sKey);
                                 np0tctNCgr.Add(oFoundItems);
                             }
 
@@ -569,8 +569,8 @@ namespace ScanEngine.Core
                                 {
                                     _iCountItem++;
                                     _iRegistryInfectionCount++;
-                                    if (lUYYpGHuPm != null)
-                                        lUYYpGHuPm(_iRegistryInfectionCount, ref oFoundItems, sKey);
+                                    if (m_delRegistryInfectionFound != null)
+                                        m_delRegistryInfectionFound(_iRegistryInfectionCount, ref oFoundItems, sKey);
                                     np0tctNCgr.Add(oFoundItems);
                                 }
                             }
@@ -608,8 +608,8 @@ namespace ScanEngine.Core
                                 {
                                     _iCountItem++;
                                     _iRegistryInfectionCount++;
-                                    if (lUYYpGHuPm != null)
-                                        lUYYpGHuPm(_iRegistryInfectionCount, ref oFoundItems, sKey);
+                                    if (m_delRegistryInfectionFound != null)
+                                        m_delRegistryInfectionFound(_iRegistryInfectionCount, ref oFoundItems, sKey);
                                     np0tctNCgr.Add(oFoundItems);
                                 }
                             }
@@ -742,8 +742,8 @@ namespace ScanEngine.Core
                             {
                                 TotalItemsFound++;
                                 _iRegistryInfectionCount++;
-                                if (lUYYpGHuPm != null)
-                                    lUYYpGHuPm(_iRegistryInfectionCount, ref oFoundItems, sKey);
+                                if (m_delRegistryInfectionFound != null)
+                                    m_delRegistryInfectionFound(_iRegistryInfectionCount, ref oFoundItems, sKey);
                                 np0tctNCgr.Add(oFoundItems);
                             }
 
@@ -786,8 +786,8 @@ namespace ScanEngine.Core
                                 {
                                     TotalItemsFound++;
                                     _iRegistryInfectionCount++;
-                                    if (lUYYpGHuPm != null)
-                                        lUYYpGHuPm(_iRegistryInfectionCount, ref oFoundItems, sKey);
+                                    if (m_delRegistryInfectionFound != null)
+                                        m_delRegistryInfectionFound(_iRegistryInfectionCount, ref oFoundItems, sKey);
                                     np0tctNCgr.Add(oFoundItems);
                                 }
                             }
@@ -827,8 +827,8 @@ namespace ScanEngine.Core
                                 {
                                     TotalItemsFound++;
                                     _iRegistryInfectionCount++;
-                                    if (lUYYpGHuPm != null)
-                                        lUYYpGHuPm(_iRegistryInfectionCount, ref oFoundItems, sKey);
+                                    if (m_delRegistryInfectionFound != null)
+                                        m_delRegistryInfectionFound(_iRegistryInfectionCount, ref oFoundItems, sKey);
                                     np0tctNCgr.Add(oFoundItems);
                                 }
                             }
@@ -922,8 +922,8 @@ namespace ScanEngine.Core
                     {
                         _iCountItem++;
                         _iRegistryInfectionCount++;
-                        if (lUYYpGHuPm != null)
-                            lUYYpGHuPm(_iRegistryInfectionCount, ref oFoundItems, FullKey);
+                        if (m_delRegistryInfectionFound != null)
+                            m_delRegistryInfectionFound(_iRegistryInfectionCount, ref oFoundItems, FullKey);
 
                         np0tctNCgr.Add(oFoundItems);
                     }
@@ -996,8 +996,8 @@ namespace ScanEngine.Core
                             {
                                 _iCountItem++;
                                 _iRegistryInfectionCount++;
-                                if (lUYYpGHuPm != null)
-                                    lUYYpGHuPm(_iRegistryInfectionCount, ref oFoundItems, FullKey);
+                                if (m_delRegistryInfectionFound != null)
+                                    m_delRegistryInfectionFound(_iRegistryInfectionCount, ref oFoundItems, FullKey);
 
                                 np0tctNCgr.Add(oFoundItems);
                             }

@@ -468,8 +468,8 @@ namespace ScanEngine.Core
         /// </summary>
         private void ReceiveScanProgress(cProgressArgs oProgressArgs)
         {
-            if (DSqYFihPEi != null)
-                DSqYFihPEi(oProgressArgs);
+            if (m_delScaningProgress != null)
+                m_delScaningProgress(oProgressArgs);
         }
         private void ReceiveFoundItem(cFoundItems oFoundItem)
         {
@@ -563,8 +563,8 @@ namespace ScanEngine.Core
         /// </summary>
         private void ReceiveRegistryDetails(int iIndex, ref ScanEngine.RegistryUtils.cRegistryDetails oRegistryDetails)
         {
-            if (vZTYMQcRrW != null)
-                vZTYMQcRrW(iIndex, ref oRegistryDetails);
+            if (m_delWinSettingInfectionFound != null)
+                m_delWinSettingInfectionFound(iIndex, ref oRegistryDetails);
         }
     }
 }

@@ -185,7 +185,7 @@ namespace ScanEngine.Core
         /// Each of these fields holds one progress-args object, created together with the engine.
         /// </summary>
         private cProgressArgs objScanProgressArgs = new cProgressArgs();
-        public event cScanEngine.delScaningProgress oShowScanProgressEvent { add { DSqYFihPEi += value; } remove { DSqYFihPEi -= value; } }
+        public event cScanEngine.delScaningProgress oShowScanProgressEvent { add { m_delScaningProgress += value; } remove { m_delScaningProgress -= value; } }
 
         public event cScanEngine.delShowQuarantineList oShowQuarantineListEvent;
         private cProgressArgs objUpProgressArgs = new cProgressArgs();
