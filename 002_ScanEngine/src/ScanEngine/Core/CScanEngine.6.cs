@@ -22,7 +22,7 @@ namespace ScanEngine.Core
       {
         foreach (FileInfo oFileInfo in oDir.GetFiles())
         {
-          if (this.rPtYeGQnEX)
+          if (this.m_AbortScan)
             return;
           // xPattern is matched against the lower-cased name, so it must be lower case. Files it
           // matches are neither checked nor counted.
@@ -238,11 +238,11 @@ namespace ScanEngine.Core
     {
       try
       {
-        // Polls every 200 ms while paused. The rPtYeGQnEX check comes after, so a paused scan
+        // Polls every 200 ms while paused. The m_AbortScan check comes after, so a paused scan
         // stops only once resumed.
         while (this.PauseScan)
           Thread.Sleep(200);
-        if (this.rPtYeGQnEX)
+        if (this.m_AbortScan)
           return;
         try
         {
@@ -256,13 +256,13 @@ namespace ScanEngine.Core
           this.objCoreUtils.WriteToFile(string.Format("cScanEngine.ScanFile(2) :\nError In:{0}\nError:{1}\nFileName:{2}", (object) this, (object) ex.Message, (object) sFile));
           return;
         }
-        // When TxKrAVPbsG is set, names must match it. Names matching gSfruAXMlJ are always
+        // When m_ExtentionIncluded is set, names must match it. Names matching m_ExtentionExcluded are always
         // skipped.
-        if (!string.IsNullOrEmpty(this.TxKrAVPbsG) && !Regex.IsMatch(sFile.Name, this.TxKrAVPbsG, RegexOptions.IgnoreCase))
+        if (!string.IsNullOrEmpty(this.m_ExtentionIncluded) && !Regex.IsMatch(sFile.Name, this.m_ExtentionIncluded, RegexOptions.IgnoreCase))
           return;
-        if (!string.IsNullOrEmpty(this.gSfruAXMlJ))
+        if (!string.IsNullOrEmpty(this.m_ExtentionExcluded))
         {
-          if (Regex.IsMatch(sFile.Name, this.gSfruAXMlJ, RegexOptions.IgnoreCase))
+          if (Regex.IsMatch(sFile.Name, this.m_ExtentionExcluded, RegexOptions.IgnoreCase))
             return;
         }
         if (this.AllowScanCompressedFiles || cGlobal.oCustomScanOptions.ScanType == cEnums.eScanType.ContextMenuScan)

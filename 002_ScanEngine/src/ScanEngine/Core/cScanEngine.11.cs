@@ -28,44 +28,44 @@ namespace ScanEngine.Core
 
         #region Property backing fields
 
-        private bool eD6YZws8Ea;
-        private bool k6LY4JalPp;
-        private bool IH5YVii6C1;
-        private bool CwPY78cSUI;
-        private bool jF5YgJj2HV;
-        private bool cM7YHQNG7i;
-        private bool p5mYckfjaQ;
-        private bool p4gY5SyuPS;
-        private bool fCdYEqG0tZ;
-        private bool Di8Y95PUv7;
-        private bool AsUYPkicrD;
-        private bool RO7YQ8BiKL;
-        private bool rPtYeGQnEX;
-        private bool LP9YmJ9aC7;
-        private bool H4DY3dGH2g;
-        private bool nyoYfhJRso;
-        private bool hE0YRpFhF2;
-        private bool fHtYSBnxcY;
-        private bool QlpYzhkIAQ;
-        private bool zSHYtMZrSo;
-        private bool rcDYYmJPQq;
-        private bool wATrdZPXUG;
-        private bool O2Nrldwfji;
-        private bool PV2rFHQ5q6;
-        private bool b7ArjFDkmx;
-        private bool L28rUH0yt9;
-        private string hlAYGJYeP9;
-        private string I97rhsElu4;
-        private string abcrLZYnmU;
-        private string Q3Ur6wneSe;
-        private string LVQrTXABkk;
-        private string xFHYrqH3rN;
-        private string TxKrAVPbsG;
-        private string gSfruAXMlJ;
-        private string hVxrDGMkRq;
-        private List<string> z0yryejLFc = new List<string>();
-        private List<string> s6droN3Ede = new List<string>();
-        private List<string> bAYrx66K1h;
+        private bool m_AllowScanFileSystem;
+        private bool m_AllowScanRegistry;
+        private bool m_AllowScanMemory;
+        private bool m_AllowScanCookies;
+        private bool m_AllowScanWindowsSettings;
+        private bool m_AllowScanFileFix;
+        private bool m_AllowQuarantine;
+        private bool m_AllowDelete;
+        private bool m_AllowStoreLogInFile;
+        private bool m_AllowStoreLogInFileXML;
+        private bool m_AllowStoreALLInLogInFile;
+        private bool m_AllowStoreLogInFileJSON;
+        private bool m_AbortScan;
+        private bool m_DatabaseNew;
+        private bool m_PauseScan;
+        private bool m_AddIgnoreFileList;
+        private bool m_AddIgnoreFolderList;
+        private bool m_ShowFileIgnoreList;
+        private bool m_ShowDirectoryIgnoreList;
+        private bool m_QuarantineList;
+        private bool m_QuarantineRestore;
+        private bool m_AllowScanCompressedFiles;
+        private bool m_UpdateDefinitions;
+        private bool m_QuarantineDelete;
+        private bool m_VerifyDigitalSignature;
+        private bool m_ShowQuarantineOptions;
+        private string m_QuarantineFolderName;
+        private string m_CustomLogFilePath;
+        private string m_CustomLogFilePathJSON;
+        private string m_CustomLogFilePathXML;
+        private string m_CustomScanFilePath;
+        private string m_QuarantineRestoreItemName;
+        private string m_ExtentionIncluded;
+        private string m_ExtentionExcluded;
+        private string m_QuarantineDeleteItemName;
+        private List<string> m_IgnoreFileListfromDB = new List<string>();
+        private List<string> m_IgnoreDirectoryListfromDB = new List<string>();
+        private List<string> m_QuickScanDirectoryList;
 
         #endregion
 
@@ -134,7 +134,7 @@ namespace ScanEngine.Core
         private List<cSpywareDetails> TDatabase { get { return alSpywareItems; } }
         private List<string> _lstSkippedSpywareList { get { return rBwrCK2OPP; } }
         private cProgressArgs m_ProgressArgs { get { return objScanProgressArgs; } set { objScanProgressArgs = value; } }
-        private bool cancelScanFlag { get { return rPtYeGQnEX; } }
+        private bool cancelScanFlag { get { return m_AbortScan; } }
         private cEnums.eCurrentAction m_cur_action { get { return eCurrentAction; } set { eCurrentAction = value; } }
         private cEnums.eCurrentAction currentAction { get { return eCurrentAction; } set { eCurrentAction = value; } }
         private Rules m_Scanrules { get { return (Rules)objYaraRules; } set { objYaraRules = value; } }
@@ -186,8 +186,8 @@ namespace ScanEngine.Core
         private void LoadFileScanPrerequisites()
         {
             rBwrCK2OPP = new List<string>();
-            z0yryejLFc = new List<string>();
-            s6droN3Ede = new List<string>();
+            m_IgnoreFileListfromDB = new List<string>();
+            m_IgnoreDirectoryListfromDB = new List<string>();
         }
 
         /// <summary>

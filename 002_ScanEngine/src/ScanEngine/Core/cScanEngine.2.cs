@@ -90,13 +90,13 @@ namespace ScanEngine.Core
         /// </summary>
         public List<string> IgnoreFileListfromDB
         {
-            get { return z0yryejLFc; }
-            set { z0yryejLFc = value; }
+            get { return m_IgnoreFileListfromDB; }
+            set { m_IgnoreFileListfromDB = value; }
         }
         public List<string> IgnoreDirectoryListfromDB
         {
-            get { return s6droN3Ede; }
-            set { s6droN3Ede = value; }
+            get { return m_IgnoreDirectoryListfromDB; }
+            set { m_IgnoreDirectoryListfromDB = value; }
         }
 
         /// <summary>
@@ -105,8 +105,8 @@ namespace ScanEngine.Core
         /// </summary>
         public List<string> QuickScanDirectoryList
         {
-            get { return bAYrx66K1h; }
-            set { bAYrx66K1h = value; }
+            get { return m_QuickScanDirectoryList; }
+            set { m_QuickScanDirectoryList = value; }
         }
 
         #region Variables
@@ -128,63 +128,63 @@ namespace ScanEngine.Core
         }
         public bool AllowScanFileSystem
         {
-            get { return eD6YZws8Ea; }
-            set { eD6YZws8Ea = value; }
+            get { return m_AllowScanFileSystem; }
+            set { m_AllowScanFileSystem = value; }
         }
         public bool AllowScanRegistry
         {
-            get { return k6LY4JalPp; }
-            set { k6LY4JalPp = value; }
+            get { return m_AllowScanRegistry; }
+            set { m_AllowScanRegistry = value; }
         }
         public bool AllowScanMemory
         {
-            get { return IH5YVii6C1; }
-            set { IH5YVii6C1 = value; }
+            get { return m_AllowScanMemory; }
+            set { m_AllowScanMemory = value; }
         }
         public bool AllowScanCookies
         {
-            get { return CwPY78cSUI; }
-            set { CwPY78cSUI = value; }
+            get { return m_AllowScanCookies; }
+            set { m_AllowScanCookies = value; }
         }
         public bool AllowScanWindowsSettings
         {
-            get { return jF5YgJj2HV; }
-            set { jF5YgJj2HV = value; }
+            get { return m_AllowScanWindowsSettings; }
+            set { m_AllowScanWindowsSettings = value; }
         }
         public bool AllowScanFileFix
         {
-            get { return cM7YHQNG7i; }
-            set { cM7YHQNG7i = value; }
+            get { return m_AllowScanFileFix; }
+            set { m_AllowScanFileFix = value; }
         }
         public bool AllowQuarantine
         {
-            get { return p5mYckfjaQ; }
-            set { p5mYckfjaQ = value; }
+            get { return m_AllowQuarantine; }
+            set { m_AllowQuarantine = value; }
         }
         public bool AllowDelete
         {
-            get { return p4gY5SyuPS; }
-            set { p4gY5SyuPS = value; }
+            get { return m_AllowDelete; }
+            set { m_AllowDelete = value; }
         }
         public bool AllowStoreLogInFile
         {
-            get { return fCdYEqG0tZ; }
-            set { fCdYEqG0tZ = value; }
+            get { return m_AllowStoreLogInFile; }
+            set { m_AllowStoreLogInFile = value; }
         }
         public bool AllowStoreLogInFileXML
         {
-            get { return Di8Y95PUv7; }
-            set { Di8Y95PUv7 = value; }
+            get { return m_AllowStoreLogInFileXML; }
+            set { m_AllowStoreLogInFileXML = value; }
         }
         public bool AllowStoreALLInLogInFile
         {
-            get { return AsUYPkicrD; }
-            set { AsUYPkicrD = value; }
+            get { return m_AllowStoreALLInLogInFile; }
+            set { m_AllowStoreALLInLogInFile = value; }
         }
         public bool AllowStoreLogInFileJSON
         {
-            get { return RO7YQ8BiKL; }
-            set { RO7YQ8BiKL = value; }
+            get { return m_AllowStoreLogInFileJSON; }
+            set { m_AllowStoreLogInFileJSON = value; }
         }
         /// <summary>
         /// The same value goes first to objRegAutoRun and then, in one chained assignment, to the
@@ -194,11 +194,11 @@ namespace ScanEngine.Core
         /// </summary>
         public bool AbortScan
         {
-            get { return rPtYeGQnEX; }
+            get { return m_AbortScan; }
             set
             {
                 objRegAutoRun.Si8V16Yd1j(value);
-                objXceedZip.Abort = objUnrarWrapper.Abort = rPtYeGQnEX = value;
+                objXceedZip.Abort = objUnrarWrapper.Abort = m_AbortScan = value;
             }
         }
         /// <summary>
@@ -221,8 +221,8 @@ namespace ScanEngine.Core
         }
         public bool DatabaseNew
         {
-            get { return LP9YmJ9aC7; }
-            set { LP9YmJ9aC7 = value; }
+            get { return m_DatabaseNew; }
+            set { m_DatabaseNew = value; }
         }
         /// <summary>
         /// One set fans the flag out to objRegAutoRun, the backing field, objSpywareQuarantine.PauseQuarantine
@@ -231,33 +231,33 @@ namespace ScanEngine.Core
         /// </summary>
         public bool PauseScan
         {
-            get { return H4DY3dGH2g; }
+            get { return m_PauseScan; }
             set
             {
                 objRegAutoRun.KoI7w4JGAW(value);
-                objSpywareUtilities.Xj677WhQvy(objSpywareQuarantine.PauseQuarantine = H4DY3dGH2g = value);
+                objSpywareUtilities.Xj677WhQvy(objSpywareQuarantine.PauseQuarantine = m_PauseScan = value);
             }
         }
 
         public bool AddIgnoreFileList
         {
-            get { return nyoYfhJRso; }
-            set { nyoYfhJRso = value; }
+            get { return m_AddIgnoreFileList; }
+            set { m_AddIgnoreFileList = value; }
         }
         public bool AddIgnoreFolderList
         {
-            get { return hE0YRpFhF2; }
-            set { hE0YRpFhF2 = value; }
+            get { return m_AddIgnoreFolderList; }
+            set { m_AddIgnoreFolderList = value; }
         }
         public bool ShowFileIgnoreList
         {
-            get { return fHtYSBnxcY; }
-            set { fHtYSBnxcY = value; }
+            get { return m_ShowFileIgnoreList; }
+            set { m_ShowFileIgnoreList = value; }
         }
         public bool ShowDirectoryIgnoreList
         {
-            get { return QlpYzhkIAQ; }
-            set { QlpYzhkIAQ = value; }
+            get { return m_ShowDirectoryIgnoreList; }
+            set { m_ShowDirectoryIgnoreList = value; }
         }
 
         /// <summary>
@@ -268,82 +268,82 @@ namespace ScanEngine.Core
         {
             get
             {
-                if (string.IsNullOrEmpty(hlAYGJYeP9))
+                if (string.IsNullOrEmpty(m_QuarantineFolderName))
                 {
-                    hlAYGJYeP9 = cGlobal.DefaultQuarantineFolder;
+                    m_QuarantineFolderName = cGlobal.DefaultQuarantineFolder;
                 }
-                return hlAYGJYeP9;
+                return m_QuarantineFolderName;
             }
-            set { hlAYGJYeP9 = value; }
+            set { m_QuarantineFolderName = value; }
         }
         public string CustomLogFilePath
         {
-            get { return I97rhsElu4; }
-            set { I97rhsElu4 = value; }
+            get { return m_CustomLogFilePath; }
+            set { m_CustomLogFilePath = value; }
         }
 
         public string CustomLogFilePathJSON
         {
-            get { return abcrLZYnmU; }
-            set { abcrLZYnmU = value; }
+            get { return m_CustomLogFilePathJSON; }
+            set { m_CustomLogFilePathJSON = value; }
         }
 
         public string CustomLogFilePathXML
         {
-            get { return Q3Ur6wneSe; }
-            set { Q3Ur6wneSe = value; }
+            get { return m_CustomLogFilePathXML; }
+            set { m_CustomLogFilePathXML = value; }
         }
 
         public string CustomScanFilePath
         {
-            get { return LVQrTXABkk; }
-            set { LVQrTXABkk = value; }
+            get { return m_CustomScanFilePath; }
+            set { m_CustomScanFilePath = value; }
         }
 
         public bool QuarantineList
         {
-            get { return zSHYtMZrSo; }
-            set { zSHYtMZrSo = value; }
+            get { return m_QuarantineList; }
+            set { m_QuarantineList = value; }
         }
         public bool QuarantineRestore
         {
-            get { return rcDYYmJPQq; }
-            set { rcDYYmJPQq = value; }
+            get { return m_QuarantineRestore; }
+            set { m_QuarantineRestore = value; }
         }
         public string QuarantineRestoreItemName
         {
-            get { return xFHYrqH3rN; }
-            set { xFHYrqH3rN = value; }
+            get { return m_QuarantineRestoreItemName; }
+            set { m_QuarantineRestoreItemName = value; }
         }
         public string ExtentionIncluded
         {
-            get { return TxKrAVPbsG; }
-            set { TxKrAVPbsG = value; }
+            get { return m_ExtentionIncluded; }
+            set { m_ExtentionIncluded = value; }
         }
         public string ExtentionExcluded
         {
-            get { return gSfruAXMlJ; }
-            set { gSfruAXMlJ = value; }
+            get { return m_ExtentionExcluded; }
+            set { m_ExtentionExcluded = value; }
         }
         public bool AllowScanCompressedFiles
         {
-            get { return wATrdZPXUG; }
-            set { wATrdZPXUG = value; }
+            get { return m_AllowScanCompressedFiles; }
+            set { m_AllowScanCompressedFiles = value; }
         }
         public bool UpdateDefinitions
         {
-            get { return O2Nrldwfji; }
-            set { O2Nrldwfji = value; }
+            get { return m_UpdateDefinitions; }
+            set { m_UpdateDefinitions = value; }
         }
         public bool QuarantineDelete
         {
-            get { return PV2rFHQ5q6; }
-            set { PV2rFHQ5q6 = value; }
+            get { return m_QuarantineDelete; }
+            set { m_QuarantineDelete = value; }
         }
         public string QuarantineDeleteItemName
         {
-            get { return hVxrDGMkRq; }
-            set { hVxrDGMkRq = value; }
+            get { return m_QuarantineDeleteItemName; }
+            set { m_QuarantineDeleteItemName = value; }
         }
         public cEnums.eCurrentAction CurrentAction
         {
@@ -361,13 +361,13 @@ namespace ScanEngine.Core
         }
         public bool VerifyDigitalSignature
         {
-            get { return b7ArjFDkmx; }
-            set { b7ArjFDkmx = value; }
+            get { return m_VerifyDigitalSignature; }
+            set { m_VerifyDigitalSignature = value; }
         }
         public bool ShowQuarantineOptions
         {
-            get { return L28rUH0yt9; }
-            set { L28rUH0yt9 = value; }
+            get { return m_ShowQuarantineOptions; }
+            set { m_ShowQuarantineOptions = value; }
         }
         #endregion Variables
     }

@@ -157,7 +157,7 @@ namespace ScanEngine.Core
                 {
                     // Delete and restore exclude each other. Whichever comes first in the
                     // arguments wins, and the second is rejected.
-                    if (rcDYYmJPQq)
+                    if (m_QuarantineRestore)
                     {
                         return false;
                     }
@@ -166,22 +166,22 @@ namespace ScanEngine.Core
                         return false;
                     }
                     m_ScanType = cEnums.eScanType.None;
-                    PV2rFHQ5q6 = true;
+                    m_QuarantineDelete = true;
                     attrIndex = arg_param.IndexOf(StringDecoder.Decode(1757083132 ^ 1756327674));
                     if (attrIndex != -1)
                     {
-                        hVxrDGMkRq = arg_param.Substring(attrIndex + 1);
+                        m_QuarantineDeleteItemName = arg_param.Substring(attrIndex + 1);
                     }
                     else
                     {
                         // No value gives an empty item string, never null.
-                        hVxrDGMkRq = string.Empty;
+                        m_QuarantineDeleteItemName = string.Empty;
                     }
                     return true;
                 }
                 else if (IsValidParam(arg_param, StringDecoder.Decode(-1451986158 ^ 2076642126 ^ -760895974), StringDecoder.Decode(-631123979 ^ -61384615 ^ 639650274)) && ShowQuarantineOptions)
                 {
-                    if (PV2rFHQ5q6)
+                    if (m_QuarantineDelete)
                     {
                         return false;
                     }
@@ -190,15 +190,15 @@ namespace ScanEngine.Core
                         return false;
                     }
                     m_ScanType = cEnums.eScanType.None;
-                    rcDYYmJPQq = true;
+                    m_QuarantineRestore = true;
                     attrIndex = arg_param.IndexOf(StringDecoder.Decode(-1179074638 ^ -1179835212));
                     if (attrIndex != -1)
                     {
-                        xFHYrqH3rN = arg_param.Substring(attrIndex + 1);
+                        m_QuarantineRestoreItemName = arg_param.Substring(attrIndex + 1);
                     }
                     else
                     {
-                        xFHYrqH3rN = string.Empty;
+                        m_QuarantineRestoreItemName = string.Empty;
                     }
                     return true;
                 }

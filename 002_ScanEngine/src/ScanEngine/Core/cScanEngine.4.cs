@@ -49,7 +49,7 @@ namespace ScanEngine.Core
 
                 // This is set true only when an archive was unpacked in this call. It is then
                 // handed to every DeserializeData call that loads a database.
-                LP9YmJ9aC7 = false;
+                m_DatabaseNew = false;
                 string databaseArchivePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TS.archive");
                 string databasePath = objCoreUtils.GetDatabasePath();
                 if (objScanProgressArgs == null)
@@ -73,7 +73,7 @@ namespace ScanEngine.Core
                         // The archive is deleted only after a successful extraction, so a failed
                         // extraction leaves it in place for the next attempt.
                         File.Delete(databaseArchivePath);
-                        LP9YmJ9aC7 = true;
+                        m_DatabaseNew = true;
                         objLoadDB.DatabasePath = databasePath;
                         return true;
                     }
@@ -134,13 +134,13 @@ namespace ScanEngine.Core
                 }
 
                 rBwrCK2OPP = GetFromIgnoreList(cEnums.eIgnoreListType.Spyware);
-                z0yryejLFc = GetFromIgnoreList(cEnums.eIgnoreListType.Files);
-                s6droN3Ede = GetFromIgnoreList(cEnums.eIgnoreListType.Folder);
+                m_IgnoreFileListfromDB = GetFromIgnoreList(cEnums.eIgnoreListType.Files);
+                m_IgnoreDirectoryListfromDB = GetFromIgnoreList(cEnums.eIgnoreListType.Folder);
 
                 // Each ignore list is sorted in place once, before the scan reads from it.
                 rBwrCK2OPP.Sort();
-                z0yryejLFc.Sort();
-                s6droN3Ede.Sort();
+                m_IgnoreFileListfromDB.Sort();
+                m_IgnoreDirectoryListfromDB.Sort();
 
                 // Low disk space is the only case where false is returned. Exceptions are logged
                 // and still give true.
@@ -180,9 +180,9 @@ namespace ScanEngine.Core
                 InitializeSpywareDetails();
                 LoadYaraScanPathsFromIni();
                 if (objCoreUtils != null) //Fill the default QuickScan directory list.
-                    objCoreUtils.FillDefaultQuickScanDirectoryList(ref bAYrx66K1h);
+                    objCoreUtils.FillDefaultQuickScanDirectoryList(ref m_QuickScanDirectoryList);
 
-                if (CwPY78cSUI && !rPtYeGQnEX)
+                if (m_AllowScanCookies && !m_AbortScan)
                 {
                     ++TotalCategoriesScanned; //Increase Categories by 1.
                     if (!InitializeCookieScan())
@@ -194,14 +194,14 @@ namespace ScanEngine.Core
                     }
                 }
 
-                if (cM7YHQNG7i && !rPtYeGQnEX)
+                if (m_AllowScanFileFix && !m_AbortScan)
                 {
                     // Quick scan paths do not add to TotalCategoriesScanned, and their false
                     // result is ignored.
                     this.InitializeQuickScanPaths();
                 }
 
-                if (IH5YVii6C1 && !rPtYeGQnEX)
+                if (m_AllowScanMemory && !m_AbortScan)
                 {
                     ++TotalCategoriesScanned; //Increase Categories by 1.
                     if (!InitializeFileSystemDB())
@@ -215,7 +215,7 @@ namespace ScanEngine.Core
                     DisposeFileArrays();
                 }
 
-                if (k6LY4JalPp && !rPtYeGQnEX)
+                if (m_AllowScanRegistry && !m_AbortScan)
                 {
                     ++TotalCategoriesScanned; // Increase Categories by 1.
                     InitializeRegistryScan();
@@ -225,7 +225,7 @@ namespace ScanEngine.Core
                 // Windows settings scan and the cleanup still run.
                 try
                 {
-                    if (eD6YZws8Ea && !rPtYeGQnEX)
+                    if (m_AllowScanFileSystem && !m_AbortScan)
                     {
                         ++TotalCategoriesScanned; // Increase Categories by 1.
                         if (!InitializeFileSystemDB())
@@ -244,7 +244,7 @@ namespace ScanEngine.Core
                     objCoreUtils.WriteToFile(string.Format("Exception in function = InitializeScan, for type = FileSystemScan.1. DescrTrace: {0}, DescrMesg: {1}", ex.StackTrace, ex.Message));
                 }
 
-                if (jF5YgJj2HV && !rPtYeGQnEX)
+                if (m_AllowScanWindowsSettings && !m_AbortScan)
                 {
                     ++TotalCategoriesScanned; // Increase Categories by 1.
                     InitializeWindowsSettingsScan();
@@ -288,7 +288,7 @@ namespace ScanEngine.Core
             {
                 //Force garbage collection.
                 GC.Collect();
-                if (rPtYeGQnEX)
+                if (m_AbortScan)
                     return true;
 
                 // The ignore list is compared against a lower-cased name, so a matching entry must
@@ -312,10 +312,10 @@ namespace ScanEngine.Core
             {
                 //Force garbage collection.
                 GC.Collect();
-                if (rPtYeGQnEX)
+                if (m_AbortScan)
                     return true;
 
-                if (!objSerializer.DeserializeData<cMalwareInfo<string>>(ref Q7PtHXcmes, cEnums.eDbType.FilePathFIX, LP9YmJ9aC7))
+                if (!objSerializer.DeserializeData<cMalwareInfo<string>>(ref Q7PtHXcmes, cEnums.eDbType.FilePathFIX, m_DatabaseNew))
                 {
                     if (!objLoadDB.LoadData<string>(ref Q7PtHXcmes, cEnums.eDbType.FilePathFIX))
                     {
@@ -347,7 +347,7 @@ namespace ScanEngine.Core
                         // Pause is polled every 200 ms. The stop flag is read after the pause
                         // ends, so a stop given while paused takes effect once the scan resumes.
                         while (PauseScan) { System.Threading.Thread.Sleep(200); }
-                        if (rPtYeGQnEX)
+                        if (m_AbortScan)
                             return;
 
                         // ToList iterates a copy, so NSpyware changing during inspection does not
@@ -358,7 +358,7 @@ namespace ScanEngine.Core
                             {
                                 string sScanItem = Environment.ExpandEnvironmentVariables(_sItem);
                                 while (PauseScan) { System.Threading.Thread.Sleep(200); }
-                                if (rPtYeGQnEX)
+                                if (m_AbortScan)
                                     return;
 
                                 _iFileCount++;
@@ -473,7 +473,7 @@ namespace ScanEngine.Core
         {
             try
             {
-                if (!objSerializer.DeserializeData<cMalwareInfo<string>>(ref qpyt7rYHrF, cEnums.eDbType.Cookies, LP9YmJ9aC7))
+                if (!objSerializer.DeserializeData<cMalwareInfo<string>>(ref qpyt7rYHrF, cEnums.eDbType.Cookies, m_DatabaseNew))
                 {
                     if (!objLoadDB.LoadData<string>(ref qpyt7rYHrF, cEnums.eDbType.Cookies))
                     {
@@ -502,7 +502,7 @@ namespace ScanEngine.Core
                 // Each database is first read from its serialized cache. If that fails, it is
                 // loaded from the database and serialized for the next run. The first database
                 // that fails to load stops the method, and the ones after it are not loaded.
-                if (!objSerializer.DeserializeData<cMalwareInfo<ulong>>(ref a2gt03k3sC, cEnums.eDbType.FilePaths, LP9YmJ9aC7))
+                if (!objSerializer.DeserializeData<cMalwareInfo<ulong>>(ref a2gt03k3sC, cEnums.eDbType.FilePaths, m_DatabaseNew))
                 {
                     if (!objLoadDB.LoadData<ulong>(ref a2gt03k3sC, cEnums.eDbType.FilePaths))
                     {
@@ -511,7 +511,7 @@ namespace ScanEngine.Core
                     objSerializer.SerializeData<cMalwareInfo<ulong>>(ref a2gt03k3sC, cEnums.eDbType.FilePaths);
                 }
 
-                if (!objSerializer.DeserializeData<cMalwareInfo<ulong>>(ref yk4tVSaaMJ, cEnums.eDbType.Folders, LP9YmJ9aC7))
+                if (!objSerializer.DeserializeData<cMalwareInfo<ulong>>(ref yk4tVSaaMJ, cEnums.eDbType.Folders, m_DatabaseNew))
                 {
                     if (!objLoadDB.LoadData<ulong>(ref yk4tVSaaMJ, cEnums.eDbType.Folders))
                     {
@@ -520,7 +520,7 @@ namespace ScanEngine.Core
                     objSerializer.SerializeData<cMalwareInfo<ulong>>(ref yk4tVSaaMJ, cEnums.eDbType.Folders);
                 }
 
-                if (!objSerializer.DeserializeData<cMalwareInfo<ulong>>(ref acKtZ4FOFE, cEnums.eDbType.Md5, LP9YmJ9aC7))
+                if (!objSerializer.DeserializeData<cMalwareInfo<ulong>>(ref acKtZ4FOFE, cEnums.eDbType.Md5, m_DatabaseNew))
                 {
                     if (!objLoadDB.LoadData<ulong>(ref acKtZ4FOFE, cEnums.eDbType.Md5))
                     {
@@ -529,7 +529,7 @@ namespace ScanEngine.Core
                     objSerializer.SerializeData<cMalwareInfo<ulong>>(ref acKtZ4FOFE, cEnums.eDbType.Md5);
                 }
 
-                if (!objSerializer.DeserializeData<cMalwareInfo<ulong>>(ref hEwt4u6XVv, cEnums.eDbType.FileSignature, LP9YmJ9aC7))
+                if (!objSerializer.DeserializeData<cMalwareInfo<ulong>>(ref hEwt4u6XVv, cEnums.eDbType.FileSignature, m_DatabaseNew))
                 {
                     if (!objLoadDB.LoadData<ulong>(ref hEwt4u6XVv, cEnums.eDbType.FileSignature))
                     {
@@ -573,7 +573,7 @@ namespace ScanEngine.Core
             try
             {
                 ICollection<cMalwareInfo<T>> temp_database = null;
-                if (!objSerializer.DeserializeData<cMalwareInfo<T>>(ref temp_database, oDbType, LP9YmJ9aC7))
+                if (!objSerializer.DeserializeData<cMalwareInfo<T>>(ref temp_database, oDbType, m_DatabaseNew))
                 {
                     if (!objLoadDB.LoadData<T>(ref temp_database, oDbType))
                     {
@@ -602,7 +602,7 @@ namespace ScanEngine.Core
         public bool InitializeMemoryScan()
         {
             GC.Collect();
-            if (!rPtYeGQnEX)
+            if (!m_AbortScan)
             {
                 ScanSystemMemory();
             }

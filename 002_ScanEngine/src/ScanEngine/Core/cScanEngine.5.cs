@@ -84,7 +84,7 @@ namespace ScanEngine.Core
                     }
 
                     // search for ignore dir
-                    if (s6droN3Ede.BinarySearch(CustomFilePathList[i].ToLower()) <= -1 &&
+                    if (m_IgnoreDirectoryListfromDB.BinarySearch(CustomFilePathList[i].ToLower()) <= -1 &&
                         Q4GraVY45d.BinarySearch(CustomFilePathList[i].ToLower()) <= -1)
                     {
                         // Custom and context menu scans check the directory database first and
@@ -221,7 +221,7 @@ namespace ScanEngine.Core
                     }
                     
                     // search for ignore dir
-                    if (s6droN3Ede.BinarySearch(CustomFilePathList[i].ToLower()) <= -1 &&
+                    if (m_IgnoreDirectoryListfromDB.BinarySearch(CustomFilePathList[i].ToLower()) <= -1 &&
                         Q4GraVY45d.BinarySearch(CustomFilePathList[i].ToLower()) <= -1)
                     {
                         if (m_ScanType == cEnums.eScanType.CustomScan)
@@ -304,7 +304,7 @@ namespace ScanEngine.Core
             ExposeDelegateProperties(cResourceManager.LoadString("IDS_SCAN_REGISTRY_SCAN_STARTING"), true, string.Empty, cEnums.eScanArea.Registry, 0);
 
             //Deseializing database into the Hash Table.
-            if (!objSerializer.DeserializeData<cMalwareInfo<string>>(ref hashRegistry, cEnums.eDbType.Registry, LP9YmJ9aC7))
+            if (!objSerializer.DeserializeData<cMalwareInfo<string>>(ref hashRegistry, cEnums.eDbType.Registry, m_DatabaseNew))
             {
                 if (objLoadDB.LoadData<string>(ref hashRegistry, cEnums.eDbType.Registry))
                 {
@@ -485,14 +485,14 @@ namespace ScanEngine.Core
         {
             try
             {
-                if (O2Nrldwfji == true)
+                if (m_UpdateDefinitions == true)
                 {
                     m_cur_action = cEnums.eCurrentAction.Update_In_Progress;
                     // update
                     UpdateSignatures();
                     m_cur_action = cEnums.eCurrentAction.Update_Finished;
                 }
-                else if (zSHYtMZrSo == true)
+                else if (m_QuarantineList == true)
                 {
                     List<cFoundItems> list = QuarantineMgr.GetQuarantineList();
                     if (m_QuarantineListEvent != null)
@@ -505,22 +505,22 @@ namespace ScanEngine.Core
                     list.Clear();
                     list = null;
                 }
-                else if (rcDYYmJPQq == true)
+                else if (m_QuarantineRestore == true)
                 {
                     QuarantineRestoreSpyware(string.Empty);
                 }
-                else if (PV2rFHQ5q6 == true)
+                else if (m_QuarantineDelete == true)
                 {
                     m_cur_action = cEnums.eCurrentAction.QuarantineDelete_In_Progress;
-                    QuarantineMgr.QuarantineDeleteItems(hVxrDGMkRq);
+                    QuarantineMgr.QuarantineDeleteItems(m_QuarantineDeleteItemName);
                     m_cur_action = cEnums.eCurrentAction.QuarantineDelete_In_Finished;
                 }
-                else if (nyoYfhJRso == true)
+                else if (m_AddIgnoreFileList == true)
                 {
                     System.Boolean bRes = false;
                     AddToIgnoreList(strIgnoreFilesEnbl, cEnums.eIgnoreListType.Files, true, out bRes);
                 }
-                else if (hE0YRpFhF2 == true)
+                else if (m_AddIgnoreFolderList == true)
                 {
                     System.Boolean bRes = false;
                     AddToIgnoreList(strIgnoreFolderEnbl, cEnums.eIgnoreListType.Folder, true, out bRes);
@@ -533,14 +533,14 @@ namespace ScanEngine.Core
                 {
                     RemoveFromIgnoreList(FILE_REM_LIST, cEnums.eIgnoreListType.Files);
                 }
-                else if (fHtYSBnxcY == true)
+                else if (m_ShowFileIgnoreList == true)
                 {
                     if (oShowFileIgnoreListEvent != null)
                     {
                         oShowFileIgnoreListEvent(GetFromIgnoreList(cEnums.eIgnoreListType.Files));
                     }
                 }
-                else if ((QlpYzhkIAQ == true) && (oShowDirectoryIgnoreListEvent != null))
+                else if ((m_ShowDirectoryIgnoreList == true) && (oShowDirectoryIgnoreListEvent != null))
                 {
                     oShowDirectoryIgnoreListEvent(GetFromIgnoreList(cEnums.eIgnoreListType.Folder));
                 }
@@ -562,10 +562,10 @@ namespace ScanEngine.Core
             // the last restore target.
             if (!String.IsNullOrEmpty(sSpywareName))
             {
-                xFHYrqH3rN = sSpywareName;
+                m_QuarantineRestoreItemName = sSpywareName;
             }
 
-            bool bretval = QuarantineMgr.QuarantineRestoreItems(xFHYrqH3rN);
+            bool bretval = QuarantineMgr.QuarantineRestoreItems(m_QuarantineRestoreItemName);
 
             m_cur_action = cEnums.eCurrentAction.QuarantineRestore_Finished;
 
@@ -582,9 +582,9 @@ namespace ScanEngine.Core
             // method.
             if (!string.IsNullOrEmpty(sSpywareName))
             {
-                hVxrDGMkRq = sSpywareName;
+                m_QuarantineDeleteItemName = sSpywareName;
             }
-            QuarantineMgr.QuarantineDeleteItems(hVxrDGMkRq);
+            QuarantineMgr.QuarantineDeleteItems(m_QuarantineDeleteItemName);
             m_cur_action = cEnums.eCurrentAction.QuarantineDelete_In_Finished;
         }
 

@@ -80,13 +80,13 @@ namespace ScanEngine.Core
                         // stopping a paused scan takes effect only once it resumes.
                         while (PauseScan)
                             System.Threading.Thread.Sleep(200);
-                        if (rPtYeGQnEX)
+                        if (m_AbortScan)
                             return;
                         sFolderFullName = oDir.FullName.ToLower();
 
                         //check the directory name against the folders and sub folders to be excluded
                         //if found continue
-                        if (((s6droN3Ede.BinarySearch(sFolderFullName) > -1) || (Q4GraVY45d.BinarySearch(sFolderFullName) > -1)))
+                        if (((m_IgnoreDirectoryListfromDB.BinarySearch(sFolderFullName) > -1) || (Q4GraVY45d.BinarySearch(sFolderFullName) > -1)))
                             continue;
 
                         //check whether the specified directory path is matching in the pattern supplied for exclusion pattern
@@ -137,7 +137,7 @@ namespace ScanEngine.Core
         /// </summary>
         public bool FindDirectoryInDatabase(string sDircetoryPath)
         {
-            if (rPtYeGQnEX)
+            if (m_AbortScan)
                 return false;
 
             if (cGlobal.Prop_LegacyScan)
@@ -162,7 +162,7 @@ namespace ScanEngine.Core
                     // Exclusions are checked only after a database hit, so an excluded folder is
                     // neither reported nor scanned. The caller still gets false, which lets
                     // ScanFileSystem descend into it normally.
-                    if (s6droN3Ede.Count > 0 && s6droN3Ede.BinarySearch(sDircetoryPath.ToLower()) > -1) return false;
+                    if (m_IgnoreDirectoryListfromDB.Count > 0 && m_IgnoreDirectoryListfromDB.BinarySearch(sDircetoryPath.ToLower()) > -1) return false;
                     if (Q4GraVY45d.Count > 0 && Q4GraVY45d.BinarySearch(sDircetoryPath.ToLower()) > -1) return false;
                     cFoundItems oFoundItems = new cFoundItems();
                     oFoundItems.Value_1 = sDircetoryPath;
@@ -257,15 +257,15 @@ namespace ScanEngine.Core
 
                         // These two lists are searched by BinarySearch, so they must be kept
                         // sorted in lowercase ordinal order.
-                        if (z0yryejLFc.BinarySearch(sFileName.ToLower()) > -1 || iWqr2snpUn.BinarySearch(sFileName.ToLower()) > -1)
+                        if (m_IgnoreFileListfromDB.BinarySearch(sFileName.ToLower()) > -1 || iWqr2snpUn.BinarySearch(sFileName.ToLower()) > -1)
                             continue;
                         // The first pattern is an include filter, so a file that does not match it
                         // is skipped. The second is an exclude filter. An empty or null pattern
                         // turns its filter off.
-                        if (!string.IsNullOrEmpty(TxKrAVPbsG) && !Regex.IsMatch(sFileName, TxKrAVPbsG))
+                        if (!string.IsNullOrEmpty(m_ExtentionIncluded) && !Regex.IsMatch(sFileName, m_ExtentionIncluded))
                             continue;
 
-                        if (!string.IsNullOrEmpty(gSfruAXMlJ) && Regex.IsMatch(sFileName, gSfruAXMlJ))
+                        if (!string.IsNullOrEmpty(m_ExtentionExcluded) && Regex.IsMatch(sFileName, m_ExtentionExcluded))
                             continue;
 
                         ScanDll.cScanFile oScanFile = new ScanDll.cScanFile();
@@ -313,7 +313,7 @@ namespace ScanEngine.Core
                     //as defined as custom exclusion, we will not check the sub folder paths because the parent folder
                     //cannot be excluded
                     //BinSearch function returns -1
-                    if (s6droN3Ede.BinarySearch(sFolderFilter.ToLower()) > -1 || Q4GraVY45d.BinarySearch(sFolderFilter.ToLower()) > -1)
+                    if (m_IgnoreDirectoryListfromDB.BinarySearch(sFolderFilter.ToLower()) > -1 || Q4GraVY45d.BinarySearch(sFolderFilter.ToLower()) > -1)
                         continue;
 
 
@@ -362,7 +362,7 @@ namespace ScanEngine.Core
 
                         while (PauseScan)
                             System.Threading.Thread.Sleep(200);
-                        if (rPtYeGQnEX)
+                        if (m_AbortScan)
                             return;
 
 
@@ -370,7 +370,7 @@ namespace ScanEngine.Core
                         {
                             while (PauseScan)
                                 System.Threading.Thread.Sleep(200);
-                            if (rPtYeGQnEX)
+                            if (m_AbortScan)
                                 return;
 
                             _iRegistryCount++;

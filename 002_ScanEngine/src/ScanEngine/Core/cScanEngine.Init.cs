@@ -37,12 +37,12 @@ namespace ScanEngine.Core
             // setup below fails.
             cRKYLPirmv = string.Empty;
             m_ScanType = cEnums.eScanType.DeepScan;
-            TxKrAVPbsG = string.Empty;
-            gSfruAXMlJ = string.Empty;
-            hVxrDGMkRq = string.Empty;
+            m_ExtentionIncluded = string.Empty;
+            m_ExtentionExcluded = string.Empty;
+            m_QuarantineDeleteItemName = string.Empty;
             iWqr2snpUn = new List<string>();
             Q4GraVY45d = new List<string>();
-            bAYrx66K1h = new List<string>();
+            m_QuickScanDirectoryList = new List<string>();
             oFoundItemsByName = new Dictionary<string, cSkippedFilePath>();
 
             try
@@ -85,13 +85,13 @@ namespace ScanEngine.Core
 
                 objCoreUtils.FillDefaultExclusionDirectoryList(ref Q4GraVY45d);
                 objCoreUtils.FillDefaultExclusionFileList(ref iWqr2snpUn);
-                objCoreUtils.FillDefaultQuickScanDirectoryList(ref bAYrx66K1h);
+                objCoreUtils.FillDefaultQuickScanDirectoryList(ref m_QuickScanDirectoryList);
 
                 // Sorting must come after the fill calls, because the lists are passed by ref and
                 // the fill methods may replace them.
                 Q4GraVY45d.Sort();
                 iWqr2snpUn.Sort();
-                bAYrx66K1h.Sort();
+                m_QuickScanDirectoryList.Sort();
                 
             }
             catch (Exception e)
