@@ -267,14 +267,14 @@ namespace ScanEngine.Core
         }
         if (this.AllowScanCompressedFiles || cGlobal.oCustomScanOptions.ScanType == cEnums.eScanType.ContextMenuScan)
         {
-          // A matching name is handed to fYXtwyB75J with the outermost path. For a top-level file
+          // A matching name is handed to HandleCompressedFiles with the outermost path. For a top-level file
           // that path is the file itself. The file is still scanned directly below.
           if (Regex.IsMatch(sFile.Name, cGlobal.CompressedFilePattern, RegexOptions.IgnoreCase))
           {
             if (string.IsNullOrEmpty(PathIfFileIsCompressed))
-              this.fYXtwyB75J(sFile.FullName, sFile.FullName);
+              this.HandleCompressedFiles(sFile.FullName, sFile.FullName);
             else
-              this.fYXtwyB75J(sFile.FullName, PathIfFileIsCompressed);
+              this.HandleCompressedFiles(sFile.FullName, PathIfFileIsCompressed);
           }
         }
         // Counted even when the file no longer exists.
@@ -287,7 +287,7 @@ namespace ScanEngine.Core
           cEnums.eDbType oDbType;
           // The shortcut target is resolved only when the file itself is not detected and
           // tb74BIy7y9 accepts it.
-          if (this.Y7PtA6snrR(sFile.FullName, ref oFoundItems, out CrcOut, out oDbType, PathIfFileIsCompressed, out oMalwareInfo1, bPerformYaraScan))
+          if (this.IsFileFound(sFile.FullName, ref oFoundItems, out CrcOut, out oDbType, PathIfFileIsCompressed, out oMalwareInfo1, bPerformYaraScan))
           {
             this.ProcessFoundItem<ulong>(oFoundItems, CrcOut, oDbType, cEnums.eScanArea.FileSystem, oMalwareInfo1);
           }
@@ -304,7 +304,7 @@ namespace ScanEngine.Core
               cFoundItems oTargetFoundItems = new cFoundItems();
               cEnums.eDbType oDbType1;
               cMalwareInfo<ulong> oMalwareInfo2 = (cMalwareInfo<ulong>) null;
-              if (this.Y7PtA6snrR(TargetFileFromShortcut, ref oTargetFoundItems, out CrcOut1, out oDbType1, PathIfFileIsCompressed, out oMalwareInfo2, bPerformYaraScan))
+              if (this.IsFileFound(TargetFileFromShortcut, ref oTargetFoundItems, out CrcOut1, out oDbType1, PathIfFileIsCompressed, out oMalwareInfo2, bPerformYaraScan))
               {
                 cFoundItems oAlreadyAddedItem = (cFoundItems) null;
                 oAlreadyAddedItem = this.ProcessFoundItem<ulong>(oTargetFoundItems, CrcOut1, oDbType1, cEnums.eScanArea.FileSystem, oMalwareInfo2);
@@ -387,7 +387,7 @@ namespace ScanEngine.Core
             cFoundItems oFoundItems = new cFoundItems();
             cEnums.eDbType oFindItemTpe;
             cMalwareInfo<ulong> oMalwareInfo = (cMalwareInfo<ulong>) null;
-            if (this.Y7PtA6snrR(sFile.FullName, ref oFoundItems, out outCrc64, out oFindItemTpe, PathIfFileIsCompressed, out oMalwareInfo, bPerformYaraScan))
+            if (this.IsFileFound(sFile.FullName, ref oFoundItems, out outCrc64, out oFindItemTpe, PathIfFileIsCompressed, out oMalwareInfo, bPerformYaraScan))
               this.ProcessFoundItem<ulong>(oFoundItems, outCrc64, oFindItemTpe, cEnums.eScanArea.FileSystem, oMalwareInfo);
           }
         }

@@ -832,7 +832,7 @@ namespace ScanEngine.Core
                         cEnums.eDbType dbtype;
                         cMalwareInfo<ulong> malwareinfo = null;
 
-                        if (Y7PtA6snrR(s, ref foundItem, out threatnumber,
+                        if (IsFileFound(s, ref foundItem, out threatnumber,
                             out dbtype, string.Empty, out malwareinfo, false))
                         {
                             ProcessFoundItem(foundItem, threatnumber, dbtype, cEnums.eScanArea.Memory, malwareinfo);

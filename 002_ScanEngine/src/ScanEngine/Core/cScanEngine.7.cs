@@ -183,7 +183,7 @@ namespace ScanEngine.Core
         /// Extracts the archive to a fresh random temp folder, scans it as an ordinary folder tree,
         /// and then deletes the folder. An archive inside the archive goes through this path again.
         /// </summary>
-        private void fYXtwyB75J(string sFileName, string PathIfFileIsCompressed)
+        private void HandleCompressedFiles(string sFileName, string PathIfFileIsCompressed)
         {
             try
             {

@@ -19,7 +19,7 @@ namespace ScanEngine.Core
         /// the containing archive when the file came from one, otherwise empty. Returns false on
         /// exclusion, on a whitelisted publisher, on no match and on any exception.
         /// </summary>
-        private bool Y7PtA6snrR(string sFilePathFix, ref cFoundItems sFoundItems, out ulong SigValue, out cEnums.eDbType DbType,
+        private bool IsFileFound(string sFilePathFix, ref cFoundItems sFoundItems, out ulong SigValue, out cEnums.eDbType DbType,
             string sExactFilePathFix, out cMalwareInfo<ulong> sMalwareName, bool IsYaraScanEnable = false)
         {
             string DisplayValue = string.Empty;
