@@ -38,7 +38,7 @@ namespace ScanEngine.Core
             // "site". With only a dot it is the text after it. With only a bracket it is the text
             // up to and including the "[". With neither it is the whole name.
             string xCookie = !(iDotIndex != -1 & iBracketIndex != -1) ? (!(iDotIndex != -1) ? (!(iBracketIndex != -1) ? sCookieName : sCookieName.Substring(0, iBracketIndex + 1)) : sCookieName.Substring(iDotIndex + 1)) : sCookieName.Substring(iDotIndex + 1, iBracketIndex - (iDotIndex + 1));
-            cMalwareInfo<string> oMalwareInfo = this.SearchInGenericCollection<string>(xCookie, ref this.qpyt7rYHrF);
+            cMalwareInfo<string> oMalwareInfo = this.SearchInGenericCollection<string>(xCookie, ref this.hashCookies);
             if (oMalwareInfo != null)
             {
               cFoundItems oCFoundItems = new cFoundItems();

@@ -93,9 +93,9 @@ namespace ScanEngine.Core
         /// </summary>
         private string cRKYLPirmv;
 
-        private List<ulong> BwFttQkLBC = new List<ulong>();
-        private List<ulong> WW4tYIIaBi = new List<ulong>();
-        private List<string> qvNtrUOIjY = new List<string>();
+        private List<ulong> alDigSignatures = new List<ulong>();
+        private List<ulong> alSetupSignatures = new List<ulong>();
+        private List<string> alSetupStrings = new List<string>();
 
         /// <summary>
         /// Separator that a scan path may end with; it is cut off before the path is scanned.

@@ -315,15 +315,15 @@ namespace ScanEngine.Core
                 if (m_AbortScan)
                     return true;
 
-                if (!objSerializer.DeserializeData<cMalwareInfo<string>>(ref Q7PtHXcmes, cEnums.eDbType.FilePathFIX, m_DatabaseNew))
+                if (!objSerializer.DeserializeData<cMalwareInfo<string>>(ref hashFilePathFix, cEnums.eDbType.FilePathFIX, m_DatabaseNew))
                 {
-                    if (!objLoadDB.LoadData<string>(ref Q7PtHXcmes, cEnums.eDbType.FilePathFIX))
+                    if (!objLoadDB.LoadData<string>(ref hashFilePathFix, cEnums.eDbType.FilePathFIX))
                     {
                         // The caller ignores this false, so the scan goes on without quick scan
                         // paths.
                         return false;
                     }
-                    objSerializer.SerializeData<cMalwareInfo<string>>(ref Q7PtHXcmes, cEnums.eDbType.FilePathFIX);
+                    objSerializer.SerializeData<cMalwareInfo<string>>(ref hashFilePathFix, cEnums.eDbType.FilePathFIX);
                 }
 
                 ScanFileFIXReverse();
@@ -340,7 +340,7 @@ namespace ScanEngine.Core
             try
             {
                 Action<string, cMalwareInfo<string>> InspectSpyware = AddFoundFilePathInfection;
-                foreach (var item_CompleteFilePath in Q7PtHXcmes)
+                foreach (var item_CompleteFilePath in hashFilePathFix)
                 {
                     try
                     {
@@ -473,19 +473,19 @@ namespace ScanEngine.Core
         {
             try
             {
-                if (!objSerializer.DeserializeData<cMalwareInfo<string>>(ref qpyt7rYHrF, cEnums.eDbType.Cookies, m_DatabaseNew))
+                if (!objSerializer.DeserializeData<cMalwareInfo<string>>(ref hashCookies, cEnums.eDbType.Cookies, m_DatabaseNew))
                 {
-                    if (!objLoadDB.LoadData<string>(ref qpyt7rYHrF, cEnums.eDbType.Cookies))
+                    if (!objLoadDB.LoadData<string>(ref hashCookies, cEnums.eDbType.Cookies))
                     {
                         return false;
                     }
-                    objSerializer.SerializeData<cMalwareInfo<string>>(ref qpyt7rYHrF, cEnums.eDbType.Cookies);
+                    objSerializer.SerializeData<cMalwareInfo<string>>(ref hashCookies, cEnums.eDbType.Cookies);
                 }
 
                 ScanCookies();
                 // The cookie database is dropped after the scan, so the next call loads it again.
-                qpyt7rYHrF.Clear();
-                qpyt7rYHrF = null;
+                hashCookies.Clear();
+                hashCookies = null;
                 GC.Collect();
             }
             catch (Exception ex)
@@ -502,53 +502,53 @@ namespace ScanEngine.Core
                 // Each database is first read from its serialized cache. If that fails, it is
                 // loaded from the database and serialized for the next run. The first database
                 // that fails to load stops the method, and the ones after it are not loaded.
-                if (!objSerializer.DeserializeData<cMalwareInfo<ulong>>(ref a2gt03k3sC, cEnums.eDbType.FilePaths, m_DatabaseNew))
+                if (!objSerializer.DeserializeData<cMalwareInfo<ulong>>(ref hashFilePaths, cEnums.eDbType.FilePaths, m_DatabaseNew))
                 {
-                    if (!objLoadDB.LoadData<ulong>(ref a2gt03k3sC, cEnums.eDbType.FilePaths))
+                    if (!objLoadDB.LoadData<ulong>(ref hashFilePaths, cEnums.eDbType.FilePaths))
                     {
                         return false;
                     }
-                    objSerializer.SerializeData<cMalwareInfo<ulong>>(ref a2gt03k3sC, cEnums.eDbType.FilePaths);
+                    objSerializer.SerializeData<cMalwareInfo<ulong>>(ref hashFilePaths, cEnums.eDbType.FilePaths);
                 }
 
-                if (!objSerializer.DeserializeData<cMalwareInfo<ulong>>(ref yk4tVSaaMJ, cEnums.eDbType.Folders, m_DatabaseNew))
+                if (!objSerializer.DeserializeData<cMalwareInfo<ulong>>(ref hashFolders, cEnums.eDbType.Folders, m_DatabaseNew))
                 {
-                    if (!objLoadDB.LoadData<ulong>(ref yk4tVSaaMJ, cEnums.eDbType.Folders))
+                    if (!objLoadDB.LoadData<ulong>(ref hashFolders, cEnums.eDbType.Folders))
                     {
                         return false;
                     }
-                    objSerializer.SerializeData<cMalwareInfo<ulong>>(ref yk4tVSaaMJ, cEnums.eDbType.Folders);
+                    objSerializer.SerializeData<cMalwareInfo<ulong>>(ref hashFolders, cEnums.eDbType.Folders);
                 }
 
-                if (!objSerializer.DeserializeData<cMalwareInfo<ulong>>(ref acKtZ4FOFE, cEnums.eDbType.Md5, m_DatabaseNew))
+                if (!objSerializer.DeserializeData<cMalwareInfo<ulong>>(ref hashMd5, cEnums.eDbType.Md5, m_DatabaseNew))
                 {
-                    if (!objLoadDB.LoadData<ulong>(ref acKtZ4FOFE, cEnums.eDbType.Md5))
+                    if (!objLoadDB.LoadData<ulong>(ref hashMd5, cEnums.eDbType.Md5))
                     {
                         return false;
                     }
-                    objSerializer.SerializeData<cMalwareInfo<ulong>>(ref acKtZ4FOFE, cEnums.eDbType.Md5);
+                    objSerializer.SerializeData<cMalwareInfo<ulong>>(ref hashMd5, cEnums.eDbType.Md5);
                 }
 
-                if (!objSerializer.DeserializeData<cMalwareInfo<ulong>>(ref hEwt4u6XVv, cEnums.eDbType.FileSignature, m_DatabaseNew))
+                if (!objSerializer.DeserializeData<cMalwareInfo<ulong>>(ref hashFileSignature, cEnums.eDbType.FileSignature, m_DatabaseNew))
                 {
-                    if (!objLoadDB.LoadData<ulong>(ref hEwt4u6XVv, cEnums.eDbType.FileSignature))
+                    if (!objLoadDB.LoadData<ulong>(ref hashFileSignature, cEnums.eDbType.FileSignature))
                     {
                         return false;
                     }
-                    objSerializer.SerializeData<cMalwareInfo<ulong>>(ref hEwt4u6XVv, cEnums.eDbType.FileSignature);
+                    objSerializer.SerializeData<cMalwareInfo<ulong>>(ref hashFileSignature, cEnums.eDbType.FileSignature);
                 }
 
 
                 // The results of these three loads are not checked. A failed load leaves its list
                 // as it was.
-                GetListfromGenericCollection<ulong>(cEnums.eDbType.DigSign, ref BwFttQkLBC);
-                GetListfromGenericCollection<ulong>(cEnums.eDbType.SetupSign, ref WW4tYIIaBi);
-                GetListfromGenericCollection<string>(cEnums.eDbType.StrSetupSign, ref qvNtrUOIjY);
+                GetListfromGenericCollection<ulong>(cEnums.eDbType.DigSign, ref alDigSignatures);
+                GetListfromGenericCollection<ulong>(cEnums.eDbType.SetupSign, ref alSetupSignatures);
+                GetListfromGenericCollection<string>(cEnums.eDbType.StrSetupSign, ref alSetupStrings);
 
                 // These values go into ScanDll.cGlobal before any scan uses them, so the
                 // extraction folder must exist once this method returns.
-                ScanDll.cGlobal.lsSetupSignatures = WW4tYIIaBi;
-                ScanDll.cGlobal.lsSetupStrings = qvNtrUOIjY;
+                ScanDll.cGlobal.lsSetupSignatures = alSetupSignatures;
+                ScanDll.cGlobal.lsSetupStrings = alSetupStrings;
                 ScanDll.cGlobal.nMaxFileSize = cGlobal.cintMaxSize;
                 ScanDll.cGlobal.LogPath = cGlobal.cstrScanLogPath;
                 // The scan library's logger took its folder when it was made: a new one writes here.

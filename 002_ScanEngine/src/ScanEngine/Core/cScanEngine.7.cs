@@ -156,7 +156,7 @@ namespace ScanEngine.Core
                 oKey = Crc64New.Compute((ulong)0, ArrayToCompute);
                 ArrayToCompute = null;
                 cMalwareInfo<ulong> SingleItem = null;
-                SingleItem = SearchInGenericCollection<ulong>(oKey, ref yk4tVSaaMJ);
+                SingleItem = SearchInGenericCollection<ulong>(oKey, ref hashFolders);
                 if (SingleItem != null)
                 {
                     // Exclusions are checked only after a database hit, so an excluded folder is

@@ -101,7 +101,7 @@ namespace ScanEngine.Core
                         // falls through to the location check below.
                         if (objScanDll.SignatureType == ScanDll.eSignatureType.CrcBySignature)
                         {
-                            sMalwareName = SearchInGenericCollection<ulong>(objScanDll.Md5Signature, ref acKtZ4FOFE);
+                            sMalwareName = SearchInGenericCollection<ulong>(objScanDll.Md5Signature, ref hashMd5);
 
                             if (sMalwareName != null)
                             {
@@ -158,7 +158,7 @@ namespace ScanEngine.Core
                         }
                         else if (objScanDll.SignatureType == ScanDll.eSignatureType.CrcBySignatureLocation)
                         {
-                            sMalwareName = SearchInGenericCollection<ulong>((ulong)objScanDll.Signature, ref hEwt4u6XVv);
+                            sMalwareName = SearchInGenericCollection<ulong>((ulong)objScanDll.Signature, ref hashFileSignature);
 
                             if (sMalwareName != null)
                             {
@@ -238,7 +238,7 @@ namespace ScanEngine.Core
                         // path still costs a hash but is never looked up.
                         if (!string.IsNullOrEmpty(Value_2_Hashcode))
                         {
-                            sMalwareName = SearchInGenericCollection<ulong>(HashCode, ref a2gt03k3sC);
+                            sMalwareName = SearchInGenericCollection<ulong>(HashCode, ref hashFilePaths);
 
                             if (sMalwareName != null)
                             {
@@ -428,7 +428,7 @@ namespace ScanEngine.Core
                         {
                             MD5Value = cGlobal.getUnmanagedFileCrc(MD5Hash);
 
-                            sMalwareName = SearchInGenericCollection<ulong>(MD5Value, ref acKtZ4FOFE);
+                            sMalwareName = SearchInGenericCollection<ulong>(MD5Value, ref hashMd5);
 
                             if (sMalwareName != null)
                             {
@@ -457,7 +457,7 @@ namespace ScanEngine.Core
                                 {
                                     FileSign = cGlobal.getUnmanagedFileCrc(FileSignHash);
 
-                                    sMalwareName = SearchInGenericCollection<ulong>(FileSign, ref hEwt4u6XVv);
+                                    sMalwareName = SearchInGenericCollection<ulong>(FileSign, ref hashFileSignature);
 
                                     if (sMalwareName != null)
                                     {
@@ -488,7 +488,7 @@ namespace ScanEngine.Core
 
                 if (!string.IsNullOrEmpty(Value_2_Hashcode))
                 {
-                    sMalwareName = SearchInGenericCollection<ulong>(HashCode, ref a2gt03k3sC);
+                    sMalwareName = SearchInGenericCollection<ulong>(HashCode, ref hashFilePaths);
 
                     if (sMalwareName != null)
                     {

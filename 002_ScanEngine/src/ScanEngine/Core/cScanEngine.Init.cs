@@ -52,20 +52,20 @@ namespace ScanEngine.Core
                 // and insertion order. Code using these fields must work with either type.
                 if (cGlobal.LoadConfiguration.Equals(cEnums.eLoadConfiguration.BEST_APPLICATION_PERFORMANCE))
                 {
-                    a2gt03k3sC = new HashSet<cMalwareInfo<ulong>>();
-                    acKtZ4FOFE = new HashSet<cMalwareInfo<ulong>>();
-                    hEwt4u6XVv = new HashSet<cMalwareInfo<ulong>>();
-                    yk4tVSaaMJ = new HashSet<cMalwareInfo<ulong>>();
-                    qpyt7rYHrF = new HashSet<cMalwareInfo<string>>();
+                    hashFilePaths = new HashSet<cMalwareInfo<ulong>>();
+                    hashMd5 = new HashSet<cMalwareInfo<ulong>>();
+                    hashFileSignature = new HashSet<cMalwareInfo<ulong>>();
+                    hashFolders = new HashSet<cMalwareInfo<ulong>>();
+                    hashCookies = new HashSet<cMalwareInfo<string>>();
                     hashRegistry = new HashSet<cMalwareInfo<string>>();
                 }
                 else
                 {
-                    a2gt03k3sC = new List<cMalwareInfo<ulong>>();
-                    acKtZ4FOFE = new List<cMalwareInfo<ulong>>();
-                    hEwt4u6XVv = new List<cMalwareInfo<ulong>>();
-                    yk4tVSaaMJ = new List<cMalwareInfo<ulong>>();
-                    qpyt7rYHrF = new List<cMalwareInfo<string>>();
+                    hashFilePaths = new List<cMalwareInfo<ulong>>();
+                    hashMd5 = new List<cMalwareInfo<ulong>>();
+                    hashFileSignature = new List<cMalwareInfo<ulong>>();
+                    hashFolders = new List<cMalwareInfo<ulong>>();
+                    hashCookies = new List<cMalwareInfo<string>>();
                     hashRegistry = new List<cMalwareInfo<string>>();
                 }
 

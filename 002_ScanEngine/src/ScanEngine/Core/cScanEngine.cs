@@ -33,18 +33,18 @@ namespace ScanEngine.Core
         /// The ulong signature lists start empty rather than null. Enumerating or searching one
         /// before entries are added yields no matches instead of throwing NullReferenceException.
         /// </summary>
-        private ICollection<cMalwareInfo<ulong>> a2gt03k3sC = new List<cMalwareInfo<ulong>>();
-        private ICollection<cMalwareInfo<ulong>> acKtZ4FOFE = new List<cMalwareInfo<ulong>>();
-        private ICollection<cMalwareInfo<ulong>> hEwt4u6XVv = new List<cMalwareInfo<ulong>>();
-        private ICollection<cMalwareInfo<ulong>> yk4tVSaaMJ = new List<cMalwareInfo<ulong>>();
+        private ICollection<cMalwareInfo<ulong>> hashFilePaths = new List<cMalwareInfo<ulong>>();
+        private ICollection<cMalwareInfo<ulong>> hashMd5 = new List<cMalwareInfo<ulong>>();
+        private ICollection<cMalwareInfo<ulong>> hashFileSignature = new List<cMalwareInfo<ulong>>();
+        private ICollection<cMalwareInfo<ulong>> hashFolders = new List<cMalwareInfo<ulong>>();
 
         /// <summary>
         /// The string-valued signature lists follow the same rule and are empty, not null, at
         /// construction.
         /// </summary>
-        private ICollection<cMalwareInfo<string>> qpyt7rYHrF = new List<cMalwareInfo<string>>();
+        private ICollection<cMalwareInfo<string>> hashCookies = new List<cMalwareInfo<string>>();
         private ICollection<cMalwareInfo<string>> hashRegistry = new List<cMalwareInfo<string>>();
-        private ICollection<cMalwareInfo<string>> Q7PtHXcmes = new List<cMalwareInfo<string>>();
+        private ICollection<cMalwareInfo<string>> hashFilePathFix = new List<cMalwareInfo<string>>();
 
         private List<cFoundItems> FoundItemsList = new List<cFoundItems>();
         private List<cSpywareDetails> alSpywareItems = new List<cSpywareDetails>();
