@@ -126,32 +126,32 @@ namespace ScanEngine.Core
       }
       if (oFoundItems.ActionPerformed == cEnums.eActionType.Skipped)
         return oAlreadyAddedItem;
-      // When cGlobal.w5f8Rsjkow is set, a path already present in any RCdteNHQIj list
+      // When cGlobal.w5f8Rsjkow is set, a path already present in any dicFilePathFix_FoundItems list
       // (case-insensitive) is not recorded again.
-      if (cGlobal.w5f8Rsjkow && this.RCdteNHQIj != null && this.RCdteNHQIj.Count<KeyValuePair<string, List<cFoundItems>>>(oRegistryItem => oRegistryItem.Value.Exists(oItem => string.Compare(oItem.Value_1, oFoundItems.Value_1, true) == 0)) > 0)
+      if (cGlobal.w5f8Rsjkow && this.dicFilePathFix_FoundItems != null && this.dicFilePathFix_FoundItems.Count<KeyValuePair<string, List<cFoundItems>>>(oRegistryItem => oRegistryItem.Value.Exists(oItem => string.Compare(oItem.Value_1, oFoundItems.Value_1, true) == 0)) > 0)
         return oAlreadyAddedItem;
       // The containment check must run before any add, so a file under an already detected folder
       // is never recorded. In that case the covering folder item is returned.
       if (!this.CheckDuplicateFileInFolderResults(oFoundItems, outCrc64, oFindItemTpe, out oAlreadyAddedItem))
         return oAlreadyAddedItem;
       if (oFindItemTpe.Equals((object) cEnums.eDbType.Md5))
-        bAdded = this.AddFoundItemsInGenericArray<ulong>(ref this.idIt5g5gqO, (object) outCrc64, oFoundItems);
+        bAdded = this.AddFoundItemsInGenericArray<ulong>(ref this.dicMd5_FoundItems, (object) outCrc64, oFoundItems);
       else if (oFindItemTpe.Equals((object) cEnums.eDbType.FilePaths))
-        bAdded = this.AddFoundItemsInGenericArray<ulong>(ref this.VSGtEOBfmU, (object) outCrc64, oFoundItems);
+        bAdded = this.AddFoundItemsInGenericArray<ulong>(ref this.dicFilePaths_FoundItems, (object) outCrc64, oFoundItems);
       else if (oFindItemTpe.Equals((object) cEnums.eDbType.FileSignature))
-        bAdded = this.AddFoundItemsInGenericArray<ulong>(ref this.SL7t9soeWi, (object) outCrc64, oFoundItems);
+        bAdded = this.AddFoundItemsInGenericArray<ulong>(ref this.dicFileSignature_FoundItems, (object) outCrc64, oFoundItems);
       else if (oFindItemTpe.Equals((object) cEnums.eDbType.Folders))
       {
         // A newly recorded folder then strips every file already recorded beneath it from the
         // three file result sets.
-        bAdded = this.AddFoundItemsInGenericArray<ulong>(ref this.Is5tQnNvjY, (object) outCrc64, oFoundItems);
+        bAdded = this.AddFoundItemsInGenericArray<ulong>(ref this.dicFolders_FoundItems, (object) outCrc64, oFoundItems);
         if (bAdded)
           bAdded = this.RemoveDuplicateFile_While_FolderResults(oFoundItems, outCrc64);
       }
       // This is a separate "if", not part of the chain above. YARA hits share the Md5 result set,
       // keyed by outCrc64.
       if (oFindItemTpe.Equals((object) cEnums.eDbType.YARARuleSet))
-        bAdded = this.AddFoundItemsInGenericArray<ulong>(ref this.idIt5g5gqO, (object) outCrc64, oFoundItems);
+        bAdded = this.AddFoundItemsInGenericArray<ulong>(ref this.dicMd5_FoundItems, (object) outCrc64, oFoundItems);
       if (bAdded)
       {
         ++this._iCountItem;
@@ -182,12 +182,12 @@ namespace ScanEngine.Core
         Func<string, string, bool> IsFileInFolder = (sFilePath, sFolderPath) => !string.IsNullOrEmpty(sFilePath) && !string.IsNullOrEmpty(sFolderPath) && sFilePath.StartsWith(sFolderPath, StringComparison.OrdinalIgnoreCase);
         // ToDictionary replaces each set with a new instance. Keys whose lists become empty are
         // kept with empty lists.
-        if (this.VSGtEOBfmU != null)
-          this.VSGtEOBfmU = this.VSGtEOBfmU.ToDictionary<KeyValuePair<ulong, List<cFoundItems>>, ulong, List<cFoundItems>>(oPair => oPair.Key, oPair => oPair.Value.Where(oItem => !IsFileInFolder(oItem.Value_1, oFoundItems.Value_1)).ToList());
-        if (this.idIt5g5gqO != null)
-          this.idIt5g5gqO = this.idIt5g5gqO.ToDictionary<KeyValuePair<ulong, List<cFoundItems>>, ulong, List<cFoundItems>>(oPair => oPair.Key, oPair => oPair.Value.Where(oItem => !IsFileInFolder(oItem.Value_1, oFoundItems.Value_1)).ToList());
-        if (this.SL7t9soeWi != null)
-          this.SL7t9soeWi = this.SL7t9soeWi.ToDictionary<KeyValuePair<ulong, List<cFoundItems>>, ulong, List<cFoundItems>>(oPair => oPair.Key, oPair => oPair.Value.Where(oItem => !IsFileInFolder(oItem.Value_1, oFoundItems.Value_1)).ToList());
+        if (this.dicFilePaths_FoundItems != null)
+          this.dicFilePaths_FoundItems = this.dicFilePaths_FoundItems.ToDictionary<KeyValuePair<ulong, List<cFoundItems>>, ulong, List<cFoundItems>>(oPair => oPair.Key, oPair => oPair.Value.Where(oItem => !IsFileInFolder(oItem.Value_1, oFoundItems.Value_1)).ToList());
+        if (this.dicMd5_FoundItems != null)
+          this.dicMd5_FoundItems = this.dicMd5_FoundItems.ToDictionary<KeyValuePair<ulong, List<cFoundItems>>, ulong, List<cFoundItems>>(oPair => oPair.Key, oPair => oPair.Value.Where(oItem => !IsFileInFolder(oItem.Value_1, oFoundItems.Value_1)).ToList());
+        if (this.dicFileSignature_FoundItems != null)
+          this.dicFileSignature_FoundItems = this.dicFileSignature_FoundItems.ToDictionary<KeyValuePair<ulong, List<cFoundItems>>, ulong, List<cFoundItems>>(oPair => oPair.Key, oPair => oPair.Value.Where(oItem => !IsFileInFolder(oItem.Value_1, oFoundItems.Value_1)).ToList());
       }
       catch (Exception ex)
       {
@@ -213,11 +213,11 @@ namespace ScanEngine.Core
           case cEnums.eDbType.FilePaths:
           case cEnums.eDbType.FileSignature:
           case cEnums.eDbType.Md5:
-            if (this.Is5tQnNvjY != null)
+            if (this.dicFolders_FoundItems != null)
             {
               // Takes the first recorded folder whose path is a case-insensitive prefix of this
               // item's path.
-              oAlreadyAddedItem = this.Is5tQnNvjY.Values.SelectMany<List<cFoundItems>, cFoundItems>(oList => oList).FirstOrDefault<cFoundItems>(oItem => !string.IsNullOrEmpty(oItem.Value_1) && !string.IsNullOrEmpty(oFoundItems.Value_1) && oFoundItems.Value_1.StartsWith(oItem.Value_1, StringComparison.OrdinalIgnoreCase));
+              oAlreadyAddedItem = this.dicFolders_FoundItems.Values.SelectMany<List<cFoundItems>, cFoundItems>(oList => oList).FirstOrDefault<cFoundItems>(oItem => !string.IsNullOrEmpty(oItem.Value_1) && !string.IsNullOrEmpty(oFoundItems.Value_1) && oFoundItems.Value_1.StartsWith(oItem.Value_1, StringComparison.OrdinalIgnoreCase));
               flag = oAlreadyAddedItem == null;
               break;
             }

@@ -103,7 +103,7 @@ namespace ScanEngine.Core
                     {
                         // Counters and the listener advance only when the item is reported as
                         // added, so a path the dictionary rejects is not counted.
-                        if (AddFoundItemsInGenericArray(ref RCdteNHQIj, sKey, oFoundItems))
+                        if (AddFoundItemsInGenericArray(ref dicFilePathFix_FoundItems, sKey, oFoundItems))
                         {
                             _iCountItem++;
                             _iFileInfectionCount++;

@@ -75,7 +75,7 @@ namespace ScanEngine.Core
         /// Registry items already reported in this registry pass, so the two registry checks
         /// report an item once.
         /// </summary>
-        private List<cFoundItems> np0tctNCgr;
+        private List<cFoundItems> alRegistryItemsFound;
 
         /// <summary>
         /// Default file and folder exclusions, kept sorted for BinarySearch.

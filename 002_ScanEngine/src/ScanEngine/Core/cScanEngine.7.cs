@@ -347,8 +347,8 @@ namespace ScanEngine.Core
 
             try
             {
-                if (np0tctNCgr == null)
-                    np0tctNCgr = new List<cFoundItems>();
+                if (alRegistryItemsFound == null)
+                    alRegistryItemsFound = new List<cFoundItems>();
 
                 GC.Collect();
 
@@ -395,7 +395,7 @@ namespace ScanEngine.Core
                                 GC.Collect();
 
                             // Both checks run on every entry. Whichever reports a given hive, key
-                            // and value first wins, and the other skips it through np0tctNCgr.
+                            // and value first wins, and the other skips it through alRegistryItemsFound.
                             CheckIfSubKeyExists(Spyware, gOSpyware.Current);
                             CheckIfSubKeyValueExists(Spyware, gOSpyware.Current);
                         }
@@ -413,10 +413,10 @@ namespace ScanEngine.Core
             }
             finally
             {
-                if (np0tctNCgr != null)
+                if (alRegistryItemsFound != null)
                 {
-                    np0tctNCgr.Clear();
-                    np0tctNCgr = null;
+                    alRegistryItemsFound.Clear();
+                    alRegistryItemsFound = null;
                 }
             }
 
@@ -508,7 +508,7 @@ namespace ScanEngine.Core
 
                         //since both the methods of registry scan might find same items only 
                         //the first found item will be displayed to the user
-                        if (np0tctNCgr.Contains(oFoundItems))
+                        if (alRegistryItemsFound.Contains(oFoundItems))
                         {
                             oFoundItems = null;
                             return eProcessStatus;
@@ -522,13 +522,13 @@ namespace ScanEngine.Core
                         GetSpywareDetails(oMalInf.NId, ref oFoundItems);
                         if (oFoundItems.ActionPerformed != cEnums.eActionType.Skipped)
                         {
-                            if (AddFoundItemsInGenericArray<string>(ref O5Xtm8N9fh, sKey, oFoundItems))
+                            if (AddFoundItemsInGenericArray<string>(ref dicRegistry_FoundItems, sKey, oFoundItems))
                             {
                                 _iCountItem++;
                                 _iRegistryInfectionCount++;
                                 if (m_delRegistryInfectionFound != null)
                                     m_delRegistryInfectionFound(_iRegistryInfectionCount, ref oFoundItems, sKey);
-                                np0tctNCgr.Add(oFoundItems);
+                                alRegistryItemsFound.Add(oFoundItems);
                             }
 
                             // The subtree is walked even if the key was already stored under sKey.
@@ -556,7 +556,7 @@ namespace ScanEngine.Core
 
                             //since both the methods of registry scan might find same items only 
                             //the first found item will be displayed to the user
-                            if (np0tctNCgr.Contains(oFoundItems))
+                            if (alRegistryItemsFound.Contains(oFoundItems))
                             {
                                 oFoundItems = null;
                                 return eProcessStatus;
@@ -565,13 +565,13 @@ namespace ScanEngine.Core
 
                             if (oFoundItems.ActionPerformed != cEnums.eActionType.Skipped)
                             {
-                                if (AddFoundItemsInGenericArray<string>(ref O5Xtm8N9fh, sKey, oFoundItems))
+                                if (AddFoundItemsInGenericArray<string>(ref dicRegistry_FoundItems, sKey, oFoundItems))
                                 {
                                     _iCountItem++;
                                     _iRegistryInfectionCount++;
                                     if (m_delRegistryInfectionFound != null)
                                         m_delRegistryInfectionFound(_iRegistryInfectionCount, ref oFoundItems, sKey);
-                                    np0tctNCgr.Add(oFoundItems);
+                                    alRegistryItemsFound.Add(oFoundItems);
                                 }
                             }
                         
@@ -595,7 +595,7 @@ namespace ScanEngine.Core
 
                             //since both the methods of registry scan might find same items only 
                             //the first found item will be displayed to the user
-                            if (np0tctNCgr.Contains(oFoundItems))
+                            if (alRegistryItemsFound.Contains(oFoundItems))
                             {
                                 oFoundItems = null;
                                 return eProcessStatus;
@@ -604,13 +604,13 @@ namespace ScanEngine.Core
 
                             if (oFoundItems.ActionPerformed != cEnums.eActionType.Skipped)
                             {
-                                if (AddFoundItemsInGenericArray<string>(ref O5Xtm8N9fh, sKey, oFoundItems))
+                                if (AddFoundItemsInGenericArray<string>(ref dicRegistry_FoundItems, sKey, oFoundItems))
                                 {
                                     _iCountItem++;
                                     _iRegistryInfectionCount++;
                                     if (m_delRegistryInfectionFound != null)
                                         m_delRegistryInfectionFound(_iRegistryInfectionCount, ref oFoundItems, sKey);
-                                    np0tctNCgr.Add(oFoundItems);
+                                    alRegistryItemsFound.Add(oFoundItems);
                                 }
                             }
                             
@@ -727,7 +727,7 @@ namespace ScanEngine.Core
 
                         //since both the methods of registry scan might find same items only 
                         //the first found item will be displayed to the user
-                        if (np0tctNCgr.Contains(oFoundItems))
+                        if (alRegistryItemsFound.Contains(oFoundItems))
                         {
                             oFoundItems = null;
                             return eProcessStatus;
@@ -738,13 +738,13 @@ namespace ScanEngine.Core
 
                         if (oFoundItems.ActionPerformed != cEnums.eActionType.Skipped)
                         {
-                            if (AddFoundItemsInGenericArray<string>(ref O5Xtm8N9fh, sKey, oFoundItems))
+                            if (AddFoundItemsInGenericArray<string>(ref dicRegistry_FoundItems, sKey, oFoundItems))
                             {
                                 TotalItemsFound++;
                                 _iRegistryInfectionCount++;
                                 if (m_delRegistryInfectionFound != null)
                                     m_delRegistryInfectionFound(_iRegistryInfectionCount, ref oFoundItems, sKey);
-                                np0tctNCgr.Add(oFoundItems);
+                                alRegistryItemsFound.Add(oFoundItems);
                             }
 
                         }
@@ -772,7 +772,7 @@ namespace ScanEngine.Core
 
                             //since both the methods of registry scan might find same items only 
                             //the first found item will be displayed to the user
-                            if (np0tctNCgr.Contains(oFoundItems))
+                            if (alRegistryItemsFound.Contains(oFoundItems))
                             {
                                 oFoundItems = null;
                                 return eProcessStatus;
@@ -782,13 +782,13 @@ namespace ScanEngine.Core
 
                             if (oFoundItems.ActionPerformed != cEnums.eActionType.Skipped)
                             {
-                                if (AddFoundItemsInGenericArray<string>(ref O5Xtm8N9fh, sKey, oFoundItems))
+                                if (AddFoundItemsInGenericArray<string>(ref dicRegistry_FoundItems, sKey, oFoundItems))
                                 {
                                     TotalItemsFound++;
                                     _iRegistryInfectionCount++;
                                     if (m_delRegistryInfectionFound != null)
                                         m_delRegistryInfectionFound(_iRegistryInfectionCount, ref oFoundItems, sKey);
-                                    np0tctNCgr.Add(oFoundItems);
+                                    alRegistryItemsFound.Add(oFoundItems);
                                 }
                             }
 
@@ -813,7 +813,7 @@ namespace ScanEngine.Core
 
                             //since both the methods of registry scan might find same items only 
                             //the first found item will be displayed to the user
-                            if (np0tctNCgr.Contains(oFoundItems))
+                            if (alRegistryItemsFound.Contains(oFoundItems))
                             {
                                 oFoundItems = null;
                                 return eProcessStatus;
@@ -823,13 +823,13 @@ namespace ScanEngine.Core
 
                             if (oFoundItems.ActionPerformed != cEnums.eActionType.Skipped)
                             {
-                                if (AddFoundItemsInGenericArray<string>(ref O5Xtm8N9fh, sKey, oFoundItems))
+                                if (AddFoundItemsInGenericArray<string>(ref dicRegistry_FoundItems, sKey, oFoundItems))
                                 {
                                     TotalItemsFound++;
                                     _iRegistryInfectionCount++;
                                     if (m_delRegistryInfectionFound != null)
                                         m_delRegistryInfectionFound(_iRegistryInfectionCount, ref oFoundItems, sKey);
-                                    np0tctNCgr.Add(oFoundItems);
+                                    alRegistryItemsFound.Add(oFoundItems);
                                 }
                             }
                             
@@ -913,19 +913,19 @@ namespace ScanEngine.Core
                     oFoundItems.SpywareName = oBaseFoundItem.SpywareName;
                     oFoundItems.Category = oBaseFoundItem.Category;
 
-                    if (np0tctNCgr.Contains(oFoundItems))
+                    if (alRegistryItemsFound.Contains(oFoundItems))
                     {
                         oFoundItems = null;
                         continue;
                     }
-                    if (AddFoundItemsInGenericArray<string>(ref O5Xtm8N9fh, FullKey, oFoundItems))
+                    if (AddFoundItemsInGenericArray<string>(ref dicRegistry_FoundItems, FullKey, oFoundItems))
                     {
                         _iCountItem++;
                         _iRegistryInfectionCount++;
                         if (m_delRegistryInfectionFound != null)
                             m_delRegistryInfectionFound(_iRegistryInfectionCount, ref oFoundItems, FullKey);
 
-                        np0tctNCgr.Add(oFoundItems);
+                        alRegistryItemsFound.Add(oFoundItems);
                     }
 
                     GetRegistryValueTree(oRegistry, oRegistrySubKey, FullKey, ref oBaseFoundItem);
@@ -986,20 +986,20 @@ namespace ScanEngine.Core
                             oFoundItems.ThreatLevel = oBaseFoundItem.ThreatLevel;
                             oFoundItems.SpywareName = oBaseFoundItem.SpywareName;
                             oFoundItems.Category = oBaseFoundItem.Category;
-                            if (np0tctNCgr.Contains(oFoundItems))
+                            if (alRegistryItemsFound.Contains(oFoundItems))
                             {
                                 oFoundItems = null;
                                 continue;
                             }
 
-                            if (AddFoundItemsInGenericArray<string>(ref O5Xtm8N9fh, FullKey, oFoundItems))
+                            if (AddFoundItemsInGenericArray<string>(ref dicRegistry_FoundItems, FullKey, oFoundItems))
                             {
                                 _iCountItem++;
                                 _iRegistryInfectionCount++;
                                 if (m_delRegistryInfectionFound != null)
                                     m_delRegistryInfectionFound(_iRegistryInfectionCount, ref oFoundItems, FullKey);
 
-                                np0tctNCgr.Add(oFoundItems);
+                                alRegistryItemsFound.Add(oFoundItems);
                             }
                             oFoundItems = null;
                         }

@@ -605,12 +605,12 @@ namespace ScanEngine.Core
 
                 // The temporary stores are this scan's result sets.
                 cGlobal.TempCookies = dicCookies_FoundItems;
-                cGlobal.TempFilePathFix = RCdteNHQIj;
-                cGlobal.TempMD5 = idIt5g5gqO;
-                cGlobal.TempFilePaths = VSGtEOBfmU;
-                cGlobal.TempFolders = Is5tQnNvjY;
-                cGlobal.TempFileSig = SL7t9soeWi;
-                cGlobal.TempRegKeys = O5Xtm8N9fh;
+                cGlobal.TempFilePathFix = dicFilePathFix_FoundItems;
+                cGlobal.TempMD5 = dicMd5_FoundItems;
+                cGlobal.TempFilePaths = dicFilePaths_FoundItems;
+                cGlobal.TempFolders = dicFolders_FoundItems;
+                cGlobal.TempFileSig = dicFileSignature_FoundItems;
+                cGlobal.TempRegKeys = dicRegistry_FoundItems;
 
                 cLoadDatabase.LoadResultSetArray<string>(ref cGlobal.TempCookies, cEnums.eDbType.Cookies);
                 cLoadDatabase.LoadResultSetArray<string>(ref cGlobal.TempFilePathFix, cEnums.eDbType.FilePathFIX);

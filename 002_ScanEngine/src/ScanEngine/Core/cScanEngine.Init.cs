@@ -24,13 +24,13 @@ namespace ScanEngine.Core
             objSqliteConnection = new ScanEngine.Data.cSQliteFunction();
             objRegAutoRun = new LZ4cohVPsvVBQ64e1JV.YvHD3mVQcAfSor664aw();
 
-            idIt5g5gqO = new Dictionary<ulong, List<cFoundItems>>();
-            VSGtEOBfmU = new Dictionary<ulong, List<cFoundItems>>();
-            SL7t9soeWi = new Dictionary<ulong, List<cFoundItems>>();
-            Is5tQnNvjY = new Dictionary<ulong, List<cFoundItems>>();
+            dicMd5_FoundItems = new Dictionary<ulong, List<cFoundItems>>();
+            dicFilePaths_FoundItems = new Dictionary<ulong, List<cFoundItems>>();
+            dicFileSignature_FoundItems = new Dictionary<ulong, List<cFoundItems>>();
+            dicFolders_FoundItems = new Dictionary<ulong, List<cFoundItems>>();
             dicCookies_FoundItems = new Dictionary<string, List<cFoundItems>>();
-            O5Xtm8N9fh = new Dictionary<string, List<cFoundItems>>();
-            RCdteNHQIj = new Dictionary<string, List<cFoundItems>>();
+            dicRegistry_FoundItems = new Dictionary<string, List<cFoundItems>>();
+            dicFilePathFix_FoundItems = new Dictionary<string, List<cFoundItems>>();
             ItemsFound = new Dictionary<string, List<cFoundItems>>();
 
             // These defaults are set outside the try, so the fields are never null even if the

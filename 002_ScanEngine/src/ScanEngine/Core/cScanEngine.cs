@@ -67,17 +67,17 @@ namespace ScanEngine.Core
         /// item for a hash that is already present has to append to the existing list, because
         /// Dictionary.Add throws ArgumentException on a duplicate key.
         /// </summary>
-        private Dictionary<ulong, List<cFoundItems>> idIt5g5gqO = new Dictionary<ulong, List<cFoundItems>>();
-        private Dictionary<ulong, List<cFoundItems>> VSGtEOBfmU = new Dictionary<ulong, List<cFoundItems>>();
-        private Dictionary<ulong, List<cFoundItems>> SL7t9soeWi = new Dictionary<ulong, List<cFoundItems>>();
-        private Dictionary<ulong, List<cFoundItems>> Is5tQnNvjY = new Dictionary<ulong, List<cFoundItems>>();
+        private Dictionary<ulong, List<cFoundItems>> dicMd5_FoundItems = new Dictionary<ulong, List<cFoundItems>>();
+        private Dictionary<ulong, List<cFoundItems>> dicFilePaths_FoundItems = new Dictionary<ulong, List<cFoundItems>>();
+        private Dictionary<ulong, List<cFoundItems>> dicFileSignature_FoundItems = new Dictionary<ulong, List<cFoundItems>>();
+        private Dictionary<ulong, List<cFoundItems>> dicFolders_FoundItems = new Dictionary<ulong, List<cFoundItems>>();
         /// <summary>
         /// These keys use the default string comparer, which is ordinal and case-sensitive. Two
         /// keys that differ only in letter case become separate entries.
         /// </summary>
         private Dictionary<string, List<cFoundItems>> dicCookies_FoundItems = new Dictionary<string, List<cFoundItems>>();
-        private Dictionary<string, List<cFoundItems>> O5Xtm8N9fh = new Dictionary<string, List<cFoundItems>>();
-        private Dictionary<string, List<cFoundItems>> RCdteNHQIj = new Dictionary<string, List<cFoundItems>>();
+        private Dictionary<string, List<cFoundItems>> dicRegistry_FoundItems = new Dictionary<string, List<cFoundItems>>();
+        private Dictionary<string, List<cFoundItems>> dicFilePathFix_FoundItems = new Dictionary<string, List<cFoundItems>>();
         private Dictionary<string, List<cFoundItems>> ItemsFound = new Dictionary<string, List<cFoundItems>>();
 
         /// <summary>
