@@ -80,8 +80,8 @@ namespace ScanEngine.Core
         /// <summary>
         /// Default file and folder exclusions, kept sorted for BinarySearch.
         /// </summary>
-        private List<string> iWqr2snpUn;
-        private List<string> Q4GraVY45d;
+        private List<string> alDefaultExclusionFiles;
+        private List<string> alDefaultExclusionDirs;
 
         /// <summary>
         /// Spyware names on the ignore list; a found item with one of them is marked Skipped.
@@ -91,7 +91,7 @@ namespace ScanEngine.Core
         /// <summary>
         /// Password of the definitions archive.
         /// </summary>
-        private string cRKYLPirmv;
+        private string sArchivePassword;
 
         private List<ulong> alDigSignatures = new List<ulong>();
         private List<ulong> alSetupSignatures = new List<ulong>();

@@ -68,7 +68,7 @@ namespace ScanEngine.Core
                         m_delScaningProgress.Invoke(objScanProgressArgs);
                     }
 
-                    if (objUnrarWrapper.ExtractArchive(databaseArchivePath, databasePath, cRKYLPirmv))
+                    if (objUnrarWrapper.ExtractArchive(databaseArchivePath, databasePath, sArchivePassword))
                     {
                         // The archive is deleted only after a successful extraction, so a failed
                         // extraction leaves it in place for the next attempt.

@@ -85,7 +85,7 @@ namespace ScanEngine.Core
 
                     // search for ignore dir
                     if (m_IgnoreDirectoryListfromDB.BinarySearch(CustomFilePathList[i].ToLower()) <= -1 &&
-                        Q4GraVY45d.BinarySearch(CustomFilePathList[i].ToLower()) <= -1)
+                        alDefaultExclusionDirs.BinarySearch(CustomFilePathList[i].ToLower()) <= -1)
                     {
                         // Custom and context menu scans check the directory database first and
                         // then pick either a folder walk or a single file scan. A single file scan
@@ -222,7 +222,7 @@ namespace ScanEngine.Core
                     
                     // search for ignore dir
                     if (m_IgnoreDirectoryListfromDB.BinarySearch(CustomFilePathList[i].ToLower()) <= -1 &&
-                        Q4GraVY45d.BinarySearch(CustomFilePathList[i].ToLower()) <= -1)
+                        alDefaultExclusionDirs.BinarySearch(CustomFilePathList[i].ToLower()) <= -1)
                     {
                         if (m_ScanType == cEnums.eScanType.CustomScan)
                         {

@@ -86,12 +86,12 @@ namespace ScanEngine.Core
 
                         //check the directory name against the folders and sub folders to be excluded
                         //if found continue
-                        if (((m_IgnoreDirectoryListfromDB.BinarySearch(sFolderFullName) > -1) || (Q4GraVY45d.BinarySearch(sFolderFullName) > -1)))
+                        if (((m_IgnoreDirectoryListfromDB.BinarySearch(sFolderFullName) > -1) || (alDefaultExclusionDirs.BinarySearch(sFolderFullName) > -1)))
                             continue;
 
                         //check whether the specified directory path is matching in the pattern supplied for exclusion pattern
                         //if matches, continue;
-                        if (System.Linq.Enumerable.Count(iWqr2snpUn, s => (s.Contains("*") || s.Contains("?")) && cUtils.MatchPattern(sFolderFullName, s, true)) > 0)
+                        if (System.Linq.Enumerable.Count(alDefaultExclusionFiles, s => (s.Contains("*") || s.Contains("?")) && cUtils.MatchPattern(sFolderFullName, s, true)) > 0)
                             continue;
 
                         //Check for the folder name in the built in file system database
@@ -163,7 +163,7 @@ namespace ScanEngine.Core
                     // neither reported nor scanned. The caller still gets false, which lets
                     // ScanFileSystem descend into it normally.
                     if (m_IgnoreDirectoryListfromDB.Count > 0 && m_IgnoreDirectoryListfromDB.BinarySearch(sDircetoryPath.ToLower()) > -1) return false;
-                    if (Q4GraVY45d.Count > 0 && Q4GraVY45d.BinarySearch(sDircetoryPath.ToLower()) > -1) return false;
+                    if (alDefaultExclusionDirs.Count > 0 && alDefaultExclusionDirs.BinarySearch(sDircetoryPath.ToLower()) > -1) return false;
                     cFoundItems oFoundItems = new cFoundItems();
                     oFoundItems.Value_1 = sDircetoryPath;
                     oFoundItems.FoundType = cEnums.eDbType.Folders;
@@ -257,7 +257,7 @@ namespace ScanEngine.Core
 
                         // These two lists are searched by BinarySearch, so they must be kept
                         // sorted in lowercase ordinal order.
-                        if (m_IgnoreFileListfromDB.BinarySearch(sFileName.ToLower()) > -1 || iWqr2snpUn.BinarySearch(sFileName.ToLower()) > -1)
+                        if (m_IgnoreFileListfromDB.BinarySearch(sFileName.ToLower()) > -1 || alDefaultExclusionFiles.BinarySearch(sFileName.ToLower()) > -1)
                             continue;
                         // The first pattern is an include filter, so a file that does not match it
                         // is skipped. The second is an exclude filter. An empty or null pattern
@@ -313,7 +313,7 @@ namespace ScanEngine.Core
                     //as defined as custom exclusion, we will not check the sub folder paths because the parent folder
                     //cannot be excluded
                     //BinSearch function returns -1
-                    if (m_IgnoreDirectoryListfromDB.BinarySearch(sFolderFilter.ToLower()) > -1 || Q4GraVY45d.BinarySearch(sFolderFilter.ToLower()) > -1)
+                    if (m_IgnoreDirectoryListfromDB.BinarySearch(sFolderFilter.ToLower()) > -1 || alDefaultExclusionDirs.BinarySearch(sFolderFilter.ToLower()) > -1)
                         continue;
 
 

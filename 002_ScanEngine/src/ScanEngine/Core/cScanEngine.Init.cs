@@ -35,13 +35,13 @@ namespace ScanEngine.Core
 
             // These defaults are set outside the try, so the fields are never null even if the
             // setup below fails.
-            cRKYLPirmv = string.Empty;
+            sArchivePassword = string.Empty;
             m_ScanType = cEnums.eScanType.DeepScan;
             m_ExtentionIncluded = string.Empty;
             m_ExtentionExcluded = string.Empty;
             m_QuarantineDeleteItemName = string.Empty;
-            iWqr2snpUn = new List<string>();
-            Q4GraVY45d = new List<string>();
+            alDefaultExclusionFiles = new List<string>();
+            alDefaultExclusionDirs = new List<string>();
             m_QuickScanDirectoryList = new List<string>();
             oFoundItemsByName = new Dictionary<string, cSkippedFilePath>();
 
@@ -80,17 +80,17 @@ namespace ScanEngine.Core
                 objSpywareQuarantine.oShowQuarantineDeleteFinishedEvent += ShowQuarantineDeleteFinishedEventHandler;
                 objSpywareQuarantine.oAskForCompressedDelConfirmationEvent += AskForCompressedDelConfirmationEventHandler;
 
-                cRKYLPirmv = Properties.constResources.SUPPORT_FOLDER2;
+                sArchivePassword = Properties.constResources.SUPPORT_FOLDER2;
                 objRegAutoRun.LmU7Tr3Ly4(ReceiveRegistryDetails);
 
-                objCoreUtils.FillDefaultExclusionDirectoryList(ref Q4GraVY45d);
-                objCoreUtils.FillDefaultExclusionFileList(ref iWqr2snpUn);
+                objCoreUtils.FillDefaultExclusionDirectoryList(ref alDefaultExclusionDirs);
+                objCoreUtils.FillDefaultExclusionFileList(ref alDefaultExclusionFiles);
                 objCoreUtils.FillDefaultQuickScanDirectoryList(ref m_QuickScanDirectoryList);
 
                 // Sorting must come after the fill calls, because the lists are passed by ref and
                 // the fill methods may replace them.
-                Q4GraVY45d.Sort();
-                iWqr2snpUn.Sort();
+                alDefaultExclusionDirs.Sort();
+                alDefaultExclusionFiles.Sort();
                 m_QuickScanDirectoryList.Sort();
                 
             }
