@@ -6,7 +6,7 @@ namespace BrowserCleaner {
 	public partial class frmAddonsNewUI : Form {
 		void InteractReqAccepted() {
 			this.Activate();
-			this.nniPtmICOW.CloseAll();
+			this._transDialog.CloseAll();
 		}
 
 		/// <summary>

@@ -50,8 +50,8 @@ namespace BrowserCleaner
         private cMultiResButton btnClose;
 
         // Top and bottom of the tree row whose tooltip was shown last (tvList_MouseMove).
-        private int peqPvdIU2D;
-        private int iSmPnDVeYT;
+        private int _iTooltipNodeTop;
+        private int _iTooltipNodeBottom;
 
         /// <summary>
         /// SaveIndividual's name for the add-on lists that ScanAddons builds.
@@ -63,9 +63,9 @@ namespace BrowserCleaner
 
         private void Progress_CloseOnUIThread()
         {
-            if (this.nniPtmICOW != null && !this.nniPtmICOW.IsDisposed)
+            if (this._transDialog != null && !this._transDialog.IsDisposed)
             {
-                this.nniPtmICOW.CloseAll();
+                this._transDialog.CloseAll();
             }
         }
 

@@ -59,12 +59,12 @@ namespace BrowserCleaner
 			{
 				// The engine is built only once. It is not built at all while no database version
 				// is loaded.
-				if (this.jARP7U2Gl9 == null && cGlobal.DATABASE_VERSION > 0U)
+				if (this._scanEngine == null && cGlobal.DATABASE_VERSION > 0U)
 				{
-					this.jARP7U2Gl9 = new cScanEngine();
-					this.jARP7U2Gl9.LoadPrerequisites();
-					this.jARP7U2Gl9.InitializeSpywareDetails();
-					this.jARP7U2Gl9.InitializeFileSystemDB();
+					this._scanEngine = new cScanEngine();
+					this._scanEngine.LoadPrerequisites();
+					this._scanEngine.InitializeSpywareDetails();
+					this._scanEngine.InitializeFileSystemDB();
 				}
 			}
 			catch (Exception ex)
@@ -77,12 +77,12 @@ namespace BrowserCleaner
 		{
 			try
 			{
-				if (this.jARP7U2Gl9 != null)
+				if (this._scanEngine != null)
 				{
-					this.jARP7U2Gl9.DisposeFileArrays();
+					this._scanEngine.DisposeFileArrays();
 					// Setting the field to null lets the next InitializeScanner or ScanObjects
 					// call create a fresh engine.
-					this.jARP7U2Gl9 = null;
+					this._scanEngine = null;
 				}
 			}
 			catch (Exception ex)
@@ -99,19 +99,19 @@ namespace BrowserCleaner
 				// whatever they held before.
 				if (cGlobal.DATABASE_VERSION > 0U)
 				{
-					if (this.jARP7U2Gl9 != null)
+					if (this._scanEngine != null)
 					{
 						// An existing engine is reused with its results cleared. A new one is
 						// created here with the same LoadPrerequisites, InitializeSpywareDetails and
 						// InitializeFileSystemDB calls that InitializeScanner makes.
-						this.jARP7U2Gl9.ResetAllResults();
+						this._scanEngine.ResetAllResults();
 					}
 					else
 					{
-						this.jARP7U2Gl9 = new cScanEngine();
-						this.jARP7U2Gl9.LoadPrerequisites();
-						this.jARP7U2Gl9.InitializeSpywareDetails();
-						this.jARP7U2Gl9.InitializeFileSystemDB();
+						this._scanEngine = new cScanEngine();
+						this._scanEngine.LoadPrerequisites();
+						this._scanEngine.InitializeSpywareDetails();
+						this._scanEngine.InitializeFileSystemDB();
 					}
 					if (this.ODsPOIcUAj.IEAddonList != null && this.ODsPOIcUAj.IEAddonList.Count > 0)
 					{
@@ -129,7 +129,7 @@ namespace BrowserCleaner
 								// A missing or empty path is skipped too.
 								if ((!string.IsNullOrEmpty(cAddonDetailIE.Path) && File.Exists(cAddonDetailIE.Path)) & scanfiles)
 								{
-									this.jARP7U2Gl9.ScanFile(new FileInfo(cAddonDetailIE.Path), string.Empty, false);
+									this._scanEngine.ScanFile(new FileInfo(cAddonDetailIE.Path), string.Empty, false);
 								}
 								// DoEvents lets the window repaint and respond between files,
 								// since this loop runs on the calling thread.
@@ -146,7 +146,7 @@ namespace BrowserCleaner
 								cAddonDetailFF.Infected = eScanStatus.NotScanned;
 								if ((!string.IsNullOrEmpty(cAddonDetailFF.Path) && File.Exists(cAddonDetailFF.Path)) & scanfiles)
 								{
-									this.jARP7U2Gl9.ScanFile(new FileInfo(cAddonDetailFF.Path), string.Empty, false);
+									this._scanEngine.ScanFile(new FileInfo(cAddonDetailFF.Path), string.Empty, false);
 								}
 								Application.DoEvents();
 							}
@@ -161,7 +161,7 @@ namespace BrowserCleaner
 								cAddonDetailGoogleChrome.Infected = eScanStatus.NotScanned;
 								if ((!string.IsNullOrEmpty(cAddonDetailGoogleChrome.Path) && File.Exists(cAddonDetailGoogleChrome.Path)) & scanfiles)
 								{
-									this.jARP7U2Gl9.ScanFile(new FileInfo(cAddonDetailGoogleChrome.Path), string.Empty, false);
+									this._scanEngine.ScanFile(new FileInfo(cAddonDetailGoogleChrome.Path), string.Empty, false);
 								}
 								Application.DoEvents();
 							}
@@ -176,7 +176,7 @@ namespace BrowserCleaner
 								cAddonDetailOpera.Infected = eScanStatus.NotScanned;
 								if ((!string.IsNullOrEmpty(cAddonDetailOpera.Path) && File.Exists(cAddonDetailOpera.Path)) & scanfiles)
 								{
-									this.jARP7U2Gl9.ScanFile(new FileInfo(cAddonDetailOpera.Path), string.Empty, false);
+									this._scanEngine.ScanFile(new FileInfo(cAddonDetailOpera.Path), string.Empty, false);
 								}
 								Application.DoEvents();
 							}
@@ -191,7 +191,7 @@ namespace BrowserCleaner
 								cAddonDetailSafari.Infected = eScanStatus.NotScanned;
 								if ((!string.IsNullOrEmpty(cAddonDetailSafari.Path) && File.Exists(cAddonDetailSafari.Path)) & scanfiles)
 								{
-									this.jARP7U2Gl9.ScanFile(new FileInfo(cAddonDetailSafari.Path), string.Empty, false);
+									this._scanEngine.ScanFile(new FileInfo(cAddonDetailSafari.Path), string.Empty, false);
 									Application.DoEvents();
 								}
 							}
@@ -200,9 +200,9 @@ namespace BrowserCleaner
 
 					// Results are collected once, after every browser's files have been scanned.
 					// They are then matched back to the add-on entries by path.
-					this.jARP7U2Gl9.LoadResults();
+					this._scanEngine.LoadResults();
 
-					foreach (KeyValuePair<string, List<cFoundItems>> eKeyValuePair4 in this.jARP7U2Gl9.DFinalResultList)
+					foreach (KeyValuePair<string, List<cFoundItems>> eKeyValuePair4 in this._scanEngine.DFinalResultList)
 					{
 
 						foreach (cFoundItems cFoundItems in eKeyValuePair4.Value)
@@ -601,7 +601,7 @@ namespace BrowserCleaner
 					treeNode.ToolTipText = displayName;
 					// Group nodes use the "Folder" image whether or not they are selected.
 					treeNode.SelectedImageKey = (treeNode.ImageKey = "Folder");
-					treeNode.NodeFont = this.W7XPZ3hH3H;
+					treeNode.NodeFont = this._fontBold;
 					tParentNode.Nodes.Add(treeNode);
 				}
 				TreeNode treeNode2 = new TreeNode();

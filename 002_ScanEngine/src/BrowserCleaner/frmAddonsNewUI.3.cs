@@ -61,9 +61,9 @@ namespace BrowserCleaner
                     e.Graphics.FillRectangle(new SolidBrush(e.Node.TreeView.BackColor), new Rectangle(e.Node.Bounds.Left, e.Node.Bounds.Top, e.Node.TreeView.Width, e.Node.Bounds.Height));
                     Image oImg = null;
                     bool flag5 = false;
-                    if (this.B6ymyE4vUV.Images.ContainsKey(e.Node.ImageKey))
+                    if (this.imageList.Images.ContainsKey(e.Node.ImageKey))
                     {
-                        oImg = this.B6ymyE4vUV.Images[e.Node.ImageKey];
+                        oImg = this.imageList.Images[e.Node.ImageKey];
                         flag5 = true;
                         // The running width starts with the icon width. It later sizes the
                         // selection highlight and is stored in TextWidth.
@@ -282,7 +282,7 @@ namespace BrowserCleaner
                         num5 = (int) e.Graphics.MeasureString(str5, font).Width;
                         // Called for disabled add-ons, empty type nodes and browser nodes; its
                         // effect is in that method.
-                        this.o2hPUMp5Uj(e.Node.TreeView, e.Node);
+                        this.ShowTreeViewCheckNodeStyle(e.Node.TreeView, e.Node);
                     }
                     if (flag4)
                     {
@@ -298,11 +298,11 @@ namespace BrowserCleaner
                     }
                     if ((e.Node.Level == 1) && (e.Node.Nodes.Count == 0))
                     {
-                        this.o2hPUMp5Uj(e.Node.TreeView, e.Node);
+                        this.ShowTreeViewCheckNodeStyle(e.Node.TreeView, e.Node);
                     }
                     if (e.Node.Level == 0)
                     {
-                        this.o2hPUMp5Uj(e.Node.TreeView, e.Node);
+                        this.ShowTreeViewCheckNodeStyle(e.Node.TreeView, e.Node);
                     }
                     // Final row width, e.g. 16 icon + 120 name + 60 label = 196. It is used for
                     // the selection box and stored in TextWidth.

@@ -293,7 +293,7 @@ namespace BrowserCleaner
 				// The cached top/bottom band of the last node that showed a tooltip suppresses
 				// re-showing while the pointer stays on that row; moving outside it re-runs the
 				// hit test.
-				if ((e.Y < peqPvdIU2D || e.Y > iSmPnDVeYT) ? true : false)
+				if ((e.Y < _iTooltipNodeTop || e.Y > _iTooltipNodeBottom) ? true : false)
 				{
 					// Hit test at x = 0 so any point on the row finds the node regardless of
 					// indentation; the horizontal check below then limits the tooltip to the
@@ -316,8 +316,8 @@ namespace BrowserCleaner
 						}
 						// The band is updated only once the pointer is over the node's text, so
 						// hovering the blank part of a row keeps retrying on later moves.
-						peqPvdIU2D = treeViewHitTestInfo.Node.Bounds.Top;
-						iSmPnDVeYT = treeViewHitTestInfo.Node.Bounds.Bottom;
+						_iTooltipNodeTop = treeViewHitTestInfo.Node.Bounds.Top;
+						_iTooltipNodeBottom = treeViewHitTestInfo.Node.Bounds.Bottom;
 						string text = string.Empty;
 						string enumDescription = string.Empty;
 						string text2 = string.Empty;
@@ -353,9 +353,9 @@ namespace BrowserCleaner
 								}
 								else
 								{
-									if (A2UPKFSwRo != null)
+									if (_dtAddons != null)
 									{
-										DataRow addonDetailToRestore = GetAddonDetailToRestore(A2UPKFSwRo, text2, (int)enumAddonType, (int)enumBrowser);
+										DataRow addonDetailToRestore = GetAddonDetailToRestore(_dtAddons, text2, (int)enumAddonType, (int)enumBrowser);
 										if (addonDetailToRestore != null)
 										{
 											text3 = Convert.ToString(addonDetailToRestore[tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(-1213699818 ^ 619875790 ^ -1823492866)]);
@@ -381,9 +381,9 @@ namespace BrowserCleaner
 								}
 								else
 								{
-									if (A2UPKFSwRo != null)
+									if (_dtAddons != null)
 									{
-										DataRow addonDetailToRestore2 = GetAddonDetailToRestore(A2UPKFSwRo, text2, (int)enumAddonType, (int)enumBrowser);
+										DataRow addonDetailToRestore2 = GetAddonDetailToRestore(_dtAddons, text2, (int)enumAddonType, (int)enumBrowser);
 										if (addonDetailToRestore2 != null)
 										{
 											text3 = Convert.ToString(addonDetailToRestore2[tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(659811833 >> 3 ^ 83832217)]);
@@ -402,9 +402,9 @@ namespace BrowserCleaner
 								}
 								else
 								{
-									if (A2UPKFSwRo != null)
+									if (_dtAddons != null)
 									{
-										DataRow addonDetailToRestore3 = GetAddonDetailToRestore(A2UPKFSwRo, text2, (int)enumAddonType, (int)enumBrowser);
+										DataRow addonDetailToRestore3 = GetAddonDetailToRestore(_dtAddons, text2, (int)enumAddonType, (int)enumBrowser);
 										if (addonDetailToRestore3 != null)
 										{
 											text3 = Convert.ToString(addonDetailToRestore3[tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(-77901414 ^ -78773828)]);
@@ -423,9 +423,9 @@ namespace BrowserCleaner
 								}
 								else
 								{
-									if (A2UPKFSwRo != null)
+									if (_dtAddons != null)
 									{
-										DataRow addonDetailToRestore4 = GetAddonDetailToRestore(A2UPKFSwRo, text2, (int)enumAddonType, (int)enumBrowser);
+										DataRow addonDetailToRestore4 = GetAddonDetailToRestore(_dtAddons, text2, (int)enumAddonType, (int)enumBrowser);
 										if (addonDetailToRestore4 != null)
 										{
 											text3 = Convert.ToString(addonDetailToRestore4[tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(-1881735812 ^ -1883001510)]);
@@ -444,9 +444,9 @@ namespace BrowserCleaner
 								}
 								else
 								{
-									if (A2UPKFSwRo != null)
+									if (_dtAddons != null)
 									{
-										DataRow addonDetailToRestore5 = GetAddonDetailToRestore(A2UPKFSwRo, text2, (int)enumAddonType, (int)enumBrowser);
+										DataRow addonDetailToRestore5 = GetAddonDetailToRestore(_dtAddons, text2, (int)enumAddonType, (int)enumBrowser);
 										if (addonDetailToRestore5 != null)
 										{
 											text3 = Convert.ToString(addonDetailToRestore5[tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(1899684579 ^ 722704386 ^ 1513892551)]);
@@ -492,10 +492,10 @@ namespace BrowserCleaner
 						}
 						if (!string.IsNullOrEmpty(text))
 						{
-							pfemxo2eUB.ToolTipTitle = enumDescription;
+							toolTip.ToolTipTitle = enumDescription;
 							// The tooltip is anchored at x = 100 and at the bottom of the hovered
 							// row, so it sits just below the row, and closes after 2500 ms.
-							pfemxo2eUB.Show(text, GB7P9YpiT2, 100, iSmPnDVeYT, 2500);
+							toolTip.Show(text, GB7P9YpiT2, 100, _iTooltipNodeBottom, 2500);
 						}
 					}
 				}
@@ -513,7 +513,7 @@ namespace BrowserCleaner
 		{
 			try
 			{
-				pfemxo2eUB.Hide(GB7P9YpiT2);
+				toolTip.Hide(GB7P9YpiT2);
 			}
 			catch (Exception ex)
 			{

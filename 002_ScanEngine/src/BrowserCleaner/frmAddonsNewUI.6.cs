@@ -333,7 +333,7 @@ namespace BrowserCleaner
         {
             Activate();
             Form frm = (Form) frmObject;
-            this.nniPtmICOW.CloseShowedForm(ref frm);
+            this._transDialog.CloseShowedForm(ref frm);
         }
 
         /// <summary>
@@ -342,11 +342,11 @@ namespace BrowserCleaner
         /// </summary>
         public void Progress_Show(string sMessage)
         {
-            if ((this.nniPtmICOW == null) || this.nniPtmICOW.IsDisposed)
+            if ((this._transDialog == null) || this._transDialog.IsDisposed)
             {
-                this.nniPtmICOW = new frmShowTransDialog();
+                this._transDialog = new frmShowTransDialog();
             }
-            this.UIThread(() => this.nniPtmICOW.ShowProgress(new string[] { sMessage }));
+            this.UIThread(() => this._transDialog.ShowProgress(new string[] { sMessage }));
         }
 
         /// <summary>
@@ -359,16 +359,16 @@ namespace BrowserCleaner
             try
             {
                 Form frm = (Form) frmObject;
-                if ((this.nniPtmICOW == null) || this.nniPtmICOW.IsDisposed)
+                if ((this._transDialog == null) || this._transDialog.IsDisposed)
                 {
-                    this.nniPtmICOW = new frmShowTransDialog();
+                    this._transDialog = new frmShowTransDialog();
                 }
-                this.nniPtmICOW.Owner = this;
-                this.nniPtmICOW.Show(this, ref frm, ShowAsDialog);
+                this._transDialog.Owner = this;
+                this._transDialog.Show(this, ref frm, ShowAsDialog);
                 if (ShowAsDialog)
                 {
                     Activate();
-                    this.nniPtmICOW.Hide();
+                    this._transDialog.Hide();
                 }
             }
             catch (Exception exc)

@@ -32,7 +32,7 @@ namespace BrowserCleaner
                 }
                 // The default browser is read here because both the " (default)"-style suffix on
                 // its label and its place at the top of the tree depend on it.
-                this.saEPcjEtOP = this.ODsPOIcUAj.GetDefaultBrowser();
+                this._currentBrowser = this.ODsPOIcUAj.GetDefaultBrowser();
                 TreeNode node = new TreeNode();
                 string enumDescription = cBrowserCleanerGlobal.GetEnumDescription(enumBrowser.InternetExplorer);
                 // Each browser root is named after its number: 1 Internet Explorer, 2 Firefox, 3
@@ -40,7 +40,7 @@ namespace BrowserCleaner
                 node.Name = Convert.ToString((int) 1);
                 // Only the default browser's label gets the extra text. The other four keep the
                 // plain enum description.
-                if (this.saEPcjEtOP == enumBrowser.InternetExplorer)
+                if (this._currentBrowser == enumBrowser.InternetExplorer)
                 {
                     enumDescription = enumDescription + Session.Instance["47044ba2-645f-4cb6-aff2-fdc68344567f"] + cResourceManager.LoadString(Session.Instance["19533ece-f41e-4ce7-8cb9-5b90989ee44d"]);
                 }
@@ -51,7 +51,7 @@ namespace BrowserCleaner
                 node.SelectedImageKey = node.ImageKey = Session.Instance["e065539a-3138-4eec-8ab0-ecc0e8f24f09"];
                 TreeNode node2 = new TreeNode();
                 enumDescription = cBrowserCleanerGlobal.GetEnumDescription(enumBrowser.Firefox);
-                if (this.saEPcjEtOP == enumBrowser.Firefox)
+                if (this._currentBrowser == enumBrowser.Firefox)
                 {
                     enumDescription = enumDescription + Session.Instance["54612aa2-ad05-4960-b992-061c65e19731"] + cResourceManager.LoadString(Session.Instance["3195e0d5-984e-4b34-bb60-ffd9aecadc2b"]);
                 }
@@ -63,7 +63,7 @@ namespace BrowserCleaner
                 node2.Name = Convert.ToString((int) 2);
                 TreeNode node3 = new TreeNode();
                 enumDescription = cBrowserCleanerGlobal.GetEnumDescription(enumBrowser.GoogleChrome);
-                if (this.saEPcjEtOP == enumBrowser.GoogleChrome)
+                if (this._currentBrowser == enumBrowser.GoogleChrome)
                 {
                     enumDescription = enumDescription + Session.Instance["42b10b5c-d289-4b74-86ca-c093c76529a4"] + cResourceManager.LoadString(Session.Instance["318692c7-11db-487c-85c9-3132d74a7fa5"]);
                 }
@@ -75,7 +75,7 @@ namespace BrowserCleaner
                 node3.SelectedImageKey = node3.ImageKey = Session.Instance["f9ae1469-0742-4f44-a530-035795bd02e9"];
                 TreeNode node4 = new TreeNode();
                 enumDescription = cBrowserCleanerGlobal.GetEnumDescription(enumBrowser.Opera);
-                if (this.saEPcjEtOP == enumBrowser.Opera)
+                if (this._currentBrowser == enumBrowser.Opera)
                 {
                     enumDescription = enumDescription + Session.Instance["7c856849-121e-4b21-808c-86fa237d1b37"] + cResourceManager.LoadString(Session.Instance["4eb30d2b-312f-4a27-b0ea-dd9b83463c3d"]);
                 }
@@ -87,7 +87,7 @@ namespace BrowserCleaner
                 node4.SelectedImageKey = node4.ImageKey = Session.Instance["0416235d-29b9-42e9-886d-fed93bf9bc2d"];
                 TreeNode node5 = new TreeNode();
                 enumDescription = cBrowserCleanerGlobal.GetEnumDescription(enumBrowser.Safari);
-                if (this.saEPcjEtOP == enumBrowser.Safari)
+                if (this._currentBrowser == enumBrowser.Safari)
                 {
                     enumDescription = enumDescription + Session.Instance["b375f381-e7ad-4a09-9a76-2f82b3fc32bf"] + cResourceManager.LoadString(Session.Instance["69f2cb57-4009-47b9-8dc7-530b97fd39e3"]);
                 }
@@ -109,13 +109,13 @@ namespace BrowserCleaner
                 // The image list is cleared after the add-on nodes are built. Browser icons are
                 // added back below only for installed browsers, so a browser that isn't installed
                 // leaves no stale icon.
-                this.B6ymyE4vUV.Images.Clear();
+                this.imageList.Images.Clear();
                 // Disabled add-ons come from a separate list and are merged into the same roots.
                 // This keeps them listed even though the live scan no longer reports them.
-                this.A2UPKFSwRo = this.GetDisableItemsList();
-                if ((this.A2UPKFSwRo != null) && (this.A2UPKFSwRo.Rows.Count > 0))
+                this._dtAddons = this.GetDisableItemsList();
+                if ((this._dtAddons != null) && (this._dtAddons.Rows.Count > 0))
                 {
-                    foreach (DataRow row in this.A2UPKFSwRo.Rows)
+                    foreach (DataRow row in this._dtAddons.Rows)
                     {
                         string text = string.Empty;
                         enumBrowser browser = enumBrowser.None;
@@ -220,7 +220,7 @@ namespace BrowserCleaner
                     }
                     if (this.ODsPOIcUAj.IconInternetExplorer != null)
                     {
-                        this.B6ymyE4vUV.Images.Add(Session.Instance["07fe63ef-c0a4-4ae6-b2a8-93dd57b98e41"], this.ODsPOIcUAj.IconInternetExplorer);
+                        this.imageList.Images.Add(Session.Instance["07fe63ef-c0a4-4ae6-b2a8-93dd57b98e41"], this.ODsPOIcUAj.IconInternetExplorer);
                     }
                     // A browser with nothing to show gets one placeholder child with a message. It
                     // is added after the roll-up, so it never affects the check counts.
@@ -238,7 +238,7 @@ namespace BrowserCleaner
                             DisplayName = message
                         };
                         node7.Tag = properties6;
-                        node7.NodeFont = this.W7XPZ3hH3H;
+                        node7.NodeFont = this._fontBold;
                         node.Nodes.Add(node7);
                     }
                 }
@@ -277,7 +277,7 @@ namespace BrowserCleaner
                     }
                     if (this.ODsPOIcUAj.IconFirefox != null)
                     {
-                        this.B6ymyE4vUV.Images.Add(Session.Instance["dfcaca2b-28cd-4c61-9300-d8f9c76f75bd"], this.ODsPOIcUAj.IconFirefox);
+                        this.imageList.Images.Add(Session.Instance["dfcaca2b-28cd-4c61-9300-d8f9c76f75bd"], this.ODsPOIcUAj.IconFirefox);
                     }
                     if (node2.Nodes.Count == 0)
                     {
@@ -291,7 +291,7 @@ namespace BrowserCleaner
                             DisplayName = str3
                         };
                         node9.Tag = properties7;
-                        node9.NodeFont = this.W7XPZ3hH3H;
+                        node9.NodeFont = this._fontBold;
                         node2.Nodes.Add(node9);
                     }
                 }
@@ -329,7 +329,7 @@ namespace BrowserCleaner
                     }
                     if (this.ODsPOIcUAj.IconChrome != null)
                     {
-                        this.B6ymyE4vUV.Images.Add(Session.Instance["a4a6b9aa-bc32-4708-bbaa-9d1e30d97962"], this.ODsPOIcUAj.IconChrome);
+                        this.imageList.Images.Add(Session.Instance["a4a6b9aa-bc32-4708-bbaa-9d1e30d97962"], this.ODsPOIcUAj.IconChrome);
                     }
                     if (node3.Nodes.Count == 0)
                     {
@@ -343,7 +343,7 @@ namespace BrowserCleaner
                             DisplayName = str4
                         };
                         node11.Tag = properties8;
-                        node11.NodeFont = this.W7XPZ3hH3H;
+                        node11.NodeFont = this._fontBold;
                         node3.Nodes.Add(node11);
                     }
                 }
@@ -381,7 +381,7 @@ namespace BrowserCleaner
                     }
                     if (this.ODsPOIcUAj.IconOpera != null)
                     {
-                        this.B6ymyE4vUV.Images.Add(Session.Instance["a8ba64f7-4abc-4939-8433-8106c4281181"], this.ODsPOIcUAj.IconOpera);
+                        this.imageList.Images.Add(Session.Instance["a8ba64f7-4abc-4939-8433-8106c4281181"], this.ODsPOIcUAj.IconOpera);
                     }
                     if (node4.Nodes.Count == 0)
                     {
@@ -395,7 +395,7 @@ namespace BrowserCleaner
                             DisplayName = str5
                         };
                         node13.Tag = properties9;
-                        node13.NodeFont = this.W7XPZ3hH3H;
+                        node13.NodeFont = this._fontBold;
                         node4.Nodes.Add(node13);
                     }
                 }
@@ -433,7 +433,7 @@ namespace BrowserCleaner
                     }
                     if (this.ODsPOIcUAj.IconSafari != null)
                     {
-                        this.B6ymyE4vUV.Images.Add(Session.Instance["15104156-1c7b-4856-8e44-265882eedb46"], this.ODsPOIcUAj.IconSafari);
+                        this.imageList.Images.Add(Session.Instance["15104156-1c7b-4856-8e44-265882eedb46"], this.ODsPOIcUAj.IconSafari);
                     }
                     if (node5.Nodes.Count == 0)
                     {
@@ -447,13 +447,13 @@ namespace BrowserCleaner
                             DisplayName = str6
                         };
                         node15.Tag = properties10;
-                        node15.NodeFont = this.W7XPZ3hH3H;
+                        node15.NodeFont = this._fontBold;
                         node5.Nodes.Add(node15);
                     }
                 }
                 // The default browser's root is added first so it sits at the top of the tree.
                 // Nothing is added here if the default browser isn't installed or is None.
-                switch (this.saEPcjEtOP)
+                switch (this._currentBrowser)
                 {
                     case enumBrowser.InternetExplorer:
                         if (this.ODsPOIcUAj.IeInstalled)
@@ -515,8 +515,8 @@ namespace BrowserCleaner
                 }
                 // These two shared images are added after the per-browser icons and are present
                 // whichever browsers are installed.
-                this.B6ymyE4vUV.Images.Add(Session.Instance["d3bd8135-80a6-4aad-954d-dbf68883857c"], GetBMPFromResource(Session.Instance["7166e084-010c-4c2d-b12c-84f16ec30d34"], Session.Instance["6f7ee17a-177b-45aa-88c1-15f83bfd2e87"]));
-                this.B6ymyE4vUV.Images.Add(Session.Instance["0830c6a2-9c8a-4334-bfa3-7fc9a1f1ac4d"], GetBMPFromResource(Session.Instance["ef455b92-cf9c-4268-abb5-77af60c5f928"], Session.Instance["d6f040b1-44e0-40a7-bfea-422e7946d154"]));
+                this.imageList.Images.Add(Session.Instance["d3bd8135-80a6-4aad-954d-dbf68883857c"], GetBMPFromResource(Session.Instance["7166e084-010c-4c2d-b12c-84f16ec30d34"], Session.Instance["6f7ee17a-177b-45aa-88c1-15f83bfd2e87"]));
+                this.imageList.Images.Add(Session.Instance["0830c6a2-9c8a-4334-bfa3-7fc9a1f1ac4d"], GetBMPFromResource(Session.Instance["ef455b92-cf9c-4268-abb5-77af60c5f928"], Session.Instance["d6f040b1-44e0-40a7-bfea-422e7946d154"]));
                 this.txtHomePage.Text = this.ODsPOIcUAj.GetHomePage();
                 // Tag keeps the home page as it was loaded, alongside the editable Text.
                 this.txtHomePage.Tag = this.txtHomePage.Text;
@@ -583,7 +583,7 @@ namespace BrowserCleaner
         }
 
         /// <summary>
-        /// Loads the allowed add-on table into XdIPYJhy1R. Returns true only when the database
+        /// Loads the allowed add-on table into _dtWhiteList. Returns true only when the database
         /// opened, the table exists and the fill finished. Any exception gives false.
         /// </summary>
         public bool LoadWhiteListDatabase()
@@ -609,10 +609,10 @@ namespace BrowserCleaner
                     if (data.IsTableExists(Session.Instance["1527ba4c-cfb9-493b-8f5f-5d246076f52d"]))
                     {
                         SQLiteDataAdapter adapter = new SQLiteDataAdapter(Session.Instance["79f717b1-06aa-43f8-9ef7-91d25dba91ce"], data.oSQLiteConnection);
-                        // Fill adds rows to whatever XdIPYJhy1R already holds. Calling this twice
+                        // Fill adds rows to whatever _dtWhiteList already holds. Calling this twice
                         // without clearing the table can leave each row twice unless the table has
                         // a primary key.
-                        adapter.Fill(this.XdIPYJhy1R);
+                        adapter.Fill(this._dtWhiteList);
                         flag = true;
                     }
                 }
@@ -639,7 +639,7 @@ namespace BrowserCleaner
         }
 
         /// <summary>
-        /// Loads the safe add-on table into LxRPrxwmii. It uses the same database file as the
+        /// Loads the safe add-on table into _dtSafeList. It uses the same database file as the
         /// allowed list but a different table and query. Returns true only when the fill finished.
         /// </summary>
         public bool LoadSafeListDatabase()
@@ -663,9 +663,9 @@ namespace BrowserCleaner
                     if (data.IsTableExists(Session.Instance["734edc3c-2d7f-4265-a429-8b5f9d897df3"]))
                     {
                         SQLiteDataAdapter adapter = new SQLiteDataAdapter(Session.Instance["d434954d-1e6c-4b14-9f54-0dcee68c7097"], data.oSQLiteConnection);
-                        // As with the allowed list, Fill adds to the rows LxRPrxwmii already
+                        // As with the allowed list, Fill adds to the rows _dtSafeList already
                         // holds.
-                        adapter.Fill(this.LxRPrxwmii);
+                        adapter.Fill(this._dtSafeList);
                         flag = true;
                     }
                 }

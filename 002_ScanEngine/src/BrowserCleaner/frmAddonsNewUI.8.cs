@@ -65,10 +65,10 @@ namespace BrowserCleaner
         {
             try
             {
-                pfemxo2eUB.ToolTipTitle = string.Empty;
+                toolTip.ToolTipTitle = string.Empty;
                 // Placing the hint at Height + 1 puts it just below the label. 2500 is the display
                 // time in milliseconds.
-                pfemxo2eUB.Show(cResourceManager.LoadString(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(unchecked(934471034 + 1307833309) ^ -2051980769)),
+                toolTip.Show(cResourceManager.LoadString(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(unchecked(934471034 + 1307833309) ^ -2051980769)),
                 lblUseDefault, 0, lblUseDefault.Height + 1, 2500);
             }
             catch (Exception ex)
@@ -81,7 +81,7 @@ namespace BrowserCleaner
         {
             try
             {
-                pfemxo2eUB.Hide(lblUseDefault);
+                toolTip.Hide(lblUseDefault);
             }
             catch (Exception ex)
             {
@@ -93,9 +93,9 @@ namespace BrowserCleaner
         {
             try
             {
-                pfemxo2eUB.ToolTipTitle = string.Empty;
+                toolTip.ToolTipTitle = string.Empty;
                 // Placing the hint at Height + 1 puts it just below the button, shown for 2500 ms.
-                pfemxo2eUB.Show(cResourceManager.LoadString(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(unchecked(1865434237 - -915513506) ^ -1512669501)), btnCleanInfections,
+                toolTip.Show(cResourceManager.LoadString(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(unchecked(1865434237 - -915513506) ^ -1512669501)), btnCleanInfections,
                 0, btnCleanInfections.Height + 1, 2500);
             }
             catch (Exception ex)
@@ -108,7 +108,7 @@ namespace BrowserCleaner
         {
             try
             {
-                pfemxo2eUB.Hide(btnCleanInfections);
+                toolTip.Hide(btnCleanInfections);
             }
             catch (Exception ex)
             {

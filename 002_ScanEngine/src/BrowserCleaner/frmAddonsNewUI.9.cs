@@ -20,7 +20,7 @@ namespace BrowserCleaner
 			this.lblHomePage = new global::System.Windows.Forms.Label();
 			this.lblSearchEngine = new global::System.Windows.Forms.Label();
 			this.cmbSearchEngines = new global::System.Windows.Forms.ComboBox();
-			this.B6ymyE4vUV = new global::System.Windows.Forms.ImageList(this.components);
+			this.imageList = new global::System.Windows.Forms.ImageList(this.components);
 			this.lblUseDefault = new global::System.Windows.Forms.LinkLabel();
 			this.lblDescription = new global::System.Windows.Forms.Label();
 			this.picListHeader = new global::System.Windows.Forms.PictureBox();
@@ -47,7 +47,7 @@ namespace BrowserCleaner
 			this.lblTitleSmall = new global::System.Windows.Forms.Label();
 			this.lblTitleLarge = new global::System.Windows.Forms.Label();
 			this.picBottomMiddle = new global::System.Windows.Forms.PictureBox();
-			this.pfemxo2eUB = new global::System.Windows.Forms.ToolTip(this.components);
+			this.toolTip = new global::System.Windows.Forms.ToolTip(this.components);
 			this.backgroundWorker1 = new global::System.ComponentModel.BackgroundWorker();
 			this.tlpSettings = new global::System.Windows.Forms.TableLayoutPanel();
 			this.chkSetSearchEngine = new global::System.Windows.Forms.CheckBox();
@@ -165,9 +165,9 @@ namespace BrowserCleaner
 			this.cmbSearchEngines.TabIndex = 30;
 			this.cmbSearchEngines.DrawItem += new global::System.Windows.Forms.DrawItemEventHandler(this.cmbSearchEngines_DrawItem);
 			this.cmbSearchEngines.SelectedIndexChanged += new global::System.EventHandler(this.cmbSearchEngines_SelectedIndexChanged);
-			this.B6ymyE4vUV.ColorDepth = global::System.Windows.Forms.ColorDepth.Depth32Bit;
-			this.B6ymyE4vUV.ImageSize = new global::System.Drawing.Size(16, 16);
-			this.B6ymyE4vUV.TransparentColor = global::System.Drawing.Color.Transparent;
+			this.imageList.ColorDepth = global::System.Windows.Forms.ColorDepth.Depth32Bit;
+			this.imageList.ImageSize = new global::System.Drawing.Size(16, 16);
+			this.imageList.TransparentColor = global::System.Drawing.Color.Transparent;
 			this.lblUseDefault.AutoSize = true;
 			this.lblUseDefault.LinkBehavior = global::System.Windows.Forms.LinkBehavior.AlwaysUnderline;
 			this.lblUseDefault.Location = new global::System.Drawing.Point(428, 8);
@@ -461,7 +461,7 @@ namespace BrowserCleaner
 			this.picBottomMiddle.SizeMode = global::System.Windows.Forms.PictureBoxSizeMode.StretchImage;
 			this.picBottomMiddle.TabIndex = 5;
 			this.picBottomMiddle.TabStop = false;
-			this.pfemxo2eUB.UseAnimation = false;
+			this.toolTip.UseAnimation = false;
 			this.backgroundWorker1.DoWork += new global::System.ComponentModel.DoWorkEventHandler(this.backgroundWorker1_DoWork);
 			this.backgroundWorker1.RunWorkerCompleted += new global::System.ComponentModel.RunWorkerCompletedEventHandler(this.backgroundWorker1_RunWorkerCompleted);
 			this.tlpSettings.Anchor = (global::System.Windows.Forms.AnchorStyles.Bottom | global::System.Windows.Forms.AnchorStyles.Left | global::System.Windows.Forms.AnchorStyles.Right);

@@ -21,22 +21,22 @@ namespace BrowserCleaner
         //放资源的地址
         private IntPtr _ResourceDLLHandle = IntPtr.Zero;
 
-        private System.Data.DataTable A2UPKFSwRo;
+        private System.Data.DataTable _dtAddons;
         private cBrowsers ODsPOIcUAj;
         private int _iPosition;
         private int IIVPGqXpGN;
-        private Font W7XPZ3hH3H;
+        private Font _fontBold;
         private Font _fontRegular;
         private Font _fontNormal;
         private CUtils _utils;
-        private cScanEngine jARP7U2Gl9;
+        private cScanEngine _scanEngine;
         private bool _NagShow;
         private cResourceManager _resourceManager;
-        private enumBrowser saEPcjEtOP;
+        private enumBrowser _currentBrowser;
         private int _iBrowserIndex;
-        private frmShowTransDialog nniPtmICOW;
-        private System.Data.DataTable XdIPYJhy1R;
-        private System.Data.DataTable LxRPrxwmii;
+        private frmShowTransDialog _transDialog;
+        private System.Data.DataTable _dtWhiteList;
+        private System.Data.DataTable _dtSafeList;
         private System.Data.DataTable _dtTable3;
         private IContainer components;
         private cTreeView GB7P9YpiT2;
@@ -67,13 +67,13 @@ namespace BrowserCleaner
         private PictureBox pictureBox16;
         private Label lblInfo;
         private ComboBox cboFilter;
-        private ImageList B6ymyE4vUV;
+        private ImageList imageList;
         private PictureBox pictureBox17;
         private Label lblHeader;
         private LinkLabel lnkMoreInfo;
         private Label lblMessage;
         private LinkLabel lnkHelp;
-        private ToolTip pfemxo2eUB;
+        private ToolTip toolTip;
         private cMultiResButton btnSecondary;
         private CheckBox chkOption1;
         private BackgroundWorker backgroundWorker;
@@ -108,7 +108,7 @@ namespace BrowserCleaner
         /// node must already have a handle, so call this only after it has been added to a created
         /// tree.
         /// </summary>
-        private void o2hPUMp5Uj(TreeView tvcIamDate, TreeNode tvNode)
+        private void ShowTreeViewCheckNodeStyle(TreeView tvcIamDate, TreeNode tvNode)
         {
             tagTV_ITEM tagTV_ITEM = default(tagTV_ITEM);
             tagTV_ITEM.hItem = tvNode.Handle;
@@ -150,9 +150,9 @@ namespace BrowserCleaner
         {
             ReflectionRenamer.InitializeControlNames();
             this._utils = new CUtils();
-            this.nniPtmICOW = new frmShowTransDialog();
-            this.XdIPYJhy1R = new System.Data.DataTable();
-            this.LxRPrxwmii = new System.Data.DataTable();
+            this._transDialog = new frmShowTransDialog();
+            this._dtWhiteList = new System.Data.DataTable();
+            this._dtSafeList = new System.Data.DataTable();
             this._dtTable3 = new System.Data.DataTable();
             this.InitializeComponent();
             // Everything below shares one try. A throw at any step skips all later steps, such as
@@ -174,7 +174,7 @@ namespace BrowserCleaner
                 }
                 this.Font = new Font(text, 12f, GraphicsUnit.Pixel);
                 this.GB7P9YpiT2.Font = new Font(text, 12f, FontStyle.Bold, GraphicsUnit.Pixel);
-                this.W7XPZ3hH3H = new Font(text, 12f, FontStyle.Bold, GraphicsUnit.Pixel);
+                this._fontBold = new Font(text, 12f, FontStyle.Bold, GraphicsUnit.Pixel);
                 this._fontRegular = new Font(text, 12f, GraphicsUnit.Pixel);
                 this._fontNormal = new Font(text, 12f, GraphicsUnit.Pixel);
                 this.lblMessage.Font = new Font(text, 12f, GraphicsUnit.Pixel);
