@@ -144,7 +144,7 @@ namespace BrowserCleaner
                 cOpera oOpera = new cOpera();
                 OperaInstalled = oOpera.Installed;
                 IconOpera = oOpera.ApplicationIcon;
-                oOpera.z9kQOXebQf += delegate (cAddonDetailOpera o) { AddToList(_OperaAddonList, o.Name, o.Type, o); };
+                oOpera.AddonFoundProgress += delegate (cAddonDetailOpera o) { AddToList(_OperaAddonList, o.Name, o.Type, o); };
                 oOpera.ListAddon();
                 AllPluginsDisabledFromTopOpera = oOpera.AllPluginsDisabledFromTop;
                 oOpera.Dispose();

@@ -17,9 +17,9 @@ namespace BrowserCleaner
 		{
 			try
 			{
-				if (Directory.Exists(SPaQaorNkQ))
+				if (Directory.Exists(_sProfilePath))
 				{
-					string sPreferencesPath = Path.Combine(SPaQaorNkQ, "Preferences");
+					string sPreferencesPath = Path.Combine(_sProfilePath, "Preferences");
 					if (File.Exists(sPreferencesPath))
 					{
 						// A parse result that is not a JSON object makes the cast below throw,
@@ -39,7 +39,7 @@ namespace BrowserCleaner
 									{
 										// Checked once per entry so a stop request ends the scan
 										// between extensions.
-										if (SopQbOxsHx)
+										if (_StopIt)
 											break;
 										// A settings value that is not a JSON object throws here,
 										// and the catch below ends the whole scan, not just this
@@ -121,13 +121,13 @@ namespace BrowserCleaner
 												// update_url_data is reported through both branches.
 												if (!isAddon || isAddonShit)
 												{
-													if (fXLQpVJXmG != null)
+													if (ExtensionFoundProgress != null)
 													{
-														fXLQpVJXmG(arObj);
+														ExtensionFoundProgress(arObj);
 													}
-													if (z9kQOXebQf != null)
+													if (AddonFoundProgress != null)
 													{
-														z9kQOXebQf(addonDetailOpera);
+														AddonFoundProgress(addonDetailOpera);
 													}
 												}
 												
@@ -136,13 +136,13 @@ namespace BrowserCleaner
 												// true.
 												if (isAddon)
 												{
-													if (wtoQKUJ8XT != null)
+													if (AppFoundProgress != null)
 													{
-														wtoQKUJ8XT(arObj);
+														AppFoundProgress(arObj);
 													}
-													if (z9kQOXebQf != null)
+													if (AddonFoundProgress != null)
 													{
-														z9kQOXebQf(detailOpera);
+														AddonFoundProgress(detailOpera);
 													}
 												}
 											}
@@ -291,24 +291,24 @@ namespace BrowserCleaner
 		{
 			try
 			{
-				if (Directory.Exists(SPaQaorNkQ))
+				if (Directory.Exists(_sProfilePath))
 				{
 					// Each subfolder is counted, but every pass reads the same Preferences file in
-					// SPaQaorNkQ, so the profile name is never used.
-					string[] profilesPath = Directory.GetDirectories(SPaQaorNkQ);
+					// _sProfilePath, so the profile name is never used.
+					string[] profilesPath = Directory.GetDirectories(_sProfilePath);
 
 					// The map is rebuilt on every call, so states from an earlier scan are
 					// dropped.
-					dTNQvseFEn = new Dictionary<string, string>();
+					_dicPluginStates = new Dictionary<string, string>();
 
 					foreach (string profile in profilesPath)
 					{
 						// continue, not break, so a stop request still walks the remaining folders
 						// without reading them.
-						if (SopQbOxsHx == true)
+						if (_StopIt == true)
 							continue;
 
-						string sPreferencesPath = Path.Combine(SPaQaorNkQ, "Preferences");
+						string sPreferencesPath = Path.Combine(_sProfilePath, "Preferences");
 						if (File.Exists(sPreferencesPath))
 						{
 							Hashtable rootHashTable = (Hashtable)JSON.JsonDecode(File.ReadAllText(sPreferencesPath));
@@ -357,9 +357,9 @@ namespace BrowserCleaner
 													state = System.Convert.ToString(detailsHashTable["enabled"]);
 												}
 												//add unique to dictionary
-												if (dTNQvseFEn.Where(plugEnabled => plugEnabled.Key == pluginPath).Count() == 0)
+												if (_dicPluginStates.Where(plugEnabled => plugEnabled.Key == pluginPath).Count() == 0)
 												{
-													dTNQvseFEn.Add(pluginPath, state);
+													_dicPluginStates.Add(pluginPath, state);
 												}
 											}
 										}
@@ -386,18 +386,18 @@ namespace BrowserCleaner
 		{
 			try
 			{
-				// The state map is filled only when f96QioW3jY is set; otherwise dTNQvseFEn keeps
+				// The state map is filled only when _Installed is set; otherwise _dicPluginStates keeps
 				// whatever it held before.
-				if (f96QioW3jY)
+				if (_Installed)
 				{
 					GetPluginsStateList();
 				}
 
-				wEoQnSRNxt = new List<string>();
+				_lstReportedPlugins = new List<string>();
 
-				e2CQqluY45 = IsAdobeAcrobatInstalled();
+				_bAdobeAcrobatInstalled = IsAdobeAcrobatInstalled();
 
-				if (SopQbOxsHx == true)
+				if (_StopIt == true)
 					return;
 				string operaPluginsPath = GetOperaPluginsPath();
 
@@ -409,7 +409,7 @@ namespace BrowserCleaner
 				// Each stored state is read as a boolean; a value that is not "True" or "False",
 				// such as the default "0" for a missing flag, counts as enabled, as in
 				// ParseFileForPlugin.
-				foreach (KeyValuePair<string, string> plugin in dTNQvseFEn)
+				foreach (KeyValuePair<string, string> plugin in _dicPluginStates)
 				{
 					bool bEnabled;
 					if (!bool.TryParse(plugin.Value, out bEnabled))
@@ -417,7 +417,7 @@ namespace BrowserCleaner
 					ParseFileForPlugin(plugin.Key, string.Empty, false, false, bEnabled);
 				}
 
-				if (SopQbOxsHx == true)
+				if (_StopIt == true)
 					return;
 				string firefoxPluginsPath = GetFirefoxPluginsPath();
 
@@ -425,21 +425,21 @@ namespace BrowserCleaner
 				{
 					ParseDirectoryForPlugin(firefoxPluginsPath);
 				}
-				// SopQbOxsHx is checked between each source so a stop request takes effect before
+				// _StopIt is checked between each source so a stop request takes effect before
 				// the next registry or folder read.
-				if (SopQbOxsHx == true)
+				if (_StopIt == true)
 					return;
-				if (SopQbOxsHx == true)
+				if (_StopIt == true)
 					return;
 
 				GetJavaPlugin();
 
-				if (SopQbOxsHx == true)
+				if (_StopIt == true)
 					return;
 
 				GetQTPlugin();
 
-				if (SopQbOxsHx == true)
+				if (_StopIt == true)
 					return;
 				RegistryKey rkNPPlugins = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\MozillaPlugins", false);
 				if (rkNPPlugins != null)
@@ -449,7 +449,7 @@ namespace BrowserCleaner
 				}
 				rkNPPlugins = null;
 
-				if (SopQbOxsHx == true)
+				if (_StopIt == true)
 					return;
 				RegistryKey rkNPPluginsUser = Registry.CurrentUser.OpenSubKey(@"SOFTWARE\MozillaPlugins", false);
 				if (rkNPPluginsUser != null)
@@ -459,7 +459,7 @@ namespace BrowserCleaner
 				}
 				rkNPPluginsUser = null;
 
-				if (SopQbOxsHx == true)
+				if (_StopIt == true)
 					return;
 				bool isPluginWmp = true;
 				// A version string whose first dot-separated part is below 11 skips the WMP

@@ -24,7 +24,7 @@ namespace BrowserCleaner
 
 
             // Every public operation here returns at once while this flag is false.
-            if (!f96QioW3jY)
+            if (!_Installed)
             {
                 return false;
             }
@@ -38,7 +38,7 @@ namespace BrowserCleaner
             {
                 // Returns true whenever the preferences file exists and loads, even if no matching
                 // id was found and nothing was backed up.
-                string sExtPrefFile = Path.Combine(AotQ2iZhRp, "Extensions//Preferences");
+                string sExtPrefFile = Path.Combine(_sExtensionFolder, "Extensions//Preferences");
 
 
                 bool bFound = false;
@@ -124,12 +124,12 @@ namespace BrowserCleaner
                                                 if (sWidgetResPath.StartsWith("%LOCALAPPDATA%"))
                                                 {
                                                     sWidgetResPath = sWidgetResPath.Replace("%LOCALAPPDATA%", string.Empty).TrimStart('\\', '/');
-                                                    sWidgetResPath = Path.Combine(AotQ2iZhRp, sWidgetResPath);
+                                                    sWidgetResPath = Path.Combine(_sExtensionFolder, sWidgetResPath);
                                                 }
                                                 else if (sWidgetResPath.StartsWith("%APPDATA%"))
                                                 {
                                                     sWidgetResPath = sWidgetResPath.Replace("%APPDATA%", string.Empty).TrimStart('\\', '/');
-                                                    sWidgetResPath = Path.Combine(SPaQaorNkQ, sWidgetResPath);
+                                                    sWidgetResPath = Path.Combine(_sProfilePath, sWidgetResPath);
                                                 }
 
                                                 // The extension's unpacked folder is named after its
@@ -203,7 +203,7 @@ namespace BrowserCleaner
         {
 
             bool bRetVal = false;
-            if (!f96QioW3jY)
+            if (!_Installed)
             {
                 return false;
             }
@@ -211,7 +211,7 @@ namespace BrowserCleaner
 
             try
             {
-                string sWidgetPrefFile = Path.Combine(AotQ2iZhRp, "Extensions//Preferences");
+                string sWidgetPrefFile = Path.Combine(_sExtensionFolder, "Extensions//Preferences");
                 if (File.Exists(sWidgetPrefFile))
                 {
                     XmlDocument doc = new XmlDocument();
@@ -286,7 +286,7 @@ namespace BrowserCleaner
         public bool RemoveWidgets(string sLocationToRemove)
         {
             bool bRetVal = false;
-            if (!f96QioW3jY)
+            if (!_Installed)
             {
                 return false;
             }
@@ -363,7 +363,7 @@ namespace BrowserCleaner
         public bool BackupWidgets(string sLocationToRemove, ref byte[] objData, string sBackupFileName)
         {
             bool bRetVal = false;
-            if (!f96QioW3jY)
+            if (!_Installed)
             {
                 return false;
             }
@@ -473,7 +473,7 @@ namespace BrowserCleaner
         public bool RestoreWidgets(string sLocationToRemove, ref byte[] objData, string sBackupFileName)
         {
             bool bRetVal = false;
-            if (!f96QioW3jY)
+            if (!_Installed)
             {
                 return false;
             }
@@ -529,7 +529,7 @@ namespace BrowserCleaner
             bool bRetVal = false;
             try
             {
-                if (!f96QioW3jY)
+                if (!_Installed)
                 {
                     return false;
                 }
@@ -552,7 +552,7 @@ namespace BrowserCleaner
             bool bRetVal = false;
             try
             {
-                if (!f96QioW3jY)
+                if (!_Installed)
                 {
                     return false;
                 }
@@ -570,28 +570,28 @@ namespace BrowserCleaner
 
         }
         /// <summary>
-        /// Switches an extension on or off in the Preferences file under the SPaQaorNkQ base
-        /// folder. The same file is handled once for each subfolder while SopQbOxsHx is false, so
+        /// Switches an extension on or off in the Preferences file under the _sProfilePath base
+        /// folder. The same file is handled once for each subfolder while _StopIt is false, so
         /// nothing is done if there are no subfolders.
         /// </summary>
         public void EnDisExtensions(string sKeyToEnable, int State)
         {
-            if (!f96QioW3jY)
+            if (!_Installed)
             {
                 return;
             }
 
             try
             {
-                if (Directory.Exists(SPaQaorNkQ))
+                if (Directory.Exists(_sProfilePath))
                 {
-                    string[] arrDirectories = Directory.GetDirectories(SPaQaorNkQ);
+                    string[] arrDirectories = Directory.GetDirectories(_sProfilePath);
 
                     foreach (var item in arrDirectories)
                     {
-                        if (!SopQbOxsHx)
+                        if (!_StopIt)
                         {
-                            EnableDisableOperaExtensions(Path.Combine(SPaQaorNkQ, "Preferences"), sKeyToEnable, State);
+                            EnableDisableOperaExtensions(Path.Combine(_sProfilePath, "Preferences"), sKeyToEnable, State);
                         }
                     }
 

@@ -14,10 +14,10 @@ namespace BrowserCleaner
     public partial class cOpera : IDisposable
     {
         // Plugin files already reported by this listing (lower case), so each is listed once.
-        private List<string> wEoQnSRNxt;
+        private List<string> _lstReportedPlugins;
 
         // Whether Adobe Reader 7 is installed (set by GetPlugins).
-        private bool e2CQqluY45;
+        private bool _bAdobeAcrobatInstalled;
 
         /// <summary>
         /// Reports every file of the folder whose name matches sPattern (by default the
@@ -34,7 +34,7 @@ namespace BrowserCleaner
                 Regex oPattern = new Regex("^" + sPattern + "$", RegexOptions.IgnoreCase);
                 foreach (string sFile in Directory.GetFiles(sPath, "*", bSearchSubFolders ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly))
                 {
-                    if (SopQbOxsHx)
+                    if (_StopIt)
                     {
                         break;
                     }
@@ -64,19 +64,19 @@ namespace BrowserCleaner
                     return;
                 }
                 string sFullPath = new FileInfo(sPluginPath).FullName;
-                if (wEoQnSRNxt == null)
+                if (_lstReportedPlugins == null)
                 {
-                    wEoQnSRNxt = new List<string>();
+                    _lstReportedPlugins = new List<string>();
                 }
-                if (wEoQnSRNxt.Contains(sFullPath.ToLower()))
+                if (_lstReportedPlugins.Contains(sFullPath.ToLower()))
                 {
                     return;
                 }
-                wEoQnSRNxt.Add(sFullPath.ToLower());
-                if (bUseStateList && dTNQvseFEn != null && dTNQvseFEn.ContainsKey(sFullPath.ToLower()))
+                _lstReportedPlugins.Add(sFullPath.ToLower());
+                if (bUseStateList && _dicPluginStates != null && _dicPluginStates.ContainsKey(sFullPath.ToLower()))
                 {
                     bool bListed;
-                    if (bool.TryParse(dTNQvseFEn[sFullPath.ToLower()], out bListed))
+                    if (bool.TryParse(_dicPluginStates[sFullPath.ToLower()], out bListed))
                     {
                         bEnabled = bListed;
                     }
@@ -102,9 +102,9 @@ namespace BrowserCleaner
                 {
                     PluginFoundProgress(oDetail.Name, oDetail.Path, oDetail.Publisher);
                 }
-                if (z9kQOXebQf != null)
+                if (AddonFoundProgress != null)
                 {
-                    z9kQOXebQf(oDetail);
+                    AddonFoundProgress(oDetail);
                 }
             }
             catch (Exception ex)
@@ -123,7 +123,7 @@ namespace BrowserCleaner
             {
                 foreach (string sSubKey in rkPlugins.GetSubKeyNames())
                 {
-                    if (SopQbOxsHx)
+                    if (_StopIt)
                     {
                         break;
                     }
@@ -150,7 +150,7 @@ namespace BrowserCleaner
             bool bRetVal = false;
             try
             {
-                string sPreferencesPath = Path.Combine(SPaQaorNkQ, "Preferences");
+                string sPreferencesPath = Path.Combine(_sProfilePath, "Preferences");
                 Hashtable oRoot = File.Exists(sPreferencesPath) ? JSON.JsonDecode(File.ReadAllText(sPreferencesPath)) as Hashtable : null;
                 if (oRoot == null)
                 {

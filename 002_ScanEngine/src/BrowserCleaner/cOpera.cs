@@ -15,14 +15,14 @@ namespace BrowserCleaner
 {
 	public partial class cOpera : IDisposable
 	{
-		private string AotQ2iZhRp = string.Empty;
+		private string _sExtensionFolder = string.Empty;
 
 		private string _sExePath = string.Empty;
 		private List<string> _arrNTUserFiles = new List<string>();
 
-		private bool SopQbOxsHx;
-		private bool f96QioW3jY;
-		private string SPaQaorNkQ = string.Empty;
+		private bool _StopIt;
+		private bool _Installed;
+		private string _sProfilePath = string.Empty;
 
 		private string _sLocalLowProfilePath = string.Empty;
 		private string _sAppDataPath = string.Empty;
@@ -45,17 +45,17 @@ namespace BrowserCleaner
 		// Delegate declaration for item found
 		public delegate void delItemFoundProgress(params object[] args);
 
-		public event delItemFoundProgress fXLQpVJXmG;
+		public event delItemFoundProgress ExtensionFoundProgress;
 		public event delItemFoundProgress WidgetFoundProgress;
 		public event delItemFoundProgress PluginFoundProgress;
-		public event delItemFoundProgress wtoQKUJ8XT;
+		public event delItemFoundProgress AppFoundProgress;
 
 		// Delegate declaration for addon found
 		public delegate void delAddonFoundProgress(cAddonDetailOpera sAddonDetailOpera);
 
-		public event delAddonFoundProgress z9kQOXebQf;
+		public event delAddonFoundProgress AddonFoundProgress;
 
-		private Dictionary<string, string> dTNQvseFEn;
+		private Dictionary<string, string> _dicPluginStates;
 		private List<string> _serviceArray;
 		private Dictionary<int, int> _dicIndexes;
 
@@ -92,10 +92,10 @@ namespace BrowserCleaner
 		/// </summary>
 		public cOpera()
 		{
-			AotQ2iZhRp = string.Empty;
+			_sExtensionFolder = string.Empty;
 			_sExePath = string.Empty;
 			_arrNTUserFiles = new List<string>();
-			SPaQaorNkQ = string.Empty;
+			_sProfilePath = string.Empty;
 			_sLocalLowProfilePath = string.Empty;
 			_sAppDataPath = string.Empty;
 			_sVersion = string.Empty;
@@ -104,7 +104,7 @@ namespace BrowserCleaner
 			try
 			{
 				var sPath = string.Empty;
-				SPaQaorNkQ = Path.Combine(
+				_sProfilePath = Path.Combine(
 					Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData),
 					@"Opera Software\Opera Stable");
 				_sLocalLowProfilePath = Path.Combine(
@@ -160,13 +160,13 @@ namespace BrowserCleaner
 
                     // Installed depends only on the launcher file existing, not on the quoted-path
                     // match or on the icon load succeeding.
-                    f96QioW3jY = true;
+                    _Installed = true;
                 }
             }
             catch (Exception err)
 			{
                 // Any exception leaves the object usable. Fields keep whatever was set before the
-                // failure, and f96QioW3jY stays false unless it was already reached.
+                // failure, and _Installed stays false unless it was already reached.
                 cBrowserCleanerGlobal.oLogger.WriteLog(enumLogType.Error, "Fail to initiate default variable", err.Message);
 			}
 		}
@@ -235,8 +235,8 @@ namespace BrowserCleaner
 		/// <returns></returns>
 		public bool Stop
 		{
-			get { return SopQbOxsHx; }
-			set { SopQbOxsHx = value; }
+			get { return _StopIt; }
+			set { _StopIt = value; }
 		}
 
 		/// <summary>
@@ -245,7 +245,7 @@ namespace BrowserCleaner
 		/// <returns></returns>
 		public bool Installed
 		{
-			get { return f96QioW3jY; }
+			get { return _Installed; }
 		}
 
 		/// <summary>
@@ -267,7 +267,7 @@ namespace BrowserCleaner
 			// listing from an empty one.
 			bool bReturnValue = true;
 
-			if (f96QioW3jY)
+			if (_Installed)
 			{
 				try
 				{
@@ -286,22 +286,22 @@ namespace BrowserCleaner
 					if (ShowProgress != null) ShowProgress(oArgs);
 
 					// extension, addin
-					if (!SopQbOxsHx) GetExtensions();
+					if (!_StopIt) GetExtensions();
 
 					oArgs.CustomStatus = "Loading browser widget list";
 					if (ShowProgress != null) ShowProgress(oArgs);
 
-					if (!SopQbOxsHx) GetWidgets();
+					if (!_StopIt) GetWidgets();
 
 					// get plugin list
 					oArgs.CustomStatus = "Loading addons list";
 					if (ShowProgress != null) ShowProgress(oArgs);
 
-					if (!SopQbOxsHx) GetPlugins();
+					if (!_StopIt) GetPlugins();
 
 					// The completion message is sent only when no stop was requested. A stopped
 					// run ends silently after the last finished step.
-					if (!SopQbOxsHx)
+					if (!_StopIt)
 					{
 						oArgs.CustomStatus = "List loading successfully completed";
 						if (ShowProgress != null) ShowProgress(oArgs);
@@ -321,11 +321,11 @@ namespace BrowserCleaner
 		/// <returns></returns>
 		private void GetExtensions()
 		{
-			if (f96QioW3jY)
+			if (_Installed)
 			{
 				try
 				{
-					if (!SopQbOxsHx)
+					if (!_StopIt)
 					{
 						GetOperaExtensions();
 					}
@@ -353,7 +353,7 @@ namespace BrowserCleaner
 					{
 						// Stop is checked once per subkey, so a stop request takes effect before
 						// the next entry is read.
-						if (SopQbOxsHx) break;
+						if (_StopIt) break;
 
 						RegistryKey rkUser = rkUsers.OpenSubKey(sUserName);
 						if (rkUser != null)
@@ -456,14 +456,14 @@ namespace BrowserCleaner
 																	if (WidgetFoundProgress != null) WidgetFoundProgress(oItem);
 
 																	// get extension detail and raise the event
-																	if (z9kQOXebQf != null)
+																	if (AddonFoundProgress != null)
 																	{
 																		var oItem1 = new cAddonDetailOpera();
 																		oItem1.Name = sWidget;
 																		oItem1.Path = sWidgetLocation;
 																		oItem1.Publisher = sPublisherName;
 																		oItem1.Type = enumAddonType.AddonTypeWidget;
-																		z9kQOXebQf(oItem1);
+																		AddonFoundProgress(oItem1);
 																	}
 																}
 															}
