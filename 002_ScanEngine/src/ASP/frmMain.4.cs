@@ -554,7 +554,7 @@ namespace ASP
                             if (cGlobal.StartHidden == true)
                             {
                                 tmrCheckIfProcessIsRunning.Enabled = true;
-                                Yq7D0msP6B();
+                                EnableLaunchNags();
                             }
 
                             oScannerUI.UseCustomScanSettings = true;

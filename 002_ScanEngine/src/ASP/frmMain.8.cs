@@ -637,7 +637,7 @@ namespace ASP
         /// <summary>
         /// The trial's finish screen.
         /// </summary>
-        private void mOxjcXN7Nj()
+        private void ShowTrialFinishScreen()
         {
             oFinishUI.Visible = true;
             oFinishUI.InitControl();
@@ -647,7 +647,7 @@ namespace ASP
         /// <summary>
         /// The screen after a clean.
         /// </summary>
-        private void J3kjGNcb5y()
+        private void ShowFinishCleanScreen()
         {
             oFinishCleanUI.Visible = true;
             oFinishCleanUI.InitControl();
@@ -655,27 +655,27 @@ namespace ASP
         }
 
         // CreateRestorePoint: the cleaning screen tells that a restore point is made.
-        private void CLZjtesIFu()
+        private void SetCleanItemPleaseWait()
         {
             oCleanerUI.clblCleanItem.Text = cResourceManager.LoadString("cstrPleaseWait");
         }
 
-        private void obYjYVJuZw()
+        private void SetCleanTitleRestorePoint()
         {
             oCleanerUI.clblCleanTitle.Text = cResourceManager.LoadString("IDS_CREATE_RESTORE_POINT");
         }
 
-        private void wPrjrC7mur()
+        private void SetCleanProgressMinimum()
         {
             oCleanerUI.prgBarClean.Minimum = 0;
         }
 
-        private void Vbij5KQ4d7()
+        private void SetCleanProgressMaximum()
         {
             oCleanerUI.prgBarClean.Maximum = 100;
         }
 
-        private void VfRjEjRqwU()
+        private void ResetCleanProgressValue()
         {
             oCleanerUI.prgBarClean.Value = 0;
         }
@@ -683,22 +683,22 @@ namespace ASP
         /// <summary>
         /// The cleaning screen, for a full (CleanWorker) and a partial clean.
         /// </summary>
-        private void c6Sj9ysH13()
+        private void ShowCleanerScreen()
         {
             oCleanerUI.Visible = true;
             oCleanerUI.InitControl();
             oCleanerUI.BringToFront();
         }
 
-        private void dBPjPSp5ej()
+        private void ShowCleanerScreenForPartialClean()
         {
-            c6Sj9ysH13();
+            ShowCleanerScreen();
         }
 
         /// <summary>
         /// Full clean: the engine quarantines every item of the result that is not skipped.
         /// </summary>
-        private void vsjjQKsoKr()
+        private void CleanAllFoundItems()
         {
             RemoveFoundItems();
         }
@@ -707,7 +707,7 @@ namespace ASP
         /// Partial clean: only as many items as the trial may still clean are quarantined; the
         /// rest are skipped.
         /// </summary>
-        private void KGXjmLHQbg()
+        private void CleanTrialAllowedItems()
         {
             cLastScanLogDetails oLastScan = cGlobal.oScanSettings.ShowLastScanLogDetails();
             int nAllowed = Math.Max(0, cGlobal.cRegDetails.TrialCleanItemCount - oLastScan.TotalFixedCount);
@@ -753,7 +753,7 @@ namespace ASP
         /// A scan asked for by the service while hidden: the instance ends with the service
         /// (tmrCheckIfProcessIsRunning).
         /// </summary>
-        private void Yq7D0msP6B()
+        private void EnableLaunchNags()
         {
             cGlobal.bLaunchNags = true;
         }
@@ -763,10 +763,10 @@ namespace ASP
         /// </summary>
         private sealed class j
         {
-            public static readonly j sjGeSALVjy = new j();
-            public static Func<KeyValuePair<string, List<cFoundItems>>, int> Nbp3qQRMap;
+            public static readonly j Instance = new j();
+            public static Func<KeyValuePair<string, List<cFoundItems>>, int> FixedCountSelector;
 
-            internal int NrieBTWaTw(KeyValuePair<string, List<cFoundItems>> oEntry)
+            internal int CountQuarantined(KeyValuePair<string, List<cFoundItems>> oEntry)
             {
                 return oEntry.Value.Count(oItem => oItem.ActionPerformed == cEnums.eActionType.Quarantine);
             }
@@ -777,12 +777,12 @@ namespace ASP
         /// </summary>
         private sealed class ab
         {
-            public frmMain EZ2f4W3h82;
-            public DialogResult xeSfZZmVDN;
+            public frmMain oOwner;
+            public DialogResult eAnswer;
 
-            internal void gwNf0JFnj5()
+            internal void AskForRestart()
             {
-                xeSfZZmVDN = MessageBoxEx.Show(EZ2f4W3h82, cResourceManager.LoadString("IDS_REBOOT_REQUIRED"), cGlobal.GetProductNameFromDesc(), MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+                eAnswer = MessageBoxEx.Show(oOwner, cResourceManager.LoadString("IDS_REBOOT_REQUIRED"), cGlobal.GetProductNameFromDesc(), MessageBoxButtons.YesNo, MessageBoxIcon.Question);
             }
         }
 
@@ -791,12 +791,12 @@ namespace ASP
         /// </summary>
         private sealed class ac
         {
-            public frmMain wwgfgxmGpL;
-            public DialogResult rrEf7U9in5;
+            public frmMain oOwner;
+            public DialogResult eAnswer;
 
-            internal void Ot1fV6A3bJ()
+            internal void AskForLogOff()
             {
-                rrEf7U9in5 = MessageBoxEx.Show(wwgfgxmGpL, cResourceManager.LoadString("IDS_LOGOFF_REQUIRED"), cGlobal.GetProductNameFromDesc(), MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+                eAnswer = MessageBoxEx.Show(oOwner, cResourceManager.LoadString("IDS_LOGOFF_REQUIRED"), cGlobal.GetProductNameFromDesc(), MessageBoxButtons.YesNo, MessageBoxIcon.Question);
             }
         }
 

@@ -110,7 +110,7 @@ namespace ASP
         {
             try
             {
-                this.oFinishUI.UIThread(new Action(this.mOxjcXN7Nj));
+                this.oFinishUI.UIThread(new Action(this.ShowTrialFinishScreen));
                 Application.DoEvents();
             }
             catch (Exception exception)
@@ -124,7 +124,7 @@ namespace ASP
             try
             {
                 this.ShowScreen(2, 2);
-                this.oFinishUI.UIThread(new Action(this.J3kjGNcb5y));
+                this.oFinishUI.UIThread(new Action(this.ShowFinishCleanScreen));
                 Application.DoEvents();
             }
             catch (Exception exception)
@@ -137,11 +137,11 @@ namespace ASP
         {
             try
             {
-                this.oCleanerUI.clblCleanItem.UIThread(new Action(this.CLZjtesIFu));
-                this.oCleanerUI.clblCleanTitle.UIThread(new Action(this.obYjYVJuZw));
-                this.oCleanerUI.prgBarClean.UIThread(new Action(this.wPrjrC7mur));
-                this.oCleanerUI.prgBarClean.UIThread(new Action(this.Vbij5KQ4d7));
-                this.oCleanerUI.prgBarClean.UIThread(new Action(this.VfRjEjRqwU));
+                this.oCleanerUI.clblCleanItem.UIThread(new Action(this.SetCleanItemPleaseWait));
+                this.oCleanerUI.clblCleanTitle.UIThread(new Action(this.SetCleanTitleRestorePoint));
+                this.oCleanerUI.prgBarClean.UIThread(new Action(this.SetCleanProgressMinimum));
+                this.oCleanerUI.prgBarClean.UIThread(new Action(this.SetCleanProgressMaximum));
+                this.oCleanerUI.prgBarClean.UIThread(new Action(this.ResetCleanProgressValue));
                 if (ScanEngine.Core.cSysRestore.NeedSystemRestorePoint() && ScanEngine.Core.cSysRestore.SysRestoreAvailable())
                 {
                     long num;
@@ -162,9 +162,9 @@ namespace ASP
                 this.oShieldsUI.StopFileMon();
                 this.oShieldsUI.StopRegistryMonitor(true);
                 this.DiableEnableControls(true, 2);
-                this.UIThread(new Action(this.c6Sj9ysH13));
+                this.UIThread(new Action(this.ShowCleanerScreen));
                 this.CreateRestorePoint();
-                this.oScannerUI.UIThread(new Action(this.vsjjQKsoKr));
+                this.oScannerUI.UIThread(new Action(this.CleanAllFoundItems));
             }
             catch (Exception exception)
             {
@@ -234,10 +234,10 @@ namespace ASP
                 this.oShieldsUI.StopFileMon();
                 this.oShieldsUI.StopRegistryMonitor(true);
                 this.DiableEnableControls(true, 2);
-                this.UIThread(new Action(this.dBPjPSp5ej));
+                this.UIThread(new Action(this.ShowCleanerScreenForPartialClean));
                 this.CreateRestorePoint();
                 Thread.Sleep(200);
-                this.oScannerUI.UIThread(new Action(this.KGXjmLHQbg));
+                this.oScannerUI.UIThread(new Action(this.CleanTrialAllowedItems));
             }
             catch (Exception exception)
             {
@@ -297,7 +297,7 @@ namespace ASP
         private void ScanEngine_ScanCompleted(bool completed)
         {
             this.SetAllCounts();
-            int iFixCount = this.oScannerUI.oScanEngine.DFinalResultList.Sum<KeyValuePair<string, List<ScanEngine.Core.cFoundItems>>>(j.Nbp3qQRMap ?? (j.Nbp3qQRMap = new Func<KeyValuePair<string, List<ScanEngine.Core.cFoundItems>>, int>(j.sjGeSALVjy.NrieBTWaTw)));
+            int iFixCount = this.oScannerUI.oScanEngine.DFinalResultList.Sum<KeyValuePair<string, List<ScanEngine.Core.cFoundItems>>>(j.FixedCountSelector ?? (j.FixedCountSelector = new Func<KeyValuePair<string, List<ScanEngine.Core.cFoundItems>>, int>(j.Instance.CountQuarantined)));
             if (string.IsNullOrEmpty(this.m_CurrentLogName))
             {
                 this.m_CurrentLogName = tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(-1430891025 ^ -1432160099) + DateTime.Now.ToString(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(109831030 ^ 111103496));
@@ -307,10 +307,10 @@ namespace ASP
             if (ScanEngine.cGlobal.bRebootRequired && !ScanEngine.cGlobal.v7IMMqdJvL)
             {
                 ab shutdownPrompt = new ab();
-                shutdownPrompt.EZ2f4W3h82 = this;
-                shutdownPrompt.xeSfZZmVDN = DialogResult.Cancel;
-                this.UIThread(new Action(shutdownPrompt.gwNf0JFnj5));
-                if (shutdownPrompt.xeSfZZmVDN == DialogResult.Yes)
+                shutdownPrompt.oOwner = this;
+                shutdownPrompt.eAnswer = DialogResult.Cancel;
+                this.UIThread(new Action(shutdownPrompt.AskForRestart));
+                if (shutdownPrompt.eAnswer == DialogResult.Yes)
                 {
                     this.oUtilities.WriteToFile(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(94925626 ^ 96263838));
                     this.oUtilities.SystemShutDown(6);
@@ -323,10 +323,10 @@ namespace ASP
             else if (ScanEngine.cGlobal.bLogOffRequired)
             {
                 ac restartPrompt = new ac();
-                restartPrompt.wwgfgxmGpL = this;
-                restartPrompt.rrEf7U9in5 = DialogResult.Cancel;
-                this.UIThread(new Action(restartPrompt.Ot1fV6A3bJ));
-                if (restartPrompt.rrEf7U9in5 == DialogResult.Yes)
+                restartPrompt.oOwner = this;
+                restartPrompt.eAnswer = DialogResult.Cancel;
+                this.UIThread(new Action(restartPrompt.AskForLogOff));
+                if (restartPrompt.eAnswer == DialogResult.Yes)
                 {
                     this.oUtilities.WriteToFile(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(901384715 ^ 900638659));
                     this.oUtilities.SystemShutDown(4);
