@@ -128,7 +128,7 @@ namespace ASP.UserControls
                             }
                             catch (Exception ex) { m_oUtils.WriteToFile(String.Format("Failed to target the create one-time schedule ! {0}", ex.Message)); }
                         }
-                        aGcxDZhkDD.Text = GetScheduleStatus(TaskType, iWeekCount, scheduleDate) + ".";
+                        lblScheduleStatus.Text = GetScheduleStatus(TaskType, iWeekCount, scheduleDate) + ".";
                     }
                     m_oSqliteFunctions.oConnection.Close();
                 }
@@ -142,7 +142,7 @@ namespace ASP.UserControls
 
                 // Type 8 falls into the default branch of GetScheduleStatus, which records
                 // SCHEDULE_NEVER and returns the base "next scan" string.
-                if (TaskType == 0) { aGcxDZhkDD.Text = GetScheduleStatus(8, 0, DateTime.MinValue); }
+                if (TaskType == 0) { lblScheduleStatus.Text = GetScheduleStatus(8, 0, DateTime.MinValue); }
             }
             catch (Exception ex)
             {

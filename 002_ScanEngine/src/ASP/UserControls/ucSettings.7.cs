@@ -164,7 +164,7 @@ namespace ASP.UserControls
         private LinkLabel lnkIgnorelistExport = new LinkLabel();
         private LinkLabel lnkLblAppUpdate = new LinkLabel();
         private LinkLabel lnkLblUpdateStatus = new LinkLabel();
-        private cLabel aGcxDZhkDD = new cLabel();
+        private cLabel lblScheduleStatus = new cLabel();
         private cLabel lblEditText = new cLabel();
         private cLabel lblGeneralSettingsTitle = new cLabel();
         private cLabel lblLocalAddText = new cLabel();
