@@ -11,7 +11,7 @@ namespace DuD9vN78xDoUTlkMQoy
         /// <summary>
         /// Whether the running delete was asked to stop.
         /// </summary>
-        public bool LVc70DqHAr()
+        public bool GetAbortDelete()
         {
             return AbortDelete;
         }
@@ -19,7 +19,7 @@ namespace DuD9vN78xDoUTlkMQoy
         /// <summary>
         /// Asks the running delete to stop, or clears that request.
         /// </summary>
-        public void DGq7ZeOX3r(bool bAbort)
+        public void SetAbortDelete(bool bAbort)
         {
             AbortDelete = bAbort;
         }
@@ -27,7 +27,7 @@ namespace DuD9vN78xDoUTlkMQoy
         /// <summary>
         /// Pauses or resumes the running delete.
         /// </summary>
-        public void Xj677WhQvy(bool bPause)
+        public void SetPauseDelete(bool bPause)
         {
             PauseDelete = bPause;
         }

@@ -20,7 +20,7 @@ namespace LZ4cohVPsvVBQ64e1JV
         /// <summary>
         /// Asks the running check to stop, or clears that request.
         /// </summary>
-        public void Si8V16Yd1j(bool bAbort)
+        public void SetAbort(bool bAbort)
         {
             m_bAbort = bAbort;
         }
@@ -28,7 +28,7 @@ namespace LZ4cohVPsvVBQ64e1JV
         /// <summary>
         /// Pauses or resumes the running check.
         /// </summary>
-        public void KoI7w4JGAW(bool bPause)
+        public void SetPause(bool bPause)
         {
             m_bPause = bPause;
         }
@@ -36,7 +36,7 @@ namespace LZ4cohVPsvVBQ64e1JV
         /// <summary>
         /// Sets the handler told of each changed setting, with the number found so far.
         /// </summary>
-        public void LmU7Tr3Ly4(cScanEngine.delWinSettingInfectionFound delSettingFound)
+        public void SetSettingFoundHandler(cScanEngine.delWinSettingInfectionFound delSettingFound)
         {
             m_delSettingFound = delSettingFound;
         }

@@ -197,7 +197,7 @@ namespace ScanEngine.Core
             get { return m_AbortScan; }
             set
             {
-                objRegAutoRun.Si8V16Yd1j(value);
+                objRegAutoRun.SetAbort(value);
                 objXceedZip.Abort = objUnrarWrapper.Abort = m_AbortScan = value;
             }
         }
@@ -216,8 +216,8 @@ namespace ScanEngine.Core
         /// </summary>
         public bool AbortDelete
         {
-            get { return objSpywareUtilities.LVc70DqHAr(); }
-            set { objSpywareUtilities.DGq7ZeOX3r(value); }
+            get { return objSpywareUtilities.GetAbortDelete(); }
+            set { objSpywareUtilities.SetAbortDelete(value); }
         }
         public bool DatabaseNew
         {
@@ -234,8 +234,8 @@ namespace ScanEngine.Core
             get { return m_PauseScan; }
             set
             {
-                objRegAutoRun.KoI7w4JGAW(value);
-                objSpywareUtilities.Xj677WhQvy(objSpywareQuarantine.PauseQuarantine = m_PauseScan = value);
+                objRegAutoRun.SetPause(value);
+                objSpywareUtilities.SetPauseDelete(objSpywareQuarantine.PauseQuarantine = m_PauseScan = value);
             }
         }
 

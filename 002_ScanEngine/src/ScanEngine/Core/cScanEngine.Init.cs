@@ -81,7 +81,7 @@ namespace ScanEngine.Core
                 objSpywareQuarantine.oAskForCompressedDelConfirmationEvent += AskForCompressedDelConfirmationEventHandler;
 
                 sArchivePassword = Properties.constResources.SUPPORT_FOLDER2;
-                objRegAutoRun.LmU7Tr3Ly4(ReceiveRegistryDetails);
+                objRegAutoRun.SetSettingFoundHandler(ReceiveRegistryDetails);
 
                 objCoreUtils.FillDefaultExclusionDirectoryList(ref alDefaultExclusionDirs);
                 objCoreUtils.FillDefaultExclusionFileList(ref alDefaultExclusionFiles);
