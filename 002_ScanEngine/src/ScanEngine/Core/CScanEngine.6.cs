@@ -286,7 +286,7 @@ namespace ScanEngine.Core
         {
           cEnums.eDbType oDbType;
           // The shortcut target is resolved only when the file itself is not detected and
-          // tb74BIy7y9 accepts it.
+          // cGlobal.IsValidLNKFile accepts it.
           if (this.IsFileFound(sFile.FullName, ref oFoundItems, out CrcOut, out oDbType, PathIfFileIsCompressed, out oMalwareInfo1, bPerformYaraScan))
           {
             this.ProcessFoundItem<ulong>(oFoundItems, CrcOut, oDbType, cEnums.eScanArea.FileSystem, oMalwareInfo1);
