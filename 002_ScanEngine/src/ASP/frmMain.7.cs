@@ -185,7 +185,7 @@ namespace ASP
         /// <summary>
         /// RegistryValueData reports the registry counters. An area not listed in the switch still
         /// updates the UI with zero count and level. Only None sends nothing. The host receives
-        /// progress only while bwRMwhok0Y is set.
+        /// progress only while bIsIntelliScan is set.
         /// </summary>
         private void ReportProgressEvent(cProgressArgs oCProgressArgs)
         {
@@ -224,7 +224,7 @@ namespace ASP
                     {
                         this.oScannerUI.UpdateScanAreaStatus(oCProgressArgs, totalFound, threatLevel);
                     });
-                    if (cGlobal.bwRMwhok0Y)
+                    if (cGlobal.bIsIntelliScan)
                     {
                         HomeClient.RpcSetStateInfo_(0u, HomeClient.RPC_STATES.RPC_STATE_SCANNING, HomeClient.EXIT_CODES.EXIT_CODE_OK, 0);
                         HomeClient.RpcSetProgress_(0u, 6, oCProgressArgs.CustomMessage, string.Empty, this.oScannerUI.TotalItemCount, 0, 0);

@@ -158,7 +158,7 @@ namespace ASP
         {
             try
             {
-                ScanEngine.cGlobal.v7IMMqdJvL = false;
+                ScanEngine.cGlobal.bIsPartialClean = false;
                 this.oShieldsUI.StopFileMon();
                 this.oShieldsUI.StopRegistryMonitor(true);
                 this.DiableEnableControls(true, 2);
@@ -230,7 +230,7 @@ namespace ASP
         {
             try
             {
-                ScanEngine.cGlobal.v7IMMqdJvL = true;
+                ScanEngine.cGlobal.bIsPartialClean = true;
                 this.oShieldsUI.StopFileMon();
                 this.oShieldsUI.StopRegistryMonitor(true);
                 this.DiableEnableControls(true, 2);
@@ -259,7 +259,7 @@ namespace ASP
                     this.oShieldsUI.InitIEHomeMonitor();
                 }
                 this.DiableEnableControls(false, 2);
-                bool flag = ScanEngine.cGlobal.bRebootRequired && !ScanEngine.cGlobal.v7IMMqdJvL;
+                bool flag = ScanEngine.cGlobal.bRebootRequired && !ScanEngine.cGlobal.bIsPartialClean;
                 if ((this.oScannerUI.TotalItemCount > 0) && !flag)
                 {
                     this.LoadLastScanResults();
@@ -304,7 +304,7 @@ namespace ASP
             }
             this.oSerializer.SerializeToXML<string, List<ScanEngine.Core.cFoundItems>>(this.oScannerUI.oScanEngine.DFinalResultList, this.m_CurrentLogName);
             ScanEngine.cGlobal.oScanSettings.SaveLastScanLogDetails(this.m_CurrentLogName, this.oScannerUI.TotalItemCount, iFixCount, true, (this.oScannerUI.TotalItemCount > 0) ? this.oScannerUI.TotalThreatLevel : 0, this.oScannerUI.oScanEngine.FileScanCount, this.oScannerUI.TimeElapsed);
-            if (ScanEngine.cGlobal.bRebootRequired && !ScanEngine.cGlobal.v7IMMqdJvL)
+            if (ScanEngine.cGlobal.bRebootRequired && !ScanEngine.cGlobal.bIsPartialClean)
             {
                 ab shutdownPrompt = new ab();
                 shutdownPrompt.oOwner = this;

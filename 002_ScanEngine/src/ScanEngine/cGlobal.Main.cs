@@ -153,7 +153,7 @@ namespace ScanEngine
         /// <summary>
         /// The current clean is the partial clean of a trial.
         /// </summary>
-        internal static bool v7IMMqdJvL;
+        internal static bool bIsPartialClean;
 
         internal static bool bIsCleaningInProgress;
         internal static bool bIsCleanerMode;
@@ -164,11 +164,11 @@ namespace ScanEngine
         /// <summary>
         /// A host client drives the scan and is told its progress.
         /// </summary>
-        internal static bool bwRMwhok0Y;
+        internal static bool bIsIntelliScan;
 
         internal static bool isIntelliScan()
         {
-            return bwRMwhok0Y;
+            return bIsIntelliScan;
         }
 
         internal static bool IsOperationInProgress()
