@@ -86,7 +86,7 @@ namespace ScanEngine.Core
         /// <summary>
         /// Spyware names on the ignore list; a found item with one of them is marked Skipped.
         /// </summary>
-        private List<string> rBwrCK2OPP = new List<string>();
+        private List<string> alIgnoredSpyware = new List<string>();
 
         /// <summary>
         /// Password of the definitions archive.
@@ -132,7 +132,7 @@ namespace ScanEngine.Core
         private cQuarantineSpyware QuarantineMgr { get { return objSpywareQuarantine; } }
         private cQuarantineSpyware quarantineMan { get { return objSpywareQuarantine; } }
         private List<cSpywareDetails> TDatabase { get { return alSpywareItems; } }
-        private List<string> _lstSkippedSpywareList { get { return rBwrCK2OPP; } }
+        private List<string> _lstSkippedSpywareList { get { return alIgnoredSpyware; } }
         private cProgressArgs m_ProgressArgs { get { return objScanProgressArgs; } set { objScanProgressArgs = value; } }
         private bool cancelScanFlag { get { return m_AbortScan; } }
         private cEnums.eCurrentAction m_cur_action { get { return eCurrentAction; } set { eCurrentAction = value; } }
@@ -185,7 +185,7 @@ namespace ScanEngine.Core
         /// </summary>
         private void LoadFileScanPrerequisites()
         {
-            rBwrCK2OPP = new List<string>();
+            alIgnoredSpyware = new List<string>();
             m_IgnoreFileListfromDB = new List<string>();
             m_IgnoreDirectoryListfromDB = new List<string>();
         }

@@ -133,12 +133,12 @@ namespace ScanEngine.Core
                     return true;
                 }
 
-                rBwrCK2OPP = GetFromIgnoreList(cEnums.eIgnoreListType.Spyware);
+                alIgnoredSpyware = GetFromIgnoreList(cEnums.eIgnoreListType.Spyware);
                 m_IgnoreFileListfromDB = GetFromIgnoreList(cEnums.eIgnoreListType.Files);
                 m_IgnoreDirectoryListfromDB = GetFromIgnoreList(cEnums.eIgnoreListType.Folder);
 
                 // Each ignore list is sorted in place once, before the scan reads from it.
-                rBwrCK2OPP.Sort();
+                alIgnoredSpyware.Sort();
                 m_IgnoreFileListfromDB.Sort();
                 m_IgnoreDirectoryListfromDB.Sort();
 
@@ -293,7 +293,7 @@ namespace ScanEngine.Core
 
                 // The ignore list is compared against a lower-cased name, so a matching entry must
                 // be stored in lower case.
-                if (rBwrCK2OPP.Contains(cRegistrySections.MalwareName_For_WindowsSettings.ToLower()))
+                if (alIgnoredSpyware.Contains(cRegistrySections.MalwareName_For_WindowsSettings.ToLower()))
                     return true;
 
                 cRegistrySections.FillRegistryDetails();
