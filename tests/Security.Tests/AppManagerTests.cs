@@ -21,7 +21,7 @@ namespace Security.Tests
         private static Task ScheduledScan()
         {
             using (var service = new TaskService())
-                return service.GetTask(cGlobal.CX1NNugKl0());
+                return service.GetTask(cGlobal.GetScheduledScanTaskName());
         }
 
         /// <summary>Picks the frequency with that key in the popup's list and presses its button.</summary>
@@ -43,7 +43,7 @@ namespace Security.Tests
             cGlobal.oScanSettings.LanguageCode = "en";
             cGlobal.oScanSettings.SetLanguageInRegistry();
             using (var service = new TaskService())
-                service.RootFolder.DeleteTask(cGlobal.CX1NNugKl0());
+                service.RootFolder.DeleteTask(cGlobal.GetScheduledScanTaskName());
             try
             {
                 Choose("262144");
@@ -58,7 +58,7 @@ namespace Security.Tests
             finally
             {
                 using (var service = new TaskService())
-                    service.RootFolder.DeleteTask(cGlobal.CX1NNugKl0());
+                    service.RootFolder.DeleteTask(cGlobal.GetScheduledScanTaskName());
             }
         }
     }

@@ -292,7 +292,7 @@ namespace Security.Tests
                 Get<DateTimePicker>("dtpScheduleTime").Value = time;
                 Click("cBtnSaveSchedule");
 
-                Task task = StoredTask(cGlobal.CX1NNugKl0());
+                Task task = StoredTask(cGlobal.GetScheduledScanTaskName());
                 Assert.NotNull(task);
                 ExecAction action = Assert.IsType<ExecAction>(Assert.Single(task.Definition.Actions));
                 Assert.Equal(new[] { Application.ExecutablePath, "ESM" }, new[] { action.Path, action.Arguments });
@@ -312,7 +312,7 @@ namespace Security.Tests
                     Click(Get<Control>("rbDisableSchedule", shown));
                     Click(Get<Control>("cBtnSaveSchedule", shown));
                 }
-                Assert.Null(StoredTask(cGlobal.CX1NNugKl0()));
+                Assert.Null(StoredTask(cGlobal.GetScheduledScanTaskName()));
                 Assert.Null(ListedSchedule());
                 Assert.Equal(new[] { "MASTER_SECT_26_Unable", "MASTER_SECT_26_Unable", "MASTER_SECT_27_Scheduler", "MASTER_SECT_30_Scheduler" }, dialogs.Messages);
             }
@@ -329,7 +329,7 @@ namespace Security.Tests
                 Click("cBtnSaveSchedule");
                 Click("rbEvery7Days");
                 Click("cBtnSaveSchedule");
-                Assert.Null(StoredTask(cGlobal.CX1NNugKl0()));
+                Assert.Null(StoredTask(cGlobal.GetScheduledScanTaskName()));
 
                 // Tomorrow at that earlier hour is taken.
                 Click("rbMonthly");

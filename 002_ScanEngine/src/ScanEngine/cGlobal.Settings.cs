@@ -427,7 +427,7 @@ namespace ScanEngine
         #region Start-up entry and context menu
         /// <summary>
         /// Name of the start-up task and of the Run value. Not the product name alone: that names
-        /// the scheduled scan's task (CX1NNugKl0), which the start-up code would replace or delete.
+        /// the scheduled scan's task (GetScheduledScanTaskName), which the start-up code would replace or delete.
         /// </summary>
         internal static string StartupTaskName
         {

@@ -72,7 +72,7 @@ namespace ScanEngine
         /// <summary>
         /// Name of the scheduled scan's task: the product name.
         /// </summary>
-        internal static string CX1NNugKl0()
+        internal static string GetScheduledScanTaskName()
         {
             return GetProductNameFromDesc();
         }

@@ -556,7 +556,7 @@ namespace ASP.UserControls
 								}
 								// The next run time is read only when the task has at least one
 								// action.
-								ScanEngine.cGlobal.oRegistrySettings.PbScheduleTime = rootFolder.Tasks[ScanEngine.cGlobal.CX1NNugKl0()].NextRunTime;
+								ScanEngine.cGlobal.oRegistrySettings.PbScheduleTime = rootFolder.Tasks[ScanEngine.cGlobal.GetScheduledScanTaskName()].NextRunTime;
 							}
 							found = true;
 							break;

@@ -111,7 +111,7 @@ namespace ASP.UserControls
                                 if (DateTime.Now.Subtract(scheduleDate).TotalSeconds > 0)
                                 {
                                     ScanEngine.Core.cTaskScheduler cTaskScheduler = new ScanEngine.Core.cTaskScheduler();
-                                    cTaskScheduler.DeleteSchedule(ScanEngine.cGlobal.CX1NNugKl0());
+                                    cTaskScheduler.DeleteSchedule(ScanEngine.cGlobal.GetScheduledScanTaskName());
 
 
                                     rbDisableSchedule.Checked = true;
@@ -423,7 +423,7 @@ namespace ASP.UserControls
                     int itrigWeek = 0;
                     try
                     {
-                        taskName = ScanEngine.cGlobal.CX1NNugKl0();
+                        taskName = ScanEngine.cGlobal.GetScheduledScanTaskName();
                         // The date comes from one picker and the time of day from the other.
                         DateTime dt = new DateTime(dtpScheduleDate.Value.Year, dtpScheduleDate.Value.Month, dtpScheduleDate.Value.Day, dtpScheduleTime.Value.Hour, dtpScheduleTime.Value.Minute, dtpScheduleTime.Value.Second);
 

@@ -106,7 +106,7 @@ namespace ScanEngine.Core
             {
                 TaskDefinition td = oTaskService.NewTask();
                 td.RegistrationInfo.Author = Environment.UserName;
-                td.RegistrationInfo.Description = cGlobal.CX1NNugKl0();
+                td.RegistrationInfo.Description = cGlobal.GetScheduledScanTaskName();
                 td.Principal.LogonType = TaskLogonType.InteractiveToken;
                 if (Environment.OSVersion.Version.Major > 5)
                 {
@@ -138,7 +138,7 @@ namespace ScanEngine.Core
                 if (CreateSchedule(ref oTrigger, ref td, false))
                 {
                     td.Actions.Add(new ExecAction(cGlobal.GetStartupDataFilePath(), sArgs, null));
-                    oTaskService.RootFolder.RegisterTaskDefinition(cGlobal.CX1NNugKl0(), td);
+                    oTaskService.RootFolder.RegisterTaskDefinition(cGlobal.GetScheduledScanTaskName(), td);
                 }
             }
         }
