@@ -32,7 +32,7 @@ namespace ASP
         /// <summary>
         /// Frame of the tray animation: 1, 2 or 3.
         /// </summary>
-        private int zWdXU8KMFJ;
+        private int iTrayAnimationFrame;
 
         /// <summary>
         /// Languages whose texts take the smaller font (the list of
@@ -55,7 +55,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                cD9XFOHjNp.WriteToFile(string.Format("{0}::ParseCommandLine::{1}", this.Name, ex.Message));
+                oUtilities.WriteToFile(string.Format("{0}::ParseCommandLine::{1}", this.Name, ex.Message));
             }
         }
 
@@ -88,7 +88,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                cD9XFOHjNp.WriteToFile(string.Format("{0}::LoadUserSettings::{1}", this.Name, ex.Message));
+                oUtilities.WriteToFile(string.Format("{0}::LoadUserSettings::{1}", this.Name, ex.Message));
             }
         }
 
@@ -108,7 +108,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                cD9XFOHjNp.WriteToFile(string.Format("{0}::UpdateLanguageResources::{1}", this.Name, ex.Message));
+                oUtilities.WriteToFile(string.Format("{0}::UpdateLanguageResources::{1}", this.Name, ex.Message));
             }
         }
 
@@ -139,7 +139,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                cD9XFOHjNp.WriteToFile(string.Format("{0}::LanguageMenuItem_Click::{1}", this.Name, ex.Message));
+                oUtilities.WriteToFile(string.Format("{0}::LanguageMenuItem_Click::{1}", this.Name, ex.Message));
             }
         }
 
@@ -157,7 +157,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                cD9XFOHjNp.WriteToFile(string.Format("{0}::initializeContextMenu::{1}", this.Name, ex.Message));
+                oUtilities.WriteToFile(string.Format("{0}::initializeContextMenu::{1}", this.Name, ex.Message));
             }
         }
 
@@ -177,7 +177,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                cD9XFOHjNp.WriteToFile(string.Format("{0}::loadURL::{1}", this.Name, ex.Message));
+                oUtilities.WriteToFile(string.Format("{0}::loadURL::{1}", this.Name, ex.Message));
             }
         }
 
@@ -202,7 +202,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                cD9XFOHjNp.WriteToFile(string.Format("{0}::SetIPMStartUpURL::{1}", this.Name, ex.Message));
+                oUtilities.WriteToFile(string.Format("{0}::SetIPMStartUpURL::{1}", this.Name, ex.Message));
             }
         }
 
@@ -239,14 +239,14 @@ namespace ASP
                     return;
                 }
                 m_NetDisconnected.Stop();
-                if (cGlobal.oScanSettings.AutoUpdate && !cGlobal.IsOperationInProgress() && !uKOX7d6Lg2.IsBusy)
+                if (cGlobal.oScanSettings.AutoUpdate && !cGlobal.IsOperationInProgress() && !bgwLiveUpdate.IsBusy)
                 {
-                    uKOX7d6Lg2.RunWorkerAsync();
+                    bgwLiveUpdate.RunWorkerAsync();
                 }
             }
             catch (Exception ex)
             {
-                cD9XFOHjNp.WriteToFile(string.Format("{0}::checkNetTimerEvent::{1}", this.Name, ex.Message));
+                oUtilities.WriteToFile(string.Format("{0}::checkNetTimerEvent::{1}", this.Name, ex.Message));
             }
         }
 
@@ -264,7 +264,7 @@ namespace ASP
         #region Workers
 
         /// <summary>
-        /// The silent automatic update (uKOX7d6Lg2).
+        /// The silent automatic update (bgwLiveUpdate).
         /// </summary>
         private void LiveUpdateWorker_DoWork(object sender, DoWorkEventArgs e)
         {
@@ -296,7 +296,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                cD9XFOHjNp.WriteToFile(string.Format("{0}::ShowUpdaterUI::{1}", this.Name, ex.Message));
+                oUtilities.WriteToFile(string.Format("{0}::ShowUpdaterUI::{1}", this.Name, ex.Message));
             }
             finally
             {
@@ -320,7 +320,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                cD9XFOHjNp.WriteToFile(string.Format("{0}::backgroundWorkerCleanExp_DoWork::{1}", this.Name, ex.Message));
+                oUtilities.WriteToFile(string.Format("{0}::backgroundWorkerCleanExp_DoWork::{1}", this.Name, ex.Message));
             }
         }
 
@@ -446,7 +446,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                cD9XFOHjNp.WriteToFile(string.Format("{0}::ShowScanReport::{1}", this.Name, ex.Message));
+                oUtilities.WriteToFile(string.Format("{0}::ShowScanReport::{1}", this.Name, ex.Message));
             }
         }
 
@@ -475,7 +475,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                cD9XFOHjNp.WriteToFile(string.Format("{0}::RequestUninstall::{1}", this.Name, ex.Message));
+                oUtilities.WriteToFile(string.Format("{0}::RequestUninstall::{1}", this.Name, ex.Message));
             }
         }
 
@@ -544,7 +544,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                cD9XFOHjNp.WriteToFile(string.Format("{0}::CheckMinimumDiskSpace::{1}", this.Name, ex.Message));
+                oUtilities.WriteToFile(string.Format("{0}::CheckMinimumDiskSpace::{1}", this.Name, ex.Message));
             }
             return true;
         }
@@ -554,7 +554,7 @@ namespace ASP
         /// </summary>
         public bool CheckForUpdaterRunning()
         {
-            return cGlobal.bIsUpdateRunning || yRAXnjdARS.IsBusy || uKOX7d6Lg2.IsBusy || bgwrkCheckForUpdates.IsBusy;
+            return cGlobal.bIsUpdateRunning || bgwUpdate.IsBusy || bgwLiveUpdate.IsBusy || bgwrkCheckForUpdates.IsBusy;
         }
 
         /// <summary>
@@ -599,7 +599,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                cD9XFOHjNp.WriteToFile(string.Format("{0}::CheckForExistingParentPath::{1}", this.Name, ex.Message));
+                oUtilities.WriteToFile(string.Format("{0}::CheckForExistingParentPath::{1}", this.Name, ex.Message));
             }
             return false;
         }
@@ -637,7 +637,7 @@ namespace ASP
         /// <summary>
         /// The trial's finish screen.
         /// </summary>
-        private void mOxjcXN7Nj()
+        private void ShowTrialFinishScreen()
         {
             oFinishUI.Visible = true;
             oFinishUI.InitControl();
@@ -647,7 +647,7 @@ namespace ASP
         /// <summary>
         /// The screen after a clean.
         /// </summary>
-        private void J3kjGNcb5y()
+        private void ShowFinishCleanScreen()
         {
             oFinishCleanUI.Visible = true;
             oFinishCleanUI.InitControl();
@@ -655,27 +655,27 @@ namespace ASP
         }
 
         // CreateRestorePoint: the cleaning screen tells that a restore point is made.
-        private void CLZjtesIFu()
+        private void SetCleanItemPleaseWait()
         {
             oCleanerUI.clblCleanItem.Text = cResourceManager.LoadString("cstrPleaseWait");
         }
 
-        private void obYjYVJuZw()
+        private void SetCleanTitleRestorePoint()
         {
             oCleanerUI.clblCleanTitle.Text = cResourceManager.LoadString("IDS_CREATE_RESTORE_POINT");
         }
 
-        private void wPrjrC7mur()
+        private void SetCleanProgressMinimum()
         {
             oCleanerUI.prgBarClean.Minimum = 0;
         }
 
-        private void Vbij5KQ4d7()
+        private void SetCleanProgressMaximum()
         {
             oCleanerUI.prgBarClean.Maximum = 100;
         }
 
-        private void VfRjEjRqwU()
+        private void ResetCleanProgressValue()
         {
             oCleanerUI.prgBarClean.Value = 0;
         }
@@ -683,22 +683,22 @@ namespace ASP
         /// <summary>
         /// The cleaning screen, for a full (CleanWorker) and a partial clean.
         /// </summary>
-        private void c6Sj9ysH13()
+        private void ShowCleanerScreen()
         {
             oCleanerUI.Visible = true;
             oCleanerUI.InitControl();
             oCleanerUI.BringToFront();
         }
 
-        private void dBPjPSp5ej()
+        private void ShowCleanerScreenForPartialClean()
         {
-            c6Sj9ysH13();
+            ShowCleanerScreen();
         }
 
         /// <summary>
         /// Full clean: the engine quarantines every item of the result that is not skipped.
         /// </summary>
-        private void vsjjQKsoKr()
+        private void CleanAllFoundItems()
         {
             RemoveFoundItems();
         }
@@ -707,7 +707,7 @@ namespace ASP
         /// Partial clean: only as many items as the trial may still clean are quarantined; the
         /// rest are skipped.
         /// </summary>
-        private void KGXjmLHQbg()
+        private void CleanTrialAllowedItems()
         {
             cLastScanLogDetails oLastScan = cGlobal.oScanSettings.ShowLastScanLogDetails();
             int nAllowed = Math.Max(0, cGlobal.cRegDetails.TrialCleanItemCount - oLastScan.TotalFixedCount);
@@ -751,9 +751,9 @@ namespace ASP
 
         /// <summary>
         /// A scan asked for by the service while hidden: the instance ends with the service
-        /// (htlX2OsdFf).
+        /// (tmrCheckIfProcessIsRunning).
         /// </summary>
-        private void Yq7D0msP6B()
+        private void EnableLaunchNags()
         {
             cGlobal.bLaunchNags = true;
         }
@@ -763,10 +763,10 @@ namespace ASP
         /// </summary>
         private sealed class j
         {
-            public static readonly j sjGeSALVjy = new j();
-            public static Func<KeyValuePair<string, List<cFoundItems>>, int> Nbp3qQRMap;
+            public static readonly j Instance = new j();
+            public static Func<KeyValuePair<string, List<cFoundItems>>, int> FixedCountSelector;
 
-            internal int NrieBTWaTw(KeyValuePair<string, List<cFoundItems>> oEntry)
+            internal int CountQuarantined(KeyValuePair<string, List<cFoundItems>> oEntry)
             {
                 return oEntry.Value.Count(oItem => oItem.ActionPerformed == cEnums.eActionType.Quarantine);
             }
@@ -777,12 +777,12 @@ namespace ASP
         /// </summary>
         private sealed class ab
         {
-            public frmMain EZ2f4W3h82;
-            public DialogResult xeSfZZmVDN;
+            public frmMain oOwner;
+            public DialogResult eAnswer;
 
-            internal void gwNf0JFnj5()
+            internal void AskForRestart()
             {
-                xeSfZZmVDN = MessageBoxEx.Show(EZ2f4W3h82, cResourceManager.LoadString("IDS_REBOOT_REQUIRED"), cGlobal.GetProductNameFromDesc(), MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+                eAnswer = MessageBoxEx.Show(oOwner, cResourceManager.LoadString("IDS_REBOOT_REQUIRED"), cGlobal.GetProductNameFromDesc(), MessageBoxButtons.YesNo, MessageBoxIcon.Question);
             }
         }
 
@@ -791,12 +791,12 @@ namespace ASP
         /// </summary>
         private sealed class ac
         {
-            public frmMain wwgfgxmGpL;
-            public DialogResult rrEf7U9in5;
+            public frmMain oOwner;
+            public DialogResult eAnswer;
 
-            internal void Ot1fV6A3bJ()
+            internal void AskForLogOff()
             {
-                rrEf7U9in5 = MessageBoxEx.Show(wwgfgxmGpL, cResourceManager.LoadString("IDS_LOGOFF_REQUIRED"), cGlobal.GetProductNameFromDesc(), MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+                eAnswer = MessageBoxEx.Show(oOwner, cResourceManager.LoadString("IDS_LOGOFF_REQUIRED"), cGlobal.GetProductNameFromDesc(), MessageBoxButtons.YesNo, MessageBoxIcon.Question);
             }
         }
 

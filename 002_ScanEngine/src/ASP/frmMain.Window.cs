@@ -87,7 +87,7 @@ namespace ASP
                         }
                         catch (Exception ex)
                         {
-                            this.cD9XFOHjNp.WriteToFile(string.Format("{0}::CompareCurrentLogWithOldLogs::{1}", base.Name, ex.Message));
+                            this.oUtilities.WriteToFile(string.Format("{0}::CompareCurrentLogWithOldLogs::{1}", base.Name, ex.Message));
                         }
                     }
                 }
@@ -135,7 +135,7 @@ namespace ASP
             }
             catch (Exception ex2)
             {
-                this.cD9XFOHjNp.WriteToFile(string.Format("{0}::CompareCurrentLogWithOldLogs::{1}", base.Name, ex2.Message));
+                this.oUtilities.WriteToFile(string.Format("{0}::CompareCurrentLogWithOldLogs::{1}", base.Name, ex2.Message));
             }
             return dictionary;
         }
@@ -185,7 +185,7 @@ namespace ASP
         /// <summary>
         /// RegistryValueData reports the registry counters. An area not listed in the switch still
         /// updates the UI with zero count and level. Only None sends nothing. The host receives
-        /// progress only while bwRMwhok0Y is set.
+        /// progress only while bIsIntelliScan is set.
         /// </summary>
         private void ReportProgressEvent(cProgressArgs oCProgressArgs)
         {
@@ -224,7 +224,7 @@ namespace ASP
                     {
                         this.oScannerUI.UpdateScanAreaStatus(oCProgressArgs, totalFound, threatLevel);
                     });
-                    if (cGlobal.bwRMwhok0Y)
+                    if (cGlobal.bIsIntelliScan)
                     {
                         HomeClient.RpcSetStateInfo_(0u, HomeClient.RPC_STATES.RPC_STATE_SCANNING, HomeClient.EXIT_CODES.EXIT_CODE_OK, 0);
                         HomeClient.RpcSetProgress_(0u, 6, oCProgressArgs.CustomMessage, string.Empty, this.oScannerUI.TotalItemCount, 0, 0);
@@ -233,7 +233,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                this.cD9XFOHjNp.WriteToFile(string.Format("{0}::ReportProgressEvent::{1}", base.Name, ex.Message));
+                this.oUtilities.WriteToFile(string.Format("{0}::ReportProgressEvent::{1}", base.Name, ex.Message));
             }
         }
 
@@ -261,7 +261,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                this.cD9XFOHjNp.WriteToFile(string.Format("{0}::oCleanerUI_ReportCreateAllStatusEvent::{1}", base.Name, ex.Message));
+                this.oUtilities.WriteToFile(string.Format("{0}::oCleanerUI_ReportCreateAllStatusEvent::{1}", base.Name, ex.Message));
             }
         }
 
@@ -312,7 +312,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                this.cD9XFOHjNp.WriteToFile(string.Format("{0}::Progress_Show::{1}", base.Name, ex.Message));
+                this.oUtilities.WriteToFile(string.Format("{0}::Progress_Show::{1}", base.Name, ex.Message));
             }
         }
 
@@ -356,7 +356,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                this.cD9XFOHjNp.WriteToFile(string.Format("{0}::PanelDrag_OnMouseDown::{1}", base.Name, ex.Message));
+                this.oUtilities.WriteToFile(string.Format("{0}::PanelDrag_OnMouseDown::{1}", base.Name, ex.Message));
             }
         }
 
@@ -369,25 +369,25 @@ namespace ASP
                 {
                     return;
                 }
-                if(this.aiKXxSMGUK == null)
+                if(this.tmrLiveHelp == null)
                 {
-                    this.aiKXxSMGUK = new System.Timers.Timer();
-                    this.aiKXxSMGUK.Interval = 1000.0;
-                    this.aiKXxSMGUK.Elapsed += new ElapsedEventHandler(this.TimerElapsed);
+                    this.tmrLiveHelp = new System.Timers.Timer();
+                    this.tmrLiveHelp.Interval = 1000.0;
+                    this.tmrLiveHelp.Elapsed += new ElapsedEventHandler(this.TimerElapsed);
                 }
                 // The nag appears right of x = 480 only while the timer is stopped, so at most
                 // once a second. TimerElapsed just stops the timer again, and a mouse-down left of
                 // 480 hides the nag.
-                if(cGlobal.xGaMd8s3wd && e.X > 480 && !this.aiKXxSMGUK.Enabled)
+                if(cGlobal.xGaMd8s3wd && e.X > 480 && !this.tmrLiveHelp.Enabled)
                 {
                     this.ShowLiveSupportNag();
-                    this.aiKXxSMGUK.Start();
-                    this.aiKXxSMGUK.Enabled = true;
+                    this.tmrLiveHelp.Start();
+                    this.tmrLiveHelp.Enabled = true;
                 }
             }
             catch(Exception ex)
             {
-                this.cD9XFOHjNp.WriteToFile(string.Format("{0}::PanelDrag_OnMouseMove::{1}", base.Name, ex.Message));
+                this.oUtilities.WriteToFile(string.Format("{0}::PanelDrag_OnMouseMove::{1}", base.Name, ex.Message));
             }
         }
 
@@ -395,15 +395,15 @@ namespace ASP
         {
             try
             {
-                if (this.aiKXxSMGUK != null)
+                if (this.tmrLiveHelp != null)
                 {
-                    this.aiKXxSMGUK.Stop();
-                    this.aiKXxSMGUK.Enabled = false;
+                    this.tmrLiveHelp.Stop();
+                    this.tmrLiveHelp.Enabled = false;
                 }
             }
             catch (Exception ex)
             {
-                this.cD9XFOHjNp.WriteToFile(string.Format("{0}::tmrLiveHelp_Tick::{1}", base.Name, ex.Message));
+                this.oUtilities.WriteToFile(string.Format("{0}::tmrLiveHelp_Tick::{1}", base.Name, ex.Message));
             }
         }
 
@@ -414,9 +414,9 @@ namespace ASP
         public void InitializeTrayAnimation()
         {
             this.ri6X8GoR5i.Icon = new Icon(Resources.ASP, new Size(16, 16));
-            this.zWdXU8KMFJ = 1;
-            this.y7XXq6v7Xs.Interval = 300.0;
-            this.y7XXq6v7Xs.Elapsed += new ElapsedEventHandler(this.oTimer_Elapsed);
+            this.iTrayAnimationFrame = 1;
+            this.tmrTrayAnimation.Interval = 300.0;
+            this.tmrTrayAnimation.Elapsed += new ElapsedEventHandler(this.oTimer_Elapsed);
         }
 
         /// <summary>
@@ -425,28 +425,28 @@ namespace ASP
         /// </summary>
         private void oTimer_Elapsed(object sender, ElapsedEventArgs e)
         {
-            if (this.zWdXU8KMFJ == 1)
+            if (this.iTrayAnimationFrame == 1)
             {
                 this.ri6X8GoR5i.Icon = Resources._2;
-                this.zWdXU8KMFJ = 2;
+                this.iTrayAnimationFrame = 2;
                 return;
             }
-            if (this.zWdXU8KMFJ == 2)
+            if (this.iTrayAnimationFrame == 2)
             {
                 this.ri6X8GoR5i.Icon = Resources._3;
-                this.zWdXU8KMFJ = 3;
+                this.iTrayAnimationFrame = 3;
                 return;
             }
             this.ri6X8GoR5i.Icon = Resources._1;
-            this.zWdXU8KMFJ = 1;
+            this.iTrayAnimationFrame = 1;
         }
 
         public void StartTrayAnimation()
         {
             try
             {
-                // Does nothing while g4qMjSg8W4 is set. ShowWindow clears it.
-                if (!cGlobal.g4qMjSg8W4)
+                // Does nothing while StartHidden is set. ShowWindow clears it.
+                if (!cGlobal.StartHidden)
                 {
                     string text = cResourceManager.LoadString("IDS_UI_NOTIFYICON_OUTPUT_0x1022_IDS_NOTIFICATION_SCANNER_STARTED");
                     // Caps the text at 64 characters. A 70-character string becomes its first 61
@@ -457,15 +457,15 @@ namespace ASP
                     }
                     this.ShowNotifyIcon(3, cGlobal.GetProductNameFromDesc(), text, ToolTipIcon.Info);
                     // Resetting the counter makes the first tick show frame _2.
-                    this.zWdXU8KMFJ = 1;
+                    this.iTrayAnimationFrame = 1;
                     this.ri6X8GoR5i.Text = text;
                     this.ri6X8GoR5i.Visible = true;
-                    this.y7XXq6v7Xs.Enabled = true;
+                    this.tmrTrayAnimation.Enabled = true;
                 }
             }
             catch (Exception ex)
             {
-                this.cD9XFOHjNp.WriteToFile(string.Format("{0}::StartTrayAnimation::{1}", base.Name, ex.Message));
+                this.oUtilities.WriteToFile(string.Format("{0}::StartTrayAnimation::{1}", base.Name, ex.Message));
             }
         }
 
@@ -473,14 +473,14 @@ namespace ASP
         {
             try
             {
-                this.y7XXq6v7Xs.Enabled = false;
+                this.tmrTrayAnimation.Enabled = false;
                 // The tooltip text depends on whether the window was last hidden to tray.
                 this.ri6X8GoR5i.Text = (this.minimizedToTray ? cResourceManager.LoadString("IDS_UI_NOTIFYICON_CONTEXTMENU_FORMAT_0x100B_IDS_NOTIFICATION_OPEN_PRODUCTNAME_FORMAT") : cGlobal.GetProductNameFromDesc());
                 this.ri6X8GoR5i.Icon = new Icon(Resources.ASP, new Size(16, 16));
             }
             catch (Exception ex)
             {
-                this.cD9XFOHjNp.WriteToFile(string.Format("{0}::StopTrayAnimation::{1}", base.Name, ex.Message));
+                this.oUtilities.WriteToFile(string.Format("{0}::StopTrayAnimation::{1}", base.Name, ex.Message));
             }
         }
 
@@ -512,8 +512,8 @@ namespace ASP
                 {
                     if (e.CloseReason != CloseReason.WindowsShutDown && e.CloseReason != CloseReason.TaskManagerClosing)
                     {
-                        // While FT4Njmr8NW() is true, the close is refused with a message.
-                        // Y9X8xo9HAY takes priority over ifw8ItLq1q in choosing the text. Menu
+                        // While IsScanOpen() is true, the close is refused with a message.
+                        // IsScanRunning takes priority over bIsUpdateRunning in choosing the text. Menu
                         // item 2 stays disabled while the box is open.
                         if (cGlobal.IsScanOpen())
                         {
@@ -564,7 +564,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                this.cD9XFOHjNp.WriteToFile(string.Format("{0}::frmMain_FormClosing::{1}", base.Name, ex.Message));
+                this.oUtilities.WriteToFile(string.Format("{0}::frmMain_FormClosing::{1}", base.Name, ex.Message));
             }
         }
 
@@ -576,7 +576,7 @@ namespace ASP
         {
             try
             {
-                if (!cGlobal.g4qMjSg8W4)
+                if (!cGlobal.StartHidden)
                 {
                     this.minimizedToTray = true;
                     this.Hide();
@@ -587,7 +587,7 @@ namespace ASP
                 {
                     this.minimizedToTray = true;
                     this.Hide();
-                    // With g4qMjSg8W4 set, the icon is shown only when the first command-line
+                    // With StartHidden set, the icon is shown only when the first command-line
                     // parameter is "qs" in any case, and hidden only when there are no parameters.
                     // Any other first parameter leaves its visibility as it was.
                     if (this.COMMAND_LINE_PARAM.Count > 0)
@@ -605,14 +605,14 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                this.cD9XFOHjNp.WriteToFile(string.Format("{0}::MinimizeAppToTray::{1}", base.Name, ex.Message));
+                this.oUtilities.WriteToFile(string.Format("{0}::MinimizeAppToTray::{1}", base.Name, ex.Message));
             }
         }
 
         /// <summary>
         /// The Document check runs through webMainWindow.UIThread before anything else. When
         /// Document is null, no window is shown, and the host hears of a failed database update
-        /// only if lCXMyKoij1 has entries.
+        /// only if CommandLineArgs has entries.
         /// </summary>
         public void ShowWindow()
         {
@@ -642,7 +642,7 @@ namespace ASP
                         // Clearing these re-enables the balloons gated in ShowNotifyIcon and the
                         // animation gated in StartTrayAnimation.
                         cGlobal.fkiMXteSeZ = false;
-                        cGlobal.g4qMjSg8W4 = false;
+                        cGlobal.StartHidden = false;
                         base.ShowInTaskbar = true;
                         if (this.minimizedToTray || base.WindowState == FormWindowState.Minimized)
                         {
@@ -673,14 +673,14 @@ namespace ASP
                             this.ri6X8GoR5i.Text = cGlobal.GetProductNameFromDesc();
                             cWin32APIs.ShowToFront(base.Handle);
                         }
-                        this.htlX2OsdFf.Enabled = false;
+                        this.tmrCheckIfProcessIsRunning.Enabled = false;
                         Application.DoEvents();
                     }
                 }
             }
             catch (Exception ex)
             {
-                this.cD9XFOHjNp.WriteToFile(string.Format("{0}::ShowWindow::{1}", base.Name, ex.Message));
+                this.oUtilities.WriteToFile(string.Format("{0}::ShowWindow::{1}", base.Name, ex.Message));
             }
         }
 
@@ -712,7 +712,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                this.cD9XFOHjNp.WriteToFile(string.Format("{0}::ShowNotifyIcon::{1}", base.Name, ex.Message));
+                this.oUtilities.WriteToFile(string.Format("{0}::ShowNotifyIcon::{1}", base.Name, ex.Message));
             }
         }
 
@@ -724,7 +724,7 @@ namespace ASP
 
         /// <summary>
         /// FormClosing lets the close through only when Kdi8yZ0TvP is set, and here it is set only
-        /// when ExitOnClose is false. While Y9X8xo9HAY or ifw8ItLq1q is set, the window is shown
+        /// when ExitOnClose is false. While IsScanRunning or bIsUpdateRunning is set, the window is shown
         /// with a message instead of closing.
         /// </summary>
         private void ExitToolStripMenuItemClick(object sender, EventArgs e)
@@ -777,7 +777,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                this.cD9XFOHjNp.WriteToFile(string.Format("{0}::DoWorker::{1}", base.Name, ex.Message));
+                this.oUtilities.WriteToFile(string.Format("{0}::DoWorker::{1}", base.Name, ex.Message));
             }
         }
     }

@@ -41,7 +41,7 @@ namespace ASP
 
         private cResourceManager oResourceManager;
 
-        private CUtils cD9XFOHjNp;
+        private CUtils oUtilities;
         public frmShowTransDialog oShowProgressTrans;
         private cSQliteFunction oSQliteFunctions;
         public cSerializer oSerializer;
@@ -97,7 +97,7 @@ namespace ASP
         private System.ComponentModel.BackgroundWorker bgwInitialize;
         private TransparentLabel lblTitle;
         private TransparentLabel lblVersion;
-        private System.ComponentModel.BackgroundWorker yRAXnjdARS;
+        private System.ComponentModel.BackgroundWorker bgwUpdate;
         private System.ComponentModel.BackgroundWorker oDSXMYZkok;
         private System.ComponentModel.BackgroundWorker bgwQuarantine;
         private System.ComponentModel.BackgroundWorker bgwRestore;
@@ -105,7 +105,7 @@ namespace ASP
         private System.Windows.Forms.ContextMenuStrip contextMenuResult;
         private System.ComponentModel.BackgroundWorker bgwScheduler;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator1;
-        private System.ComponentModel.BackgroundWorker uKOX7d6Lg2;
+        private System.ComponentModel.BackgroundWorker bgwLiveUpdate;
         private System.ComponentModel.BackgroundWorker bgwStartupItems;
         private System.ComponentModel.BackgroundWorker h8KXvFSaG8;
         #endregion
@@ -156,7 +156,7 @@ namespace ASP
 
                 // A hidden start only suppresses showing when the page refuses unloading. The tray
                 // balloon then tells the user the program is running.
-                if (cGlobal.g4qMjSg8W4 && !bAllowUnloading)
+                if (cGlobal.StartHidden && !bAllowUnloading)
                 {
                     base.SetVisibleCore(false);
                     showBalloontip();
@@ -167,7 +167,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                cD9XFOHjNp.WriteToFile(string.Format(StringDecoder.Decode(321202048 ^ 322022736), this, ex.Message));
+                oUtilities.WriteToFile(string.Format(StringDecoder.Decode(321202048 ^ 322022736), this, ex.Message));
             }
         }
 
@@ -203,7 +203,7 @@ namespace ASP
 
         public frmMain()
         {
-            cD9XFOHjNp = new CUtils();
+            oUtilities = new CUtils();
             oSQliteFunctions = new cSQliteFunction();
             #region Initialize forms
             oShowProgressTrans = new frmShowTransDialog();
@@ -261,7 +261,7 @@ namespace ASP
 
                     if (cGlobal.CommandLineArgs.Contains(StringDecoder.Decode(316477908 ^ 315202282)))
                     {
-                        cGlobal.g4qMjSg8W4 = true;
+                        cGlobal.StartHidden = true;
                         ri6X8GoR5i.Visible = false;
                         m_bShowSplash = false;
                         // The network-check timer runs in hidden mode only when the launch did not
@@ -283,7 +283,7 @@ namespace ASP
                     {
                         COMMAND_LINE_PARAM = new List<string>(cGlobal.CommandLineArgs);
                         cGlobal.ContextMenuInvoked = true;
-                        cGlobal.g4qMjSg8W4 = true;
+                        cGlobal.StartHidden = true;
                         LAUNCHED_FROM_STARTUP = true;
                         ri6X8GoR5i.Visible = false;
 
@@ -465,7 +465,7 @@ namespace ASP
             }
             catch (Exception exp)
             {
-                cD9XFOHjNp.WriteToFile(string.Format(StringDecoder.Decode(-687134919 ^ -685789719), this, exp.Message));
+                oUtilities.WriteToFile(string.Format(StringDecoder.Decode(-687134919 ^ -685789719), this, exp.Message));
             }
             #endregion
         }
@@ -516,7 +516,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                cD9XFOHjNp.WriteToFile(string.Format(StringDecoder.Decode(-1280724119 ^ -1279444821), this, ex.Message));
+                oUtilities.WriteToFile(string.Format(StringDecoder.Decode(-1280724119 ^ -1279444821), this, ex.Message));
             }
         }
 
@@ -537,7 +537,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                cD9XFOHjNp.WriteToFile(string.Format(StringDecoder.Decode(unchecked(-1747081524 - 478245951) ^ 2068364959), this, ex.Message));
+                oUtilities.WriteToFile(string.Format(StringDecoder.Decode(unchecked(-1747081524 - 478245951) ^ 2068364959), this, ex.Message));
             }
         }
 
@@ -571,7 +571,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                cD9XFOHjNp.WriteToFile(string.Format(StringDecoder.Decode(~1849423229 ^ -1848604938), this, ex.Message));
+                oUtilities.WriteToFile(string.Format(StringDecoder.Decode(~1849423229 ^ -1848604938), this, ex.Message));
 
             }
         }
@@ -620,7 +620,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                cD9XFOHjNp.WriteToFile(string.Format(StringDecoder.Decode(-941119366 ^ -940366680), this, ex.Message));
+                oUtilities.WriteToFile(string.Format(StringDecoder.Decode(-941119366 ^ -940366680), this, ex.Message));
             }
         }
 
@@ -652,7 +652,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                cD9XFOHjNp.WriteToFile(string.Format(StringDecoder.Decode(-1604504848 ^ -1605779528), this, ex.Message));
+                oUtilities.WriteToFile(string.Format(StringDecoder.Decode(-1604504848 ^ -1605779528), this, ex.Message));
             }
         }
         /// <summary>
@@ -677,12 +677,12 @@ namespace ASP
                 }
                 else if (bResult < 0)
                 {
-                    cD9XFOHjNp.WriteToFile(string.Format(StringDecoder.Decode(2038901960 << 4 ^ -1738129034), this, bResult));
+                    oUtilities.WriteToFile(string.Format(StringDecoder.Decode(2038901960 << 4 ^ -1738129034), this, bResult));
                 }
             }
             catch (Exception exp)
             {
-                cD9XFOHjNp.WriteToFile(string.Format(StringDecoder.Decode(-419682219 << 5 ^ -544111390), this, exp.Message));
+                oUtilities.WriteToFile(string.Format(StringDecoder.Decode(-419682219 << 5 ^ -544111390), this, exp.Message));
             }
         }
 
@@ -699,7 +699,7 @@ namespace ASP
             }
             catch (Exception exp)
             {
-                cD9XFOHjNp.WriteToFile(string.Format(StringDecoder.Decode(-1430891025 ^ -1432167575), this, exp.Message));
+                oUtilities.WriteToFile(string.Format(StringDecoder.Decode(-1430891025 ^ -1432167575), this, exp.Message));
             }
         }
     }

@@ -80,7 +80,7 @@ namespace ASP
             }
             catch (Exception exception)
             {
-                this.cD9XFOHjNp.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(965088257 ^ 965918517), this.Name, exception.Message));
+                this.oUtilities.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(965088257 ^ 965918517), this.Name, exception.Message));
             }
         }
 
@@ -110,12 +110,12 @@ namespace ASP
         {
             try
             {
-                this.oFinishUI.UIThread(new Action(this.mOxjcXN7Nj));
+                this.oFinishUI.UIThread(new Action(this.ShowTrialFinishScreen));
                 Application.DoEvents();
             }
             catch (Exception exception)
             {
-                this.cD9XFOHjNp.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(972860915 ^ 971507315), this.Name, exception.Message));
+                this.oUtilities.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(972860915 ^ 971507315), this.Name, exception.Message));
             }
         }
 
@@ -124,12 +124,12 @@ namespace ASP
             try
             {
                 this.ShowScreen(2, 2);
-                this.oFinishUI.UIThread(new Action(this.J3kjGNcb5y));
+                this.oFinishUI.UIThread(new Action(this.ShowFinishCleanScreen));
                 Application.DoEvents();
             }
             catch (Exception exception)
             {
-                this.cD9XFOHjNp.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(627601655 ^ 628939639), this.Name, exception.Message));
+                this.oUtilities.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(627601655 ^ 628939639), this.Name, exception.Message));
             }
         }
 
@@ -137,11 +137,11 @@ namespace ASP
         {
             try
             {
-                this.oCleanerUI.clblCleanItem.UIThread(new Action(this.CLZjtesIFu));
-                this.oCleanerUI.clblCleanTitle.UIThread(new Action(this.obYjYVJuZw));
-                this.oCleanerUI.prgBarClean.UIThread(new Action(this.wPrjrC7mur));
-                this.oCleanerUI.prgBarClean.UIThread(new Action(this.Vbij5KQ4d7));
-                this.oCleanerUI.prgBarClean.UIThread(new Action(this.VfRjEjRqwU));
+                this.oCleanerUI.clblCleanItem.UIThread(new Action(this.SetCleanItemPleaseWait));
+                this.oCleanerUI.clblCleanTitle.UIThread(new Action(this.SetCleanTitleRestorePoint));
+                this.oCleanerUI.prgBarClean.UIThread(new Action(this.SetCleanProgressMinimum));
+                this.oCleanerUI.prgBarClean.UIThread(new Action(this.SetCleanProgressMaximum));
+                this.oCleanerUI.prgBarClean.UIThread(new Action(this.ResetCleanProgressValue));
                 if (ScanEngine.Core.cSysRestore.NeedSystemRestorePoint() && ScanEngine.Core.cSysRestore.SysRestoreAvailable())
                 {
                     long num;
@@ -150,7 +150,7 @@ namespace ASP
             }
             catch (Exception exception)
             {
-                this.cD9XFOHjNp.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(-845423360 ^ -846235966), this.Name, exception.Message));
+                this.oUtilities.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(-845423360 ^ -846235966), this.Name, exception.Message));
             }
         }
 
@@ -158,17 +158,17 @@ namespace ASP
         {
             try
             {
-                ScanEngine.cGlobal.v7IMMqdJvL = false;
+                ScanEngine.cGlobal.bIsPartialClean = false;
                 this.oShieldsUI.StopFileMon();
                 this.oShieldsUI.StopRegistryMonitor(true);
                 this.DiableEnableControls(true, 2);
-                this.UIThread(new Action(this.c6Sj9ysH13));
+                this.UIThread(new Action(this.ShowCleanerScreen));
                 this.CreateRestorePoint();
-                this.oScannerUI.UIThread(new Action(this.vsjjQKsoKr));
+                this.oScannerUI.UIThread(new Action(this.CleanAllFoundItems));
             }
             catch (Exception exception)
             {
-                this.cD9XFOHjNp.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(-1720622389 ^ -1721381183), this.Name, exception.Message));
+                this.oUtilities.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(-1720622389 ^ -1721381183), this.Name, exception.Message));
             }
         }
 
@@ -222,7 +222,7 @@ namespace ASP
             }
             catch (Exception exception)
             {
-                this.cD9XFOHjNp.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(1424673965 ^ 1425957117), this.Name, exception.Message));
+                this.oUtilities.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(1424673965 ^ 1425957117), this.Name, exception.Message));
             }
         }
 
@@ -230,18 +230,18 @@ namespace ASP
         {
             try
             {
-                ScanEngine.cGlobal.v7IMMqdJvL = true;
+                ScanEngine.cGlobal.bIsPartialClean = true;
                 this.oShieldsUI.StopFileMon();
                 this.oShieldsUI.StopRegistryMonitor(true);
                 this.DiableEnableControls(true, 2);
-                this.UIThread(new Action(this.dBPjPSp5ej));
+                this.UIThread(new Action(this.ShowCleanerScreenForPartialClean));
                 this.CreateRestorePoint();
                 Thread.Sleep(200);
-                this.oScannerUI.UIThread(new Action(this.KGXjmLHQbg));
+                this.oScannerUI.UIThread(new Action(this.CleanTrialAllowedItems));
             }
             catch (Exception exception)
             {
-                this.cD9XFOHjNp.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(-845423360 ^ -846237266), this.Name, exception.Message));
+                this.oUtilities.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(-845423360 ^ -846237266), this.Name, exception.Message));
             }
         }
 
@@ -259,7 +259,7 @@ namespace ASP
                     this.oShieldsUI.InitIEHomeMonitor();
                 }
                 this.DiableEnableControls(false, 2);
-                bool flag = ScanEngine.cGlobal.oZ0MpT313M && !ScanEngine.cGlobal.v7IMMqdJvL;
+                bool flag = ScanEngine.cGlobal.bRebootRequired && !ScanEngine.cGlobal.bIsPartialClean;
                 if ((this.oScannerUI.TotalItemCount > 0) && !flag)
                 {
                     this.LoadLastScanResults();
@@ -285,7 +285,7 @@ namespace ASP
             }
             catch (Exception exception)
             {
-                this.cD9XFOHjNp.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(-419682219 << 5 ^ -544102492), this.Name, exception.Message));
+                this.oUtilities.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(-419682219 << 5 ^ -544102492), this.Name, exception.Message));
             }
         }
         
@@ -297,43 +297,43 @@ namespace ASP
         private void ScanEngine_ScanCompleted(bool completed)
         {
             this.SetAllCounts();
-            int iFixCount = this.oScannerUI.oScanEngine.DFinalResultList.Sum<KeyValuePair<string, List<ScanEngine.Core.cFoundItems>>>(j.Nbp3qQRMap ?? (j.Nbp3qQRMap = new Func<KeyValuePair<string, List<ScanEngine.Core.cFoundItems>>, int>(j.sjGeSALVjy.NrieBTWaTw)));
+            int iFixCount = this.oScannerUI.oScanEngine.DFinalResultList.Sum<KeyValuePair<string, List<ScanEngine.Core.cFoundItems>>>(j.FixedCountSelector ?? (j.FixedCountSelector = new Func<KeyValuePair<string, List<ScanEngine.Core.cFoundItems>>, int>(j.Instance.CountQuarantined)));
             if (string.IsNullOrEmpty(this.m_CurrentLogName))
             {
                 this.m_CurrentLogName = tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(-1430891025 ^ -1432160099) + DateTime.Now.ToString(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(109831030 ^ 111103496));
             }
             this.oSerializer.SerializeToXML<string, List<ScanEngine.Core.cFoundItems>>(this.oScannerUI.oScanEngine.DFinalResultList, this.m_CurrentLogName);
             ScanEngine.cGlobal.oScanSettings.SaveLastScanLogDetails(this.m_CurrentLogName, this.oScannerUI.TotalItemCount, iFixCount, true, (this.oScannerUI.TotalItemCount > 0) ? this.oScannerUI.TotalThreatLevel : 0, this.oScannerUI.oScanEngine.FileScanCount, this.oScannerUI.TimeElapsed);
-            if (ScanEngine.cGlobal.oZ0MpT313M && !ScanEngine.cGlobal.v7IMMqdJvL)
+            if (ScanEngine.cGlobal.bRebootRequired && !ScanEngine.cGlobal.bIsPartialClean)
             {
                 ab shutdownPrompt = new ab();
-                shutdownPrompt.EZ2f4W3h82 = this;
-                shutdownPrompt.xeSfZZmVDN = DialogResult.Cancel;
-                this.UIThread(new Action(shutdownPrompt.gwNf0JFnj5));
-                if (shutdownPrompt.xeSfZZmVDN == DialogResult.Yes)
+                shutdownPrompt.oOwner = this;
+                shutdownPrompt.eAnswer = DialogResult.Cancel;
+                this.UIThread(new Action(shutdownPrompt.AskForRestart));
+                if (shutdownPrompt.eAnswer == DialogResult.Yes)
                 {
-                    this.cD9XFOHjNp.WriteToFile(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(94925626 ^ 96263838));
-                    this.cD9XFOHjNp.SystemShutDown(6);
+                    this.oUtilities.WriteToFile(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(94925626 ^ 96263838));
+                    this.oUtilities.SystemShutDown(6);
                 }
                 else
                 {
-                    ScanEngine.cGlobal.oZ0MpT313M = false;
+                    ScanEngine.cGlobal.bRebootRequired = false;
                 }
             }
-            else if (ScanEngine.cGlobal.hlrM817dKC)
+            else if (ScanEngine.cGlobal.bLogOffRequired)
             {
                 ac restartPrompt = new ac();
-                restartPrompt.wwgfgxmGpL = this;
-                restartPrompt.rrEf7U9in5 = DialogResult.Cancel;
-                this.UIThread(new Action(restartPrompt.Ot1fV6A3bJ));
-                if (restartPrompt.rrEf7U9in5 == DialogResult.Yes)
+                restartPrompt.oOwner = this;
+                restartPrompt.eAnswer = DialogResult.Cancel;
+                this.UIThread(new Action(restartPrompt.AskForLogOff));
+                if (restartPrompt.eAnswer == DialogResult.Yes)
                 {
-                    this.cD9XFOHjNp.WriteToFile(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(901384715 ^ 900638659));
-                    this.cD9XFOHjNp.SystemShutDown(4);
+                    this.oUtilities.WriteToFile(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(901384715 ^ 900638659));
+                    this.oUtilities.SystemShutDown(4);
                 }
                 else
                 {
-                    ScanEngine.cGlobal.hlrM817dKC = false;
+                    ScanEngine.cGlobal.bLogOffRequired = false;
                 }
             }
             this.UpdateUI(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(533012207 ^ 533836571), completed);

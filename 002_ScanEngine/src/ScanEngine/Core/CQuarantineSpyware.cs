@@ -180,7 +180,7 @@ namespace ScanEngine.Core
             get
             {
                 // An empty location falls back to the global default on first read.
-                if (string.IsNullOrEmpty(_quarantineLocation)) _quarantineLocation = cGlobal.pvZ86E3Ci1;
+                if (string.IsNullOrEmpty(_quarantineLocation)) _quarantineLocation = cGlobal.DefaultQuarantineFolder;
                 return _quarantineLocation;
             }
             set => _quarantineLocation = value;
@@ -309,7 +309,7 @@ namespace ScanEngine.Core
                     var nTotalQuarantinedItems = 0;
                     // The pending-reboot flag is cleared at the start of a run. Any step below
                     // that schedules a boot-time delete sets it again.
-                    cGlobal.oZ0MpT313M = false;
+                    cGlobal.bRebootRequired = false;
 
                     var bError = false;
                     // The master ids must be loaded, and the qBackUp table filled, before any item
@@ -526,9 +526,9 @@ namespace ScanEngine.Core
                                         var bActionAdded = _nativeDelete.AddFileToNativeDelete(item.SpywareName, fileName,
                                             cNativeDelete.eNativeDeleteType.NATIVE_ENTRY_FILE,
                                             cNativeDelete.eNativeDeleteAction.NATIVE_ACTION_DELETE);
-                                        if (!cGlobal.oZ0MpT313M)
+                                        if (!cGlobal.bRebootRequired)
                                             if (bActionAdded)
-                                                cGlobal.oZ0MpT313M = bActionAdded;
+                                                cGlobal.bRebootRequired = bActionAdded;
                                     }
                             }
                         }
@@ -557,9 +557,9 @@ namespace ScanEngine.Core
                         var bActionAdded = _nativeDelete.AddFileToNativeDelete(item.SpywareName, item.Value_1,
                             cNativeDelete.eNativeDeleteType.NATIVE_ENTRY_FOLDER,
                             cNativeDelete.eNativeDeleteAction.NATIVE_ACTION_DELETE);
-                        if (!cGlobal.oZ0MpT313M)
+                        if (!cGlobal.bRebootRequired)
                             if (bActionAdded)
-                                cGlobal.oZ0MpT313M = bActionAdded;
+                                cGlobal.bRebootRequired = bActionAdded;
                     }
             }
             catch (Exception exception)
@@ -610,7 +610,7 @@ namespace ScanEngine.Core
                     oItem.Value_2, DateTime.Now.ToString("yyyyMMddHHmmssfff"),
                     _random.Next(), ".qbk");
                 var sBackupFilePath = Path.Combine(_quarantineCurrentLocation, sMd5HashCode);
-                var sCompressedFilePath = _quarantineCurrentLocation + cGlobal.D0a8BoHhNG;
+                var sCompressedFilePath = _quarantineCurrentLocation + cGlobal.QuarantineArchiveExtension;
                 // Folders get no backup file. A row with an empty new name records the location
                 // for restore, and the folder is queued for deletion at the end of the run.
                 if (oItem.FoundType == cEnums.eDbType.Folders)
@@ -684,9 +684,9 @@ namespace ScanEngine.Core
                                         _utils.WriteToFile(string.Format(
                                             "cQuarantineSpyware.InsertSelectedItemsInQuarantine.Failed.to.copy.file",
                                             this, oItem.Value_1, ex.Message));
-                                    if (!cGlobal.oZ0MpT313M)
+                                    if (!cGlobal.bRebootRequired)
                                         if (bReplyReturned)
-                                            cGlobal.oZ0MpT313M = bReplyReturned;
+                                            cGlobal.bRebootRequired = bReplyReturned;
                                 }
                             }
                             finally
@@ -777,7 +777,7 @@ namespace ScanEngine.Core
                     oItem.Value_2, DateTime.Now.ToString("yyyyMMddHHmmssfff"),
                     _random.Next(), ".qbk");
                 var sBackupFilePath = Path.Combine(_quarantineCurrentLocation, sMd5HashCode);
-                var sCompressedFilePath = _quarantineCurrentLocation + cGlobal.D0a8BoHhNG;
+                var sCompressedFilePath = _quarantineCurrentLocation + cGlobal.QuarantineArchiveExtension;
 
                 if (oItem.FoundType == cEnums.eDbType.Folders)
                     _foldersToDelete.Add(oItem);
@@ -979,7 +979,7 @@ namespace ScanEngine.Core
                     if (File.Exists(sFullRegistryPath))
                     {
                         InsertQItemInDB(nHashCode,
-                            _quarantineCurrentLocation + cGlobal.D0a8BoHhNG,
+                            _quarantineCurrentLocation + cGlobal.QuarantineArchiveExtension,
                             sRegistryFilePath,
                             sFullRegistryPath,
                             oItem.FoundType);
@@ -1069,8 +1069,8 @@ namespace ScanEngine.Core
                                 "cQuarantineSpyware.DeleteQurantineRegistryAfterBackup.Error.removing.keypair" +
                                 "cQuarantineSpyware.DeleteQurantineRegistryAfterBackup.Error.removing.keypair.eEexStrng",
                                 keyPair.Key, ex.Message, keyPair.Value));
-                        else if (!cGlobal.oZ0MpT313M)
-                            cGlobal.oZ0MpT313M = true;
+                        else if (!cGlobal.bRebootRequired)
+                            cGlobal.bRebootRequired = true;
                     }
                     catch (Exception ex)
                     {
@@ -1084,8 +1084,8 @@ namespace ScanEngine.Core
                                 "cQuarantineSpyware.DeleteQurantineRegistryAfterBackup.Error.removing.keypair" +
                                 "cQuarantineSpyware.DeleteQurantineRegistryAfterBackup.Error.removing.keypair.eEexStrng",
                                 keyPair.Key, ex.Message, keyPair.Value));
-                        else if (!cGlobal.oZ0MpT313M)
-                            cGlobal.oZ0MpT313M = true;
+                        else if (!cGlobal.bRebootRequired)
+                            cGlobal.bRebootRequired = true;
                     }
                 }
 
@@ -1136,8 +1136,8 @@ namespace ScanEngine.Core
                                 "cQuarantineSpyware.DeleteQurantineRegistryAfterBackup.Error.deleting.regKeypair" +
                                 "cQuarantineSpyware.DeleteQurantineRegistryAfterBackup.Error.deleting.regKeypair.eEexStrng",
                                 key, ex.Message));
-                        else if (!cGlobal.oZ0MpT313M)
-                            cGlobal.oZ0MpT313M = true;
+                        else if (!cGlobal.bRebootRequired)
+                            cGlobal.bRebootRequired = true;
                     }
                     catch (Exception ex)
                     {
@@ -1151,8 +1151,8 @@ namespace ScanEngine.Core
                                 "cQuarantineSpyware.DeleteQurantineRegistryAfterBackup.Error.deleting.regKeypair" +
                                 "cQuarantineSpyware.DeleteQurantineRegistryAfterBackup.Error.deleting.regKeypair.eEexStrng",
                                 key, ex.Message));
-                        else if (!cGlobal.oZ0MpT313M)
-                            cGlobal.oZ0MpT313M = true;
+                        else if (!cGlobal.bRebootRequired)
+                            cGlobal.bRebootRequired = true;
                     }
                 }
 
@@ -1235,11 +1235,11 @@ namespace ScanEngine.Core
 
                             // A restart requirement takes priority. The log-off flag is only
                             // raised when no restart is already pending.
-                            if (!cGlobal.oZ0MpT313M && item.RebootType == cEnums.eRestartType.Restart)
-                                cGlobal.oZ0MpT313M = true;
-                            if (!cGlobal.hlrM817dKC && !cGlobal.oZ0MpT313M &&
+                            if (!cGlobal.bRebootRequired && item.RebootType == cEnums.eRestartType.Restart)
+                                cGlobal.bRebootRequired = true;
+                            if (!cGlobal.bLogOffRequired && !cGlobal.bRebootRequired &&
                                 item.RebootType == cEnums.eRestartType.LogOff)
-                                cGlobal.hlrM817dKC = true;
+                                cGlobal.bLogOffRequired = true;
                         }
                         else
                         {
@@ -1448,8 +1448,8 @@ namespace ScanEngine.Core
                                     "cQuarantineSpyware.DeleteQurantineRegistryAfterBackup.Error.removing.keypair" +
                                     "cQuarantineSpyware.DeleteQurantineRegistryAfterBackup.Error.removing.keypair.eEexStrng",
                                     keyPair.Key, ex.Message));
-                            else if (!cGlobal.oZ0MpT313M)
-                                cGlobal.oZ0MpT313M = true;
+                            else if (!cGlobal.bRebootRequired)
+                                cGlobal.bRebootRequired = true;
                         }
                     }
                     catch (Exception ex)
@@ -1464,8 +1464,8 @@ namespace ScanEngine.Core
                                 "cQuarantineSpyware.DeleteQurantineRegistryAfterBackup.Error.removing.keypair" +
                                 "cQuarantineSpyware.DeleteQurantineRegistryAfterBackup.Error.removing.keypair.eEexStrng",
                                 keyPair.Key, ex.Message));
-                        else if (!cGlobal.oZ0MpT313M)
-                            cGlobal.oZ0MpT313M = true;
+                        else if (!cGlobal.bRebootRequired)
+                            cGlobal.bRebootRequired = true;
                     }
                 }
 
@@ -1530,11 +1530,11 @@ namespace ScanEngine.Core
                                 oDeskTopIcon.ShowHideIcons(false);
                             }
 
-                            if (!cGlobal.oZ0MpT313M && item.RebootType == cEnums.eRestartType.Restart)
-                                cGlobal.oZ0MpT313M = true;
-                            if (!cGlobal.hlrM817dKC && !cGlobal.oZ0MpT313M &&
+                            if (!cGlobal.bRebootRequired && item.RebootType == cEnums.eRestartType.Restart)
+                                cGlobal.bRebootRequired = true;
+                            if (!cGlobal.bLogOffRequired && !cGlobal.bRebootRequired &&
                                 item.RebootType == cEnums.eRestartType.LogOff)
-                                cGlobal.hlrM817dKC = true;
+                                cGlobal.bLogOffRequired = true;
                         }
                         else
                         {
@@ -1785,7 +1785,7 @@ namespace ScanEngine.Core
             // an archive named after it.
             var oDirs = Directory.GetDirectories(_quarantineLocation);
             foreach (var qZipDir in oDirs)
-                _zip.CreateArchive($"{qZipDir}{cGlobal.D0a8BoHhNG}",
+                _zip.CreateArchive($"{qZipDir}{cGlobal.QuarantineArchiveExtension}",
                     qZipDir);
             return true;
         }
@@ -1803,7 +1803,7 @@ namespace ScanEngine.Core
                 var sFilePath = Path.Combine(_quarantineLocation, sSpywareName);
                 // The lowest compression level is used for each threat's archive.
                 _zip.Compressionlevel = CompressionLevel.Lowest;
-                return _zip.CreateArchive(sFilePath + cGlobal.D0a8BoHhNG, sFilePath,
+                return _zip.CreateArchive(sFilePath + cGlobal.QuarantineArchiveExtension, sFilePath,
                     true);
             }
             catch (Exception ex)

@@ -17,7 +17,7 @@ namespace ScanEngine.Core
 		public bool CheckCompatibilty()
 		{
 			bool result = true;
-			if (!File.Exists(cGlobal.Aoept75FPM()))
+			if (!File.Exists(cGlobal.GetAsulaunchExecutableFilePath()))
 			{
 				result = false;
 			}
@@ -51,7 +51,7 @@ namespace ScanEngine.Core
 					RegistryKey registryKey = Registry.LocalMachine.OpenSubKey(string.Format(EMTsF2yiTkU(774385564 ^ 775833370), array[i]), true);
 					if (registryKey != null)
 					{
-						if (!Convert.ToString(registryKey.GetValue(string.Empty, string.Empty)).ToLower().Contains(cGlobal.Aoept75FPM().ToLower()))
+						if (!Convert.ToString(registryKey.GetValue(string.Empty, string.Empty)).ToLower().Contains(cGlobal.GetAsulaunchExecutableFilePath().ToLower()))
 						{
 							result = false;
 							registryKey.Close();
@@ -93,7 +93,7 @@ namespace ScanEngine.Core
 			}
 			try
 			{
-				if (File.Exists(cGlobal.Aoept75FPM()))
+				if (File.Exists(cGlobal.GetAsulaunchExecutableFilePath()))
 				{
 					for (int i = 0; i < array.Length; i++)
 					{
@@ -149,7 +149,7 @@ namespace ScanEngine.Core
 								registryKey2.SetValue(EMTsF2yiTkU(-2097149043 ^ -2095685251), registryKey2.GetValue(EMTsF2yiTkU(unchecked(-1641426846 - -2138110035) ^ 495755899), string.Empty));
 								registryKey2.DeleteValue(EMTsF2yiTkU(unchecked(1493040758 + -1578862481) ^ -84665301));
 							}
-							registryKey2.SetValue(string.Empty, cGlobal.Aoept75FPM() + EMTsF2yiTkU(1799332851 ^ 1797900521));
+							registryKey2.SetValue(string.Empty, cGlobal.GetAsulaunchExecutableFilePath() + EMTsF2yiTkU(1799332851 ^ 1797900521));
 							registryKey2.Close();
 						}
 					}

@@ -19,7 +19,7 @@ namespace ScanEngine.Core
         /// the containing archive when the file came from one, otherwise empty. Returns false on
         /// exclusion, on a whitelisted publisher, on no match and on any exception.
         /// </summary>
-        private bool Y7PtA6snrR(string sFilePathFix, ref cFoundItems sFoundItems, out ulong SigValue, out cEnums.eDbType DbType,
+        private bool IsFileFound(string sFilePathFix, ref cFoundItems sFoundItems, out ulong SigValue, out cEnums.eDbType DbType,
             string sExactFilePathFix, out cMalwareInfo<ulong> sMalwareName, bool IsYaraScanEnable = false)
         {
             string DisplayValue = string.Empty;
@@ -101,7 +101,7 @@ namespace ScanEngine.Core
                         // falls through to the location check below.
                         if (objScanDll.SignatureType == ScanDll.eSignatureType.CrcBySignature)
                         {
-                            sMalwareName = SearchInGenericCollection<ulong>(objScanDll.Md5Signature, ref acKtZ4FOFE);
+                            sMalwareName = SearchInGenericCollection<ulong>(objScanDll.Md5Signature, ref hashMd5);
 
                             if (sMalwareName != null)
                             {
@@ -158,7 +158,7 @@ namespace ScanEngine.Core
                         }
                         else if (objScanDll.SignatureType == ScanDll.eSignatureType.CrcBySignatureLocation)
                         {
-                            sMalwareName = SearchInGenericCollection<ulong>((ulong)objScanDll.Signature, ref hEwt4u6XVv);
+                            sMalwareName = SearchInGenericCollection<ulong>((ulong)objScanDll.Signature, ref hashFileSignature);
 
                             if (sMalwareName != null)
                             {
@@ -238,7 +238,7 @@ namespace ScanEngine.Core
                         // path still costs a hash but is never looked up.
                         if (!string.IsNullOrEmpty(Value_2_Hashcode))
                         {
-                            sMalwareName = SearchInGenericCollection<ulong>(HashCode, ref a2gt03k3sC);
+                            sMalwareName = SearchInGenericCollection<ulong>(HashCode, ref hashFilePaths);
 
                             if (sMalwareName != null)
                             {
@@ -428,7 +428,7 @@ namespace ScanEngine.Core
                         {
                             MD5Value = cGlobal.getUnmanagedFileCrc(MD5Hash);
 
-                            sMalwareName = SearchInGenericCollection<ulong>(MD5Value, ref acKtZ4FOFE);
+                            sMalwareName = SearchInGenericCollection<ulong>(MD5Value, ref hashMd5);
 
                             if (sMalwareName != null)
                             {
@@ -457,7 +457,7 @@ namespace ScanEngine.Core
                                 {
                                     FileSign = cGlobal.getUnmanagedFileCrc(FileSignHash);
 
-                                    sMalwareName = SearchInGenericCollection<ulong>(FileSign, ref hEwt4u6XVv);
+                                    sMalwareName = SearchInGenericCollection<ulong>(FileSign, ref hashFileSignature);
 
                                     if (sMalwareName != null)
                                     {
@@ -488,7 +488,7 @@ namespace ScanEngine.Core
 
                 if (!string.IsNullOrEmpty(Value_2_Hashcode))
                 {
-                    sMalwareName = SearchInGenericCollection<ulong>(HashCode, ref a2gt03k3sC);
+                    sMalwareName = SearchInGenericCollection<ulong>(HashCode, ref hashFilePaths);
 
                     if (sMalwareName != null)
                     {
@@ -605,12 +605,12 @@ namespace ScanEngine.Core
 
                 // The temporary stores are this scan's result sets.
                 cGlobal.TempCookies = dicCookies_FoundItems;
-                cGlobal.TempFilePathFix = RCdteNHQIj;
-                cGlobal.TempMD5 = idIt5g5gqO;
-                cGlobal.TempFilePaths = VSGtEOBfmU;
-                cGlobal.TempFolders = Is5tQnNvjY;
-                cGlobal.TempFileSig = SL7t9soeWi;
-                cGlobal.TempRegKeys = O5Xtm8N9fh;
+                cGlobal.TempFilePathFix = dicFilePathFix_FoundItems;
+                cGlobal.TempMD5 = dicMd5_FoundItems;
+                cGlobal.TempFilePaths = dicFilePaths_FoundItems;
+                cGlobal.TempFolders = dicFolders_FoundItems;
+                cGlobal.TempFileSig = dicFileSignature_FoundItems;
+                cGlobal.TempRegKeys = dicRegistry_FoundItems;
 
                 cLoadDatabase.LoadResultSetArray<string>(ref cGlobal.TempCookies, cEnums.eDbType.Cookies);
                 cLoadDatabase.LoadResultSetArray<string>(ref cGlobal.TempFilePathFix, cEnums.eDbType.FilePathFIX);

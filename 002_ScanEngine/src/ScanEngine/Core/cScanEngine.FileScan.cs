@@ -22,7 +22,7 @@ namespace ScanEngine.Core
       {
         foreach (FileInfo oFileInfo in oDir.GetFiles())
         {
-          if (this.rPtYeGQnEX)
+          if (this.m_AbortScan)
             return;
           // xPattern is matched against the lower-cased name, so it must be lower case. Files it
           // matches are neither checked nor counted.
@@ -38,33 +38,33 @@ namespace ScanEngine.Core
             // "site". With only a dot it is the text after it. With only a bracket it is the text
             // up to and including the "[". With neither it is the whole name.
             string xCookie = !(iDotIndex != -1 & iBracketIndex != -1) ? (!(iDotIndex != -1) ? (!(iBracketIndex != -1) ? sCookieName : sCookieName.Substring(0, iBracketIndex + 1)) : sCookieName.Substring(iDotIndex + 1)) : sCookieName.Substring(iDotIndex + 1, iBracketIndex - (iDotIndex + 1));
-            cMalwareInfo<string> oMalwareInfo = this.SearchInGenericCollection<string>(xCookie, ref this.qpyt7rYHrF);
+            cMalwareInfo<string> oMalwareInfo = this.SearchInGenericCollection<string>(xCookie, ref this.hashCookies);
             if (oMalwareInfo != null)
             {
               cFoundItems oCFoundItems = new cFoundItems();
               oCFoundItems.FoundType = cEnums.eDbType.Cookies;
               oCFoundItems.FoundArea = cEnums.eScanArea.Cookies;
               oCFoundItems.Value_1 = oFileInfo.FullName;
-              oCFoundItems.Value_2 = this.E6WtJopk28.getMD5(oFileInfo.FullName);
+              oCFoundItems.Value_2 = this.objCoreUtils.getMD5(oFileInfo.FullName);
               // The encrypted cookie name, not the file path, is the result key.
-              string xKey = this.E6WtJopk28.EncryptString(xCookie);
+              string xKey = this.objCoreUtils.EncryptString(xCookie);
               this.GetSpywareDetails(oMalwareInfo.NId, ref oCFoundItems);
               // Skipped items are never recorded. Counters and the callback move only when the add
               // succeeds.
               if (oCFoundItems.ActionPerformed != cEnums.eActionType.Skipped && this.AddFoundItemsInGenericArray<string>(ref this.dicCookies_FoundItems, xKey, oCFoundItems))
               {
-                ++this.t3qtRPaZvw;
+                ++this._iCountItem;
                 ++this._iCookiesInfectionCount;
-                if (this.PdiYJW4Jgx != null)
-                  this.PdiYJW4Jgx(this._iCookiesInfectionCount, ref oCFoundItems, xKey);
+                if (this.m_delCookieInfectionFound != null)
+                  this.m_delCookieInfectionFound(this._iCookiesInfectionCount, ref oCFoundItems, xKey);
               }
               oCFoundItems = null;
             }
-            ++this.i8WtW5BMvt;
-            ++this.iMIYlmtOG6.Progress;
+            ++this._iFileCount;
+            ++this.objScanProgressArgs.Progress;
             // Reports on every second file, with the file count of this folder only, which
             // re-reads the directory.
-            if (this.iMIYlmtOG6.Progress % 2 == 0)
+            if (this.objScanProgressArgs.Progress % 2 == 0)
               this.ExposeDelegateProperties(oFileInfo.FullName, false, oFileInfo.FullName, cEnums.eScanArea.Cookies, oDir.GetFiles().Length);
             xCookieValue = null;
             sCookieName = null;
@@ -79,7 +79,7 @@ namespace ScanEngine.Core
       }
       catch (Exception ex)
       {
-        this.E6WtJopk28.WriteToFile("cScanEngine.ScanPath :\nError:" + ex.Message);
+        this.objCoreUtils.WriteToFile("cScanEngine.ScanPath :\nError:" + ex.Message);
       }
     }
 
@@ -94,7 +94,7 @@ namespace ScanEngine.Core
       }
       catch (Exception ex)
       {
-        this.E6WtJopk28.WriteToFile("cScanEngine.SearchInGenericCollection:\nError:" + ex.Message);
+        this.objCoreUtils.WriteToFile("cScanEngine.SearchInGenericCollection:\nError:" + ex.Message);
       }
       return cMalwareInfo;
     }
@@ -126,47 +126,47 @@ namespace ScanEngine.Core
       }
       if (oFoundItems.ActionPerformed == cEnums.eActionType.Skipped)
         return oAlreadyAddedItem;
-      // When cGlobal.w5f8Rsjkow is set, a path already present in any RCdteNHQIj list
+      // When cGlobal.w5f8Rsjkow is set, a path already present in any dicFilePathFix_FoundItems list
       // (case-insensitive) is not recorded again.
-      if (cGlobal.w5f8Rsjkow && this.RCdteNHQIj != null && this.RCdteNHQIj.Count<KeyValuePair<string, List<cFoundItems>>>(oRegistryItem => oRegistryItem.Value.Exists(oItem => string.Compare(oItem.Value_1, oFoundItems.Value_1, true) == 0)) > 0)
+      if (cGlobal.w5f8Rsjkow && this.dicFilePathFix_FoundItems != null && this.dicFilePathFix_FoundItems.Count<KeyValuePair<string, List<cFoundItems>>>(oRegistryItem => oRegistryItem.Value.Exists(oItem => string.Compare(oItem.Value_1, oFoundItems.Value_1, true) == 0)) > 0)
         return oAlreadyAddedItem;
       // The containment check must run before any add, so a file under an already detected folder
       // is never recorded. In that case the covering folder item is returned.
       if (!this.CheckDuplicateFileInFolderResults(oFoundItems, outCrc64, oFindItemTpe, out oAlreadyAddedItem))
         return oAlreadyAddedItem;
       if (oFindItemTpe.Equals(cEnums.eDbType.Md5))
-        bAdded = this.AddFoundItemsInGenericArray<ulong>(ref this.idIt5g5gqO, outCrc64, oFoundItems);
+        bAdded = this.AddFoundItemsInGenericArray<ulong>(ref this.dicMd5_FoundItems, outCrc64, oFoundItems);
       else if (oFindItemTpe.Equals(cEnums.eDbType.FilePaths))
-        bAdded = this.AddFoundItemsInGenericArray<ulong>(ref this.VSGtEOBfmU, outCrc64, oFoundItems);
+        bAdded = this.AddFoundItemsInGenericArray<ulong>(ref this.dicFilePaths_FoundItems, outCrc64, oFoundItems);
       else if (oFindItemTpe.Equals(cEnums.eDbType.FileSignature))
-        bAdded = this.AddFoundItemsInGenericArray<ulong>(ref this.SL7t9soeWi, outCrc64, oFoundItems);
+        bAdded = this.AddFoundItemsInGenericArray<ulong>(ref this.dicFileSignature_FoundItems, outCrc64, oFoundItems);
       else if (oFindItemTpe.Equals(cEnums.eDbType.Folders))
       {
         // A newly recorded folder then strips every file already recorded beneath it from the
         // three file result sets.
-        bAdded = this.AddFoundItemsInGenericArray<ulong>(ref this.Is5tQnNvjY, outCrc64, oFoundItems);
+        bAdded = this.AddFoundItemsInGenericArray<ulong>(ref this.dicFolders_FoundItems, outCrc64, oFoundItems);
         if (bAdded)
           bAdded = this.RemoveDuplicateFile_While_FolderResults(oFoundItems, outCrc64);
       }
       // This is a separate "if", not part of the chain above. YARA hits share the Md5 result set,
       // keyed by outCrc64.
       if (oFindItemTpe.Equals(cEnums.eDbType.YARARuleSet))
-        bAdded = this.AddFoundItemsInGenericArray<ulong>(ref this.idIt5g5gqO, outCrc64, oFoundItems);
+        bAdded = this.AddFoundItemsInGenericArray<ulong>(ref this.dicMd5_FoundItems, outCrc64, oFoundItems);
       if (bAdded)
       {
-        ++this.t3qtRPaZvw;
+        ++this._iCountItem;
         // Only Memory and FileSystem hits raise a callback. Other areas only raise the total.
         if (eFoundArea == cEnums.eScanArea.Memory)
         {
           ++this._iMemoryInfectionCount;
-          if (this.jnuY8jQB5M != null)
-            this.jnuY8jQB5M(this._iMemoryInfectionCount, ref oFoundItems, outCrc64);
+          if (this.m_delMemoryInfectionFound != null)
+            this.m_delMemoryInfectionFound(this._iMemoryInfectionCount, ref oFoundItems, outCrc64);
         }
         else if (eFoundArea == cEnums.eScanArea.FileSystem)
         {
           ++this._iFileInfectionCount;
-          if (this.NLvYNjJlAb != null)
-            this.NLvYNjJlAb(this._iFileInfectionCount, ref oFoundItems, outCrc64);
+          if (this.m_delFileInfectionFound != null)
+            this.m_delFileInfectionFound(this._iFileInfectionCount, ref oFoundItems, outCrc64);
         }
       }
       return oAlreadyAddedItem;
@@ -182,16 +182,16 @@ namespace ScanEngine.Core
         Func<string, string, bool> IsFileInFolder = (sFilePath, sFolderPath) => !string.IsNullOrEmpty(sFilePath) && !string.IsNullOrEmpty(sFolderPath) && sFilePath.StartsWith(sFolderPath, StringComparison.OrdinalIgnoreCase);
         // ToDictionary replaces each set with a new instance. Keys whose lists become empty are
         // kept with empty lists.
-        if (this.VSGtEOBfmU != null)
-          this.VSGtEOBfmU = this.VSGtEOBfmU.ToDictionary<KeyValuePair<ulong, List<cFoundItems>>, ulong, List<cFoundItems>>(oPair => oPair.Key, oPair => oPair.Value.Where(oItem => !IsFileInFolder(oItem.Value_1, oFoundItems.Value_1)).ToList());
-        if (this.idIt5g5gqO != null)
-          this.idIt5g5gqO = this.idIt5g5gqO.ToDictionary<KeyValuePair<ulong, List<cFoundItems>>, ulong, List<cFoundItems>>(oPair => oPair.Key, oPair => oPair.Value.Where(oItem => !IsFileInFolder(oItem.Value_1, oFoundItems.Value_1)).ToList());
-        if (this.SL7t9soeWi != null)
-          this.SL7t9soeWi = this.SL7t9soeWi.ToDictionary<KeyValuePair<ulong, List<cFoundItems>>, ulong, List<cFoundItems>>(oPair => oPair.Key, oPair => oPair.Value.Where(oItem => !IsFileInFolder(oItem.Value_1, oFoundItems.Value_1)).ToList());
+        if (this.dicFilePaths_FoundItems != null)
+          this.dicFilePaths_FoundItems = this.dicFilePaths_FoundItems.ToDictionary<KeyValuePair<ulong, List<cFoundItems>>, ulong, List<cFoundItems>>(oPair => oPair.Key, oPair => oPair.Value.Where(oItem => !IsFileInFolder(oItem.Value_1, oFoundItems.Value_1)).ToList());
+        if (this.dicMd5_FoundItems != null)
+          this.dicMd5_FoundItems = this.dicMd5_FoundItems.ToDictionary<KeyValuePair<ulong, List<cFoundItems>>, ulong, List<cFoundItems>>(oPair => oPair.Key, oPair => oPair.Value.Where(oItem => !IsFileInFolder(oItem.Value_1, oFoundItems.Value_1)).ToList());
+        if (this.dicFileSignature_FoundItems != null)
+          this.dicFileSignature_FoundItems = this.dicFileSignature_FoundItems.ToDictionary<KeyValuePair<ulong, List<cFoundItems>>, ulong, List<cFoundItems>>(oPair => oPair.Key, oPair => oPair.Value.Where(oItem => !IsFileInFolder(oItem.Value_1, oFoundItems.Value_1)).ToList());
       }
       catch (Exception ex)
       {
-        this.E6WtJopk28.WriteToFile("cScanEngine.RemoveDuplicateFile_While_FolderResults :\nError:" + ex.Message);
+        this.objCoreUtils.WriteToFile("cScanEngine.RemoveDuplicateFile_While_FolderResults :\nError:" + ex.Message);
       }
       return bAddFile;
     }
@@ -213,11 +213,11 @@ namespace ScanEngine.Core
           case cEnums.eDbType.FilePaths:
           case cEnums.eDbType.FileSignature:
           case cEnums.eDbType.Md5:
-            if (this.Is5tQnNvjY != null)
+            if (this.dicFolders_FoundItems != null)
             {
               // Takes the first recorded folder whose path is a case-insensitive prefix of this
               // item's path.
-              oAlreadyAddedItem = this.Is5tQnNvjY.Values.SelectMany<List<cFoundItems>, cFoundItems>(oList => oList).FirstOrDefault<cFoundItems>(oItem => !string.IsNullOrEmpty(oItem.Value_1) && !string.IsNullOrEmpty(oFoundItems.Value_1) && oFoundItems.Value_1.StartsWith(oItem.Value_1, StringComparison.OrdinalIgnoreCase));
+              oAlreadyAddedItem = this.dicFolders_FoundItems.Values.SelectMany<List<cFoundItems>, cFoundItems>(oList => oList).FirstOrDefault<cFoundItems>(oItem => !string.IsNullOrEmpty(oItem.Value_1) && !string.IsNullOrEmpty(oFoundItems.Value_1) && oFoundItems.Value_1.StartsWith(oItem.Value_1, StringComparison.OrdinalIgnoreCase));
               flag = oAlreadyAddedItem == null;
               break;
             }
@@ -226,7 +226,7 @@ namespace ScanEngine.Core
       }
       catch (Exception ex)
       {
-        this.E6WtJopk28.WriteToFile("cScanEngine.CheckDuplicateFileInFolderResults :\nError:" + ex.Message);
+        this.objCoreUtils.WriteToFile("cScanEngine.CheckDuplicateFileInFolderResults :\nError:" + ex.Message);
       }
       return flag;
     }
@@ -238,11 +238,11 @@ namespace ScanEngine.Core
     {
       try
       {
-        // Polls every 200 ms while paused. The rPtYeGQnEX check comes after, so a paused scan
+        // Polls every 200 ms while paused. The m_AbortScan check comes after, so a paused scan
         // stops only once resumed.
         while (this.PauseScan)
           Thread.Sleep(200);
-        if (this.rPtYeGQnEX)
+        if (this.m_AbortScan)
           return;
         try
         {
@@ -253,32 +253,32 @@ namespace ScanEngine.Core
         }
         catch (Exception ex)
         {
-          this.E6WtJopk28.WriteToFile(string.Format("cScanEngine.ScanFile(2) :\nError In:{0}\nError:{1}\nFileName:{2}", this, ex.Message, sFile));
+          this.objCoreUtils.WriteToFile(string.Format("cScanEngine.ScanFile(2) :\nError In:{0}\nError:{1}\nFileName:{2}", this, ex.Message, sFile));
           return;
         }
-        // When TxKrAVPbsG is set, names must match it. Names matching gSfruAXMlJ are always
+        // When m_ExtentionIncluded is set, names must match it. Names matching m_ExtentionExcluded are always
         // skipped.
-        if (!string.IsNullOrEmpty(this.TxKrAVPbsG) && !Regex.IsMatch(sFile.Name, this.TxKrAVPbsG, RegexOptions.IgnoreCase))
+        if (!string.IsNullOrEmpty(this.m_ExtentionIncluded) && !Regex.IsMatch(sFile.Name, this.m_ExtentionIncluded, RegexOptions.IgnoreCase))
           return;
-        if (!string.IsNullOrEmpty(this.gSfruAXMlJ))
+        if (!string.IsNullOrEmpty(this.m_ExtentionExcluded))
         {
-          if (Regex.IsMatch(sFile.Name, this.gSfruAXMlJ, RegexOptions.IgnoreCase))
+          if (Regex.IsMatch(sFile.Name, this.m_ExtentionExcluded, RegexOptions.IgnoreCase))
             return;
         }
         if (this.AllowScanCompressedFiles || cGlobal.oCustomScanOptions.ScanType == cEnums.eScanType.ContextMenuScan)
         {
-          // A matching name is handed to fYXtwyB75J with the outermost path. For a top-level file
+          // A matching name is handed to HandleCompressedFiles with the outermost path. For a top-level file
           // that path is the file itself. The file is still scanned directly below.
-          if (Regex.IsMatch(sFile.Name, cGlobal.Hmo8dDWmsv, RegexOptions.IgnoreCase))
+          if (Regex.IsMatch(sFile.Name, cGlobal.CompressedFilePattern, RegexOptions.IgnoreCase))
           {
             if (string.IsNullOrEmpty(PathIfFileIsCompressed))
-              this.fYXtwyB75J(sFile.FullName, sFile.FullName);
+              this.HandleCompressedFiles(sFile.FullName, sFile.FullName);
             else
-              this.fYXtwyB75J(sFile.FullName, PathIfFileIsCompressed);
+              this.HandleCompressedFiles(sFile.FullName, PathIfFileIsCompressed);
           }
         }
         // Counted even when the file no longer exists.
-        ++this.i8WtW5BMvt;
+        ++this._iFileCount;
         ulong CrcOut = 0;
         cFoundItems oFoundItems = new cFoundItems();
         cMalwareInfo<ulong> oMalwareInfo1 = (cMalwareInfo<ulong>) null;
@@ -286,14 +286,14 @@ namespace ScanEngine.Core
         {
           cEnums.eDbType oDbType;
           // The shortcut target is resolved only when the file itself is not detected and
-          // tb74BIy7y9 accepts it.
-          if (this.Y7PtA6snrR(sFile.FullName, ref oFoundItems, out CrcOut, out oDbType, PathIfFileIsCompressed, out oMalwareInfo1, bPerformYaraScan))
+          // cGlobal.IsValidLNKFile accepts it.
+          if (this.IsFileFound(sFile.FullName, ref oFoundItems, out CrcOut, out oDbType, PathIfFileIsCompressed, out oMalwareInfo1, bPerformYaraScan))
           {
             this.ProcessFoundItem<ulong>(oFoundItems, CrcOut, oDbType, cEnums.eScanArea.FileSystem, oMalwareInfo1);
           }
           else if (cGlobal.IsValidLNKFile(sFile.FullName))
           {
-            string TargetFileFromShortcut = this.E6WtJopk28.GetShortcutTargetFile(sFile.FullName);
+            string TargetFileFromShortcut = this.objCoreUtils.GetShortcutTargetFile(sFile.FullName);
             if (!string.IsNullOrEmpty(TargetFileFromShortcut))
             {
               // A missing or network target ends the call early, skipping the progress report and
@@ -304,7 +304,7 @@ namespace ScanEngine.Core
               cFoundItems oTargetFoundItems = new cFoundItems();
               cEnums.eDbType oDbType1;
               cMalwareInfo<ulong> oMalwareInfo2 = (cMalwareInfo<ulong>) null;
-              if (this.Y7PtA6snrR(TargetFileFromShortcut, ref oTargetFoundItems, out CrcOut1, out oDbType1, PathIfFileIsCompressed, out oMalwareInfo2, bPerformYaraScan))
+              if (this.IsFileFound(TargetFileFromShortcut, ref oTargetFoundItems, out CrcOut1, out oDbType1, PathIfFileIsCompressed, out oMalwareInfo2, bPerformYaraScan))
               {
                 cFoundItems oAlreadyAddedItem = null;
                 oAlreadyAddedItem = this.ProcessFoundItem<ulong>(oTargetFoundItems, CrcOut1, oDbType1, cEnums.eScanArea.FileSystem, oMalwareInfo2);
@@ -324,7 +324,7 @@ namespace ScanEngine.Core
                       // This must lower-case and validate the path before hashing its
                       // Encoding.Default bytes, or the same path yields a different CRC64.
                       string input = oFoundItems.Value_1.ToLower();
-                      this.q59tNaC2Mx.ValidateFilePath(ref input);
+                      this.objFileCacheManager.ValidateFilePath(ref input);
                       byte[] numArray = Encoding.Default.GetBytes(input);
                       CrcOut1 = Crc64New.Compute(0UL, numArray);
                       numArray = (byte[]) null;
@@ -355,17 +355,17 @@ namespace ScanEngine.Core
         }
         // Every 125th counted file raises a progress report and every 500th forces a collection.
         // The counter is also advanced by the cookie scan.
-        if (this.i8WtW5BMvt % 125 == 0 && this.DSqYFihPEi != null)
+        if (this._iFileCount % 125 == 0 && this.m_delScaningProgress != null)
         {
-          if (this.iMIYlmtOG6 == null)
-            this.iMIYlmtOG6 = new cProgressArgs();
-          this.iMIYlmtOG6.CustomMessage = string.IsNullOrEmpty(PathIfFileIsCompressed) ? sFile.FullName : PathIfFileIsCompressed;
-          this.iMIYlmtOG6.PrintOnNewLine = false;
-          this.iMIYlmtOG6.ScanItem = string.IsNullOrEmpty(PathIfFileIsCompressed) ? sFile.FullName : PathIfFileIsCompressed;
-          this.iMIYlmtOG6.ScanArea = cEnums.eScanArea.FileSystem;
-          this.DSqYFihPEi(this.iMIYlmtOG6);
+          if (this.objScanProgressArgs == null)
+            this.objScanProgressArgs = new cProgressArgs();
+          this.objScanProgressArgs.CustomMessage = string.IsNullOrEmpty(PathIfFileIsCompressed) ? sFile.FullName : PathIfFileIsCompressed;
+          this.objScanProgressArgs.PrintOnNewLine = false;
+          this.objScanProgressArgs.ScanItem = string.IsNullOrEmpty(PathIfFileIsCompressed) ? sFile.FullName : PathIfFileIsCompressed;
+          this.objScanProgressArgs.ScanArea = cEnums.eScanArea.FileSystem;
+          this.m_delScaningProgress(this.objScanProgressArgs);
         }
-        if (this.i8WtW5BMvt % 500 == 0)
+        if (this._iFileCount % 500 == 0)
           GC.Collect();
         oFoundItems = null;
       }
@@ -387,13 +387,13 @@ namespace ScanEngine.Core
             cFoundItems oFoundItems = new cFoundItems();
             cEnums.eDbType oFindItemTpe;
             cMalwareInfo<ulong> oMalwareInfo = (cMalwareInfo<ulong>) null;
-            if (this.Y7PtA6snrR(sFile.FullName, ref oFoundItems, out outCrc64, out oFindItemTpe, PathIfFileIsCompressed, out oMalwareInfo, bPerformYaraScan))
+            if (this.IsFileFound(sFile.FullName, ref oFoundItems, out outCrc64, out oFindItemTpe, PathIfFileIsCompressed, out oMalwareInfo, bPerformYaraScan))
               this.ProcessFoundItem<ulong>(oFoundItems, outCrc64, oFindItemTpe, cEnums.eScanArea.FileSystem, oMalwareInfo);
           }
         }
         catch (Exception ex)
         {
-          this.E6WtJopk28.WriteToFile("cScanEngine.ScanFile(3) :\nError:" + ex.Message);
+          this.objCoreUtils.WriteToFile("cScanEngine.ScanFile(3) :\nError:" + ex.Message);
         }
         finally
         {
@@ -405,14 +405,14 @@ namespace ScanEngine.Core
             }
             catch (Exception ex)
             {
-              this.E6WtJopk28.WriteToFile("cScanEngine.ScanFile(4) :\nError:" + ex.Message);
+              this.objCoreUtils.WriteToFile("cScanEngine.ScanFile(4) :\nError:" + ex.Message);
             }
           }
         }
       }
       catch (Exception ex)
       {
-        this.E6WtJopk28.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(1514291531 >> 6 ^ 25158857), (object) this, (object) ex.Message, (object) sFile.Name));
+        this.objCoreUtils.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(1514291531 >> 6 ^ 25158857), (object) this, (object) ex.Message, (object) sFile.Name));
       }
     }
 
@@ -425,10 +425,10 @@ namespace ScanEngine.Core
         string sYaraRulesPath = Path.Combine(Path.GetDirectoryName(Assembly.GetEntryAssembly().Location), tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(-216454540 ^ -217070500));
         // A missing folder is only logged. GetFiles then throws and the method returns null.
         if (!Directory.Exists(sYaraRulesPath))
-          this.E6WtJopk28.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(701963193 ^ 700577273), (object) this, (object) tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(unchecked(-974033792 + -1458546046) ^ 1863788938)));
+          this.objCoreUtils.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(701963193 ^ 700577273), (object) this, (object) tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(unchecked(-974033792 + -1458546046) ^ 1863788938)));
         string[] strArray = Directory.GetFiles(sYaraRulesPath);
         if (strArray == null)
-          this.E6WtJopk28.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(unchecked(-974033792 + -1458546046) ^ 1863788866), (object) this, (object) tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(859119163 + -204953382 ^ 652945875)));
+          this.objCoreUtils.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(unchecked(-974033792 + -1458546046) ^ 1863788866), (object) this, (object) tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(859119163 + -204953382 ^ 652945875)));
         // Every file in the folder joins one rule set; any exception leaves the cache null.
         foreach (string sRuleFile in strArray)
           compiler.AddRuleFile(sRuleFile);
@@ -436,7 +436,7 @@ namespace ScanEngine.Core
       }
       catch (Exception ex)
       {
-        this.E6WtJopk28.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(1799332851 ^ 1797868979), (object) this, (object) ex.Message));
+        this.objCoreUtils.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(1799332851 ^ 1797868979), (object) this, (object) ex.Message));
       }
       return obj;
     }
@@ -452,7 +452,7 @@ namespace ScanEngine.Core
       }
       catch (Exception ex)
       {
-        this.E6WtJopk28.WriteToFile("cScanEngine.Reverse :\nError:" + ex.Message);
+        this.objCoreUtils.WriteToFile("cScanEngine.Reverse :\nError:" + ex.Message);
       }
       return string.Empty;
     }
@@ -483,7 +483,7 @@ namespace ScanEngine.Core
       }
       catch (Exception ex)
       {
-        this.E6WtJopk28.WriteToFile("cScanEngine.DecryptString :\nError:" + ex.Message);
+        this.objCoreUtils.WriteToFile("cScanEngine.DecryptString :\nError:" + ex.Message);
       }
       return string.Empty;
     }
@@ -507,7 +507,7 @@ namespace ScanEngine.Core
       }
       catch (Exception ex)
       {
-        this.E6WtJopk28.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(1424673965 ^ 1425810335), (object) this, (object) ex.Message));
+        this.objCoreUtils.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(1424673965 ^ 1425810335), (object) this, (object) ex.Message));
       }
       return obj;
     }
@@ -530,7 +530,7 @@ namespace ScanEngine.Core
       }
       catch (Exception ex)
       {
-        this.E6WtJopk28.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(1514291531 >> 6 ^ 25159311), (object) ex.Message));
+        this.objCoreUtils.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(1514291531 >> 6 ^ 25159311), (object) ex.Message));
       }
       return (byte[]) null;
     }
@@ -543,13 +543,13 @@ namespace ScanEngine.Core
         // are compiled once.
         if (!cGlobal.bIsWindows7SP1OrAbove)
           return;
-        this.RTgrq1VETA = new YaraContext();
-        if (this.UtbrIxfIQY == null)
-          this.UtbrIxfIQY = this.CreateYARARulesCache_NEW();
+        this.objYaraContext = new YaraContext();
+        if (this.objYaraRules == null)
+          this.objYaraRules = this.CreateYARARulesCache_NEW();
       }
       catch (Exception ex)
       {
-        this.E6WtJopk28.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(-455600160 ^ -456198056), (object) this, (object) ex.Message));
+        this.objCoreUtils.WriteToFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(-455600160 ^ -456198056), (object) this, (object) ex.Message));
       }
     }
 
@@ -572,13 +572,13 @@ namespace ScanEngine.Core
           {
             Scanner scanner = new Scanner();
             List<cScanEngine.YRuleMatched> yruleMatchedList = new List<cScanEngine.YRuleMatched>();
-            Rules rules = (Rules) this.UtbrIxfIQY;
+            Rules rules = (Rules) this.objYaraRules;
             // Rules are compiled lazily. If they are still null, the scan throws, which is logged,
             // and false is returned.
             if (rules == null)
             {
               this.InitializeYARA();
-              rules = (Rules) this.UtbrIxfIQY;
+              rules = (Rules) this.objYaraRules;
             }
             scanResultList = scanner.ScanFile(sYaraScanFile, rules, ScanFlags.Fast);
             if (scanResultList != null && scanResultList.Count > 0)
@@ -606,20 +606,20 @@ namespace ScanEngine.Core
                 oFoundItems.DisplayValue = oFoundItems.PackedType == cEnums.ePackedType.CompressedZip ? OriginalFilePath : yruleMatchedList[0].RuleName;
                 oFoundItems.SpywareName = yruleMatchedList[0].RuleTag[0] + tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(unchecked(445381435 - -586692149) ^ 1033027964);
                 oFoundItems.FoundType = cEnums.eDbType.YARARuleSet;
-                oFoundItems.Value_4 = this.E6WtJopk28.getMD5(sYaraScanFile);
+                oFoundItems.Value_4 = this.objCoreUtils.getMD5(sYaraScanFile);
                 if (Convert.ToString(cGlobal.GetUserAppdataRegistryValue(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(unchecked(-974033792 + -1458546046) ^ 1863792404), tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(~-1298494791 ^ 1299289482))) == tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(-455600160 ^ -455598934))
-                  this.E6WtJopk28.WriteToYARAFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(514275997 ^ 514968255), (object) sYaraScanFile, (object) yruleMatchedList[0].RuleTag[0], (object) yruleMatchedList[0].RuleName));
+                  this.objCoreUtils.WriteToYARAFile(string.Format(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(514275997 ^ 514968255), (object) sYaraScanFile, (object) yruleMatchedList[0].RuleTag[0], (object) yruleMatchedList[0].RuleName));
                 GC.Collect();
               }
             }
           }
           catch (AccessViolationException ex)
           {
-            this.E6WtJopk28.WriteToFile(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(~1849423229 ^ -1848444350) + ex.Message);
+            this.objCoreUtils.WriteToFile(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(~1849423229 ^ -1848444350) + ex.Message);
           }
           catch (Exception ex)
           {
-            this.E6WtJopk28.WriteToFile(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(1899684579 ^ 722704386 ^ 1514113955) + ex.Message);
+            this.objCoreUtils.WriteToFile(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(1899684579 ^ 722704386 ^ 1514113955) + ex.Message);
           }
         }
         finally
@@ -631,7 +631,7 @@ namespace ScanEngine.Core
       }
       catch (Exception ex)
       {
-        this.E6WtJopk28.WriteToFile(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(533012207 ^ 533983073) + ex.Message);
+        this.objCoreUtils.WriteToFile(tA7qwUslzkitiuWyOJPg.TymwSmslSMd6Q0j7dyqe.EMTsF2yiTkU(533012207 ^ 533983073) + ex.Message);
       }
       return flag;
     }
@@ -679,7 +679,7 @@ namespace ScanEngine.Core
       }
       catch (Exception ex)
       {
-        this.E6WtJopk28.WriteToFile("cScanEngine.CheckIfScannedPathIsYARAPath :\nError:" + ex.Message);
+        this.objCoreUtils.WriteToFile("cScanEngine.CheckIfScannedPathIsYARAPath :\nError:" + ex.Message);
       }
       // flag never becomes true; true is only returned directly on a match.
       return flag;

@@ -13,36 +13,36 @@ namespace ScanEngine.Core
         /// </summary>
         public cScanEngine()
         {
-            FoYtkxWuns = new cLoadDatabase();
-            E6WtJopk28 = new ScanEngine.Utils.CUtils();
-            q59tNaC2Mx = new ScanEngine.Utils.cFileCacheManager();
-            BWNtp7sQQx = new ScanEngine.Utils.cXceedZip();
-            Y1gt8Gq7sa = new ScanEngine.Utils.cUnrarWrapper();
-            RCntMED264 = new ScanEngine.Utils.cSerializer();
-            QCWtK7Qrwm = new DuD9vN78xDoUTlkMQoy.HxreVi7po2RCv5aoxIf();
-            ckCtOqKeOw = new cQuarantineSpyware();
-            YZLtvM40QQ = new ScanEngine.Data.cSQliteFunction();
-            QdCtn2k4fo = new LZ4cohVPsvVBQ64e1JV.YvHD3mVQcAfSor664aw();
+            objLoadDB = new cLoadDatabase();
+            objCoreUtils = new ScanEngine.Utils.CUtils();
+            objFileCacheManager = new ScanEngine.Utils.cFileCacheManager();
+            objXceedZip = new ScanEngine.Utils.cXceedZip();
+            objUnrarWrapper = new ScanEngine.Utils.cUnrarWrapper();
+            objSerializer = new ScanEngine.Utils.cSerializer();
+            objSpywareUtilities = new DuD9vN78xDoUTlkMQoy.HxreVi7po2RCv5aoxIf();
+            objSpywareQuarantine = new cQuarantineSpyware();
+            objSqliteConnection = new ScanEngine.Data.cSQliteFunction();
+            objRegAutoRun = new LZ4cohVPsvVBQ64e1JV.YvHD3mVQcAfSor664aw();
 
-            idIt5g5gqO = new Dictionary<ulong, List<cFoundItems>>();
-            VSGtEOBfmU = new Dictionary<ulong, List<cFoundItems>>();
-            SL7t9soeWi = new Dictionary<ulong, List<cFoundItems>>();
-            Is5tQnNvjY = new Dictionary<ulong, List<cFoundItems>>();
+            dicMd5_FoundItems = new Dictionary<ulong, List<cFoundItems>>();
+            dicFilePaths_FoundItems = new Dictionary<ulong, List<cFoundItems>>();
+            dicFileSignature_FoundItems = new Dictionary<ulong, List<cFoundItems>>();
+            dicFolders_FoundItems = new Dictionary<ulong, List<cFoundItems>>();
             dicCookies_FoundItems = new Dictionary<string, List<cFoundItems>>();
-            O5Xtm8N9fh = new Dictionary<string, List<cFoundItems>>();
-            RCdteNHQIj = new Dictionary<string, List<cFoundItems>>();
+            dicRegistry_FoundItems = new Dictionary<string, List<cFoundItems>>();
+            dicFilePathFix_FoundItems = new Dictionary<string, List<cFoundItems>>();
             ItemsFound = new Dictionary<string, List<cFoundItems>>();
 
             // These defaults are set outside the try, so the fields are never null even if the
             // setup below fails.
-            cRKYLPirmv = string.Empty;
+            sArchivePassword = string.Empty;
             m_ScanType = cEnums.eScanType.DeepScan;
-            TxKrAVPbsG = string.Empty;
-            gSfruAXMlJ = string.Empty;
-            hVxrDGMkRq = string.Empty;
-            iWqr2snpUn = new List<string>();
-            Q4GraVY45d = new List<string>();
-            bAYrx66K1h = new List<string>();
+            m_ExtentionIncluded = string.Empty;
+            m_ExtentionExcluded = string.Empty;
+            m_QuarantineDeleteItemName = string.Empty;
+            alDefaultExclusionFiles = new List<string>();
+            alDefaultExclusionDirs = new List<string>();
+            m_QuickScanDirectoryList = new List<string>();
             oFoundItemsByName = new Dictionary<string, cSkippedFilePath>();
 
             try
@@ -52,46 +52,46 @@ namespace ScanEngine.Core
                 // and insertion order. Code using these fields must work with either type.
                 if (cGlobal.LoadConfiguration.Equals(cEnums.eLoadConfiguration.BEST_APPLICATION_PERFORMANCE))
                 {
-                    a2gt03k3sC = new HashSet<cMalwareInfo<ulong>>();
-                    acKtZ4FOFE = new HashSet<cMalwareInfo<ulong>>();
-                    hEwt4u6XVv = new HashSet<cMalwareInfo<ulong>>();
-                    yk4tVSaaMJ = new HashSet<cMalwareInfo<ulong>>();
-                    qpyt7rYHrF = new HashSet<cMalwareInfo<string>>();
+                    hashFilePaths = new HashSet<cMalwareInfo<ulong>>();
+                    hashMd5 = new HashSet<cMalwareInfo<ulong>>();
+                    hashFileSignature = new HashSet<cMalwareInfo<ulong>>();
+                    hashFolders = new HashSet<cMalwareInfo<ulong>>();
+                    hashCookies = new HashSet<cMalwareInfo<string>>();
                     hashRegistry = new HashSet<cMalwareInfo<string>>();
                 }
                 else
                 {
-                    a2gt03k3sC = new List<cMalwareInfo<ulong>>();
-                    acKtZ4FOFE = new List<cMalwareInfo<ulong>>();
-                    hEwt4u6XVv = new List<cMalwareInfo<ulong>>();
-                    yk4tVSaaMJ = new List<cMalwareInfo<ulong>>();
-                    qpyt7rYHrF = new List<cMalwareInfo<string>>();
+                    hashFilePaths = new List<cMalwareInfo<ulong>>();
+                    hashMd5 = new List<cMalwareInfo<ulong>>();
+                    hashFileSignature = new List<cMalwareInfo<ulong>>();
+                    hashFolders = new List<cMalwareInfo<ulong>>();
+                    hashCookies = new List<cMalwareInfo<string>>();
                     hashRegistry = new List<cMalwareInfo<string>>();
                 }
 
-                ckCtOqKeOw.oAskForConfirmationEvent += AskForConfirmationEventHandler;
-                ckCtOqKeOw.oShowQuarantineProgressEvent += ShowQuarantineProgressEventHandler;
-                ckCtOqKeOw.oShowQuarantineProgressFinishedEvent += ShowQuarantineProgressFinishedEventHandler;
-                ckCtOqKeOw.oShowQuarantineRestoreInitEvent += ShowQuarantineRestoreInitEventHandler;
-                ckCtOqKeOw.oShowQuarantineRestoreProgressEvent += ShowQuarantineRestoreProgressEventHandler;
-                ckCtOqKeOw.oShowQuarantineRestoreFinishedEvent += ShowQuarantineRestoreFinishedEventHandler;
-                ckCtOqKeOw.oShowQuarantineDeleteInitEvent += ShowQuarantineDeleteInitEventHandler;
-                ckCtOqKeOw.oShowQuarantineDeleteProgressEvent += ShowQuarantineDeleteProgressEventHandler;
-                ckCtOqKeOw.oShowQuarantineDeleteFinishedEvent += ShowQuarantineDeleteFinishedEventHandler;
-                ckCtOqKeOw.oAskForCompressedDelConfirmationEvent += AskForCompressedDelConfirmationEventHandler;
+                objSpywareQuarantine.oAskForConfirmationEvent += AskForConfirmationEventHandler;
+                objSpywareQuarantine.oShowQuarantineProgressEvent += ShowQuarantineProgressEventHandler;
+                objSpywareQuarantine.oShowQuarantineProgressFinishedEvent += ShowQuarantineProgressFinishedEventHandler;
+                objSpywareQuarantine.oShowQuarantineRestoreInitEvent += ShowQuarantineRestoreInitEventHandler;
+                objSpywareQuarantine.oShowQuarantineRestoreProgressEvent += ShowQuarantineRestoreProgressEventHandler;
+                objSpywareQuarantine.oShowQuarantineRestoreFinishedEvent += ShowQuarantineRestoreFinishedEventHandler;
+                objSpywareQuarantine.oShowQuarantineDeleteInitEvent += ShowQuarantineDeleteInitEventHandler;
+                objSpywareQuarantine.oShowQuarantineDeleteProgressEvent += ShowQuarantineDeleteProgressEventHandler;
+                objSpywareQuarantine.oShowQuarantineDeleteFinishedEvent += ShowQuarantineDeleteFinishedEventHandler;
+                objSpywareQuarantine.oAskForCompressedDelConfirmationEvent += AskForCompressedDelConfirmationEventHandler;
 
-                cRKYLPirmv = Properties.constResources.SUPPORT_FOLDER2;
-                QdCtn2k4fo.LmU7Tr3Ly4(ReceiveRegistryDetails);
+                sArchivePassword = Properties.constResources.SUPPORT_FOLDER2;
+                objRegAutoRun.SetSettingFoundHandler(ReceiveRegistryDetails);
 
-                E6WtJopk28.FillDefaultExclusionDirectoryList(ref Q4GraVY45d);
-                E6WtJopk28.FillDefaultExclusionFileList(ref iWqr2snpUn);
-                E6WtJopk28.FillDefaultQuickScanDirectoryList(ref bAYrx66K1h);
+                objCoreUtils.FillDefaultExclusionDirectoryList(ref alDefaultExclusionDirs);
+                objCoreUtils.FillDefaultExclusionFileList(ref alDefaultExclusionFiles);
+                objCoreUtils.FillDefaultQuickScanDirectoryList(ref m_QuickScanDirectoryList);
 
                 // Sorting must come after the fill calls, because the lists are passed by ref and
                 // the fill methods may replace them.
-                Q4GraVY45d.Sort();
-                iWqr2snpUn.Sort();
-                bAYrx66K1h.Sort();
+                alDefaultExclusionDirs.Sort();
+                alDefaultExclusionFiles.Sort();
+                m_QuickScanDirectoryList.Sort();
                 
             }
             catch (Exception e)
@@ -99,7 +99,7 @@ namespace ScanEngine.Core
                 // Any exception inside the try is logged and swallowed, so the constructor still
                 // returns. The steps after the failing one are skipped, which can leave handlers
                 // unwired, the support folder empty and the lists unsorted.
-                E6WtJopk28.WriteToFile(Properties.constResources.EXCEPTION_CATCH_CTOR + e.Message);
+                objCoreUtils.WriteToFile(Properties.constResources.EXCEPTION_CATCH_CTOR + e.Message);
             }
 
         }

@@ -36,7 +36,7 @@ namespace ScanEngine.Core
             }
             catch (Exception ex)
             {
-                E6WtJopk28.WriteToFile(String.Format(@"Exception in Function::IsValidParam. sParam:{0} sShortPattern:{1} sLongPattern:{2}. Exception:{3}", this, sParam, sShortPattern, sLongPattern, ex.Message));
+                objCoreUtils.WriteToFile(String.Format(@"Exception in Function::IsValidParam. sParam:{0} sShortPattern:{1} sLongPattern:{2}. Exception:{3}", this, sParam, sShortPattern, sLongPattern, ex.Message));
             }
             // An invalid regular expression in a pattern is logged, and the result is false.
             return false;
@@ -49,32 +49,32 @@ namespace ScanEngine.Core
 
                 // This is set true only when an archive was unpacked in this call. It is then
                 // handed to every DeserializeData call that loads a database.
-                LP9YmJ9aC7 = false;
+                m_DatabaseNew = false;
                 string databaseArchivePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TS.archive");
-                string databasePath = E6WtJopk28.GetDatabasePath();
-                if (iMIYlmtOG6 == null)
-                    iMIYlmtOG6 = new cProgressArgs();
+                string databasePath = objCoreUtils.GetDatabasePath();
+                if (objScanProgressArgs == null)
+                    objScanProgressArgs = new cProgressArgs();
 
-                iMIYlmtOG6.CustomMessage = cResourceManager.LoadString("cstrUnpackingDatabase");
-                iMIYlmtOG6.PrintOnNewLine = true;
-                iMIYlmtOG6.StartTime = DateTime.Now;
+                objScanProgressArgs.CustomMessage = cResourceManager.LoadString("cstrUnpackingDatabase");
+                objScanProgressArgs.PrintOnNewLine = true;
+                objScanProgressArgs.StartTime = DateTime.Now;
 
                 //Check if archive only exists.
                 if (File.Exists(databaseArchivePath))
                 {
-                    if (DSqYFihPEi != null)
+                    if (m_delScaningProgress != null)
                     {
-                        iMIYlmtOG6.CustomMessage = cResourceManager.LoadString("cstrPleaseWait");
-                        DSqYFihPEi.Invoke(iMIYlmtOG6);
+                        objScanProgressArgs.CustomMessage = cResourceManager.LoadString("cstrPleaseWait");
+                        m_delScaningProgress.Invoke(objScanProgressArgs);
                     }
 
-                    if (Y1gt8Gq7sa.ExtractArchive(databaseArchivePath, databasePath, cRKYLPirmv))
+                    if (objUnrarWrapper.ExtractArchive(databaseArchivePath, databasePath, sArchivePassword))
                     {
                         // The archive is deleted only after a successful extraction, so a failed
                         // extraction leaves it in place for the next attempt.
                         File.Delete(databaseArchivePath);
-                        LP9YmJ9aC7 = true;
-                        FoYtkxWuns.DatabasePath = databasePath;
+                        m_DatabaseNew = true;
+                        objLoadDB.DatabasePath = databasePath;
                         return true;
                     }
 
@@ -86,7 +86,7 @@ namespace ScanEngine.Core
             }
             catch (Exception ex)
             {
-                E6WtJopk28.WriteToFile(string.Format("Exception in function [ExtractDatabase], descr: {0}", ex.Message));
+                objCoreUtils.WriteToFile(string.Format("Exception in function [ExtractDatabase], descr: {0}", ex.Message));
                 return false;
             }
         }
@@ -96,22 +96,22 @@ namespace ScanEngine.Core
             try
             {
 
-                if (iMIYlmtOG6 == null)
-                    iMIYlmtOG6 = new cProgressArgs();
+                if (objScanProgressArgs == null)
+                    objScanProgressArgs = new cProgressArgs();
 
                 // The same args object is reused. Every call overwrites all five fields, so
                 // nothing carries over from an earlier report.
-                iMIYlmtOG6.CustomMessage = CustomMessage;
-                iMIYlmtOG6.PrintOnNewLine = PrintOnNewLine;
-                iMIYlmtOG6.ScanItem = sFileName;
-                iMIYlmtOG6.MaxCount = MaxCount;
-                iMIYlmtOG6.ScanArea = sScanArea;
-                if (DSqYFihPEi != null)
-                    DSqYFihPEi.Invoke(iMIYlmtOG6);
+                objScanProgressArgs.CustomMessage = CustomMessage;
+                objScanProgressArgs.PrintOnNewLine = PrintOnNewLine;
+                objScanProgressArgs.ScanItem = sFileName;
+                objScanProgressArgs.MaxCount = MaxCount;
+                objScanProgressArgs.ScanArea = sScanArea;
+                if (m_delScaningProgress != null)
+                    m_delScaningProgress.Invoke(objScanProgressArgs);
             }
             catch (Exception ex)
             {
-                E6WtJopk28.WriteToFile(string.Format("Exception in Function [ExposeDelegateProperties], Descr:  {0}", ex.Message));
+                objCoreUtils.WriteToFile(string.Format("Exception in Function [ExposeDelegateProperties], Descr:  {0}", ex.Message));
             }
         }
 
@@ -133,14 +133,14 @@ namespace ScanEngine.Core
                     return true;
                 }
 
-                rBwrCK2OPP = GetFromIgnoreList(cEnums.eIgnoreListType.Spyware);
-                z0yryejLFc = GetFromIgnoreList(cEnums.eIgnoreListType.Files);
-                s6droN3Ede = GetFromIgnoreList(cEnums.eIgnoreListType.Folder);
+                alIgnoredSpyware = GetFromIgnoreList(cEnums.eIgnoreListType.Spyware);
+                m_IgnoreFileListfromDB = GetFromIgnoreList(cEnums.eIgnoreListType.Files);
+                m_IgnoreDirectoryListfromDB = GetFromIgnoreList(cEnums.eIgnoreListType.Folder);
 
                 // Each ignore list is sorted in place once, before the scan reads from it.
-                rBwrCK2OPP.Sort();
-                z0yryejLFc.Sort();
-                s6droN3Ede.Sort();
+                alIgnoredSpyware.Sort();
+                m_IgnoreFileListfromDB.Sort();
+                m_IgnoreDirectoryListfromDB.Sort();
 
                 // Low disk space is the only case where false is returned. Exceptions are logged
                 // and still give true.
@@ -158,7 +158,7 @@ namespace ScanEngine.Core
             }
             catch (Exception ex)
             {
-                E6WtJopk28.WriteToFile("Exception in Function [LoadPrerequisites]: " + ex.Message);
+                objCoreUtils.WriteToFile("Exception in Function [LoadPrerequisites]: " + ex.Message);
             }
             return true;
         }
@@ -172,17 +172,17 @@ namespace ScanEngine.Core
                 // LoadResults merges into the global final list, so a new scan empties it first.
                 cGlobal.dFinalResultList.Clear();
 
-                rRmrX99HEE = cEnums.eCurrentAction.Scan_In_Progress;
+                eCurrentAction = cEnums.eCurrentAction.Scan_In_Progress;
                 var obj = new ScanEngine.Updator.cUpdator();
                 obj.CreateIndexIfNotExists();
                 // Reset before any category adds to it, so the count covers only this scan.
                 TotalCategoriesScanned = 0; //Reset the categories scanned for each new initiated scan.
                 InitializeSpywareDetails();
                 LoadYaraScanPathsFromIni();
-                if (E6WtJopk28 != null) //Fill the default QuickScan directory list.
-                    E6WtJopk28.FillDefaultQuickScanDirectoryList(ref bAYrx66K1h);
+                if (objCoreUtils != null) //Fill the default QuickScan directory list.
+                    objCoreUtils.FillDefaultQuickScanDirectoryList(ref m_QuickScanDirectoryList);
 
-                if (CwPY78cSUI && !rPtYeGQnEX)
+                if (m_AllowScanCookies && !m_AbortScan)
                 {
                     ++TotalCategoriesScanned; //Increase Categories by 1.
                     if (!InitializeCookieScan())
@@ -194,14 +194,14 @@ namespace ScanEngine.Core
                     }
                 }
 
-                if (cM7YHQNG7i && !rPtYeGQnEX)
+                if (m_AllowScanFileFix && !m_AbortScan)
                 {
                     // Quick scan paths do not add to TotalCategoriesScanned, and their false
                     // result is ignored.
                     this.InitializeQuickScanPaths();
                 }
 
-                if (IH5YVii6C1 && !rPtYeGQnEX)
+                if (m_AllowScanMemory && !m_AbortScan)
                 {
                     ++TotalCategoriesScanned; //Increase Categories by 1.
                     if (!InitializeFileSystemDB())
@@ -215,7 +215,7 @@ namespace ScanEngine.Core
                     DisposeFileArrays();
                 }
 
-                if (k6LY4JalPp && !rPtYeGQnEX)
+                if (m_AllowScanRegistry && !m_AbortScan)
                 {
                     ++TotalCategoriesScanned; // Increase Categories by 1.
                     InitializeRegistryScan();
@@ -225,7 +225,7 @@ namespace ScanEngine.Core
                 // Windows settings scan and the cleanup still run.
                 try
                 {
-                    if (eD6YZws8Ea && !rPtYeGQnEX)
+                    if (m_AllowScanFileSystem && !m_AbortScan)
                     {
                         ++TotalCategoriesScanned; // Increase Categories by 1.
                         if (!InitializeFileSystemDB())
@@ -241,10 +241,10 @@ namespace ScanEngine.Core
                 catch (Exception ex)
                 {
 
-                    E6WtJopk28.WriteToFile(string.Format("Exception in function = InitializeScan, for type = FileSystemScan.1. DescrTrace: {0}, DescrMesg: {1}", ex.StackTrace, ex.Message));
+                    objCoreUtils.WriteToFile(string.Format("Exception in function = InitializeScan, for type = FileSystemScan.1. DescrTrace: {0}, DescrMesg: {1}", ex.StackTrace, ex.Message));
                 }
 
-                if (jF5YgJj2HV && !rPtYeGQnEX)
+                if (m_AllowScanWindowsSettings && !m_AbortScan)
                 {
                     ++TotalCategoriesScanned; // Increase Categories by 1.
                     InitializeWindowsSettingsScan();
@@ -253,17 +253,17 @@ namespace ScanEngine.Core
                 DisposeFileArrays();
 
                 // The spyware details are cleared and released after every category has run.
-                if (TxDtGMdJyP != null)
-                    TxDtGMdJyP.Clear();
+                if (alSpywareItems != null)
+                    alSpywareItems.Clear();
 
-                TxDtGMdJyP = null;
+                alSpywareItems = null;
                 // The extraction folders are removed recursively. Leftover unpacked files would
                 // otherwise stay on disk between scans.
                 string strExtractionDirectory = Path.Combine(CUtils.GetApplicationExecutablePath(), "UnRARedFiles");
                 if (Directory.Exists(strExtractionDirectory))
                     Directory.Delete(strExtractionDirectory, true);
 
-                string strTempExtractionDirectory = E6WtJopk28.getTempExtractionPath();
+                string strTempExtractionDirectory = objCoreUtils.getTempExtractionPath();
                 if (Directory.Exists(strTempExtractionDirectory))
                     Directory.Delete(strTempExtractionDirectory, true);
 
@@ -271,11 +271,11 @@ namespace ScanEngine.Core
                 if (oShowScanFinishedEvent != null)
                     oShowScanFinishedEvent.Invoke(true);
 
-                rRmrX99HEE = cEnums.eCurrentAction.Scan_Finished;
+                eCurrentAction = cEnums.eCurrentAction.Scan_Finished;
             }
             catch (Exception ex)
             {
-                E6WtJopk28.WriteToFile(string.Format("Exception in function = InitializeScan, DescrTrace:{0}, DescrMesg:{1}", ex.StackTrace, ex.Message));
+                objCoreUtils.WriteToFile(string.Format("Exception in function = InitializeScan, DescrTrace:{0}, DescrMesg:{1}", ex.StackTrace, ex.Message));
             }
             // Returns true even when an exception was logged. Only the early returns report
             // failure.
@@ -288,20 +288,20 @@ namespace ScanEngine.Core
             {
                 //Force garbage collection.
                 GC.Collect();
-                if (rPtYeGQnEX)
+                if (m_AbortScan)
                     return true;
 
                 // The ignore list is compared against a lower-cased name, so a matching entry must
                 // be stored in lower case.
-                if (rBwrCK2OPP.Contains(cRegistrySections.MalwareName_For_WindowsSettings.ToLower()))
+                if (alIgnoredSpyware.Contains(cRegistrySections.MalwareName_For_WindowsSettings.ToLower()))
                     return true;
 
                 cRegistrySections.FillRegistryDetails();
-                QdCtn2k4fo.ScanRegistry();
+                objRegAutoRun.ScanRegistry();
             }
             catch (Exception ex)
             {
-                E6WtJopk28.WriteToFile("Exception in function [InitializeWindowsSettingsScan]:: " + ex.Message);
+                objCoreUtils.WriteToFile("Exception in function [InitializeWindowsSettingsScan]:: " + ex.Message);
             }
             return true;
         }
@@ -312,25 +312,25 @@ namespace ScanEngine.Core
             {
                 //Force garbage collection.
                 GC.Collect();
-                if (rPtYeGQnEX)
+                if (m_AbortScan)
                     return true;
 
-                if (!RCntMED264.DeserializeData<cMalwareInfo<string>>(ref Q7PtHXcmes, cEnums.eDbType.FilePathFIX, LP9YmJ9aC7))
+                if (!objSerializer.DeserializeData<cMalwareInfo<string>>(ref hashFilePathFix, cEnums.eDbType.FilePathFIX, m_DatabaseNew))
                 {
-                    if (!FoYtkxWuns.LoadData<string>(ref Q7PtHXcmes, cEnums.eDbType.FilePathFIX))
+                    if (!objLoadDB.LoadData<string>(ref hashFilePathFix, cEnums.eDbType.FilePathFIX))
                     {
                         // The caller ignores this false, so the scan goes on without quick scan
                         // paths.
                         return false;
                     }
-                    RCntMED264.SerializeData<cMalwareInfo<string>>(ref Q7PtHXcmes, cEnums.eDbType.FilePathFIX);
+                    objSerializer.SerializeData<cMalwareInfo<string>>(ref hashFilePathFix, cEnums.eDbType.FilePathFIX);
                 }
 
                 ScanFileFIXReverse();
             }
             catch (Exception ex)
             {
-                E6WtJopk28.WriteToFile("Exception in function [InitializeQuickScanPaths]:: " + ex.Message);
+                objCoreUtils.WriteToFile("Exception in function [InitializeQuickScanPaths]:: " + ex.Message);
             }
             return true;
         }
@@ -340,14 +340,14 @@ namespace ScanEngine.Core
             try
             {
                 Action<string, cMalwareInfo<string>> InspectSpyware = AddFoundFilePathInfection;
-                foreach (var item_CompleteFilePath in Q7PtHXcmes)
+                foreach (var item_CompleteFilePath in hashFilePathFix)
                 {
                     try
                     {
                         // Pause is polled every 200 ms. The stop flag is read after the pause
                         // ends, so a stop given while paused takes effect once the scan resumes.
                         while (PauseScan) { System.Threading.Thread.Sleep(200); }
-                        if (rPtYeGQnEX)
+                        if (m_AbortScan)
                             return;
 
                         // ToList iterates a copy, so NSpyware changing during inspection does not
@@ -358,18 +358,18 @@ namespace ScanEngine.Core
                             {
                                 string sScanItem = Environment.ExpandEnvironmentVariables(_sItem);
                                 while (PauseScan) { System.Threading.Thread.Sleep(200); }
-                                if (rPtYeGQnEX)
+                                if (m_AbortScan)
                                     return;
 
-                                i8WtW5BMvt++;
+                                _iFileCount++;
                                 // The counter also rises for each extra variant checked below, but
                                 // the 125 and 5000 tests run only here, so a multiple can be
                                 // stepped over. For example, 123 becomes 124 here, a
                                 // %ProgramFiles% variant makes it 125, and the next item makes it
                                 // 126, so no progress report is sent at 125.
-                                if (i8WtW5BMvt % 125 == 0)
+                                if (_iFileCount % 125 == 0)
                                     ExposeDelegateProperties(sScanItem, false, sScanItem, Get_Scan_Area(), 0);
-                                if (i8WtW5BMvt % 5000 == 0)
+                                if (_iFileCount % 5000 == 0)
                                     GC.Collect();
                                 InspectSpyware.Invoke(sScanItem, item_CompleteFilePath);
 
@@ -377,7 +377,7 @@ namespace ScanEngine.Core
                                 {
                                     if (cWin32APIs.GetPlatform() == cEnums.Platform.X64)
                                     {
-                                        i8WtW5BMvt++;
+                                        _iFileCount++;
                                         // ProgramW6432 names the native 64-bit Program Files
                                         // folder, so on x64 the entry is checked in both Program
                                         // Files folders.
@@ -390,7 +390,7 @@ namespace ScanEngine.Core
                                 {
                                     if (cWin32APIs.GetPlatform() == cEnums.Platform.X64)
                                     {
-                                        i8WtW5BMvt++;
+                                        _iFileCount++;
                                         // File system redirection is turned off so that a System32
                                         // path reaches the native 64-bit folder. It is turned back
                                         // on straight after this one check.
@@ -402,7 +402,7 @@ namespace ScanEngine.Core
 
                                 if (_sItem.IndexOf(@"%AllUsersDesk%") > -1)
                                 {
-                                    i8WtW5BMvt++;
+                                    _iFileCount++;
                                     // %AllUsersDesk% is not an environment variable that
                                     // ExpandEnvironmentVariables resolves, so it is replaced with
                                     // the common desktop folder by hand.
@@ -414,19 +414,19 @@ namespace ScanEngine.Core
                             {
                                 // A failure on one entry is logged, and the remaining entries are
                                 // still scanned.
-                                E6WtJopk28.WriteToFile(string.Format("Exception in Function [_ScanFileSystem_Reverse_FIX:foreach] Descr:{0}",ex.Message));
+                                objCoreUtils.WriteToFile(string.Format("Exception in Function [_ScanFileSystem_Reverse_FIX:foreach] Descr:{0}",ex.Message));
                             }
                         }
                     }
                     catch (Exception ex)
                     {
-                        E6WtJopk28.WriteToFile(string.Format("Exception in Function [_ScanFileSystem_Reverse_FIX] Descr:{0}", ex.Message));
+                        objCoreUtils.WriteToFile(string.Format("Exception in Function [_ScanFileSystem_Reverse_FIX] Descr:{0}", ex.Message));
                     }
                 }
             }
             catch (Exception ex)
             {
-                E6WtJopk28.WriteToFile("Exception in Function [_ScanFileSystem_Reverse_FIX]: " + ex.Message);
+                objCoreUtils.WriteToFile("Exception in Function [_ScanFileSystem_Reverse_FIX]: " + ex.Message);
             }
         }
 
@@ -440,13 +440,13 @@ namespace ScanEngine.Core
                 else
                     oFoundItemsByName.Clear();
 
-                if (TxDtGMdJyP == null)
-                    TxDtGMdJyP = new List<cSpywareDetails>();
+                if (alSpywareItems == null)
+                    alSpywareItems = new List<cSpywareDetails>();
                 else
-                    TxDtGMdJyP.Clear();
+                    alSpywareItems.Clear();
 
-                YZLtvM40QQ.CreateConnection(EnumUtils.DBFileNameValueOf(cEnums.eDbType.Spyware), true, false);
-                System.Data.DataSet ds = YZLtvM40QQ.SelectData("select t1.SpywareId, t1.Threat_Level, t1.Category, t1.SpywareName from SpywareDetails t1 where t1.Deleted = 0");
+                objSqliteConnection.CreateConnection(EnumUtils.DBFileNameValueOf(cEnums.eDbType.Spyware), true, false);
+                System.Data.DataSet ds = objSqliteConnection.SelectData("select t1.SpywareId, t1.Threat_Level, t1.Category, t1.SpywareName from SpywareDetails t1 where t1.Deleted = 0");
 
                 for (int iRow = 0; iRow < ds.Tables[0].Rows.Count; iRow++)
                 {
@@ -457,15 +457,15 @@ namespace ScanEngine.Core
                     _cSpyDetails.ThreatLevel = Convert.ToInt16(ds.Tables[0].Rows[iRow]["Threat_Level"]);
                     _cSpyDetails.Category = Convert.ToInt16(ds.Tables[0].Rows[iRow]["Category"]);
                     // Names are kept in the form EncryptString returns, not as plain text.
-                    _cSpyDetails.SpywareName = E6WtJopk28.EncryptString(Convert.ToString(ds.Tables[0].Rows[iRow]["SpywareName"]));
-                    TxDtGMdJyP.Add(_cSpyDetails);
+                    _cSpyDetails.SpywareName = objCoreUtils.EncryptString(Convert.ToString(ds.Tables[0].Rows[iRow]["SpywareName"]));
+                    alSpywareItems.Add(_cSpyDetails);
                 }
                 ds.Clear();
                 ds.Dispose();
             }
             catch (Exception ex)
             {
-                E6WtJopk28.WriteToFile("Exception in function [InitializeSpywareDetails]: " + ex.Message);
+                objCoreUtils.WriteToFile("Exception in function [InitializeSpywareDetails]: " + ex.Message);
             }
         }
 
@@ -473,24 +473,24 @@ namespace ScanEngine.Core
         {
             try
             {
-                if (!RCntMED264.DeserializeData<cMalwareInfo<string>>(ref qpyt7rYHrF, cEnums.eDbType.Cookies, LP9YmJ9aC7))
+                if (!objSerializer.DeserializeData<cMalwareInfo<string>>(ref hashCookies, cEnums.eDbType.Cookies, m_DatabaseNew))
                 {
-                    if (!FoYtkxWuns.LoadData<string>(ref qpyt7rYHrF, cEnums.eDbType.Cookies))
+                    if (!objLoadDB.LoadData<string>(ref hashCookies, cEnums.eDbType.Cookies))
                     {
                         return false;
                     }
-                    RCntMED264.SerializeData<cMalwareInfo<string>>(ref qpyt7rYHrF, cEnums.eDbType.Cookies);
+                    objSerializer.SerializeData<cMalwareInfo<string>>(ref hashCookies, cEnums.eDbType.Cookies);
                 }
 
                 ScanCookies();
                 // The cookie database is dropped after the scan, so the next call loads it again.
-                qpyt7rYHrF.Clear();
-                qpyt7rYHrF = null;
+                hashCookies.Clear();
+                hashCookies = null;
                 GC.Collect();
             }
             catch (Exception ex)
             {
-                E6WtJopk28.WriteToFile(String.Format("Exception in Function [InitializeCookieScan] {0}",ex.Message));
+                objCoreUtils.WriteToFile(String.Format("Exception in Function [InitializeCookieScan] {0}",ex.Message));
             }
             return true;
         }
@@ -502,59 +502,59 @@ namespace ScanEngine.Core
                 // Each database is first read from its serialized cache. If that fails, it is
                 // loaded from the database and serialized for the next run. The first database
                 // that fails to load stops the method, and the ones after it are not loaded.
-                if (!RCntMED264.DeserializeData<cMalwareInfo<ulong>>(ref a2gt03k3sC, cEnums.eDbType.FilePaths, LP9YmJ9aC7))
+                if (!objSerializer.DeserializeData<cMalwareInfo<ulong>>(ref hashFilePaths, cEnums.eDbType.FilePaths, m_DatabaseNew))
                 {
-                    if (!FoYtkxWuns.LoadData<ulong>(ref a2gt03k3sC, cEnums.eDbType.FilePaths))
+                    if (!objLoadDB.LoadData<ulong>(ref hashFilePaths, cEnums.eDbType.FilePaths))
                     {
                         return false;
                     }
-                    RCntMED264.SerializeData<cMalwareInfo<ulong>>(ref a2gt03k3sC, cEnums.eDbType.FilePaths);
+                    objSerializer.SerializeData<cMalwareInfo<ulong>>(ref hashFilePaths, cEnums.eDbType.FilePaths);
                 }
 
-                if (!RCntMED264.DeserializeData<cMalwareInfo<ulong>>(ref yk4tVSaaMJ, cEnums.eDbType.Folders, LP9YmJ9aC7))
+                if (!objSerializer.DeserializeData<cMalwareInfo<ulong>>(ref hashFolders, cEnums.eDbType.Folders, m_DatabaseNew))
                 {
-                    if (!FoYtkxWuns.LoadData<ulong>(ref yk4tVSaaMJ, cEnums.eDbType.Folders))
+                    if (!objLoadDB.LoadData<ulong>(ref hashFolders, cEnums.eDbType.Folders))
                     {
                         return false;
                     }
-                    RCntMED264.SerializeData<cMalwareInfo<ulong>>(ref yk4tVSaaMJ, cEnums.eDbType.Folders);
+                    objSerializer.SerializeData<cMalwareInfo<ulong>>(ref hashFolders, cEnums.eDbType.Folders);
                 }
 
-                if (!RCntMED264.DeserializeData<cMalwareInfo<ulong>>(ref acKtZ4FOFE, cEnums.eDbType.Md5, LP9YmJ9aC7))
+                if (!objSerializer.DeserializeData<cMalwareInfo<ulong>>(ref hashMd5, cEnums.eDbType.Md5, m_DatabaseNew))
                 {
-                    if (!FoYtkxWuns.LoadData<ulong>(ref acKtZ4FOFE, cEnums.eDbType.Md5))
+                    if (!objLoadDB.LoadData<ulong>(ref hashMd5, cEnums.eDbType.Md5))
                     {
                         return false;
                     }
-                    RCntMED264.SerializeData<cMalwareInfo<ulong>>(ref acKtZ4FOFE, cEnums.eDbType.Md5);
+                    objSerializer.SerializeData<cMalwareInfo<ulong>>(ref hashMd5, cEnums.eDbType.Md5);
                 }
 
-                if (!RCntMED264.DeserializeData<cMalwareInfo<ulong>>(ref hEwt4u6XVv, cEnums.eDbType.FileSignature, LP9YmJ9aC7))
+                if (!objSerializer.DeserializeData<cMalwareInfo<ulong>>(ref hashFileSignature, cEnums.eDbType.FileSignature, m_DatabaseNew))
                 {
-                    if (!FoYtkxWuns.LoadData<ulong>(ref hEwt4u6XVv, cEnums.eDbType.FileSignature))
+                    if (!objLoadDB.LoadData<ulong>(ref hashFileSignature, cEnums.eDbType.FileSignature))
                     {
                         return false;
                     }
-                    RCntMED264.SerializeData<cMalwareInfo<ulong>>(ref hEwt4u6XVv, cEnums.eDbType.FileSignature);
+                    objSerializer.SerializeData<cMalwareInfo<ulong>>(ref hashFileSignature, cEnums.eDbType.FileSignature);
                 }
 
 
                 // The results of these three loads are not checked. A failed load leaves its list
                 // as it was.
-                GetListfromGenericCollection<ulong>(cEnums.eDbType.DigSign, ref BwFttQkLBC);
-                GetListfromGenericCollection<ulong>(cEnums.eDbType.SetupSign, ref WW4tYIIaBi);
-                GetListfromGenericCollection<string>(cEnums.eDbType.StrSetupSign, ref qvNtrUOIjY);
+                GetListfromGenericCollection<ulong>(cEnums.eDbType.DigSign, ref alDigSignatures);
+                GetListfromGenericCollection<ulong>(cEnums.eDbType.SetupSign, ref alSetupSignatures);
+                GetListfromGenericCollection<string>(cEnums.eDbType.StrSetupSign, ref alSetupStrings);
 
                 // These values go into ScanDll.cGlobal before any scan uses them, so the
                 // extraction folder must exist once this method returns.
-                ScanDll.cGlobal.lsSetupSignatures = WW4tYIIaBi;
-                ScanDll.cGlobal.lsSetupStrings = qvNtrUOIjY;
+                ScanDll.cGlobal.lsSetupSignatures = alSetupSignatures;
+                ScanDll.cGlobal.lsSetupStrings = alSetupStrings;
                 ScanDll.cGlobal.nMaxFileSize = cGlobal.cintMaxSize;
                 ScanDll.cGlobal.LogPath = cGlobal.cstrScanLogPath;
                 // The scan library's logger took its folder when it was made: a new one writes here.
                 ScanDll.cGlobal.oLogger = new ScanDll.cLogger();
                 ScanDll.cGlobal.UnpackerExePath = Path.Combine(CUtils.GetApplicationExecutablePath(), "unrar.dll");
-                ScanDll.cGlobal.ExtractionPath = E6WtJopk28.getTempExtractionPath();
+                ScanDll.cGlobal.ExtractionPath = objCoreUtils.getTempExtractionPath();
                 if (!Directory.Exists(ScanDll.cGlobal.ExtractionPath))
                     Directory.CreateDirectory(ScanDll.cGlobal.ExtractionPath);
 
@@ -562,7 +562,7 @@ namespace ScanEngine.Core
             }
             catch (Exception ex)
             {
-                E6WtJopk28.WriteToFile("Exception in function [InitializeMemoryScan]: " + ex.Message);
+                objCoreUtils.WriteToFile("Exception in function [InitializeMemoryScan]: " + ex.Message);
             }
             return true;
         }
@@ -573,13 +573,13 @@ namespace ScanEngine.Core
             try
             {
                 ICollection<cMalwareInfo<T>> temp_database = null;
-                if (!RCntMED264.DeserializeData<cMalwareInfo<T>>(ref temp_database, oDbType, LP9YmJ9aC7))
+                if (!objSerializer.DeserializeData<cMalwareInfo<T>>(ref temp_database, oDbType, m_DatabaseNew))
                 {
-                    if (!FoYtkxWuns.LoadData<T>(ref temp_database, oDbType))
+                    if (!objLoadDB.LoadData<T>(ref temp_database, oDbType))
                     {
                         return false;
                     }
-                    RCntMED264.SerializeData<cMalwareInfo<T>>(ref temp_database, oDbType);
+                    objSerializer.SerializeData<cMalwareInfo<T>>(ref temp_database, oDbType);
                     // Only the NSpyware list of the first record is used. An empty collection
                     // makes FirstOrDefault return null, which throws into the catch, so the method
                     // returns false and the caller's list is left as it was.
@@ -594,7 +594,7 @@ namespace ScanEngine.Core
             }
             catch (Exception ex)
             {
-                E6WtJopk28.WriteToFile(String.Format("Exception in Function [GetListfromGenericCollection]. Descr:{0}",ex.Message));
+                objCoreUtils.WriteToFile(String.Format("Exception in Function [GetListfromGenericCollection]. Descr:{0}",ex.Message));
             }
             return bResult;
         }
@@ -602,7 +602,7 @@ namespace ScanEngine.Core
         public bool InitializeMemoryScan()
         {
             GC.Collect();
-            if (!rPtYeGQnEX)
+            if (!m_AbortScan)
             {
                 ScanSystemMemory();
             }
@@ -667,7 +667,7 @@ namespace ScanEngine.Core
             }
             catch (Exception ex)
             {
-                E6WtJopk28.WriteToFile(String.Format(@"Exception in Function [LoadYaraScanPathsFromIni]. Descr:{0}",ex.Message));
+                objCoreUtils.WriteToFile(String.Format(@"Exception in Function [LoadYaraScanPathsFromIni]. Descr:{0}",ex.Message));
             }
             return true;
         }

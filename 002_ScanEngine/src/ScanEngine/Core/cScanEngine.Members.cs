@@ -13,59 +13,59 @@ namespace ScanEngine.Core
     {
         #region Event backing fields
 
-        private cScanEngine.delScaningProgress DSqYFihPEi;
-        private cScanEngine.delAskForCompressedDelConfirmation itJYkNimVL;
-        private cScanEngine.delCookieInfectionFound PdiYJW4Jgx;
-        private cScanEngine.delFileInfectionFound NLvYNjJlAb;
-        private cScanEngine.delRegistryInfectionFound lUYYpGHuPm;
-        private cScanEngine.delMemoryInfectionFound jnuY8jQB5M;
-        private cScanEngine.delWinSettingInfectionFound vZTYMQcRrW;
-        private cScanEngine.delAddtoIgnoreList_Updating UcpYKCYIbf;
-        private cScanEngine.delRemoveFromIgnoreList_Updating bAiYOX9lJw;
-        private cScanEngine.delFixFilePathInfectionFound Aa1Y0m1Nxk;
+        private cScanEngine.delScaningProgress m_delScaningProgress;
+        private cScanEngine.delAskForCompressedDelConfirmation m_delAskForCompressedDelConfirmation;
+        private cScanEngine.delCookieInfectionFound m_delCookieInfectionFound;
+        private cScanEngine.delFileInfectionFound m_delFileInfectionFound;
+        private cScanEngine.delRegistryInfectionFound m_delRegistryInfectionFound;
+        private cScanEngine.delMemoryInfectionFound m_delMemoryInfectionFound;
+        private cScanEngine.delWinSettingInfectionFound m_delWinSettingInfectionFound;
+        private cScanEngine.delAddtoIgnoreList_Updating m_delAddtoIgnoreList_Updating;
+        private cScanEngine.delRemoveFromIgnoreList_Updating m_delRemoveFromIgnoreList_Updating;
+        private cScanEngine.delFixFilePathInfectionFound m_delFixFilePath;
 
         #endregion
 
         #region Property backing fields
 
-        private bool eD6YZws8Ea;
-        private bool k6LY4JalPp;
-        private bool IH5YVii6C1;
-        private bool CwPY78cSUI;
-        private bool jF5YgJj2HV;
-        private bool cM7YHQNG7i;
-        private bool p5mYckfjaQ;
-        private bool p4gY5SyuPS;
-        private bool fCdYEqG0tZ;
-        private bool Di8Y95PUv7;
-        private bool AsUYPkicrD;
-        private bool RO7YQ8BiKL;
-        private bool rPtYeGQnEX;
-        private bool LP9YmJ9aC7;
-        private bool H4DY3dGH2g;
-        private bool nyoYfhJRso;
-        private bool hE0YRpFhF2;
-        private bool fHtYSBnxcY;
-        private bool QlpYzhkIAQ;
-        private bool zSHYtMZrSo;
-        private bool rcDYYmJPQq;
-        private bool wATrdZPXUG;
-        private bool O2Nrldwfji;
-        private bool PV2rFHQ5q6;
-        private bool b7ArjFDkmx;
-        private bool L28rUH0yt9;
-        private string hlAYGJYeP9;
-        private string I97rhsElu4;
-        private string abcrLZYnmU;
-        private string Q3Ur6wneSe;
-        private string LVQrTXABkk;
-        private string xFHYrqH3rN;
-        private string TxKrAVPbsG;
-        private string gSfruAXMlJ;
-        private string hVxrDGMkRq;
-        private List<string> z0yryejLFc = new List<string>();
-        private List<string> s6droN3Ede = new List<string>();
-        private List<string> bAYrx66K1h;
+        private bool m_AllowScanFileSystem;
+        private bool m_AllowScanRegistry;
+        private bool m_AllowScanMemory;
+        private bool m_AllowScanCookies;
+        private bool m_AllowScanWindowsSettings;
+        private bool m_AllowScanFileFix;
+        private bool m_AllowQuarantine;
+        private bool m_AllowDelete;
+        private bool m_AllowStoreLogInFile;
+        private bool m_AllowStoreLogInFileXML;
+        private bool m_AllowStoreALLInLogInFile;
+        private bool m_AllowStoreLogInFileJSON;
+        private bool m_AbortScan;
+        private bool m_DatabaseNew;
+        private bool m_PauseScan;
+        private bool m_AddIgnoreFileList;
+        private bool m_AddIgnoreFolderList;
+        private bool m_ShowFileIgnoreList;
+        private bool m_ShowDirectoryIgnoreList;
+        private bool m_QuarantineList;
+        private bool m_QuarantineRestore;
+        private bool m_AllowScanCompressedFiles;
+        private bool m_UpdateDefinitions;
+        private bool m_QuarantineDelete;
+        private bool m_VerifyDigitalSignature;
+        private bool m_ShowQuarantineOptions;
+        private string m_QuarantineFolderName;
+        private string m_CustomLogFilePath;
+        private string m_CustomLogFilePathJSON;
+        private string m_CustomLogFilePathXML;
+        private string m_CustomScanFilePath;
+        private string m_QuarantineRestoreItemName;
+        private string m_ExtentionIncluded;
+        private string m_ExtentionExcluded;
+        private string m_QuarantineDeleteItemName;
+        private List<string> m_IgnoreFileListfromDB = new List<string>();
+        private List<string> m_IgnoreDirectoryListfromDB = new List<string>();
+        private List<string> m_QuickScanDirectoryList;
 
         #endregion
 
@@ -75,27 +75,27 @@ namespace ScanEngine.Core
         /// Registry items already reported in this registry pass, so the two registry checks
         /// report an item once.
         /// </summary>
-        private List<cFoundItems> np0tctNCgr;
+        private List<cFoundItems> alRegistryItemsFound;
 
         /// <summary>
         /// Default file and folder exclusions, kept sorted for BinarySearch.
         /// </summary>
-        private List<string> iWqr2snpUn;
-        private List<string> Q4GraVY45d;
+        private List<string> alDefaultExclusionFiles;
+        private List<string> alDefaultExclusionDirs;
 
         /// <summary>
         /// Spyware names on the ignore list; a found item with one of them is marked Skipped.
         /// </summary>
-        private List<string> rBwrCK2OPP = new List<string>();
+        private List<string> alIgnoredSpyware = new List<string>();
 
         /// <summary>
         /// Password of the definitions archive.
         /// </summary>
-        private string cRKYLPirmv;
+        private string sArchivePassword;
 
-        private List<ulong> BwFttQkLBC = new List<ulong>();
-        private List<ulong> WW4tYIIaBi = new List<ulong>();
-        private List<string> qvNtrUOIjY = new List<string>();
+        private List<ulong> alDigSignatures = new List<ulong>();
+        private List<ulong> alSetupSignatures = new List<ulong>();
+        private List<string> alSetupStrings = new List<string>();
 
         /// <summary>
         /// Separator that a scan path may end with; it is cut off before the path is scanned.
@@ -125,24 +125,24 @@ namespace ScanEngine.Core
 
         #region Other names of engine members
 
-        private CUtils cUtils { get { return E6WtJopk28; } }
-        private CUtils Utils { get { return E6WtJopk28; } }
+        private CUtils cUtils { get { return objCoreUtils; } }
+        private CUtils Utils { get { return objCoreUtils; } }
         private cScanEngine m_LoadDatabase { get { return this; } }
-        private cSQliteFunction SQLiteDataManager { get { return YZLtvM40QQ; } }
-        private cQuarantineSpyware QuarantineMgr { get { return ckCtOqKeOw; } }
-        private cQuarantineSpyware quarantineMan { get { return ckCtOqKeOw; } }
-        private List<cSpywareDetails> TDatabase { get { return TxDtGMdJyP; } }
-        private List<string> _lstSkippedSpywareList { get { return rBwrCK2OPP; } }
-        private cProgressArgs m_ProgressArgs { get { return iMIYlmtOG6; } set { iMIYlmtOG6 = value; } }
-        private bool cancelScanFlag { get { return rPtYeGQnEX; } }
-        private cEnums.eCurrentAction m_cur_action { get { return rRmrX99HEE; } set { rRmrX99HEE = value; } }
-        private cEnums.eCurrentAction currentAction { get { return rRmrX99HEE; } set { rRmrX99HEE = value; } }
-        private Rules m_Scanrules { get { return (Rules)UtbrIxfIQY; } set { UtbrIxfIQY = value; } }
-        private YaraContext m_context { get { return (YaraContext)RTgrq1VETA; } set { RTgrq1VETA = value; } }
+        private cSQliteFunction SQLiteDataManager { get { return objSqliteConnection; } }
+        private cQuarantineSpyware QuarantineMgr { get { return objSpywareQuarantine; } }
+        private cQuarantineSpyware quarantineMan { get { return objSpywareQuarantine; } }
+        private List<cSpywareDetails> TDatabase { get { return alSpywareItems; } }
+        private List<string> _lstSkippedSpywareList { get { return alIgnoredSpyware; } }
+        private cProgressArgs m_ProgressArgs { get { return objScanProgressArgs; } set { objScanProgressArgs = value; } }
+        private bool cancelScanFlag { get { return m_AbortScan; } }
+        private cEnums.eCurrentAction m_cur_action { get { return eCurrentAction; } set { eCurrentAction = value; } }
+        private cEnums.eCurrentAction currentAction { get { return eCurrentAction; } set { eCurrentAction = value; } }
+        private Rules m_Scanrules { get { return (Rules)objYaraRules; } set { objYaraRules = value; } }
+        private YaraContext m_context { get { return (YaraContext)objYaraContext; } set { objYaraContext = value; } }
         private cScanEngine.delAskForConfirmation GetActionApproval { get { return oAskForConfirmationEvent; } }
         private cScanEngine.delShowQuarantineList m_QuarantineListEvent { get { return oShowQuarantineListEvent; } }
-        private cScanEngine.delAddtoIgnoreList_Updating StatusUpdate { get { return UcpYKCYIbf; } }
-        private cScanEngine.delRemoveFromIgnoreList_Updating IgnoreListStatusUpdate { get { return bAiYOX9lJw; } }
+        private cScanEngine.delAddtoIgnoreList_Updating StatusUpdate { get { return m_delAddtoIgnoreList_Updating; } }
+        private cScanEngine.delRemoveFromIgnoreList_Updating IgnoreListStatusUpdate { get { return m_delRemoveFromIgnoreList_Updating; } }
 
         #endregion
 
@@ -185,9 +185,9 @@ namespace ScanEngine.Core
         /// </summary>
         private void LoadFileScanPrerequisites()
         {
-            rBwrCK2OPP = new List<string>();
-            z0yryejLFc = new List<string>();
-            s6droN3Ede = new List<string>();
+            alIgnoredSpyware = new List<string>();
+            m_IgnoreFileListfromDB = new List<string>();
+            m_IgnoreDirectoryListfromDB = new List<string>();
         }
 
         /// <summary>
@@ -208,7 +208,7 @@ namespace ScanEngine.Core
 
         private bool AskForCompressedDelConfirmationEventHandler(string sQuestion)
         {
-            return itJYkNimVL != null && itJYkNimVL(sQuestion);
+            return m_delAskForCompressedDelConfirmation != null && m_delAskForCompressedDelConfirmation(sQuestion);
         }
 
         private void ShowQuarantineProgressEventHandler(cProgressArgs oProgressArgs)

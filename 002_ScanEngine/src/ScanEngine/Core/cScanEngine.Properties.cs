@@ -37,49 +37,49 @@ namespace ScanEngine.Core
 
         public event delAskForCompressedDelConfirmation oAskForCompressedDelConfirmationEvent
         {
-            add { itJYkNimVL += value; }
-            remove { itJYkNimVL -= value; }
+            add { m_delAskForCompressedDelConfirmation += value; }
+            remove { m_delAskForCompressedDelConfirmation -= value; }
         }
         public event delCookieInfectionFound oCookieFoundEventArgs
         {
-            add { PdiYJW4Jgx += value; }
-            remove { PdiYJW4Jgx -= value; }
+            add { m_delCookieInfectionFound += value; }
+            remove { m_delCookieInfectionFound -= value; }
         }
         public event delFileInfectionFound oFileFoundEventArgs
         {
-            add { NLvYNjJlAb += value; }
-            remove { NLvYNjJlAb -= value; }
+            add { m_delFileInfectionFound += value; }
+            remove { m_delFileInfectionFound -= value; }
         }
         public event delRegistryInfectionFound oRegistryFoundEventArgs
         {
-            add { lUYYpGHuPm += value; }
-            remove { lUYYpGHuPm -= value; }
+            add { m_delRegistryInfectionFound += value; }
+            remove { m_delRegistryInfectionFound -= value; }
         }
         public event delMemoryInfectionFound oMemoryFoundEventArgs
         {
-            add { jnuY8jQB5M += value; }
-            remove { jnuY8jQB5M -= value; }
+            add { m_delMemoryInfectionFound += value; }
+            remove { m_delMemoryInfectionFound -= value; }
         }
         public event delWinSettingInfectionFound oWinSettingsFoundEventArgs
         {
-            add { vZTYMQcRrW += value; }
-            remove { vZTYMQcRrW -= value; }
+            add { m_delWinSettingInfectionFound += value; }
+            remove { m_delWinSettingInfectionFound -= value; }
         }
         #region Events 
         public event delAddtoIgnoreList_Updating oAddtoIgnoreList_UpdatingEvent
         {
-            add { UcpYKCYIbf += value; }
-            remove { UcpYKCYIbf -= value; }
+            add { m_delAddtoIgnoreList_Updating += value; }
+            remove { m_delAddtoIgnoreList_Updating -= value; }
         }
         public event delRemoveFromIgnoreList_Updating oRemoveFromIgnoreList_UpdatingEvent
         {
-            add { bAiYOX9lJw += value; }
-            remove { bAiYOX9lJw -= value; }
+            add { m_delRemoveFromIgnoreList_Updating += value; }
+            remove { m_delRemoveFromIgnoreList_Updating -= value; }
         }
         public event delFixFilePathInfectionFound oFixFilePathFoundEventArgs
         {
-            add { Aa1Y0m1Nxk += value; }
-            remove { Aa1Y0m1Nxk -= value; }
+            add { m_delFixFilePath += value; }
+            remove { m_delFixFilePath -= value; }
         }
         #endregion
         #endregion
@@ -90,13 +90,13 @@ namespace ScanEngine.Core
         /// </summary>
         public List<string> IgnoreFileListfromDB
         {
-            get { return z0yryejLFc; }
-            set { z0yryejLFc = value; }
+            get { return m_IgnoreFileListfromDB; }
+            set { m_IgnoreFileListfromDB = value; }
         }
         public List<string> IgnoreDirectoryListfromDB
         {
-            get { return s6droN3Ede; }
-            set { s6droN3Ede = value; }
+            get { return m_IgnoreDirectoryListfromDB; }
+            set { m_IgnoreDirectoryListfromDB = value; }
         }
 
         /// <summary>
@@ -105,8 +105,8 @@ namespace ScanEngine.Core
         /// </summary>
         public List<string> QuickScanDirectoryList
         {
-            get { return bAYrx66K1h; }
-            set { bAYrx66K1h = value; }
+            get { return m_QuickScanDirectoryList; }
+            set { m_QuickScanDirectoryList = value; }
         }
 
         #region Variables
@@ -128,227 +128,227 @@ namespace ScanEngine.Core
         }
         public bool AllowScanFileSystem
         {
-            get { return eD6YZws8Ea; }
-            set { eD6YZws8Ea = value; }
+            get { return m_AllowScanFileSystem; }
+            set { m_AllowScanFileSystem = value; }
         }
         public bool AllowScanRegistry
         {
-            get { return k6LY4JalPp; }
-            set { k6LY4JalPp = value; }
+            get { return m_AllowScanRegistry; }
+            set { m_AllowScanRegistry = value; }
         }
         public bool AllowScanMemory
         {
-            get { return IH5YVii6C1; }
-            set { IH5YVii6C1 = value; }
+            get { return m_AllowScanMemory; }
+            set { m_AllowScanMemory = value; }
         }
         public bool AllowScanCookies
         {
-            get { return CwPY78cSUI; }
-            set { CwPY78cSUI = value; }
+            get { return m_AllowScanCookies; }
+            set { m_AllowScanCookies = value; }
         }
         public bool AllowScanWindowsSettings
         {
-            get { return jF5YgJj2HV; }
-            set { jF5YgJj2HV = value; }
+            get { return m_AllowScanWindowsSettings; }
+            set { m_AllowScanWindowsSettings = value; }
         }
         public bool AllowScanFileFix
         {
-            get { return cM7YHQNG7i; }
-            set { cM7YHQNG7i = value; }
+            get { return m_AllowScanFileFix; }
+            set { m_AllowScanFileFix = value; }
         }
         public bool AllowQuarantine
         {
-            get { return p5mYckfjaQ; }
-            set { p5mYckfjaQ = value; }
+            get { return m_AllowQuarantine; }
+            set { m_AllowQuarantine = value; }
         }
         public bool AllowDelete
         {
-            get { return p4gY5SyuPS; }
-            set { p4gY5SyuPS = value; }
+            get { return m_AllowDelete; }
+            set { m_AllowDelete = value; }
         }
         public bool AllowStoreLogInFile
         {
-            get { return fCdYEqG0tZ; }
-            set { fCdYEqG0tZ = value; }
+            get { return m_AllowStoreLogInFile; }
+            set { m_AllowStoreLogInFile = value; }
         }
         public bool AllowStoreLogInFileXML
         {
-            get { return Di8Y95PUv7; }
-            set { Di8Y95PUv7 = value; }
+            get { return m_AllowStoreLogInFileXML; }
+            set { m_AllowStoreLogInFileXML = value; }
         }
         public bool AllowStoreALLInLogInFile
         {
-            get { return AsUYPkicrD; }
-            set { AsUYPkicrD = value; }
+            get { return m_AllowStoreALLInLogInFile; }
+            set { m_AllowStoreALLInLogInFile = value; }
         }
         public bool AllowStoreLogInFileJSON
         {
-            get { return RO7YQ8BiKL; }
-            set { RO7YQ8BiKL = value; }
+            get { return m_AllowStoreLogInFileJSON; }
+            set { m_AllowStoreLogInFileJSON = value; }
         }
         /// <summary>
-        /// The same value goes first to QdCtn2k4fo and then, in one chained assignment, to the
-        /// Abort flags of BWNtp7sQQx and Y1gt8Gq7sa and to the backing field, so those components
+        /// The same value goes first to objRegAutoRun and then, in one chained assignment, to the
+        /// Abort flags of objXceedZip and objUnrarWrapper and to the backing field, so those components
         /// always agree after a set. The getter reads only the backing field, so an Abort changed
         /// directly on either component is not reported here.
         /// </summary>
         public bool AbortScan
         {
-            get { return rPtYeGQnEX; }
+            get { return m_AbortScan; }
             set
             {
-                QdCtn2k4fo.Si8V16Yd1j(value);
-                BWNtp7sQQx.Abort = Y1gt8Gq7sa.Abort = rPtYeGQnEX = value;
+                objRegAutoRun.SetAbort(value);
+                objXceedZip.Abort = objUnrarWrapper.Abort = m_AbortScan = value;
             }
         }
         /// <summary>
-        /// There is no backing field here. Reads and writes go straight to ckCtOqKeOw, so this
+        /// There is no backing field here. Reads and writes go straight to objSpywareQuarantine, so this
         /// reflects changes made there. Setting AbortScan does not change it.
         /// </summary>
         public bool AbortQuarantine
         {
-            get { return ckCtOqKeOw.AbortQuarantine; }
-            set { ckCtOqKeOw.AbortQuarantine = value; }
+            get { return objSpywareQuarantine.AbortQuarantine; }
+            set { objSpywareQuarantine.AbortQuarantine = value; }
         }
         /// <summary>
-        /// Kept in QCWtK7Qrwm rather than in this class, so the getter reports that object's
+        /// Kept in objSpywareUtilities rather than in this class, so the getter reports that object's
         /// current state. Setting AbortScan does not change it.
         /// </summary>
         public bool AbortDelete
         {
-            get { return QCWtK7Qrwm.LVc70DqHAr(); }
-            set { QCWtK7Qrwm.DGq7ZeOX3r(value); }
+            get { return objSpywareUtilities.GetAbortDelete(); }
+            set { objSpywareUtilities.SetAbortDelete(value); }
         }
         public bool DatabaseNew
         {
-            get { return LP9YmJ9aC7; }
-            set { LP9YmJ9aC7 = value; }
+            get { return m_DatabaseNew; }
+            set { m_DatabaseNew = value; }
         }
         /// <summary>
-        /// One set fans the flag out to QdCtn2k4fo, the backing field, ckCtOqKeOw.PauseQuarantine
-        /// and QCWtK7Qrwm. The chained assignment yields the value itself, so QCWtK7Qrwm receives
+        /// One set fans the flag out to objRegAutoRun, the backing field, objSpywareQuarantine.PauseQuarantine
+        /// and objSpywareUtilities. The chained assignment yields the value itself, so objSpywareUtilities receives
         /// the same value. The getter reads only the backing field.
         /// </summary>
         public bool PauseScan
         {
-            get { return H4DY3dGH2g; }
+            get { return m_PauseScan; }
             set
             {
-                QdCtn2k4fo.KoI7w4JGAW(value);
-                QCWtK7Qrwm.Xj677WhQvy(ckCtOqKeOw.PauseQuarantine = H4DY3dGH2g = value);
+                objRegAutoRun.SetPause(value);
+                objSpywareUtilities.SetPauseDelete(objSpywareQuarantine.PauseQuarantine = m_PauseScan = value);
             }
         }
 
         public bool AddIgnoreFileList
         {
-            get { return nyoYfhJRso; }
-            set { nyoYfhJRso = value; }
+            get { return m_AddIgnoreFileList; }
+            set { m_AddIgnoreFileList = value; }
         }
         public bool AddIgnoreFolderList
         {
-            get { return hE0YRpFhF2; }
-            set { hE0YRpFhF2 = value; }
+            get { return m_AddIgnoreFolderList; }
+            set { m_AddIgnoreFolderList = value; }
         }
         public bool ShowFileIgnoreList
         {
-            get { return fHtYSBnxcY; }
-            set { fHtYSBnxcY = value; }
+            get { return m_ShowFileIgnoreList; }
+            set { m_ShowFileIgnoreList = value; }
         }
         public bool ShowDirectoryIgnoreList
         {
-            get { return QlpYzhkIAQ; }
-            set { QlpYzhkIAQ = value; }
+            get { return m_ShowDirectoryIgnoreList; }
+            set { m_ShowDirectoryIgnoreList = value; }
         }
 
         /// <summary>
-        /// Null or empty is replaced by cGlobal.pvZ86E3Ci1 on read and cached. Assigning null or ""
+        /// Null or empty is replaced by cGlobal.DefaultQuarantineFolder on read and cached. Assigning null or ""
         /// therefore restores that default on the next read instead of yielding an empty name.
         /// </summary>
         public string QuarantineFolderName
         {
             get
             {
-                if (string.IsNullOrEmpty(hlAYGJYeP9))
+                if (string.IsNullOrEmpty(m_QuarantineFolderName))
                 {
-                    hlAYGJYeP9 = cGlobal.pvZ86E3Ci1;
+                    m_QuarantineFolderName = cGlobal.DefaultQuarantineFolder;
                 }
-                return hlAYGJYeP9;
+                return m_QuarantineFolderName;
             }
-            set { hlAYGJYeP9 = value; }
+            set { m_QuarantineFolderName = value; }
         }
         public string CustomLogFilePath
         {
-            get { return I97rhsElu4; }
-            set { I97rhsElu4 = value; }
+            get { return m_CustomLogFilePath; }
+            set { m_CustomLogFilePath = value; }
         }
 
         public string CustomLogFilePathJSON
         {
-            get { return abcrLZYnmU; }
-            set { abcrLZYnmU = value; }
+            get { return m_CustomLogFilePathJSON; }
+            set { m_CustomLogFilePathJSON = value; }
         }
 
         public string CustomLogFilePathXML
         {
-            get { return Q3Ur6wneSe; }
-            set { Q3Ur6wneSe = value; }
+            get { return m_CustomLogFilePathXML; }
+            set { m_CustomLogFilePathXML = value; }
         }
 
         public string CustomScanFilePath
         {
-            get { return LVQrTXABkk; }
-            set { LVQrTXABkk = value; }
+            get { return m_CustomScanFilePath; }
+            set { m_CustomScanFilePath = value; }
         }
 
         public bool QuarantineList
         {
-            get { return zSHYtMZrSo; }
-            set { zSHYtMZrSo = value; }
+            get { return m_QuarantineList; }
+            set { m_QuarantineList = value; }
         }
         public bool QuarantineRestore
         {
-            get { return rcDYYmJPQq; }
-            set { rcDYYmJPQq = value; }
+            get { return m_QuarantineRestore; }
+            set { m_QuarantineRestore = value; }
         }
         public string QuarantineRestoreItemName
         {
-            get { return xFHYrqH3rN; }
-            set { xFHYrqH3rN = value; }
+            get { return m_QuarantineRestoreItemName; }
+            set { m_QuarantineRestoreItemName = value; }
         }
         public string ExtentionIncluded
         {
-            get { return TxKrAVPbsG; }
-            set { TxKrAVPbsG = value; }
+            get { return m_ExtentionIncluded; }
+            set { m_ExtentionIncluded = value; }
         }
         public string ExtentionExcluded
         {
-            get { return gSfruAXMlJ; }
-            set { gSfruAXMlJ = value; }
+            get { return m_ExtentionExcluded; }
+            set { m_ExtentionExcluded = value; }
         }
         public bool AllowScanCompressedFiles
         {
-            get { return wATrdZPXUG; }
-            set { wATrdZPXUG = value; }
+            get { return m_AllowScanCompressedFiles; }
+            set { m_AllowScanCompressedFiles = value; }
         }
         public bool UpdateDefinitions
         {
-            get { return O2Nrldwfji; }
-            set { O2Nrldwfji = value; }
+            get { return m_UpdateDefinitions; }
+            set { m_UpdateDefinitions = value; }
         }
         public bool QuarantineDelete
         {
-            get { return PV2rFHQ5q6; }
-            set { PV2rFHQ5q6 = value; }
+            get { return m_QuarantineDelete; }
+            set { m_QuarantineDelete = value; }
         }
         public string QuarantineDeleteItemName
         {
-            get { return hVxrDGMkRq; }
-            set { hVxrDGMkRq = value; }
+            get { return m_QuarantineDeleteItemName; }
+            set { m_QuarantineDeleteItemName = value; }
         }
         public cEnums.eCurrentAction CurrentAction
         {
-            get { return rRmrX99HEE; }
-            set { rRmrX99HEE = value; }
+            get { return eCurrentAction; }
+            set { eCurrentAction = value; }
         }
         /// <summary>
         /// This is stored in static cGlobal, not in this instance, so every cScanEngine shares one
@@ -361,13 +361,13 @@ namespace ScanEngine.Core
         }
         public bool VerifyDigitalSignature
         {
-            get { return b7ArjFDkmx; }
-            set { b7ArjFDkmx = value; }
+            get { return m_VerifyDigitalSignature; }
+            set { m_VerifyDigitalSignature = value; }
         }
         public bool ShowQuarantineOptions
         {
-            get { return L28rUH0yt9; }
-            set { L28rUH0yt9 = value; }
+            get { return m_ShowQuarantineOptions; }
+            set { m_ShowQuarantineOptions = value; }
         }
         #endregion Variables
     }

@@ -61,11 +61,11 @@ namespace ScanEngine.Core
                 }
                 catch (UnauthorizedAccessException uae)
                 {
-                    E6WtJopk28.WriteToFile("Access to the path is denied: " + uae.Message);
+                    objCoreUtils.WriteToFile("Access to the path is denied: " + uae.Message);
                 }
                 catch (Exception exc)
                 {
-                    E6WtJopk28.WriteToFile("Unable to enumerate items under the directory, " + exc.Message);
+                    objCoreUtils.WriteToFile("Unable to enumerate items under the directory, " + exc.Message);
                 }
 
                 //once all file names under a folder has been checked, start the recursive scan for 
@@ -80,18 +80,18 @@ namespace ScanEngine.Core
                         // stopping a paused scan takes effect only once it resumes.
                         while (PauseScan)
                             System.Threading.Thread.Sleep(200);
-                        if (rPtYeGQnEX)
+                        if (m_AbortScan)
                             return;
                         sFolderFullName = oDir.FullName.ToLower();
 
                         //check the directory name against the folders and sub folders to be excluded
                         //if found continue
-                        if (((s6droN3Ede.BinarySearch(sFolderFullName) > -1) || (Q4GraVY45d.BinarySearch(sFolderFullName) > -1)))
+                        if (((m_IgnoreDirectoryListfromDB.BinarySearch(sFolderFullName) > -1) || (alDefaultExclusionDirs.BinarySearch(sFolderFullName) > -1)))
                             continue;
 
                         //check whether the specified directory path is matching in the pattern supplied for exclusion pattern
                         //if matches, continue;
-                        if (System.Linq.Enumerable.Count(iWqr2snpUn, s => (s.Contains("*") || s.Contains("?")) && cUtils.MatchPattern(sFolderFullName, s, true)) > 0)
+                        if (System.Linq.Enumerable.Count(alDefaultExclusionFiles, s => (s.Contains("*") || s.Contains("?")) && cUtils.MatchPattern(sFolderFullName, s, true)) > 0)
                             continue;
 
                         //Check for the folder name in the built in file system database
@@ -111,7 +111,7 @@ namespace ScanEngine.Core
                     }
                     catch (Exception exc)
                     {
-                        E6WtJopk28.WriteToFile("cScanEngine: ScanFileSystem Recursive call failed, " + exc.Message);
+                        objCoreUtils.WriteToFile("cScanEngine: ScanFileSystem Recursive call failed, " + exc.Message);
                     }
                 }
                 currdir = null;
@@ -123,7 +123,7 @@ namespace ScanEngine.Core
             }
             catch (Exception ex)
             {
-                E6WtJopk28.WriteToFile("cScanEngine: Scan failed, " + ex.Message);
+                objCoreUtils.WriteToFile("cScanEngine: Scan failed, " + ex.Message);
             }
         }
 
@@ -137,7 +137,7 @@ namespace ScanEngine.Core
         /// </summary>
         public bool FindDirectoryInDatabase(string sDircetoryPath)
         {
-            if (rPtYeGQnEX)
+            if (m_AbortScan)
                 return false;
 
             if (cGlobal.Prop_LegacyScan)
@@ -147,7 +147,7 @@ namespace ScanEngine.Core
                 // The path is lowercased and normalised before hashing, so the key depends on that
                 // exact text. Any change to this step or to the encoding changes every key and
                 // stops database matches.
-                q59tNaC2Mx.ValidateFilePath(ref sString);
+                objFileCacheManager.ValidateFilePath(ref sString);
 
                 byte[] ArrayToCompute = Encoding.Default.GetBytes(sString);
                 // The hash runs over the system default ANSI code page bytes, not UTF-16.
@@ -156,19 +156,19 @@ namespace ScanEngine.Core
                 oKey = Crc64New.Compute((ulong)0, ArrayToCompute);
                 ArrayToCompute = null;
                 cMalwareInfo<ulong> SingleItem = null;
-                SingleItem = SearchInGenericCollection<ulong>(oKey, ref yk4tVSaaMJ);
+                SingleItem = SearchInGenericCollection<ulong>(oKey, ref hashFolders);
                 if (SingleItem != null)
                 {
                     // Exclusions are checked only after a database hit, so an excluded folder is
                     // neither reported nor scanned. The caller still gets false, which lets
                     // ScanFileSystem descend into it normally.
-                    if (s6droN3Ede.Count > 0 && s6droN3Ede.BinarySearch(sDircetoryPath.ToLower()) > -1) return false;
-                    if (Q4GraVY45d.Count > 0 && Q4GraVY45d.BinarySearch(sDircetoryPath.ToLower()) > -1) return false;
+                    if (m_IgnoreDirectoryListfromDB.Count > 0 && m_IgnoreDirectoryListfromDB.BinarySearch(sDircetoryPath.ToLower()) > -1) return false;
+                    if (alDefaultExclusionDirs.Count > 0 && alDefaultExclusionDirs.BinarySearch(sDircetoryPath.ToLower()) > -1) return false;
                     cFoundItems oFoundItems = new cFoundItems();
                     oFoundItems.Value_1 = sDircetoryPath;
                     oFoundItems.FoundType = cEnums.eDbType.Folders;
                     oFoundItems.DisplayValue = sDircetoryPath;
-                    i8WtW5BMvt++;
+                    _iFileCount++;
                     ProcessFoundItem(oFoundItems, oKey, cEnums.eDbType.Folders, cEnums.eScanArea.FileSystem, SingleItem);
 
                     //while the directory name exists as a database entry, make a recursive scan for .. Files
@@ -183,11 +183,11 @@ namespace ScanEngine.Core
         /// Extracts the archive to a fresh random temp folder, scans it as an ordinary folder tree,
         /// and then deletes the folder. An archive inside the archive goes through this path again.
         /// </summary>
-        private void fYXtwyB75J(string sFileName, string PathIfFileIsCompressed)
+        private void HandleCompressedFiles(string sFileName, string PathIfFileIsCompressed)
         {
             try
             {
-                string sTempPath = E6WtJopk28.GetTempExtPathWithRandID(true);
+                string sTempPath = objCoreUtils.GetTempExtPathWithRandID(true);
 
                 //if the file name ends with rar then first use the unrar wrapper to extract the file
 
@@ -197,9 +197,9 @@ namespace ScanEngine.Core
                     //we have added the progress event here, becuse the Unrar.dll component will take a 
                     //long time to enumerate the number of files and folders inside
                     //one compressed archive file
-                    Y1gt8Gq7sa.oShowProgress += new cUnrarWrapper.delShowProgress(oUnrar_oShowProgress);
+                    objUnrarWrapper.oShowProgress += new cUnrarWrapper.delShowProgress(oUnrar_oShowProgress);
 
-                    if (Y1gt8Gq7sa.ExtractArchive(sFileName, sTempPath, string.Empty))
+                    if (objUnrarWrapper.ExtractArchive(sFileName, sTempPath, string.Empty))
                         ScanFileSystem(new DirectoryInfo(sTempPath),PathIfFileIsCompressed);
 
                     // The temp folder is deleted even when extraction fails. If extraction or the
@@ -208,9 +208,9 @@ namespace ScanEngine.Core
                 }
                 else
                 {
-                    BWNtp7sQQx.ZipProgress += new cXceedZip.delZipProgress(ozipper_ZipProgress);
+                    objXceedZip.ZipProgress += new cXceedZip.delZipProgress(ozipper_ZipProgress);
                     //use xceed dll to extract which would take care of all other file types
-                    if (BWNtp7sQQx.ExtractArchive(sFileName, sTempPath, string.Empty, string.Empty))
+                    if (objXceedZip.ExtractArchive(sFileName, sTempPath, string.Empty, string.Empty))
                         ScanFileSystem(new DirectoryInfo(sTempPath),PathIfFileIsCompressed);
 
                     Directory.Delete(sTempPath, true);
@@ -221,21 +221,21 @@ namespace ScanEngine.Core
             }
             catch (Exception Exc)
             {
-                E6WtJopk28.WriteToFile(string.Format("cScanEngine: Scan archive file failed for {0} , {1}", sFileName, Exc.Message));
+                objCoreUtils.WriteToFile(string.Format("cScanEngine: Scan archive file failed for {0} , {1}", sFileName, Exc.Message));
             }
 
         }
 
         private void ozipper_ZipProgress(object oSender, cProgressArgs oProgress)
         {
-            if (DSqYFihPEi != null)
-                DSqYFihPEi(oProgress);
+            if (m_delScaningProgress != null)
+                m_delScaningProgress(oProgress);
         }
 
         public void oUnrar_oShowProgress(cProgressArgs oProgress)
         {
-            if (DSqYFihPEi != null)
-                DSqYFihPEi(oProgress);
+            if (m_delScaningProgress != null)
+                m_delScaningProgress(oProgress);
         }
 
         /// <summary>
@@ -257,15 +257,15 @@ namespace ScanEngine.Core
 
                         // These two lists are searched by BinarySearch, so they must be kept
                         // sorted in lowercase ordinal order.
-                        if (z0yryejLFc.BinarySearch(sFileName.ToLower()) > -1 || iWqr2snpUn.BinarySearch(sFileName.ToLower()) > -1)
+                        if (m_IgnoreFileListfromDB.BinarySearch(sFileName.ToLower()) > -1 || alDefaultExclusionFiles.BinarySearch(sFileName.ToLower()) > -1)
                             continue;
                         // The first pattern is an include filter, so a file that does not match it
                         // is skipped. The second is an exclude filter. An empty or null pattern
                         // turns its filter off.
-                        if (!string.IsNullOrEmpty(TxKrAVPbsG) && !Regex.IsMatch(sFileName, TxKrAVPbsG))
+                        if (!string.IsNullOrEmpty(m_ExtentionIncluded) && !Regex.IsMatch(sFileName, m_ExtentionIncluded))
                             continue;
 
-                        if (!string.IsNullOrEmpty(gSfruAXMlJ) && Regex.IsMatch(sFileName, gSfruAXMlJ))
+                        if (!string.IsNullOrEmpty(m_ExtentionExcluded) && Regex.IsMatch(sFileName, m_ExtentionExcluded))
                             continue;
 
                         ScanDll.cScanFile oScanFile = new ScanDll.cScanFile();
@@ -290,15 +290,15 @@ namespace ScanEngine.Core
 
                         // This MD5 is taken for every file, clean or infected, and is stored apart
                         // from the Value_2 signature.
-                        oFoundItems.Value_4 = E6WtJopk28.getMD5(sFileName);
+                        oFoundItems.Value_4 = objCoreUtils.getMD5(sFileName);
                         oFoundItems.IsParentId = false;
-                        i8WtW5BMvt++;
+                        _iFileCount++;
                         ProcessFoundItem(oFoundItems, oKey, cEnums.eDbType.Folders, cEnums.eScanArea.FileSystem, oFoundMalwareInfo);
                         oFoundItems = null;
                     }
                     catch (Exception exc)
                     {
-                        E6WtJopk28.WriteToFile(string.Format("{0}: ScanFolder Recursive failed: {1}. File = ", this, exc.Message, sFileName));
+                        objCoreUtils.WriteToFile(string.Format("{0}: ScanFolder Recursive failed: {1}. File = ", this, exc.Message, sFileName));
                     }
                 }
 
@@ -313,7 +313,7 @@ namespace ScanEngine.Core
                     //as defined as custom exclusion, we will not check the sub folder paths because the parent folder
                     //cannot be excluded
                     //BinSearch function returns -1
-                    if (s6droN3Ede.BinarySearch(sFolderFilter.ToLower()) > -1 || Q4GraVY45d.BinarySearch(sFolderFilter.ToLower()) > -1)
+                    if (m_IgnoreDirectoryListfromDB.BinarySearch(sFolderFilter.ToLower()) > -1 || alDefaultExclusionDirs.BinarySearch(sFolderFilter.ToLower()) > -1)
                         continue;
 
 
@@ -329,7 +329,7 @@ namespace ScanEngine.Core
             }
             catch (Exception exc)
             {
-                E6WtJopk28.WriteToFile("cScanEngine: ScanFolder Recursive failed, " + exc.Message);
+                objCoreUtils.WriteToFile("cScanEngine: ScanFolder Recursive failed, " + exc.Message);
             }
 
         }
@@ -347,8 +347,8 @@ namespace ScanEngine.Core
 
             try
             {
-                if (np0tctNCgr == null)
-                    np0tctNCgr = new List<cFoundItems>();
+                if (alRegistryItemsFound == null)
+                    alRegistryItemsFound = new List<cFoundItems>();
 
                 GC.Collect();
 
@@ -362,7 +362,7 @@ namespace ScanEngine.Core
 
                         while (PauseScan)
                             System.Threading.Thread.Sleep(200);
-                        if (rPtYeGQnEX)
+                        if (m_AbortScan)
                             return;
 
 
@@ -370,16 +370,16 @@ namespace ScanEngine.Core
                         {
                             while (PauseScan)
                                 System.Threading.Thread.Sleep(200);
-                            if (rPtYeGQnEX)
+                            if (m_AbortScan)
                                 return;
 
-                            DKHt1WlugN++;
-                            i8WtW5BMvt++;
+                            _iRegistryCount++;
+                            _iFileCount++;
 
                             // Progress text is sent once every 125 entries, with "hklm\" and
                             // "software\" stripped out. For example, entry 250 is shown and
                             // entries 251 to 374 are not.
-                            if (DKHt1WlugN % 125 == 0)
+                            if (_iRegistryCount % 125 == 0)
                             {
                                 string sReplacedString = Spyware.Replace(
                                                    "hklm\\", string.Empty).Replace(
@@ -391,11 +391,11 @@ namespace ScanEngine.Core
                             // A full garbage collection runs once every 5000 entries, such as the
                             // 5000th and the 10000th, to hold down memory during a long registry
                             // pass.
-                            if (DKHt1WlugN % 5000 == 0)
+                            if (_iRegistryCount % 5000 == 0)
                                 GC.Collect();
 
                             // Both checks run on every entry. Whichever reports a given hive, key
-                            // and value first wins, and the other skips it through np0tctNCgr.
+                            // and value first wins, and the other skips it through alRegistryItemsFound.
                             CheckIfSubKeyExists(Spyware, gOSpyware.Current);
                             CheckIfSubKeyValueExists(Spyware, gOSpyware.Current);
                         }
@@ -403,20 +403,20 @@ namespace ScanEngine.Core
                     }
                     catch (Exception exc)
                     {
-                        E6WtJopk28.WriteToFile("cScanEngine: ScanWindows Registry failed, " + exc.Message);
+                        objCoreUtils.WriteToFile("cScanEngine: ScanWindows Registry failed, " + exc.Message);
                     }
                 }
             }
             catch (Exception exc)
             {
-                E6WtJopk28.WriteToFile("cScanEngine: ScanWindows Registry failed, " + exc.Message);
+                objCoreUtils.WriteToFile("cScanEngine: ScanWindows Registry failed, " + exc.Message);
             }
             finally
             {
-                if (np0tctNCgr != null)
+                if (alRegistryItemsFound != null)
                 {
-                    np0tctNCgr.Clear();
-                    np0tctNCgr = null;
+                    alRegistryItemsFound.Clear();
+                    alRegistryItemsFound = null;
                 }
             }
 
@@ -486,11 +486,11 @@ namespace ScanEngine.Core
                 try
                 {
                     
-                    OpenSubKey = E6WtJopk28.GetRegistryHive(sHiveName).OpenSubKey(sSubKey, RegistryKeyPermissionCheck.ReadSubTree);
+                    OpenSubKey = objCoreUtils.GetRegistryHive(sHiveName).OpenSubKey(sSubKey, RegistryKeyPermissionCheck.ReadSubTree);
                 }
                 catch(Exception exc)
                 {
-                    E6WtJopk28.WriteToFile(string.Format("CheckIfSubKeyExists: {0}", exc.Message));
+                    objCoreUtils.WriteToFile(string.Format("CheckIfSubKeyExists: {0}", exc.Message));
                 }
                 if (OpenSubKey != null)
                 {
@@ -508,27 +508,27 @@ namespace ScanEngine.Core
 
                         //since both the methods of registry scan might find same items only 
                         //the first found item will be displayed to the user
-                        if (np0tctNCgr.Contains(oFoundItems))
+                        if (alRegistryItemsFound.Contains(oFoundItems))
                         {
                             oFoundItems = null;
                             return eProcessStatus;
                         }
 
                         //we found one key so 
-                        string sKey = E6WtJopk28.EncryptString(sKeyToUse);
+                        string sKey = objCoreUtils.EncryptString(sKeyToUse);
 
                         // GetSpywareDetails can mark the item Skipped. A skipped key is neither
                         // reported nor walked for its subkeys.
                         GetSpywareDetails(oMalInf.NId, ref oFoundItems);
                         if (oFoundItems.ActionPerformed != cEnums.eActionType.Skipped)
                         {
-                            if (AddFoundItemsInGenericArray<string>(ref O5Xtm8N9fh, sKey, oFoundItems))
+                            if (AddFoundItemsInGenericArray<string>(ref dicRegistry_FoundItems, sKey, oFoundItems))
                             {
-                                t3qtRPaZvw++;
-                                c2UYw9880K++;
-                                if (lUYYpGHuPm != null)
-                                    lUYYpGHuPm(c2UYw9880K, ref oFoundItems, sKey);
-                                np0tctNCgr.Add(oFoundItems);
+                                _iCountItem++;
+                                _iRegistryInfectionCount++;
+                                if (m_delRegistryInfectionFound != null)
+                                    m_delRegistryInfectionFound(_iRegistryInfectionCount, ref oFoundItems, sKey);
+                                alRegistryItemsFound.Add(oFoundItems);
                             }
 
                             // The subtree is walked even if the key was already stored under sKey.
@@ -552,11 +552,11 @@ namespace ScanEngine.Core
                             oFoundItems.FoundType = cEnums.eDbType.Registry;
                             oFoundItems.FoundArea = cEnums.eScanArea.Registry;
                             oFoundItems.IsParentId = true;
-                            string sKey = E6WtJopk28.EncryptString(sKeyToUse);
+                            string sKey = objCoreUtils.EncryptString(sKeyToUse);
 
                             //since both the methods of registry scan might find same items only 
                             //the first found item will be displayed to the user
-                            if (np0tctNCgr.Contains(oFoundItems))
+                            if (alRegistryItemsFound.Contains(oFoundItems))
                             {
                                 oFoundItems = null;
                                 return eProcessStatus;
@@ -565,13 +565,13 @@ namespace ScanEngine.Core
 
                             if (oFoundItems.ActionPerformed != cEnums.eActionType.Skipped)
                             {
-                                if (AddFoundItemsInGenericArray<string>(ref O5Xtm8N9fh, sKey, oFoundItems))
+                                if (AddFoundItemsInGenericArray<string>(ref dicRegistry_FoundItems, sKey, oFoundItems))
                                 {
-                                    t3qtRPaZvw++;
-                                    c2UYw9880K++;
-                                    if (lUYYpGHuPm != null)
-                                        lUYYpGHuPm(c2UYw9880K, ref oFoundItems, sKey);
-                                    np0tctNCgr.Add(oFoundItems);
+                                    _iCountItem++;
+                                    _iRegistryInfectionCount++;
+                                    if (m_delRegistryInfectionFound != null)
+                                        m_delRegistryInfectionFound(_iRegistryInfectionCount, ref oFoundItems, sKey);
+                                    alRegistryItemsFound.Add(oFoundItems);
                                 }
                             }
                         
@@ -591,11 +591,11 @@ namespace ScanEngine.Core
                             oFoundItems.FoundType = cEnums.eDbType.Registry;
                             oFoundItems.FoundArea = cEnums.eScanArea.RegistryValueData;
                             oFoundItems.IsParentId = true;
-                            string sKey = E6WtJopk28.EncryptString(sKeyToUse);
+                            string sKey = objCoreUtils.EncryptString(sKeyToUse);
 
                             //since both the methods of registry scan might find same items only 
                             //the first found item will be displayed to the user
-                            if (np0tctNCgr.Contains(oFoundItems))
+                            if (alRegistryItemsFound.Contains(oFoundItems))
                             {
                                 oFoundItems = null;
                                 return eProcessStatus;
@@ -604,13 +604,13 @@ namespace ScanEngine.Core
 
                             if (oFoundItems.ActionPerformed != cEnums.eActionType.Skipped)
                             {
-                                if (AddFoundItemsInGenericArray<string>(ref O5Xtm8N9fh, sKey, oFoundItems))
+                                if (AddFoundItemsInGenericArray<string>(ref dicRegistry_FoundItems, sKey, oFoundItems))
                                 {
-                                    t3qtRPaZvw++;
-                                    c2UYw9880K++;
-                                    if (lUYYpGHuPm != null)
-                                        lUYYpGHuPm(c2UYw9880K, ref oFoundItems, sKey);
-                                    np0tctNCgr.Add(oFoundItems);
+                                    _iCountItem++;
+                                    _iRegistryInfectionCount++;
+                                    if (m_delRegistryInfectionFound != null)
+                                        m_delRegistryInfectionFound(_iRegistryInfectionCount, ref oFoundItems, sKey);
+                                    alRegistryItemsFound.Add(oFoundItems);
                                 }
                             }
                             
@@ -626,7 +626,7 @@ namespace ScanEngine.Core
             }
             catch (Exception exc)
             {
-                E6WtJopk28.WriteToFile(string.Format("cScanEngine - CheckIfSubKeyExists: {0}", exc.Message));
+                objCoreUtils.WriteToFile(string.Format("cScanEngine - CheckIfSubKeyExists: {0}", exc.Message));
             }
             finally
             {
@@ -702,7 +702,7 @@ namespace ScanEngine.Core
                 int lResult = 0;
                 try
                 {
-                    if (E6WtJopk28.GetRegistryHive(sHiveName) != Registry.LocalMachine)
+                    if (objCoreUtils.GetRegistryHive(sHiveName) != Registry.LocalMachine)
                         return eProcessStatus;
                     // 257 is KEY_QUERY_VALUE (0x1) combined with KEY_WOW64_64KEY (0x100). A
                     // nonzero out value is treated as "opened".
@@ -710,7 +710,7 @@ namespace ScanEngine.Core
                 }
                 catch(Exception exc)
                 {
-                    E6WtJopk28.WriteToFile(string.Format("CheckIfSubKeyValueExists: {0}", exc.Message));
+                    objCoreUtils.WriteToFile(string.Format("CheckIfSubKeyValueExists: {0}", exc.Message));
                 }
                 if (lResult != 0)
                 {
@@ -727,24 +727,24 @@ namespace ScanEngine.Core
 
                         //since both the methods of registry scan might find same items only 
                         //the first found item will be displayed to the user
-                        if (np0tctNCgr.Contains(oFoundItems))
+                        if (alRegistryItemsFound.Contains(oFoundItems))
                         {
                             oFoundItems = null;
                             return eProcessStatus;
                         }
 
-                        string sKey = E6WtJopk28.EncryptString(sKeyToUse);
+                        string sKey = objCoreUtils.EncryptString(sKeyToUse);
                         GetSpywareDetails(oMalInf.NId, ref oFoundItems);
 
                         if (oFoundItems.ActionPerformed != cEnums.eActionType.Skipped)
                         {
-                            if (AddFoundItemsInGenericArray<string>(ref O5Xtm8N9fh, sKey, oFoundItems))
+                            if (AddFoundItemsInGenericArray<string>(ref dicRegistry_FoundItems, sKey, oFoundItems))
                             {
                                 TotalItemsFound++;
-                                c2UYw9880K++;
-                                if (lUYYpGHuPm != null)
-                                    lUYYpGHuPm(c2UYw9880K, ref oFoundItems, sKey);
-                                np0tctNCgr.Add(oFoundItems);
+                                _iRegistryInfectionCount++;
+                                if (m_delRegistryInfectionFound != null)
+                                    m_delRegistryInfectionFound(_iRegistryInfectionCount, ref oFoundItems, sKey);
+                                alRegistryItemsFound.Add(oFoundItems);
                             }
 
                         }
@@ -768,11 +768,11 @@ namespace ScanEngine.Core
                             oFoundItems.FoundArea = cEnums.eScanArea.Registry;
                             oFoundItems.IsParentId = true;
 
-                            string sKey = E6WtJopk28.EncryptString(sKeyToUse);
+                            string sKey = objCoreUtils.EncryptString(sKeyToUse);
 
                             //since both the methods of registry scan might find same items only 
                             //the first found item will be displayed to the user
-                            if (np0tctNCgr.Contains(oFoundItems))
+                            if (alRegistryItemsFound.Contains(oFoundItems))
                             {
                                 oFoundItems = null;
                                 return eProcessStatus;
@@ -782,13 +782,13 @@ namespace ScanEngine.Core
 
                             if (oFoundItems.ActionPerformed != cEnums.eActionType.Skipped)
                             {
-                                if (AddFoundItemsInGenericArray<string>(ref O5Xtm8N9fh, sKey, oFoundItems))
+                                if (AddFoundItemsInGenericArray<string>(ref dicRegistry_FoundItems, sKey, oFoundItems))
                                 {
                                     TotalItemsFound++;
-                                    c2UYw9880K++;
-                                    if (lUYYpGHuPm != null)
-                                        lUYYpGHuPm(c2UYw9880K, ref oFoundItems, sKey);
-                                    np0tctNCgr.Add(oFoundItems);
+                                    _iRegistryInfectionCount++;
+                                    if (m_delRegistryInfectionFound != null)
+                                        m_delRegistryInfectionFound(_iRegistryInfectionCount, ref oFoundItems, sKey);
+                                    alRegistryItemsFound.Add(oFoundItems);
                                 }
                             }
 
@@ -809,11 +809,11 @@ namespace ScanEngine.Core
                             oFoundItems.FoundArea = cEnums.eScanArea.RegistryValueData;
                             oFoundItems.IsParentId = true;
 
-                            string sKey = E6WtJopk28.EncryptString(sKeyToUse);
+                            string sKey = objCoreUtils.EncryptString(sKeyToUse);
 
                             //since both the methods of registry scan might find same items only 
                             //the first found item will be displayed to the user
-                            if (np0tctNCgr.Contains(oFoundItems))
+                            if (alRegistryItemsFound.Contains(oFoundItems))
                             {
                                 oFoundItems = null;
                                 return eProcessStatus;
@@ -823,13 +823,13 @@ namespace ScanEngine.Core
 
                             if (oFoundItems.ActionPerformed != cEnums.eActionType.Skipped)
                             {
-                                if (AddFoundItemsInGenericArray<string>(ref O5Xtm8N9fh, sKey, oFoundItems))
+                                if (AddFoundItemsInGenericArray<string>(ref dicRegistry_FoundItems, sKey, oFoundItems))
                                 {
                                     TotalItemsFound++;
-                                    c2UYw9880K++;
-                                    if (lUYYpGHuPm != null)
-                                        lUYYpGHuPm(c2UYw9880K, ref oFoundItems, sKey);
-                                    np0tctNCgr.Add(oFoundItems);
+                                    _iRegistryInfectionCount++;
+                                    if (m_delRegistryInfectionFound != null)
+                                        m_delRegistryInfectionFound(_iRegistryInfectionCount, ref oFoundItems, sKey);
+                                    alRegistryItemsFound.Add(oFoundItems);
                                 }
                             }
                             
@@ -845,7 +845,7 @@ namespace ScanEngine.Core
             }
             catch (Exception exc)
             {
-                E6WtJopk28.WriteToFile(string.Format("cScanEngine - CheckIfSubKeyValueExists: {0}", exc.Message));
+                objCoreUtils.WriteToFile(string.Format("cScanEngine - CheckIfSubKeyValueExists: {0}", exc.Message));
             }
             finally
             {
@@ -913,19 +913,19 @@ namespace ScanEngine.Core
                     oFoundItems.SpywareName = oBaseFoundItem.SpywareName;
                     oFoundItems.Category = oBaseFoundItem.Category;
 
-                    if (np0tctNCgr.Contains(oFoundItems))
+                    if (alRegistryItemsFound.Contains(oFoundItems))
                     {
                         oFoundItems = null;
                         continue;
                     }
-                    if (AddFoundItemsInGenericArray<string>(ref O5Xtm8N9fh, FullKey, oFoundItems))
+                    if (AddFoundItemsInGenericArray<string>(ref dicRegistry_FoundItems, FullKey, oFoundItems))
                     {
-                        t3qtRPaZvw++;
-                        c2UYw9880K++;
-                        if (lUYYpGHuPm != null)
-                            lUYYpGHuPm(c2UYw9880K, ref oFoundItems, FullKey);
+                        _iCountItem++;
+                        _iRegistryInfectionCount++;
+                        if (m_delRegistryInfectionFound != null)
+                            m_delRegistryInfectionFound(_iRegistryInfectionCount, ref oFoundItems, FullKey);
 
-                        np0tctNCgr.Add(oFoundItems);
+                        alRegistryItemsFound.Add(oFoundItems);
                     }
 
                     GetRegistryValueTree(oRegistry, oRegistrySubKey, FullKey, ref oBaseFoundItem);
@@ -941,7 +941,7 @@ namespace ScanEngine.Core
             }
             catch (Exception ExcRegTree)
             {
-                E6WtJopk28.WriteToFile(string.Format("Issues with getting the registry tree - {0}  , {1}", FullKey, ExcRegTree.Message));
+                objCoreUtils.WriteToFile(string.Format("Issues with getting the registry tree - {0}  , {1}", FullKey, ExcRegTree.Message));
             }
             finally
             {
@@ -986,20 +986,20 @@ namespace ScanEngine.Core
                             oFoundItems.ThreatLevel = oBaseFoundItem.ThreatLevel;
                             oFoundItems.SpywareName = oBaseFoundItem.SpywareName;
                             oFoundItems.Category = oBaseFoundItem.Category;
-                            if (np0tctNCgr.Contains(oFoundItems))
+                            if (alRegistryItemsFound.Contains(oFoundItems))
                             {
                                 oFoundItems = null;
                                 continue;
                             }
 
-                            if (AddFoundItemsInGenericArray<string>(ref O5Xtm8N9fh, FullKey, oFoundItems))
+                            if (AddFoundItemsInGenericArray<string>(ref dicRegistry_FoundItems, FullKey, oFoundItems))
                             {
-                                t3qtRPaZvw++;
-                                c2UYw9880K++;
-                                if (lUYYpGHuPm != null)
-                                    lUYYpGHuPm(c2UYw9880K, ref oFoundItems, FullKey);
+                                _iCountItem++;
+                                _iRegistryInfectionCount++;
+                                if (m_delRegistryInfectionFound != null)
+                                    m_delRegistryInfectionFound(_iRegistryInfectionCount, ref oFoundItems, FullKey);
 
-                                np0tctNCgr.Add(oFoundItems);
+                                alRegistryItemsFound.Add(oFoundItems);
                             }
                             oFoundItems = null;
                         }
@@ -1008,7 +1008,7 @@ namespace ScanEngine.Core
             }
             catch (Exception ex)
             {
-                E6WtJopk28.WriteToFile(string.Format("Issues with getting the registry tree value - {0}  , {1}", FullKey, ex.Message));
+                objCoreUtils.WriteToFile(string.Format("Issues with getting the registry tree value - {0}  , {1}", FullKey, ex.Message));
             }
 
         }
