@@ -344,14 +344,11 @@ namespace ScanEngine.Core
 
                 #region Web Service Code
 
+                // Samples use their own client, so the upload URL never changes the shared client
+                // used by the other calls.
                 ASP.AspManager.cAspManager oSampleManager = new ASP.AspManager.cAspManager();
-                {
-                    // Samples use their own client, so the upload URL never changes the
-                    // shared client used by the other calls.
-                    oSampleManager.Url = "http://scanupload.example/ScanUploadWebService.asmx";
-                    oSampleManager.SubmitSamplesCompleted += new ASP.AspManager.SubmitSamplesCompletedEventHandler(SubmitSamplesCompleted);
-                }
-
+                oSampleManager.Url = "http://scanupload.example/ScanUploadWebService.asmx";
+                oSampleManager.SubmitSamplesCompleted += new ASP.AspManager.SubmitSamplesCompletedEventHandler(SubmitSamplesCompleted);
                 oSampleManager.Proxy = cGlobal.oScanSettings.LoadProxySettings();
                 oSampleManager.Timeout = cGlobal.NetworkConnectivityTimeout;
 
