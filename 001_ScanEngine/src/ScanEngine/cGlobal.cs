@@ -906,16 +906,16 @@ namespace ScanEngine
 
         internal static void OpenHelpPage()
         {
-            if (!string.IsNullOrEmpty(GetPrivacyUrl()))
-                Process.Start(BuildDiagnosticUrl(GetPrivacyUrl(), false));
+            if (!string.IsNullOrEmpty(GetHelpUrl()))
+                Process.Start(BuildDiagnosticUrl(GetHelpUrl(), false));
             else
                 MessageBox.Show("Sorry no information");
         }
 
         internal static void OpenPrivacyPage()
         {
-            if (!string.IsNullOrEmpty(GetHelpUrl()))
-                Process.Start(BuildDiagnosticUrl(GetHelpUrl(), false));
+            if (!string.IsNullOrEmpty(GetPrivacyUrl()))
+                Process.Start(BuildDiagnosticUrl(GetPrivacyUrl(), false));
             else
                 MessageBox.Show("Sorry no information");
         }
