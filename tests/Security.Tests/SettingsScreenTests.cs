@@ -286,6 +286,15 @@ namespace Security.Tests
                 Click("cBtnSaveSchedule");
                 Assert.IsType<DailyTrigger>(ListedSchedule());
 
+                // A task whose action names the deep scan is listed as one.
+                Task daily = StoredTask(cGlobal.GetScheduledScanTaskName());
+                ((ExecAction)daily.Definition.Actions[0]).Arguments = "isolationscanui";
+                using (var service = new TaskService())
+                    service.RootFolder.RegisterTaskDefinition(daily.Name, daily.Definition);
+                cEnums.eScanType type = cEnums.eScanType.None;
+                screen.DisplayPresentSchedules(ref type);
+                Assert.Equal(cEnums.eScanType.DeepScan, type);
+
                 Click("rbEvery7Days");
                 Click("chkStandby");
                 Click("chkLogOff");

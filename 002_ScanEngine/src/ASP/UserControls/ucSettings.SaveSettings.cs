@@ -546,13 +546,13 @@ namespace ASP.UserControls
 							if (task.Definition.Actions.Count > 0)
 							{
 								string action = task.Definition.Actions[0].ToString().ToLower();
-								if (action.Contains("isolation"))
-								{
-									oScanType = ScanEngine.Core.cEnums.eScanType.CustomScan;
-								}
-								else if (action.Contains("isolationscanui"))
+								if (action.Contains("isolationscanui"))
 								{
 									oScanType = ScanEngine.Core.cEnums.eScanType.DeepScan;
+								}
+								else if (action.Contains("isolation"))
+								{
+									oScanType = ScanEngine.Core.cEnums.eScanType.CustomScan;
 								}
 								// The next run time is read only when the task has at least one
 								// action.
