@@ -449,11 +449,12 @@ namespace ASP
                 if (!cGlobal.StartHidden)
                 {
                     string text = cResourceManager.LoadString("IDS_UI_NOTIFYICON_OUTPUT_0x1022_IDS_NOTIFICATION_SCANNER_STARTED");
-                    // Caps the text at 64 characters. A 70-character string becomes its first 61
-                    // characters plus "...", while strings of 64 or fewer are used unchanged.
-                    if (text.Length > 64)
+                    // Caps the text at 63 characters, the tray icon's limit. A 70-character string
+                    // becomes its first 60 characters plus "...", while strings of 63 or fewer are
+                    // used unchanged.
+                    if (text.Length > 63)
                     {
-                        text = text.Substring(0, 61) + "...";
+                        text = text.Substring(0, 60) + "...";
                     }
                     this.ShowNotifyIcon(3, cGlobal.GetProductNameFromDesc(), text, ToolTipIcon.Info);
                     // Resetting the counter makes the first tick show frame _2.
