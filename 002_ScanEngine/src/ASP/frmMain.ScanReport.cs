@@ -16,7 +16,7 @@ namespace ASP
             try
             {
                 this.oScannerUI.oScanEngine.RegistryInfectionCount = this.oScannerUI.TotalRegistryFound = this.oScannerUI.oScanEngine.DFinalResultList.Sum(x => x.Value.Count(f => f.Type == ScanEngine.Core.enuObjectType.Registry));
-                this.oScannerUI.oScanEngine.CookiesInfectionCount = this.oScannerUI.TotalCookiesFound = this.oScannerUI.oScanEngine.DFinalResultList.Sum(x => x.Value.Count);
+                this.oScannerUI.oScanEngine.CookiesInfectionCount = this.oScannerUI.TotalCookiesFound = this.oScannerUI.oScanEngine.DFinalResultList.Sum(x => x.Value.Count(f => f.FoundArea == ScanEngine.Core.cEnums.eScanArea.Cookies));
                 this.oScannerUI.oScanEngine.FileInfectionCount = this.oScannerUI.TotalFilesFound = this.oScannerUI.oScanEngine.DFinalResultList.Sum(x => x.Value.Count(f => f.Type == ScanEngine.Core.enuObjectType.File));
                 this.oScannerUI.oScanEngine.MemoryInfectionCount = this.oScannerUI.TotalMemoryFound = this.oScannerUI.oScanEngine.DFinalResultList.Sum(x => x.Value.Count(f => f.Type == ScanEngine.Core.enuObjectType.Process));
                 this.oScannerUI.oScanEngine.TotalItemsFound = this.oScannerUI.TotalItemCount = this.oScannerUI.oScanEngine.DFinalResultList.Sum(x => x.Value.Count);
@@ -52,7 +52,7 @@ namespace ASP
                 {
                     var foundmemlist = this.oScannerUI.oScanEngine.DFinalResultList.ToDictionary(i => i.Key, i => i.Value);
                     foundmemlist = foundmemlist.Where(l => l.Value.Any(f => f.Type == ScanEngine.Core.enuObjectType.Process)).ToDictionary(i => i.Key, i => i.Value);
-                    this.oScannerUI.TotalMemoryFound = foundmemlist.Min(li => li.Value.Min(f => f.ThreatLevel));
+                    this.oScannerUI.MemoryThreatLevel = foundmemlist.Min(li => li.Value.Min(f => f.ThreatLevel));
                     foundmemlist.Clear();
                     foundmemlist = null;
                 }
