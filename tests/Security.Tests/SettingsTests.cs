@@ -148,6 +148,8 @@ namespace Security.Tests
             registry.YARAVersion = 12;
             Assert.Equal("2024-01-31", new cRegistrySettings().FirstInstallDate);
             Assert.Equal(12, new cRegistrySettings().YARAVersion);
+            registry.YARAVersion = 300;
+            Assert.Equal(300, new cRegistrySettings().YARAVersion);
 
             // SaveSettings writes the licence state and the last scan's summary.
             cGlobal.cRegDetails.Key = "ABC-123";

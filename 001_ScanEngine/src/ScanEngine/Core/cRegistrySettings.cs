@@ -423,8 +423,8 @@ namespace ScanEngine.Core
         }
 
         /// <summary>
-        /// The version is stored as a string and parsed with Convert.ToByte. A stored value that is
-        /// non-numeric or above 255 makes the getter throw. The setter writes the int as text.
+        /// The version is stored as a string and parsed with Convert.ToInt32. A stored value that is
+        /// non-numeric makes the getter throw. The setter writes the int as text.
         /// </summary>
         public int YARAVersion
         {
@@ -435,7 +435,7 @@ namespace ScanEngine.Core
                 {
                     return 0;
                 }
-                return Convert.ToByte(s);
+                return Convert.ToInt32(s);
             }
             set
             {

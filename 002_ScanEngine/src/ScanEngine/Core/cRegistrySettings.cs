@@ -501,14 +501,13 @@ namespace ScanEngine.Core
 		{
 			get
 			{
-				// A missing value defaults to "0". Convert.ToByte limits the stored text to 0-255:
-				// a larger or non-numeric value throws instead of returning.
+				// A missing value defaults to "0". A non-numeric value throws instead of returning.
 				string text = Convert.ToString(cGlobal.GetUserAppdataRegistryValue("YrVer", "0"));
 				if (string.IsNullOrEmpty(text))
 				{
 					return 0;
 				}
-				return Convert.ToByte(text);
+				return Convert.ToInt32(text);
 			}
 			set
 			{
