@@ -340,17 +340,46 @@ namespace Security.Tests
         [Fact]
         public void LastScanResultsAreShownAgainFromTheirLogWithTheirCounts()
         {
-            // A scan found a file; UpdateReport saves its log, and the results are loaded again
-            // from that log, as the finish screen's view button does.
+            // A scan found a file and a process; UpdateReport saves its log, and the results are
+            // loaded again from that log, as the finish screen's view button does.
             var item = new cFoundItems { FoundArea = cEnums.eScanArea.FileSystem, Value_1 = "/tmp/security-last-scan/found.bin", SpywareName = "Test.LastScan", SpywareId = 7, ThreatLevel = 3 };
+            var process = new cFoundItems { FoundArea = cEnums.eScanArea.Memory, Value_1 = "/tmp/security-last-scan/found.exe", SpywareName = "Test.LastScanProcess", SpywareId = 8, ThreatLevel = 2 };
             Thread.Sleep(1000); // a log's name is its second
-            main.oScannerUI.oScanEngine.DFinalResultList = new Dictionary<string, List<cFoundItems>> { { item.SpywareName, new List<cFoundItems> { item } } };
+            main.oScannerUI.oScanEngine.DFinalResultList = new Dictionary<string, List<cFoundItems>> { { item.SpywareName, new List<cFoundItems> { item } }, { process.SpywareName, new List<cFoundItems> { process } } };
             typeof(frmMain).GetMethod("UpdateReport", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(main, new object[] { string.Empty });
             main.oScannerUI.oScanEngine.DFinalResultList = new Dictionary<string, List<cFoundItems>>();
-            main.oScannerUI.FileThreatLevel = 0;
+            main.oScannerUI.FileThreatLevel = main.oScannerUI.MemoryThreatLevel = main.oScannerUI.CookieThreatLevel = 0;
             main.LoadLastScanResults(true);
-            Assert.Equal(new[] { item.SpywareName }, main.oScannerUI.oScanEngine.DFinalResultList.Keys);
-            Assert.Equal(new[] { 1, 1, 0, 3 }, new[] { main.oScannerUI.TotalItemCount, main.oScannerUI.TotalFilesFound, main.oScannerUI.TotalRegistryFound, main.oScannerUI.FileThreatLevel });
+            Assert.Equal(new[] { item.SpywareName, process.SpywareName }, main.oScannerUI.oScanEngine.DFinalResultList.Keys.OrderBy(k => k.Length));
+            Assert.Equal(new[] { 2, 1, 0, 1, 0, 3, 2, 0 }, new[] { main.oScannerUI.TotalItemCount, main.oScannerUI.TotalFilesFound, main.oScannerUI.TotalRegistryFound, main.oScannerUI.TotalMemoryFound, main.oScannerUI.TotalCookiesFound, main.oScannerUI.FileThreatLevel, main.oScannerUI.MemoryThreatLevel, main.oScannerUI.CookieThreatLevel });
+        }
+
+        [Fact]
+        public void ScanAnimationStartsInTheTrayWithALongStartText()
+        {
+            // A language whose scan-started text has 64 characters, one more than a tray tip takes.
+            string shipped = File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(cGlobal).Assembly.Location), "lang_en.xml"));
+            var language = new cLanguageSettings("Test", "EN", "1014", "lang_t5test.xml", "guideeasy.asp", 12, cEnums.LanguageIdentifier.Lang_English, null, "com");
+            string file = Path.Combine(Application.StartupPath, language.IniName);
+            cLanguageSettings current = cGlobal.oScanSettings.CurrentLangSettings;
+            bool hidden = cGlobal.StartHidden;
+            try
+            {
+                cGlobal.oScanSettings.CurrentLangSettings = language;
+                File.WriteAllText(file, shipped + "IDS_UI_NOTIFYICON_OUTPUT_0x1022_IDS_NOTIFICATION_SCANNER_STARTED=" + new string('s', 64) + "\n");
+                Assert.True(new cResourceManager(language).LoadStringsFromIni());
+                cGlobal.StartHidden = false;
+                main.StartTrayAnimation();
+                Assert.True(Field<System.Timers.Timer>(main, "tmrTrayAnimation").Enabled);
+                Assert.Equal(new string('s', 60) + "...", Field<NotifyIcon>(main, "ri6X8GoR5i").Text);
+                main.StopTrayAnimation();
+            }
+            finally
+            {
+                File.Delete(file);
+                cGlobal.oScanSettings.CurrentLangSettings = current;
+                cGlobal.StartHidden = hidden;
+            }
         }
 
         [Fact]
