@@ -289,7 +289,7 @@ namespace BrowserCleaner
         }
         public static string GetCompanyName()
         {
-            return ScanEngine.cGlobal.GetCopyrightDetails();
+            return ScanEngine.cGlobal.GetCompanyName();
         }
         public static string GetProductName()
         {
@@ -426,6 +426,7 @@ namespace BrowserCleaner
             try
             {
                 oDigitalInfo = new cDigitalCertificate();
+                oDigitalInfo.VerifyTrust(m_FileName);
                 if (oDigitalInfo.IsDigitallySigned)
                 {
                     oDigitalInfo.GetDigitalSignature(m_FileName);
