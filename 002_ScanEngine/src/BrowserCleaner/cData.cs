@@ -289,7 +289,7 @@ namespace BrowserCleaner
             {
                 string sConStr = "Data Source=" + sDataSource + this.m_ConnenctionString;
                 string sDir = Path.GetDirectoryName(sDataSource);
-                if (!Directory.Exists(sDir))
+                if (!string.IsNullOrEmpty(sDir) && !Directory.Exists(sDir))
                 {
                     Directory.CreateDirectory(sDir);
                 }
