@@ -94,10 +94,10 @@ namespace ScanEngine.Core
                             deleteMan.GetUserInputEvent += new cDeleteManager.GetUserInput(GetUserInput);
                             deleteMan.InProgressEvent += new cDeleteManager.InProgress(DeleteManager_InProgress);
                             currentAction = cEnums.eCurrentAction.Delete_In_Progress;
-                            // Unlike the quarantine branch, this passes ItemsFound itself by ref
-                            // with no optional-spyware filter, so the delete manager can change or
-                            // replace the caller-visible results.
-                            deleteMan.DeleteFiles<string>(ref ItemsFound, this.bCreateFreshBackup);
+                            // As in the quarantine branch, only the keys with an item flagged
+                            // IsOptionalSpyware go to the delete manager, in a new dictionary.
+                            Dictionary<string, List<cFoundItems>> DDict = ItemsFound.Where(y => (y.Value.Find(i => i.IsOptionalSpyware == true) != null)).ToDictionary(x => (x.Key), x => x.Value);
+                            deleteMan.DeleteFiles<string>(ref DDict, this.bCreateFreshBackup);
                         }
                         else
                             Console.WriteLine(cResourceManager.LoadString("Optional Spyware deletion canceled by user!"));
@@ -404,12 +404,8 @@ namespace ScanEngine.Core
             uint iSpywareId = 0;
             try
             {
-                // The connection is opened only when none exists. An already open connection is
-                // reused even if it belongs to a different FoundType.
-                if (this.SQLiteDataManager.DatabaseConnection == null)
-                {
-                    this.SQLiteDataManager.CreateConnection(EnumUtils.DBFileNameValueOf(oFoundItem.FoundType),true,false);
-                }
+                // The connection is pointed at the database of the item's FoundType on every call.
+                this.SQLiteDataManager.CreateConnection(EnumUtils.DBFileNameValueOf(oFoundItem.FoundType),true,false);
                 // The ulong is cast to long for formatting, so values above long.MaxValue would
                 // show up as negative numbers in the query.
                 if (key.GetType() == typeof(ulong))
