@@ -392,7 +392,7 @@ namespace ScanEngine.Utils {
 
         public void ExpandEnvVarReverse(ref string sFilePath)
         {
-            if (cWin32APIs.Replace(sFilePath, "%SYSTEMDRIVE%\\", "", ref sFilePath, StringComparison.Ordinal) == 1) { cWin32APIs.Replace(sFilePath, C_SYSTEM_DRIVE_NAME, "%TEMPLOW%\\", ref sFilePath, StringComparison.Ordinal); return; }
+            if (cWin32APIs.Replace(sFilePath, "%SYSTEMDRIVE%\\", C_SYSTEM_DRIVE_NAME, ref sFilePath, StringComparison.Ordinal) == 1) { cWin32APIs.Replace(sFilePath, "%TEMPLOW%\\", mTempPath + @"Low\", ref sFilePath, StringComparison.Ordinal); return; }
         }
         #endregion
         #region LLConstants
