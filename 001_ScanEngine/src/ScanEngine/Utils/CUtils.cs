@@ -566,7 +566,7 @@ namespace ScanEngine.Utils
             for (int i = 0; i < CustomPathList.Length; i++)
             {
                 // A trailing backslash gets "*" appended, and the changed entry is what the caller
-                // receives.
+                // receives. The existence checks test the entry without it.
                 if (CustomPathList[i].EndsWith(@"\"))
                 {
                     CustomPathList[i] = CustomPathList[i] + "*";
@@ -580,9 +580,9 @@ namespace ScanEngine.Utils
                 {
                     m_bIsApiDisabled = cWin32APIs.DisableWin64FsRedirection();
                 }
-                if (IsFolder(CustomPathList[i]))
+                if (IsFolder(CustomPathList[i].TrimEnd('*')))
                 {
-                    if (!Directory.Exists(CustomPathList[i]))
+                    if (!Directory.Exists(CustomPathList[i].TrimEnd('*')))
                     {
                         if (m_bIsApiDisabled)
                             cWin32APIs.EnableWin64FsRedirection();
@@ -591,7 +591,7 @@ namespace ScanEngine.Utils
                 }
                 else
                 {
-                    if (!File.Exists(CustomPathList[i]))
+                    if (!File.Exists(CustomPathList[i].TrimEnd('*')))
                     {
                         if (m_bIsApiDisabled)
                             cWin32APIs.EnableWin64FsRedirection();

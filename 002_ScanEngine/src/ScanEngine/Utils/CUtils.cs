@@ -1604,8 +1604,7 @@ namespace ScanEngine.Utils
             for (int iLooper = 0; iLooper < CustomPathList.Length; iLooper++)
             {
                 // A trailing backslash gets "*" appended, for example "C:\Temp\" becomes
-                // "C:\Temp\*". Neither Directory.Exists nor File.Exists matches that string, so
-                // such an entry makes the method return false.
+                // "C:\Temp\*". The existence checks test the entry without it.
                 if (CustomPathList[iLooper].EndsWith(@"\"))
                 {
                     CustomPathList[iLooper] = CustomPathList[iLooper] + "*";
@@ -1619,9 +1618,9 @@ namespace ScanEngine.Utils
                     bIS64BitProcess = cWin32APIs.DisableWin64FsRedirection();
                 }
 
-                if (IsFolder(CustomPathList[iLooper]))
+                if (IsFolder(CustomPathList[iLooper].TrimEnd('*')))
                 {
-                    if (!Directory.Exists(CustomPathList[iLooper]))
+                    if (!Directory.Exists(CustomPathList[iLooper].TrimEnd('*')))
                     {
                         // The method returns on the first entry that does not exist.
                         // CustomPathList still holds every split entry, including those after it.
@@ -1632,7 +1631,7 @@ namespace ScanEngine.Utils
 
                 else
                 {
-                    if (!File.Exists(CustomPathList[iLooper]))
+                    if (!File.Exists(CustomPathList[iLooper].TrimEnd('*')))
                     {
                         if (bIS64BitProcess) cWin32APIs.EnableWin64FsRedirection();
                         return false;
