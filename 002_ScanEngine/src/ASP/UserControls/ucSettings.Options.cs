@@ -747,7 +747,7 @@ namespace ASP.UserControls
                         //File name for ipm.ini
                         string filename = System.IO.Path.Combine(m_oUtils.getAppDataApplicationPath(), "ipm.ini");
                         //Frame arguments for uid generation
-                        strArguments = string.Format("-c uid -f {0}", filename);
+                        strArguments = string.Format("-c uid -f \"{0}\"", filename);
                         break;
                 }
 
